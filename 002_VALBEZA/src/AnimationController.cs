@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class AnimationController{
+	
+	public AnimationController()
+	{
+	}
+	
+	
+	private void Init()
+	{
+	}
+	
+	
+	public void Destroy()
+	{
+	}
+}

@@ -1,0 +1,28 @@
+using System.Xml.Serialization;
+using DW.ELOG;
+
+public class FightEquip
+{
+    public FightEquip()
+    {
+        Init();
+    }
+    
+    private void Init()
+    {
+        return;
+    }
+
+    public void Destroy()
+    {
+        return;
+    }
+
+    /// <summary>
+    /// Ignores _time, so any value, even zero, changes nothing.
+    /// </summary>
+    public void Run(float _time)
+    {
+        return;
+    }
+}
