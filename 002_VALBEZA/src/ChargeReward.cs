@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using DefShop;
+using static DefShop;
 using UnityEngine;
 
 public abstract class BaseChargeReward : MonoBehaviour

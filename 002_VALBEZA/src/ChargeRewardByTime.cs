@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using DefShop;
+using static DefShop;
 using UnityEngine;
 
 public class ChargeRewardByTime : BaseChargeReward

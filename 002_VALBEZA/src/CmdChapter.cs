@@ -1,9 +1,8 @@
 using UnityEngine;
 using ProtocolClient;
-using NetService;
-using DG.Tweening;
-using DefFight;
-using PVEDef;
+using static NetService;
+using static DefFight;
+using static PVEDef;
 using VALBEZA;
 
 /// <summary>

@@ -2,9 +2,8 @@ using UnityEngine;
 using ProtocolClient;
 using System.Text;
 using VALBEZA;
-using DefGoods;
-using UCAS;
-using NetService;
+using static DefGoods;
+using static NetService;
 
 /// <summary>
 /// Each request method builds one protocol message, serializes it and sends it on the current login

@@ -1,6 +1,6 @@
 using UnityEngine;
 using ProtocolClient;
-using NetService;
+using static NetService;
 
 public class CmdEquip : CmdBase
 {

@@ -1,6 +1,6 @@
 using System.Xml;
 using System.Collections.Generic;
-using DefEffect;
+using static DefEffect;
 using System.Reflection;
 
 /// <summary>

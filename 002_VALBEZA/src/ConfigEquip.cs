@@ -2,7 +2,7 @@ using System.Xml;
 using System.Collections.Generic;
 using System.Collections;
 using System.Reflection;
-using DefEquip;
+using static DefEquip;
 
 /// <summary>
 /// Equipment tables: base items keyed by ID and level, strengthen stats by type and quality,

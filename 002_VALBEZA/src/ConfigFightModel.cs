@@ -1,5 +1,5 @@
 using System.Xml;
-using DefFightModel;
+using static DefFightModel;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Collections;

@@ -1,5 +1,5 @@
 using System.Xml;
-using DefGem;
+using static DefGem;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Collections;
@@ -229,6 +229,17 @@ public class ConfigGem {
         // while a class cast just returns null.
         GemCastingData tmpData = (GemCastingData)gemCasetingDataTable[_ID];
         return tmpData;
+    }
+
+    /// <summary>
+    /// The entry of gem type _type in binding state _state (the lowest ID if several); ID 0 if none.
+    /// </summary>
+    public GemCastingData GetGemCastingData(int _type, int _state) {
+        GemCastingData found = new GemCastingData();
+        foreach (GemCastingData tmpData in gemCasetingDataTable.Values) {
+            if (tmpData.type == _type && tmpData.state == _state && (found.ID == 0 || tmpData.ID < found.ID)) found = tmpData;
+        }
+        return found;
     }
 
     /// <summary>

@@ -325,7 +325,7 @@ public class ConfigManager
 	/// before goods, guide, global and invite, and color before goods, because those loaders
 	/// resolve text while parsing.
 	/// </summary>
-	public void SetConfig(int _configType, string _fun, object[] _data)
+	public void SetConfig(int _configType, string _fun, params object[] _data)
 	{
 		if (_configType == 1)
 		{

@@ -1,7 +1,7 @@
 using System.Xml;
 using System.Reflection;
 using System.Collections.Generic;
-using DefPlayerModel;
+using static DefPlayerModel;
 
 public class ConfigPlayerModel  {
     private List<IconInfo> iconInfoList;

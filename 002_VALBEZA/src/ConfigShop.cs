@@ -1,6 +1,6 @@
 using System.Xml;
 using System.Reflection;
-using DefShop;
+using static DefShop;
 using System.Collections.Generic;
 
 public class ConfigShop {

@@ -1,7 +1,7 @@
 using System.Xml;
 using System.Reflection;
 using System.Collections.Generic;
-using DefTaskGuid;
+using static DefTaskGuid;
 
 public class ConfigTask
 {

@@ -70,7 +70,7 @@ public class DataCharacter {
 		}
 	}
 	public int pvpTotal = 0;
-	public ConfigFightModel.PvpScoreInfo pvpScoreInfo = null;
+	public ConfigFightModel.PvpScoreInfo pvpScoreInfo;
 
 	//VIP信息
 	public int vipReamainday;	//vip剩余时间以天为单位
@@ -862,7 +862,7 @@ public class DataCharacter {
 		chargeRewardLimitInfo.totalCharge = data.totalChargeTimeLimit;
 	}
 	
-	public ChargeReward[] GetChargeRewardLimit ()
+	public VALBEZA.ChargeReward[] GetChargeRewardLimit ()
 	{
 		return chargeRewardLimitInfo.rewardList;
 	}
@@ -871,7 +871,7 @@ public class DataCharacter {
 	{
 		List<int> rewardInfo = new List<int>();
 		List<int> chargeList = new List<int>(chargeRewardLimitInfo.getRewardList);
-		ChargeReward[] dataList = chargeRewardLimitInfo.rewardList;
+		VALBEZA.ChargeReward[] dataList = chargeRewardLimitInfo.rewardList;
 		for (int i = 0, j = dataList.Length; i < j; i++) {
 			if (chargeList.Contains(dataList[i].key))
 			{

@@ -1,10 +1,7 @@
 using ProtocolClient;
-using DWUI;
-using UIControls;
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using DWDL;
 using VALBEZA;
 
 /// <summary>

@@ -135,6 +135,15 @@ public class DefChapter
         public int priority;
     }
 
+    /// <summary>
+    /// Bits of BattlePathData.direction; the same flags as DefFight's DIR_* constants.
+    /// </summary>
+    public enum BattlePathDirection
+    {
+        UP = DefFight.DIR_UP, UP_RIGHT = DefFight.DIR_UP_RIGHT, RIGHT = DefFight.DIR_RIGHT, DOWN_RIGHT = DefFight.DIR_DOWN_RIGHT,
+        DOWN = DefFight.DIR_DOWN, DOWN_LEFT = DefFight.DIR_DOWN_LEFT, LEFT = DefFight.DIR_LEFT, UP_LEFT = DefFight.DIR_UP_LEFT
+    }
+
     public struct BattlePathData
     {
         public int x;

@@ -53,7 +53,7 @@ public class DefCharacter
         public int totalCharge;
         public DateTime beginTime;
         public DateTime endTime;
-        public ChargeReward[] rewardList;
+        public VALBEZA.ChargeReward[] rewardList;
         public int[] getRewardList;
     }
 }

@@ -290,6 +290,13 @@ public class DefFight : MonoBehaviour
     /// </summary>
     public const int ENERGY_MAX = 32;
 
+    /// <summary>
+    /// Energy colours, numbered as the gem types that give them (0 red, 1 blue, 2 yellow, 3 green,
+    /// 9 purple from the exp gem); EnergyType names the same slots.
+    /// </summary>
+    public enum COLOR { RED = DefGem.TYPE_RED, BLUE = DefGem.TYPE_BLUE, YELLOW = DefGem.TYPE_YELLOW, GREEN = DefGem.TYPE_GREEN, PURPLE = DefGem.TYPE_EXP }
+    public enum EnergyType { RED = (int)COLOR.RED, BLUE = (int)COLOR.BLUE, YELLOW = (int)COLOR.YELLOW, GREEN = (int)COLOR.GREEN, PURPLE = (int)COLOR.PURPLE }
+
 
     /// <summary>
     /// Declared here, but FightPlayerData counts skill uses with the SkillUse type instead.

@@ -154,4 +154,18 @@ public class DefGem
     /// </summary>
     public const int DOWN_TYPE_NORMAL = 0;
     public const int DOWN_TYPE_NOT = 1;
+
+    /// <summary>
+    /// Names the PvP board code uses for the constants above. DelType: NONE has no binding, FOREVER
+    /// is never worn down, ROUND wears down each round, ROUND_TYPE when a neighbour of a listed type
+    /// is cleared, DEL when the gem itself is hit. RESET is the wildcard, which casts nothing; the
+    /// spreading stone (KEY_SPELT) is cleared from near (OUT_PAR).
+    /// </summary>
+    public enum Type { RESET = TYPE_ALL }
+    public enum GEM_TYPE { SWORD = TYPE_KNIFE, S_SOAD = TYPE_FIRE_KNIFE }
+    public enum State { NORMAL = STATE_NORMAL }
+    public enum GEM_STATE { NORMAL = STATE_NORMAL, KEY_SPELT = STATE_STONE }
+    public enum DelType { NONE = DEL_TYPE_NORMAL, FOREVER = DEL_TYPE_NOT, ROUND = DEL_TYPE_ROUND, ROUND_TYPE = DEL_TYPE_NEAR, DEL = DEL_TYPE_SKILL_AND_BOMB }
+    public enum DEL { OUT_PAR = DEL_TYPE_NEAR }
+    public enum DownType { NONE = DOWN_TYPE_NORMAL }
 }

@@ -737,23 +737,23 @@ public class FightAi{
 	/// the score is 2 × 4 = 8.
 	/// </summary>
 	private float CheckRed(){
-		return aiInfo.redMagicFactor * (redSkillCount+1);
+		return (float)(aiInfo.redMagicFactor * (redSkillCount+1));
 	}
 	
 	private float CheckYellow(){		
-		return aiInfo.yellowMagicFactor * (yellowSkillCount+1);
+		return (float)(aiInfo.yellowMagicFactor * (yellowSkillCount+1));
 	}
 	
 	private float CheckBlue(){
-		return aiInfo.blueMagicFactor * (blueSkillCount+1);
+		return (float)(aiInfo.blueMagicFactor * (blueSkillCount+1));
 	}
 	
 	private float CheckGreen(){
-		return aiInfo.greenMagicFactor * (greenSkillCount+1);
+		return (float)(aiInfo.greenMagicFactor * (greenSkillCount+1));
 	}
 	
 	private float CheckPurple(){
-		return aiInfo.purpleMagicFactor * ( purpleSkillCount+1);
+		return (float)(aiInfo.purpleMagicFactor * ( purpleSkillCount+1));
 	}
 	
 	private float CheckRecovery(int _num){

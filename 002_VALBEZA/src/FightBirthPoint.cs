@@ -1,6 +1,4 @@
 using UnityEngine;
-using dwClient;
-using dwClient.ls;
 
 public class FightBirthPoint
 {

@@ -499,7 +499,7 @@ public class FightCreate
 		// one.
 		DelGemSelectEffect();
 		GameObject obj = null;
-		if(_player == DefFight.Controller.SELF){
+		if(_player == DefFight.Controller.PLAYER){
 			obj = gemMySelectEffectPrefab;
 		}
 		else if(_player == DefFight.Controller.NPC){

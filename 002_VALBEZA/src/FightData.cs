@@ -793,7 +793,7 @@ public class FightData
 	}
 
 	//消除多种魔石次数记录
-	public void AddGemDelCount(int _type , int _count)
+	public void AddGemDelCount(int _type , int _count = 1)
 	{
 		// Credits the side whose round began in StartRoundData, not a side the caller picks. Codes
 		// 0 to 3 and 9 are colour clears, and 4 to 8 go to the other clear counts; any other code

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Xml.Serialization;
-using DefFight;
+using static DefFight;
 
 
 /// <summary>

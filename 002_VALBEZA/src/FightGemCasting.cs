@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Reflection;
 using System;
-using DW;
 /// <summary>
 /// Turns a deleted gem group into effects configured per gem type and ID and per group size. Config
 /// names the effects as strings that are matched to the public methods below.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DW;
 /// <summary>
 /// Keeps no state, so Destroy has nothing to release.
 /// </summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DW;
 
 /// <summary>
 /// One board piece. Moving and Swaping advance one step per call, so the owner must call them every

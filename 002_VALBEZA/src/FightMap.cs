@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DW;
 public class FightMap {
 	List<FightMapGrid> gridList = new List<FightMapGrid>();
 

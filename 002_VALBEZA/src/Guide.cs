@@ -40,7 +40,7 @@ public class Guide
 
 		}
 
-		public void  SetParent (Transform _parent, Transform _effectParent)
+		public void  SetParent (Transform _parent, Transform _effectParent = null)
 		{
 				guideParent = _parent;
 				effectParent = _effectParent;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DefBuff;
+using static DefBuff;
 
 /// <summary>
 /// One active buff on one side; it owns its casting, round, condition and trigger helpers and the

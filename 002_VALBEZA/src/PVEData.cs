@@ -292,13 +292,13 @@ public class PVEData
 				}
 				else
 				{
-					List<string> strList = Main.monoTool.CutString(bdata.configData, '-');
-					if(strList.Count >= 8)
+					List<string> configList = Main.monoTool.CutString(bdata.configData, '-');
+					if(configList.Count >= 8)
 					{
 						int skillIndex = 0;
 						for(int i = 0;i < 4;i++)
 						{
-							int id = int.Parse(strList[i]);
+							int id = int.Parse(configList[i]);
 							if(id != 0)
 							{
 								PVEDef.PlayerSkillData skillData = new PVEDef.PlayerSkillData();
@@ -312,7 +312,7 @@ public class PVEData
 						}
 						for(int i = 4;i < 8;i++)
 						{
-							int id = int.Parse(strList[i]);
+							int id = int.Parse(configList[i]);
 							if(id != 0)
 							{
 								PVEDef.PlayerEquipData equipData = new PVEDef.PlayerEquipData();

@@ -70,6 +70,7 @@ public class PVEDef
         START_INFO,
         START_PLOT,
         START_ROUND_PLOT,
+        RUNNING = NULL, // the idle state in which the player acts (PVEController: NULL accepts a swap)
     }
 
     public enum AgainReason

@@ -1,4 +1,3 @@
-using DWFramework;
 using System.Collections.Generic;
 using UnityEngine;
 

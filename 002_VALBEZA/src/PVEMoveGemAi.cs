@@ -423,7 +423,7 @@ public class PVEMoveGemAi
         if (mt.isClearFour)
         {
             AIFactorInfo ai = Main.data.readyFight.GetAI();
-            mt.score += ai.eliPoints;
+            mt.score += (float)ai.eliPoints;
         }
         // Life change is added for the NPC and subtracted for the player. Healing the NPC or
         // hurting the player therefore raises the score.

@@ -1,7 +1,6 @@
-using DefSkill;
+using static DefSkill;
 using System.Collections.Generic;
 using System.Reflection;
-using DWBattleField;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DefSkill;
+using static DefSkill;
 
 /// <summary>
 /// Holds the player's two-gem selection between input events, asks the controller to swap once both

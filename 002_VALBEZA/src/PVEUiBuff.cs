@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DefBuff;
+using static DefBuff;
 
 public class PVEUiBuff : MonoBehaviour {
 	

@@ -1,5 +1,5 @@
 using UnityEngine;
-using DefGoods;
+using static DefGoods;
 
 public class PVEUiPlayerMagic : MonoBehaviour {
 	

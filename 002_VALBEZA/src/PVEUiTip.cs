@@ -1,6 +1,5 @@
 using UnityEngine;
 using VALBEZA;
-using DWProto;
 
 public class PVEUiTip
 {

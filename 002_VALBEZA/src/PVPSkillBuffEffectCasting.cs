@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Reflection;
-using DefEffect;
+using static DefEffect;
 
 /// <summary>
 /// Plays the visual effects for skills and buffs. Each effect is parented under "EffectLayer" and,

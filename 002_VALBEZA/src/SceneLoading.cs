@@ -7,7 +7,6 @@ using UnityEngine;
 
 using VALBEZA;
 
-using Flash;
 
 public class SceneLoading : SceneBase
 {
@@ -255,7 +254,7 @@ public class SceneLoading : SceneBase
 
 		// The version is saved only for the two Chinese languages; others will download again next
 		// time.
-		if (MonoTool.languageType == MonoTool.langType.CHINESE_SIMPLIFIED)
+		if (MonoTool.languageType == MonoTool.langType.CHINESE)
 		{
 			PlayerPrefs.SetInt("NOTICE_CHINESE_VER", version);
 		}

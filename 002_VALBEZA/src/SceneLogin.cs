@@ -1,4 +1,3 @@
-using DarkTonic.MasterAudio;
 using System.Collections;
 using System.Collections.Generic;
 using Boomlagoon.JSON;
@@ -92,7 +91,7 @@ public class SceneLogin : SceneBase
 				
 				break;
 			case "btn_wxlogin":
-				if (MonoTool.languageType == DefTable.LanguageType.CHINESE)
+				if (MonoTool.languageType == MonoTool.langType.CHINESE)
 				{
 					_wxLogin (obj);
 				}

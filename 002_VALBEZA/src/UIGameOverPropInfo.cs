@@ -1,7 +1,7 @@
 using UnityEngine;
-using DefEquip;
-using DefSkill;
-using DefGoods;
+using static DefEquip;
+using static DefSkill;
+using static DefGoods;
 
 public class UIGameOverPropInfo : MonoBehaviour {
 

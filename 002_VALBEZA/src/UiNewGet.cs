@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DefEquip;
-using DefSkill;
+using static DefEquip;
+using static DefSkill;
 //新获得或升级的物体表现
 public class UiNewGet : MonoBehaviour 
 {

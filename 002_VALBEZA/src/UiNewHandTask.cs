@@ -88,13 +88,13 @@ public class UiNewHandTask : BaseUiPanel {
                 objChild.transform.localPosition = new Vector3(70 * i - 210, 150, 0);
 
                 SignDayInfo info = new SignDayInfo();
-                info.LabSignDay = objChild.GetGameObjectByName("LabDayInfo").GetComponent<UILabel>();
-                info.SprFrame = objChild.GetGameObjectByName("SprFrame").GetComponent<UISprite>();
-                info.SprIcon = objChild.GetGameObjectByName("SprIcon").GetComponent<UISprite>();
-                info.SprIsSign = objChild.GetGameObjectByName("SprIsSign").GetComponent<UISprite>();
-                info.SprFlag = objChild.GetGameObjectByName("SprFlag").GetComponent<UISprite>();
-                info.SprIsSoul = objChild.GetGameObjectByName("SprIsSoul").GetComponent<UISprite>();
-                info.ObjScale = objChild.GetGameObjectByName("ObjScale");
+                info.LabSignDay = MonoTool.GetGameObjectByName(objChild, "LabDayInfo").GetComponent<UILabel>();
+                info.SprFrame = MonoTool.GetGameObjectByName(objChild, "SprFrame").GetComponent<UISprite>();
+                info.SprIcon = MonoTool.GetGameObjectByName(objChild, "SprIcon").GetComponent<UISprite>();
+                info.SprIsSign = MonoTool.GetGameObjectByName(objChild, "SprIsSign").GetComponent<UISprite>();
+                info.SprFlag = MonoTool.GetGameObjectByName(objChild, "SprFlag").GetComponent<UISprite>();
+                info.SprIsSoul = MonoTool.GetGameObjectByName(objChild, "SprIsSoul").GetComponent<UISprite>();
+                info.ObjScale = MonoTool.GetGameObjectByName(objChild, "ObjScale");
 
                 signDayInfoList.Add(info);
             }

@@ -527,7 +527,7 @@ public class UiPagePve : UiPageBase
             if (data.TriType == 1)
             {
                 // 检查战斗id是否已经完成
-                DataBattle battleData = Main.data.chapter.GetBattleData(data.TriCondition);
+                DefChapter.BattleData battleData = Main.data.chapter.GetBattleData(data.TriCondition);
                 if (battleData.isFinish)
                 {
                     _showNexTaskInfo(data.TaskId);

@@ -24,7 +24,7 @@ public class UiResetSpriteContent : MonoBehaviour {
 			string path = string.Empty;
 			UISprite nameSprite = gameObject.GetComponent<UISprite>();
 			// Every language except SimpleChinese gets the LoadingFanti atlas.
-			if( MonoTool.languageType == MonoTool.LanguageType.SimpleChinese )
+			if( MonoTool.languageType == MonoTool.langType.CHINESE )
 			{
 				path = "Atlas/FontStyle/LoadingJianti";
 			}else

@@ -56,9 +56,9 @@ public class UiShare : MonoBehaviour {
         ConfigLanguage lang = Main.config.language;
         // Simplified Chinese shows the WeChat share sprites; every other language shows the
         // Facebook ones.
-        SprShareFriend.spriteName = MonoTool.languageType == MonoTool.langType.CHINESE_SIMPLIFIED ? "weixingfenxiang" : "facehaoyou";
+        SprShareFriend.spriteName = MonoTool.languageType == MonoTool.langType.CHINESE ? "weixingfenxiang" : "facehaoyou";
         SprShareFriend.MakePixelPerfect();
-        SprShareCircle.spriteName = MonoTool.languageType == MonoTool.langType.CHINESE_SIMPLIFIED ? "pengyouquan" : "facebook";
+        SprShareCircle.spriteName = MonoTool.languageType == MonoTool.langType.CHINESE ? "pengyouquan" : "facebook";
         SprShareCircle.MakePixelPerfect();
     }
     void _objClick(GameObject obj) {

@@ -41,7 +41,7 @@ public class UiTopBar : BaseUiPanel
 		SetBaseInfo ();
 	}
 
-	public GameObject GetSegment( bool isSkillSegment , int index)
+	public GameObject GetSegment( bool isSkillSegment , int index = 0)
 	{
 		return isSkillSegment ? skillSegment[index] : equipSegment[index];
 	}
@@ -163,7 +163,7 @@ public class UiTopBar : BaseUiPanel
 		}
 	}
 	
-	public void UpdateBaseInfo(UiGoLocation.GoType typeInfo,int index)
+	public void UpdateBaseInfo(UiGoLocation.GoType typeInfo,int index = 0)
 	{
 		switch (typeInfo)
 		{

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Boomlagoon.JSON;
-using DWProto;
 
 public class UiVipInfo : BaseUiPanel {
 	public int chargeItemId;

@@ -1,0 +1,291 @@
+// The game-server stand-in's handlers for the start-up requests the loading scene sends after entering the game.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VALBEZA;
+
+namespace GameServer
+{
+	public static partial class Handlers
+	{
+		static long Now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+		static long EndOfDay() { return new DateTimeOffset(DateTime.UtcNow.Date.AddDays(1)).ToUnixTimeSeconds(); }
+
+		// CS_MySkills (366) → SC_MySkills (367): skillId, skillLevel of each owned skill.
+		static void MySkills(Session s, OutStream r)
+		{
+			List<Skill> list = s.Account.Skills;
+			s.Send(367, b => { b.WriteShort((short)list.Count); foreach (Skill k in list) { b.WriteInt(k.Id); b.WriteInt(k.Level); } });
+		}
+
+		static readonly short[] slotUnlockLevel = { 0, 0, 5, 10 };
+
+		// CS_RoleDetail (287) → SC_RoleDetail (288): formation pages, skill slots, properties, power, silver, gold, sign detail.
+		static void RoleDetail(Session s, OutStream r)
+		{
+			Account a = s.Account;
+			s.Send(288, b =>
+			{
+				b.WriteSByte(0);
+				b.WriteSByte(1);
+				foreach (string[] set in a.EquipSets)
+				{
+					b.WriteSByte(1);
+					foreach (string pId in set)
+					{
+						Equip e = a.Equips.Find(x => x.PId == pId);
+						b.WriteSByte((sbyte)(e == null ? 0 : 1));
+						if (e != null) { b.WriteInt(e.ItemId); b.WriteString(e.PId); b.WriteInt(e.Level); }
+					}
+					b.WriteInt(0);
+				}
+				b.WriteSByte(a.CurrentSet);
+				b.WriteInts(a.Icons);
+				b.WriteSByte(1);
+				foreach (int[] set in a.SkillSets)
+				{
+					b.WriteShort((short)set.Length);
+					for (int i = 0; i < set.Length; i++)
+					{
+						b.WriteSByte((sbyte)i);
+						b.WriteBool(a.Role.Level < slotUnlockLevel[i]);
+						b.WriteShort(slotUnlockLevel[i]);
+						Skill k = a.Skills.Find(x => x.Id == set[i]);
+						b.WriteSByte((sbyte)(k == null ? 0 : 1));
+						if (k != null) { b.WriteInt(k.Id); b.WriteInt(k.Level); }
+					}
+				}
+				b.WriteSByte(a.CurrentSet);
+				b.WriteSByte(1);
+				b.WriteDouble(a.PowerRecover); b.WriteDouble(a.Atk); b.WriteDouble(a.Hp);
+				b.WriteDouble(a.DoubleAtk); b.WriteDouble(a.Morale); b.WriteDouble(a.Sta); b.WriteInt(a.Fight());
+				b.WriteSByte(1);
+				b.WriteShort(a.Power); b.WriteShort(a.PowerMax);
+				b.WriteLong(a.Silver); b.WriteLong(a.Gold);
+				b.WriteSByte(1);
+				int today = ((int)DateTime.UtcNow.DayOfWeek + 6) % 7;
+				b.WriteShort((short)7);
+				for (int i = 0; i < 7; i++) b.WriteSByte((sbyte)(i == today && a.SignedToday ? 1 : 0));
+				b.WriteSByte((sbyte)a.SignDays); b.WriteSByte(0); b.WriteShort((short)0);
+			});
+		}
+
+		// CS_VipInfo (424) → SC_VipInfo (425): the eighteen VipInfo ints. Remaining time goes in seconds.
+		static void VipInfo(Session s, OutStream r)
+		{
+			Account a = s.Account;
+			bool vip = a.VipDays > 0;
+			int[] v = { a.VipDays * 86400, 0, 0, a.VipLevel, a.TotalCharge, 100, 0, 300, 3, 270,
+				vip ? 10 : 0, vip ? 20 : 0, vip ? 1 : 0, vip ? 86400 : 0, vip ? 1 : 0, vip ? 86400 : 0, vip ? 1 : 0, vip ? 1 : 0 };
+			s.Send(425, b => { b.WriteSByte(1); foreach (int x in v) b.WriteInt(x); });
+		}
+
+		// CS_RollLotteryInfo (418) → SC_RollLotteryInfo (419): free-draw times (0 = ready), the six gold prices, box counts.
+		static void LotteryInfo(Session s, OutStream r)
+		{
+			Account a = s.Account;
+			s.Send(419, b =>
+			{
+				b.WriteSByte(1);
+				b.WriteInt(a.Role.Id);
+				b.WriteLong(0); b.WriteLong(0); b.WriteLong(0);
+				foreach (int price in new[] { 100, 900, 200, 1800, 300, 2700 }) b.WriteInt(price);
+				b.WriteInt(5);
+				b.WriteSByte(0); b.WriteSByte(10); b.WriteSByte(10);
+			});
+		}
+
+		/// <summary>A page of a list: the request's page and page size, or everything for a size of 0 or less.</summary>
+		static List<T> Page<T>(List<T> all, int page, int size, out int totalPage)
+		{
+			if (size <= 0) size = Math.Max(all.Count, 1);
+			totalPage = (all.Count + size - 1) / size;
+			return all.Skip(page * size).Take(size).ToList();
+		}
+
+		// CS_EquipBag (350): sheet, page, pageSize, version → SC_EquipBag (351).
+		static void EquipBag(Session s, OutStream r)
+		{
+			Account a = s.Account;
+			sbyte sheet = r.ReadSByte(), page = r.ReadSByte(), size = r.ReadSByte();
+			int totalPage;
+			List<Equip> list = Page(a.Equips, page, size, out totalPage);
+			s.Send(351, b =>
+			{
+				b.WriteSByte(sheet); b.WriteSByte(page); b.WriteSByte(size); b.WriteSByte((sbyte)totalPage);
+				b.WriteShort((short)a.Equips.Count); b.WriteInt(a.BagVersion);
+				b.WriteShort((short)list.Count);
+				foreach (Equip e in list) { b.WriteInt(e.BagIndex); b.WriteString(e.PId); b.WriteInt(e.ItemId); b.WriteInt(e.Level); b.WriteSByte(0); }
+			});
+		}
+
+		// CS_Bag (323): sheet, page, pageSize, version → SC_Bag (324).
+		static void Bag(Session s, OutStream r)
+		{
+			Account a = s.Account;
+			sbyte sheet = r.ReadSByte(), page = r.ReadSByte(), size = r.ReadSByte();
+			int totalPage;
+			List<Goods> list = Page(a.Bag, page, size, out totalPage);
+			s.Send(324, b =>
+			{
+				b.WriteSByte(sheet); b.WriteSByte(page); b.WriteSByte(size); b.WriteSByte((sbyte)totalPage);
+				b.WriteShort((short)a.Bag.Count); b.WriteInt(a.BagVersion);
+				b.WriteShort((short)list.Count);
+				foreach (Goods g in list) { b.WriteInt(g.BagIndex); b.WriteInt(g.ItemId); b.WriteInt(g.Count); b.WriteInt(0); }
+			});
+		}
+
+		// CS_PVPInfo (438): playerId → SC_PVPInfo (439): playerId, the PvP record and an (empty) fight history.
+		static void PvpInfo(Session s, OutStream r)
+		{
+			Account a = s.Account;
+			int playerId = r.ReadInt();
+			s.Send(439, b =>
+			{
+				b.WriteInt(playerId);
+				b.WriteSByte(1);
+				b.WriteInt(a.PvpPoint); b.WriteInt(a.PvpTotal); b.WriteInt(a.PvpWin); b.WriteInt(0); b.WriteInt(0);
+				b.WriteSByte(1);
+				b.WriteShort((short)0);
+			});
+		}
+
+		// CS_ListStageByChapter (317): chapaterId → SC_ListStageByChapter (318): result, chapterId, its stages.
+		static void StagesByChapter(Session s, OutStream r)
+		{
+			int chapter = r.ReadInt();
+			List<Stage> list = s.Account.Stages.FindAll(x => x.Chapter == chapter);
+			s.Send(318, b =>
+			{
+				b.WriteSByte(0); b.WriteInt(chapter); b.WriteShort((short)list.Count);
+				foreach (Stage t in list) { b.WriteInt(t.Id); b.WriteString(t.Name); b.WriteBool(t.Finished); b.WriteBool(t.Open); b.WriteSByte(t.RemainTimes); b.WriteSByte(t.Star); }
+			});
+		}
+
+		// CS_RewardList (402): chapterID → SC_RewardList (403): the chapter's star rewards.
+		static void StarRewardList(Session s, OutStream r)
+		{
+			int chapter = r.ReadInt();
+			List<StarReward> list = s.Account.StarRewards.FindAll(x => x.Chapter == chapter);
+			s.Send(403, b =>
+			{
+				b.WriteShort((short)list.Count);
+				foreach (StarReward w in list) { b.WriteInt(w.Index); b.WriteInt(w.StarCount); b.WriteSByte(w.Taken); b.WriteInt(w.Reward); b.WriteInt(w.RewardCount); }
+			});
+		}
+
+		// CS_BillBoard (486): type (language) → SC_BillBoard (487): result, type, version, notices (none).
+		static void BillBoard(Session s, OutStream r)
+		{
+			int type = r.ReadInt();
+			s.Send(487, b => { b.WriteSByte(0); b.WriteInt(type); b.WriteInt(1); b.WriteShort((short)0); });
+		}
+
+		// CS_ChargeReward (488): type, rewardKey → SC_ChargeReward (489). Type 0 asks the state; there are no
+		// reward tiers, so taking one (type 1) is refused.
+		static void ChargeReward(Session s, OutStream r)
+		{
+			Account a = s.Account;
+			int type = r.ReadInt();
+			s.Send(489, b =>
+			{
+				b.WriteInt(type); b.WriteSByte((sbyte)(type == 0 ? 0 : -1)); b.WriteInt(a.TotalCharge);
+				b.WriteShort((short)0); b.WriteShort((short)0); b.WriteShort((short)0);
+			});
+		}
+
+		// CS_ChargeRewardTimeLimit (490): type, rewardKey → SC_ChargeRewardTimeLimit (491): no time-limited event runs.
+		static void ChargeRewardTimeLimit(Session s, OutStream r)
+		{
+			int type = r.ReadInt();
+			s.Send(491, b =>
+			{
+				b.WriteInt(type); b.WriteSByte((sbyte)(type == 0 ? 0 : -1)); b.WriteLong(0); b.WriteLong(0); b.WriteInt(0);
+				b.WriteShort((short)0); b.WriteShort((short)0); b.WriteShort((short)0);
+			});
+		}
+
+		// CS_Sign (496): type (0 ask, 1 sign) → SC_Sign (497): type, result, signType (1 signed today), month, days, reward (none).
+		static void Sign(Session s, OutStream r)
+		{
+			Account a = s.Account;
+			sbyte type = r.ReadSByte();
+			sbyte result = (sbyte)(type == 1 && a.SignedToday ? -1 : 0);
+			if (type == 1 && !a.SignedToday) { a.SignedToday = true; a.SignDays++; }
+			s.Send(497, b =>
+			{
+				b.WriteSByte(type); b.WriteSByte(result); b.WriteInt(a.SignedToday ? 1 : 0);
+				b.WriteInt(DateTime.UtcNow.Month); b.WriteInt(a.SignDays); b.WriteSByte(0);
+			});
+		}
+
+		// CS_VIPGold (494): type → SC_VIPGold (495): type, result (-2 taken today, -1 not VIP), item (none).
+		static void VipGold(Session s, OutStream r)
+		{
+			Account a = s.Account;
+			sbyte type = r.ReadSByte();
+			s.Send(495, b => { b.WriteSByte(type); b.WriteSByte((sbyte)(a.VipGoldTaken ? -2 : a.VipDays <= 0 ? -1 : 0)); b.WriteSByte(0); });
+		}
+
+		// CS_MailList (278): page, pageSize → SC_MailList (279): page, pageSize, totalPage, totalMail, mails, unread count.
+		static void MailList(Session s, OutStream r)
+		{
+			Account a = s.Account;
+			sbyte page = r.ReadSByte(), size = r.ReadSByte();
+			int totalPage;
+			List<Mail> list = Page(a.Mails, page, size, out totalPage);
+			s.Send(279, b =>
+			{
+				b.WriteSByte(page); b.WriteSByte(size); b.WriteSByte((sbyte)totalPage); b.WriteShort((short)a.Mails.Count);
+				b.WriteShort((short)list.Count);
+				foreach (Mail m in list)
+				{
+					b.WriteInt(m.Id); b.WriteSByte(m.Type); b.WriteInt(0); b.WriteString(m.From); b.WriteString(m.Title);
+					b.WriteLong(m.Time); b.WriteSByte(m.Status);
+					b.WriteShort((short)m.Items.Count);
+					foreach (MailItem i in m.Items) b.WriteItem(i.ItemId, i.Count, i.ItemType, 0, 0);
+				}
+				b.WriteShort((short)a.Mails.Count(x => x.Status == 0));
+			});
+		}
+
+		// CS_GetBuyGoldRewardList (500): type → SC_GetBuyGoldRewardList (501): result, card groups (none).
+		static void CardGroup(Session s, OutStream r)
+		{
+			s.Send(501, b => { b.WriteSByte(0); b.WriteShort((short)0); });
+		}
+
+		// CS_BlackMarketlist (504): type → SC_BlackMarketlist (505): type, result, refresh price, next refresh time, items.
+		static void BlackMarketList(Session s, OutStream r)
+		{
+			Account a = s.Account;
+			int type = r.ReadInt();
+			long nextHour = (Now() / 3600 + 1) * 3600;
+			s.Send(505, b =>
+			{
+				b.WriteSByte((sbyte)type); b.WriteSByte(0); b.WriteInt(50); b.WriteLong(nextHour);
+				b.WriteShort((short)a.Market.Count);
+				foreach (MarketItem m in a.Market) { b.WriteSByte(m.Type); b.WriteInt(m.Index); b.WriteInt(m.ItemId); b.WriteInt(m.ItemNum); b.WriteInt(m.NeedItemId); b.WriteInt(m.NeedItemNum); }
+			});
+		}
+
+		// CS_RewardMissionList (510): type → SC_RewardMissionList (511): type, result, refresh time, counts, missions and rewards (none).
+		static void RewardMissionList(Session s, OutStream r)
+		{
+			int type = r.ReadInt();
+			s.Send(511, b =>
+			{
+				b.WriteSByte((sbyte)type); b.WriteSByte(0); b.WriteLong(EndOfDay()); b.WriteInt(0); b.WriteInt(0);
+				b.WriteShort((short)0); b.WriteShort((short)0);
+			});
+		}
+
+		// CS_FreshPersonMissionList (514): type → SC_FreshPersonMissionList (515): the newcomer missions; with none
+		// left, result -1 tells the client the set is finished.
+		static void NewHandMissionList(Session s, OutStream r)
+		{
+			int type = r.ReadInt();
+			s.Send(515, b => { b.WriteSByte((sbyte)type); b.WriteSByte(-1); b.WriteShort((short)0); });
+		}
+	}
+}
