@@ -47,7 +47,7 @@ namespace GameServer
 	public class MarketItem { public sbyte Type; public int Index, ItemId, ItemNum, NeedItemId, NeedItemNum; }
 
 	/// <summary>An account and everything its player owns. The role itself is made by CS_CreateRole.</summary>
-	public class Account
+	public partial class Account
 	{
 		public int Id;
 		public string Name, Password;

@@ -34,10 +34,13 @@ public static class Player
 
 	static GameObject Find(string name)
 	{
-		GameObject go = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == name);
+		GameObject go = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => Path(g).EndsWith("/" + name));
 		if (go == null) Console.WriteLine("no active object " + name);
 		return go;
 	}
+
+	/// <summary>An object's path from its root; a NAME of the typed input matches the end of it ("parent/child" or "child").</summary>
+	static string Path(GameObject go) { return (go.transform.parent == null ? "" : Path(go.transform.parent.gameObject)) + "/" + go.name; }
 
 	/// <summary>Raises the click as NGUI's UICamera does: OnClick on the object's components, UIEventListener among them.</summary>
 	static void Click(string[] words)
