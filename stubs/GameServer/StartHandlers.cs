@@ -205,20 +205,6 @@ namespace GameServer
 			});
 		}
 
-		// CS_Sign (496): type (0 ask, 1 sign) → SC_Sign (497): type, result, signType (1 signed today), month, days, reward (none).
-		static void Sign(Session s, OutStream r)
-		{
-			Account a = s.Account;
-			sbyte type = r.ReadSByte();
-			sbyte result = (sbyte)(type == 1 && a.SignedToday ? -1 : 0);
-			if (type == 1 && !a.SignedToday) { a.SignedToday = true; a.SignDays++; }
-			s.Send(497, b =>
-			{
-				b.WriteSByte(type); b.WriteSByte(result); b.WriteInt(a.SignedToday ? 1 : 0);
-				b.WriteInt(DateTime.UtcNow.Month); b.WriteInt(a.SignDays); b.WriteSByte(0);
-			});
-		}
-
 		// CS_VIPGold (494): type → SC_VIPGold (495): type, result (-2 taken today, -1 not VIP), item (none).
 		static void VipGold(Session s, OutStream r)
 		{
@@ -267,25 +253,6 @@ namespace GameServer
 				b.WriteShort((short)a.Market.Count);
 				foreach (MarketItem m in a.Market) { b.WriteSByte(m.Type); b.WriteInt(m.Index); b.WriteInt(m.ItemId); b.WriteInt(m.ItemNum); b.WriteInt(m.NeedItemId); b.WriteInt(m.NeedItemNum); }
 			});
-		}
-
-		// CS_RewardMissionList (510): type → SC_RewardMissionList (511): type, result, refresh time, counts, missions and rewards (none).
-		static void RewardMissionList(Session s, OutStream r)
-		{
-			int type = r.ReadInt();
-			s.Send(511, b =>
-			{
-				b.WriteSByte((sbyte)type); b.WriteSByte(0); b.WriteLong(EndOfDay()); b.WriteInt(0); b.WriteInt(0);
-				b.WriteShort((short)0); b.WriteShort((short)0);
-			});
-		}
-
-		// CS_FreshPersonMissionList (514): type → SC_FreshPersonMissionList (515): the newcomer missions; with none
-		// left, result -1 tells the client the set is finished.
-		static void NewHandMissionList(Session s, OutStream r)
-		{
-			int type = r.ReadInt();
-			s.Send(515, b => { b.WriteSByte((sbyte)type); b.WriteSByte(-1); b.WriteShort((short)0); });
 		}
 	}
 }

@@ -45,9 +45,25 @@ public static class Player
 	/// <summary>Raises the click as NGUI's UICamera does: OnClick on the object's components, UIEventListener among them.</summary>
 	static void Click(string[] words)
 	{
-		GameObject go = Find(string.Join(" ", words.Skip(1)));
+		string name = string.Join(" ", words.Skip(1));
+		GameObject go = PanelButton(name) ?? Find(name);
 		if (go != null) UICamera.Notify(go, "OnClick", null);
 		Engine.Frame();
+	}
+
+	/// <summary>
+	/// "PANEL/BUTTON" where PANEL is a placeholder panel whose objClick is the lone placeholder: the button is one its
+	/// missing art would hold in objClick, so it is its child (made as a placeholder's FindChild makes it) wired to the panel's click.
+	/// </summary>
+	static GameObject PanelButton(string name)
+	{
+		int cut = name.LastIndexOf('/');
+		GameObject panel = cut > 0 ? UnityEngine.Object.FindObjectsOfType<BaseUiPanel>().Select(p => p.gameObject).FirstOrDefault(g => Path(g).EndsWith("/" + name.Substring(0, cut))) : null;
+		BaseUiPanel ui = panel == null ? null : panel.GetComponent<BaseUiPanel>();
+		if (ui == null || ui.objClick.Length != 1 || ui.objClick[0].name != "objClick") return null;
+		Transform button = panel.transform.FindChild(name.Substring(cut + 1));
+		if (button != null) UIEventListener.Get(button.gameObject).onClick = ui.ClickEvent;
+		return button == null ? null : button.gameObject;
 	}
 
 	static void Type(string[] words)
