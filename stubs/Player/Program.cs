@@ -26,17 +26,67 @@ public static class Player
 				case "show": Show(); break;
 				case "click": Click(words); break;
 				case "type": Type(words); break;
+				case "swap": case "skill": if (!PvpInput(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries))) Console.WriteLine("no PvP board"); break;
 				default: Console.WriteLine("unknown command " + words[0]); break;
 			}
 		}
 		Environment.Exit(0);
 	}
 
-	static GameObject Find(string name)
+	static GameObject Find(string name, bool quiet = false)
 	{
 		GameObject go = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => Path(g).EndsWith("/" + name));
-		if (go == null) Console.WriteLine("no active object " + name);
+		if (go == null && !quiet) Console.WriteLine("no active object " + name);
 		return go;
+	}
+
+	/// <summary>
+	/// "PANEL/BUTTON" where BUTTON is art that is not here: a panel wires its buttons (an array, standing as one placeholder
+	/// child) to one click handler, so the click goes to that handler with BUTTON's placeholder, made as FindChild makes a
+	/// missing child of a placeholder.
+	/// </summary>
+	static bool ClickPanelButton(string name)
+	{
+		int cut = name.LastIndexOf('/');
+		GameObject panel = cut > 0 ? Find(name.Substring(0, cut), true) : null;
+		UIEventListener wired = null;
+		for (int i = 0; panel != null && i < panel.transform.childCount && wired == null; i++)
+		{
+			UIEventListener l = panel.transform.GetChild(i).GetComponent<UIEventListener>();
+			if (l != null && l.onClick != null) wired = l;
+		}
+		Transform button = wired == null ? null : panel.transform.FindChild(name.Substring(cut + 1));
+		if (button == null) return false;
+		wired.onClick(button.gameObject);
+		return true;
+	}
+
+	/// <summary>
+	/// The PvP board as a user plays it: `swap COL ROW COL ROW` presses the two gems; `skill N [COL ROW]` clicks the
+	/// N-th skill button of the own skill bar, then the tip's cast button, then (a skill that waits for a gem) presses that gem.
+	/// </summary>
+	static bool PvpInput(string[] words)
+	{
+		SceneFight fight = global::Main.scene == null ? null : global::Main.scene.fight;
+		if (fight == null) return false;
+		int[] n = words.Skip(1).Select(int.Parse).ToArray();
+		if (words[0] == "swap") { PressGem(fight, n[0], n[1]); PressGem(fight, n[2], n[3]); return true; }
+		Transform btn = fight.ui.playerMy.skillBar.transform.FindChild("SkillBtn" + (n[0] - 1));
+		UICamera.Notify(btn.gameObject, "OnClick", null);
+		Engine.Frame();
+		UICamera.Notify(fight.ui.skillTip.transform.FindChild("CastingBtn").gameObject, "OnClick", null);
+		Engine.Frame();
+		if (fight.skill.IsReadySkill() && n.Length >= 3) PressGem(fight, n[1], n[2]);
+		return true;
+	}
+
+	static void PressGem(SceneFight fight, int col, int row)
+	{
+		FightGemObj gem = fight.gem.GetGem(col, row);
+		if (gem == null) { Console.WriteLine("no gem at " + col + " " + row); return; }
+		UICamera.Notify(gem.eventListener.gameObject, "OnPress", true);
+		UICamera.Notify(gem.eventListener.gameObject, "OnPress", false);
+		Engine.Frame();
 	}
 
 	/// <summary>An object's path from its root; a NAME of the typed input matches the end of it ("parent/child" or "child").</summary>
@@ -45,8 +95,10 @@ public static class Player
 	/// <summary>Raises the click as NGUI's UICamera does: OnClick on the object's components, UIEventListener among them.</summary>
 	static void Click(string[] words)
 	{
-		GameObject go = Find(string.Join(" ", words.Skip(1)));
+		string name = string.Join(" ", words.Skip(1));
+		GameObject go = Find(name, true);
 		if (go != null) UICamera.Notify(go, "OnClick", null);
+		else if (!ClickPanelButton(name)) Console.WriteLine("no active object " + name);
 		Engine.Frame();
 	}
 

@@ -1,0 +1,27 @@
+using Xunit;
+
+/// <summary>J36-J39: PvP from the lobby's PvP page, against the game-server stand-in.</summary>
+public class PvpTests
+{
+	/// <summary>The first PvP asks for the free rename and the skill-carry reminder, then joins the queue.</summary>
+	static readonly string[] join = { "wait 5", "click pagePvp/btn_pvp", "wait 1", "type uirename(Clone)/InputName Hero",
+		"click uirename(Clone)/BtnConfirm", "wait 1", "click skillcarrytip(Clone)/BtnEnter" };
+
+	[Fact]
+	public void MatchmakingAloneGetsTheStandInOpponentAndOpensTheFight()
+	{
+		using var game = new Harness();
+		string output = game.Play(join[0], join[1], join[2], join[3], join[4], join[5], join[6], "wait 30", "show");
+		Assert.Contains("scene SceneFight", output);
+	}
+
+	[Fact]
+	public void CancelledMatchmakingStaysInTheLobby()
+	{
+		using var game = new Harness();
+		game.env["GAME_LOG"] = "1";
+		string output = game.Play(join[0], join[1], join[2], join[3], join[4], join[5], join[6], "click pagePvp/btn_pvp_quit", "wait 30", "show");
+		Assert.Contains("quit ok", output);
+		Assert.Contains("scene SceneUi", output);
+	}
+}
