@@ -43,6 +43,31 @@ public sealed class Harness : IDisposable
 		return output + errors.Result;
 	}
 
+	/// <summary>
+	/// Runs Players side by side, each logged in through the SDK stand-in as its own uid (GAME_SDK_UID) with its own data
+	/// folder, and returns what each printed; a Player sees the others' pushes while they run.
+	/// </summary>
+	public string[] PlayTogether(params (string uid, string[] lines)[] players)
+	{
+		var runs = new System.Threading.Tasks.Task<string>[players.Length];
+		for (int i = 0; i < players.Length; i++)
+		{
+			var (uid, lines) = players[i];
+			var e = new Dictionary<string, string>(env) { ["GAME_SDK_UID"] = uid, ["GAME_PERSISTENT_DATA_PATH"] = Path.Combine(dataPath, uid) };
+			runs[i] = System.Threading.Tasks.Task.Run(() =>
+			{
+				using Process player = Process.Start(Start("Player.dll", e));
+				var errors = player.StandardError.ReadToEndAsync();
+				player.StandardInput.Write(string.Join("\n", lines) + "\nquit\n");
+				player.StandardInput.Close();
+				string output = player.StandardOutput.ReadToEnd();
+				if (!player.WaitForExit(120000)) player.Kill(true);
+				return output + errors.Result;
+			});
+		}
+		return Array.ConvertAll(runs, r => r.Result);
+	}
+
 	public void Dispose()
 	{
 		server.Kill(true);

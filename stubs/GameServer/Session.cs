@@ -44,7 +44,7 @@ namespace GameServer
 				}
 			}
 			catch (Exception e) { Console.Error.WriteLine("tcp: " + e.Message); }
-			finally { client.Close(); }
+			finally { client.Close(); if (Account != null) lock (World) Handlers.Presence(this, false); }
 		}
 
 		bool Read(byte[] b, int at, int count)
@@ -75,6 +75,7 @@ namespace GameServer
 		{
 			Account = a;
 			if (a != null && Id != null) World.Sessions[Id] = a.Name;
+			if (a != null) Handlers.Presence(this, true);
 		}
 	}
 

@@ -24,6 +24,7 @@ namespace GameServer
 			return a;
 		}
 
+		public IEnumerable<Account> Accounts { get { return accounts.Values; } }
 		public Account FindOrCreate(string name) { return Find(name) ?? Create(name, ""); }
 		public int NewRoleId() { return nextRoleId++; }
 		public string NewSessionId() { return "S" + nextSession++ + "_" + Environment.TickCount; }

@@ -169,7 +169,8 @@ namespace UnityEngine
 		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+		/// <summary>On a placeholder with no such component below, the missing component is added to it, as GetComponent does.</summary>
+		public T GetComponentInChildren<T>(bool includeInactive) { T c = GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); return c == null && gameObject.placeholder ? GetComponent<T>() : c; }
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
@@ -269,7 +270,8 @@ namespace UnityEngine
 		static float Div(float a, float b) { return b == 0f ? a : a / b; }
 		public Transform root { get { Transform t = this; while (t.parentValue != null) t = t.parentValue; return t; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
+		/// <summary>On a placeholder, a child past the last is made as an empty placeholder (named after its parent and index), as FindChild makes a missing one.</summary>
+		public Transform GetChild(int index) { while (gameObject.placeholder && index >= children.Count) Engine.Placeholder(name + children.Count, this); return children[index]; }
 		public int GetSiblingIndex() { return parentValue == null ? 0 : parentValue.children.IndexOf(this); }
 		public void SetSiblingIndex(int index) { if (parentValue != null) { parentValue.children.Remove(this); parentValue.children.Insert(Math.Min(index, parentValue.children.Count), this); } }
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
