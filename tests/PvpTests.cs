@@ -18,7 +18,8 @@ public class PvpTests
 	[Fact]
 	public void CancelledMatchmakingStaysInTheLobby()
 	{
-		using var game = new Harness();
+		// No stand-in opponent comes while the test cancels.
+		using var game = new Harness(new System.Collections.Generic.Dictionary<string, string> { ["GAME_PVP_WAIT_MS"] = "600000" });
 		game.env["GAME_LOG"] = "1";
 		string output = game.Play(join[0], join[1], join[2], join[3], join[4], join[5], join[6], "click pagePvp/btn_pvp_quit", "wait 30", "show");
 		Assert.Contains("quit ok", output);

@@ -42,10 +42,9 @@ public static class Player
 
 	/// <summary>
 	/// "PANEL/BUTTON" where BUTTON is art that is not here: a panel wires its buttons (an array, standing as one placeholder
-	/// child) to one click handler, so the click goes to that handler with BUTTON's placeholder, made as FindChild makes a
-	/// missing child of a placeholder.
+	/// child) to one click handler, so BUTTON is made as FindChild makes a missing child of a placeholder and wired to that handler.
 	/// </summary>
-	static bool ClickPanelButton(string name)
+	static GameObject PanelButton(string name)
 	{
 		int cut = name.LastIndexOf('/');
 		GameObject panel = cut > 0 ? Find(name.Substring(0, cut), true) : null;
@@ -56,9 +55,8 @@ public static class Player
 			if (l != null && l.onClick != null) wired = l;
 		}
 		Transform button = wired == null ? null : panel.transform.FindChild(name.Substring(cut + 1));
-		if (button == null) return false;
-		wired.onClick(button.gameObject);
-		return true;
+		if (button != null) UIEventListener.Get(button.gameObject).onClick = wired.onClick;
+		return button == null ? null : button.gameObject;
 	}
 
 	/// <summary>
@@ -96,9 +94,9 @@ public static class Player
 	static void Click(string[] words)
 	{
 		string name = string.Join(" ", words.Skip(1));
-		GameObject go = Find(name, true);
+		GameObject go = Find(name, true) ?? PanelButton(name);
 		if (go != null) UICamera.Notify(go, "OnClick", null);
-		else if (!ClickPanelButton(name)) Console.WriteLine("no active object " + name);
+		else Console.WriteLine("no active object " + name);
 		Engine.Frame();
 	}
 
