@@ -66,7 +66,8 @@ namespace GameServer
 		/// <summary>Three formation pages of four equipment slots (pIds) and four skill slots (skill ids, 0 empty).</summary>
 		public string[][] EquipSets = { new string[4], new string[4], new string[4] };
 		public int[][] SkillSets = { new int[4], new int[4], new int[4] };
-		public sbyte CurrentSet;
+		/// <summary>The skill set in use; GAME_SKILL_SET starts new accounts on another one.</summary>
+		public sbyte CurrentSet = sbyte.TryParse(Environment.GetEnvironmentVariable("GAME_SKILL_SET"), out sbyte set) ? set : (sbyte)0;
 		public List<Goods> Bag = new List<Goods>();
 		public List<Mail> Mails = new List<Mail>();
 		public List<Stage> Stages = new List<Stage>();
@@ -89,6 +90,10 @@ namespace GameServer
 			SkillSets[0][1] = 1002;
 			Bag.Add(new Goods { BagIndex = 0, ItemId = 3001, Count = 5 });
 			Bag.Add(new Goods { BagIndex = 1, ItemId = 3002, Count = 2 });
+			// Souls for upgrades, skill pieces for one compose, equipment pieces short of one.
+			Bag.Add(new Goods { BagIndex = 2, ItemId = 210013, Count = 30 });
+			Bag.Add(new Goods { BagIndex = 3, ItemId = 8000000, Count = 10 });
+			Bag.Add(new Goods { BagIndex = 4, ItemId = 9000000, Count = 5 });
 			Mail m = new Mail { Id = 1, Type = 0, Status = 0, From = "System", Title = "Welcome", Time = DateTimeOffset.UtcNow.ToUnixTimeSeconds() };
 			m.Items.Add(new MailItem { ItemId = 3001, Count = 10, ItemType = 1 });
 			Mails.Add(m);
