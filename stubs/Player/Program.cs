@@ -26,6 +26,8 @@ public static class Player
 				case "show": Show(); break;
 				case "click": Click(words); break;
 				case "type": Type(words); break;
+				case "rename": Rename(words); break;
+				case "tree": foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>()) if (words.Length < 2 || Path(t.gameObject).Contains(words[1])) Console.WriteLine("  " + Path(t.gameObject) + " [" + string.Join(",", t.gameObject.GetComponents<Component>().Select(c => c.GetType().Name)) + "]"); break;
 				default: Console.WriteLine("unknown command " + words[0]); break;
 			}
 		}
@@ -48,6 +50,13 @@ public static class Player
 		GameObject go = Find(string.Join(" ", words.Skip(1)));
 		if (go != null) UICamera.Notify(go, "OnClick", null);
 		Engine.Frame();
+	}
+
+	/// <summary>Names an object as the missing art names it: a placeholder array holds one element named after its field.</summary>
+	static void Rename(string[] words)
+	{
+		GameObject go = Find(words[1]);
+		if (go != null && words.Length > 2) go.name = words[2];
 	}
 
 	static void Type(string[] words)
