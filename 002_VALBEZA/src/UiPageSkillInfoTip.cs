@@ -29,7 +29,11 @@ public class UiPageSkillInfoTip : UiGoodsItemInfoTip
         this.objSkill = objSkill;
     }
 
-    public void SetInfo(DefSkill.SkillData _data, bool _isCompose = false,
+    /// <summary>
+    /// Callers showing a skill that may not be owned (list, rewards, another player's set) leave
+    /// _isCompose at its default, so the compose button shows; owned skills pass false.
+    /// </summary>
+    public void SetInfo(DefSkill.SkillData _data, bool _isCompose = true,
         bool _showCompose = true, bool showUpgrade = true)
     {
         gameObject.SetActive(true);
