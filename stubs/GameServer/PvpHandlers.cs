@@ -65,19 +65,12 @@ namespace GameServer
 		/// <summary>Skill rows by "id:level": the energies red, blue, yellow, green, purple, cd, casting.</summary>
 		public static readonly Dictionary<string, XmlElement> SkillRows = new Dictionary<string, XmlElement>();
 
-		static IEnumerable<XmlElement> Rows(string file)
-		{
-			XmlDocument doc = new XmlDocument();
-			doc.Load(Path.Combine(Program.XmlDir, file));
-			return doc.DocumentElement.ChildNodes.OfType<XmlElement>();
-		}
-
 		public static void Start()
 		{
 			if (clock != null) return;
-			foreach (XmlElement e in Rows("SetGemCastingData.xml"))
+			foreach (XmlElement e in Handlers.Rows("SetGemCastingData.xml"))
 				if (e.GetAttribute("threeFunc") != "0") GemFuncs[int.Parse(e.GetAttribute("type"))] = new[] { e.GetAttribute("threeFunc"), e.GetAttribute("foreFunc"), e.GetAttribute("fiveFunc") };
-			foreach (XmlElement e in Rows("SetSkillData.xml")) SkillRows[e.GetAttribute("ID") + ":" + e.GetAttribute("level")] = e;
+			foreach (XmlElement e in Handlers.Rows("SetSkillData.xml")) SkillRows[e.GetAttribute("ID") + ":" + e.GetAttribute("level")] = e;
 			clock = new Timer(_ => { lock (Program.World) try { Tick(); } catch (Exception e) { Console.Error.WriteLine("pvp: " + e); } }, null, 100, 100);
 		}
 

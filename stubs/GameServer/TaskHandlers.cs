@@ -23,7 +23,7 @@ namespace GameServer
 	public static partial class Handlers
 	{
 		/// <summary>The rows of a config table the client loads too.</summary>
-		static List<XmlElement> Rows(string file)
+		internal static List<XmlElement> Rows(string file)
 		{
 			XmlDocument doc = new XmlDocument();
 			doc.Load(Path.Combine(Program.XmlDir, file));

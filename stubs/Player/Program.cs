@@ -42,13 +42,14 @@ public static class Player
 
 	/// <summary>
 	/// "PANEL/BUTTON" where BUTTON is art that is not here: a panel wires its buttons (an array, standing as one placeholder
-	/// child) to one click handler, so BUTTON is made as FindChild makes a missing child of a placeholder and wired to that handler.
+	/// child) to one click handler, so BUTTON is made as FindChild makes a missing child of a placeholder and wired to that
+	/// handler: PANEL's own (PANEL being that placeholder, "panel/objClick/BtnUpgrade") or else its first wired child's.
 	/// </summary>
 	static GameObject PanelButton(string name)
 	{
 		int cut = name.LastIndexOf('/');
 		GameObject panel = cut > 0 ? Find(name.Substring(0, cut), true) : null;
-		UIEventListener wired = null;
+		UIEventListener wired = panel == null ? null : panel.GetComponents<UIEventListener>().FirstOrDefault(l => l.onClick != null);
 		for (int i = 0; panel != null && i < panel.transform.childCount && wired == null; i++)
 		{
 			UIEventListener l = panel.transform.GetChild(i).GetComponent<UIEventListener>();
