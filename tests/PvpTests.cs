@@ -4,8 +4,8 @@ using Xunit;
 public class PvpTests
 {
 	/// <summary>The first PvP asks for the free rename and the skill-carry reminder, then joins the queue.</summary>
-	static readonly string[] join = { "wait 5", "click pagePvp/btn_pvp", "wait 1", "type uirename(Clone)/InputName Hero",
-		"click uirename(Clone)/BtnConfirm", "wait 1", "click skillcarrytip(Clone)/BtnEnter" };
+	static readonly string[] join = { "wait 5", "click pagePvp/objClick/btn_pvp", "wait 1", "type uirename(Clone)/InputName Hero",
+		"click uirename(Clone)/clickListeners/BtnConfirm", "wait 1", "click skillcarrytip(Clone)/clickListeners/BtnEnter" };
 
 	[Fact]
 	public void MatchmakingAloneGetsTheStandInOpponentAndOpensTheFight()
@@ -21,7 +21,7 @@ public class PvpTests
 		// No stand-in opponent comes while the test cancels.
 		using var game = new Harness(new System.Collections.Generic.Dictionary<string, string> { ["GAME_PVP_WAIT_MS"] = "600000" });
 		game.env["GAME_LOG"] = "1";
-		string output = game.Play(join[0], join[1], join[2], join[3], join[4], join[5], join[6], "click pagePvp/btn_pvp_quit", "wait 30", "show");
+		string output = game.Play(join[0], join[1], join[2], join[3], join[4], join[5], join[6], "click pagePvp/objClick/btn_pvp_quit", "wait 30", "show");
 		Assert.Contains("quit ok", output);
 		Assert.Contains("scene SceneUi", output);
 	}

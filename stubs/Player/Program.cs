@@ -41,23 +41,19 @@ public static class Player
 	}
 
 	/// <summary>
-	/// "PANEL/BUTTON" where BUTTON is art that is not here: a panel wires its buttons (an array, standing as one placeholder
-	/// child) to one click handler, so BUTTON is made as FindChild makes a missing child of a placeholder and wired to that
-	/// handler: PANEL's own (PANEL being that placeholder, "panel/objClick/BtnUpgrade") or else its first wired child's.
+	/// "ARRAY/BUTTON" where BUTTON is art that is not here: a panel wires the buttons of an array (standing as one placeholder,
+	/// ARRAY, named after the field) to one click handler, so BUTTON is made as FindChild makes a missing child of a placeholder
+	/// and wired to that handler ("equipinfo(Clone)/objClick/BtnUpgrade").
 	/// </summary>
-	static GameObject PanelButton(string name)
+	static GameObject ArrayButton(string name)
 	{
 		int cut = name.LastIndexOf('/');
-		GameObject panel = cut > 0 ? Find(name.Substring(0, cut), true) : null;
-		UIEventListener wired = panel == null ? null : panel.GetComponents<UIEventListener>().FirstOrDefault(l => l.onClick != null);
-		for (int i = 0; panel != null && i < panel.transform.childCount && wired == null; i++)
-		{
-			UIEventListener l = panel.transform.GetChild(i).GetComponent<UIEventListener>();
-			if (l != null && l.onClick != null) wired = l;
-		}
-		Transform button = wired == null ? null : panel.transform.FindChild(name.Substring(cut + 1));
-		if (button != null) UIEventListener.Get(button.gameObject).onClick = wired.onClick;
-		return button == null ? null : button.gameObject;
+		GameObject array = cut > 0 ? Find(name.Substring(0, cut), true) : null;
+		UIEventListener wired = array == null ? null : array.GetComponents<UIEventListener>().FirstOrDefault(l => l.onClick != null);
+		if (wired == null) return null;
+		GameObject button = array.transform.FindChild(name.Substring(cut + 1)).gameObject;
+		UIEventListener.Get(button).onClick = wired.onClick;
+		return button;
 	}
 
 	/// <summary>
@@ -89,13 +85,17 @@ public static class Player
 	}
 
 	/// <summary>An object's path from its root; a NAME of the typed input matches the end of it ("parent/child" or "child").</summary>
-	static string Path(GameObject go) { return (go.transform.parent == null ? "" : Path(go.transform.parent.gameObject)) + "/" + go.name; }
+	static string Path(GameObject go)
+	{
+		string parent = go.transform.parent == null ? "" : Path(go.transform.parent.gameObject);
+		return go.name == "" ? parent : parent + "/" + go.name;
+	}
 
 	/// <summary>Raises the click as NGUI's UICamera does: OnClick on the object's components, UIEventListener among them.</summary>
 	static void Click(string[] words)
 	{
 		string name = string.Join(" ", words.Skip(1));
-		GameObject go = Find(name, true) ?? PanelButton(name);
+		GameObject go = Find(name, true) ?? ArrayButton(name);
 		if (go != null) UICamera.Notify(go, "OnClick", null);
 		else Console.WriteLine("no active object " + name);
 		Engine.Frame();

@@ -216,11 +216,12 @@ namespace UnityEngine
 
 		static bool Fillable(Type type) { return typeof(Object).IsAssignableFrom(type) && !type.IsAbstract && !filling.Contains(type); }
 
+		/// <summary>Art nests each object in a container of its own (code hides or moves a field's parent): the container has no name.</summary>
 		static object Fill(Type type, string name, GameObject go)
 		{
-			if (type == typeof(GameObject)) return go.transform.Find(name).gameObject;
-			if (!typeof(Component).IsAssignableFrom(type)) return Activator.CreateInstance(type, true);
-			GameObject child = go.transform.Find(name).gameObject;
+			if (type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type)) return Activator.CreateInstance(type, true);
+			GameObject child = Placeholder(name, Placeholder("", go.transform).transform);
+			if (type == typeof(GameObject)) return child;
 			return type == typeof(Transform) ? child.transform : child.GetComponent(type);
 		}
 
