@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 
 /// <summary>Runs the program from its start: the game-server stand-in and the Player, with typed input.</summary>
 public sealed class Harness : IDisposable
@@ -32,7 +33,17 @@ public sealed class Harness : IDisposable
 	}
 
 	/// <summary>Runs one Player on the typed lines and returns what it printed.</summary>
-	public string Play(params string[] lines)
+	public string Play(params string[] lines) { return Run(env, lines); }
+
+	/// <summary>Runs Players side by side, each with its own SDK uid and data folder; returns what each printed.</summary>
+	public string[] PlayTogether(params (string uid, string[] lines)[] players)
+	{
+		var runs = players.Select(p => new Dictionary<string, string>(env) { ["GAME_SDK_UID"] = p.uid, ["GAME_PERSISTENT_DATA_PATH"] = Path.Combine(dataPath, p.uid) })
+			.Zip(players, (e, p) => System.Threading.Tasks.Task.Run(() => Run(e, p.lines))).ToArray();
+		return Array.ConvertAll(runs, r => r.Result);
+	}
+
+	static string Run(Dictionary<string, string> env, string[] lines)
 	{
 		using Process player = Process.Start(Start("Player.dll", env));
 		var errors = player.StandardError.ReadToEndAsync();
@@ -41,31 +52,6 @@ public sealed class Harness : IDisposable
 		string output = player.StandardOutput.ReadToEnd();
 		if (!player.WaitForExit(120000)) player.Kill(true);
 		return output + errors.Result;
-	}
-
-	/// <summary>
-	/// Runs Players side by side, each logged in through the SDK stand-in as its own uid (GAME_SDK_UID) with its own data
-	/// folder, and returns what each printed; a Player sees the others' pushes while they run.
-	/// </summary>
-	public string[] PlayTogether(params (string uid, string[] lines)[] players)
-	{
-		var runs = new System.Threading.Tasks.Task<string>[players.Length];
-		for (int i = 0; i < players.Length; i++)
-		{
-			var (uid, lines) = players[i];
-			var e = new Dictionary<string, string>(env) { ["GAME_SDK_UID"] = uid, ["GAME_PERSISTENT_DATA_PATH"] = Path.Combine(dataPath, uid) };
-			runs[i] = System.Threading.Tasks.Task.Run(() =>
-			{
-				using Process player = Process.Start(Start("Player.dll", e));
-				var errors = player.StandardError.ReadToEndAsync();
-				player.StandardInput.Write(string.Join("\n", lines) + "\nquit\n");
-				player.StandardInput.Close();
-				string output = player.StandardOutput.ReadToEnd();
-				if (!player.WaitForExit(120000)) player.Kill(true);
-				return output + errors.Result;
-			});
-		}
-		return Array.ConvertAll(runs, r => r.Result);
 	}
 
 	public void Dispose()

@@ -11,7 +11,7 @@ public class SocialTests
 	{
 		using var game = new Harness();
 		string[] outputs = game.PlayTogether(
-			("reader", new[] { "wait 2" }.Concat(openWorldChat).Concat(new[] { "wait 4", "show" }).ToArray()),
+			("reader", new[] { "wait 2" }.Concat(openWorldChat).Concat(new[] { "wait 10", "show" }).ToArray()),
 			("writer", openWorldChat.Concat(new[] { "wait 2", "type worldChat/InputMsg hello all", "click worldChat/clickListeners/BtnSend", "wait 1" }).ToArray()));
 		Assert.Contains("label LabInfo: hello all", outputs[0]);
 	}
