@@ -9,6 +9,7 @@ public static class Player
 	public static void Main(string[] args)
 	{
 		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+		Engine.Serialized = Scenes.Wire;
 		GameObject main = Engine.CreatePlaceholder("Main");
 		main.AddComponent<global::Main>();
 		Engine.LoadFirstScene("SceneLogin");
@@ -26,6 +27,7 @@ public static class Player
 				case "show": Show(); break;
 				case "click": Click(words); break;
 				case "type": Type(words); break;
+				case "native": Native(words); break;
 				default: Console.WriteLine("unknown command " + words[0]); break;
 			}
 		}
@@ -54,6 +56,15 @@ public static class Player
 	{
 		GameObject go = Find(words[1]);
 		if (go != null) go.GetComponent<UIInput>().value = words.Length > 2 ? words[2] : "";
+		Engine.Frame();
+	}
+
+	/// <summary>`native OBJECT METHOD [ARG]`: a call from the device's native side, as UnitySendMessage delivers it.</summary>
+	static void Native(string[] words)
+	{
+		string[] call = words.Length > 2 ? words[2].Split(' ', 2) : new string[0];
+		GameObject go = call.Length > 0 ? Find(words[1]) : null;
+		if (go != null) { if (call.Length > 1) go.SendMessage(call[0], call[1]); else go.SendMessage(call[0]); }
 		Engine.Frame();
 	}
 

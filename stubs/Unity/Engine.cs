@@ -162,7 +162,7 @@ namespace UnityEngine
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = go;
 			go.components.Add(c);
-			if (go.placeholder) FillPlaceholders(c, go);
+			if (go.placeholder) { if (Serialized != null) Serialized(c); FillPlaceholders(c, go); }
 			Register(c);
 			return c;
 		}
@@ -177,6 +177,9 @@ namespace UnityEngine
 				if (c is Behaviour b && IsActive(b)) { lives[c].enabledNow = true; Call(c, "OnEnable", null, false); }
 			}
 		}
+
+		/// <summary>The host's scene content: sets a placeholder component's serialized fields before its Awake, as a scene file would.</summary>
+		public static Action<Component> Serialized;
 
 		/// <summary>A blank placeholder object, for the art, prefabs and scenes that are not here.</summary>
 		internal static GameObject Placeholder(string name, Transform parent)
