@@ -9,7 +9,7 @@ namespace GameServer
 {
 	public static class Program
 	{
-		public static int HttpPort, TcpPort, Status;
+		public static int HttpPort, TcpPort, Status, LoginType, DropHeartbeat;
 		public static long ProtocolVersion;
 		public static string XmlDir;
 		public static readonly World World = new World();
@@ -19,6 +19,10 @@ namespace GameServer
 			HttpPort = int.Parse(Env("GAME_SERVER_HTTP_PORT", "18080"));
 			TcpPort = int.Parse(Env("GAME_SERVER_TCP_PORT", "18081"));
 			Status = int.Parse(Env("GAME_SERVER_STATUS", "0"));
+			// The server-info loginType: 0 the SDK signs in by itself, otherwise the client shows its account login.
+			LoginType = int.Parse(Env("GAME_SERVER_LOGIN_TYPE", "0"));
+			// A session's heartbeat of this number (0 never) is not answered: the stand-in drops the connection instead.
+			DropHeartbeat = int.Parse(Env("GAME_SERVER_DROP_HB", "0"));
 			// The version the client writes in CmdLogin.CheckVersion.
 			ProtocolVersion = long.Parse(Env("GAME_PROTOCOL_VERSION", "2017005111426"));
 			XmlDir = Env("GAME_XML_DIR", null) ?? FindXmlDir();

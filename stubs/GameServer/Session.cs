@@ -14,6 +14,8 @@ namespace GameServer
 		readonly NetworkStream stream;
 		public string Id;
 		public Account Account;
+		public int Heartbeats, FailedLogins;
+		bool dropped;
 		public World World { get { return Program.World; } }
 
 		public Session(TcpClient client)
@@ -27,7 +29,7 @@ namespace GameServer
 			try
 			{
 				byte[] head = new byte[2];
-				while (Read(head, 0, 2))
+				while (!dropped && Read(head, 0, 2))
 				{
 					int len = (head[0] << 8) | head[1];
 					if (len < 4) break;
@@ -44,8 +46,11 @@ namespace GameServer
 				}
 			}
 			catch (Exception e) { Console.Error.WriteLine("tcp: " + e.Message); }
-			finally { client.Close(); }
+			finally { if (dropped) client.Client.Close(0); client.Close(); }
 		}
+
+		/// <summary>Drops the connection after this request as a failing network does: reset, not closed in order.</summary>
+		public void Drop() { dropped = true; }
 
 		bool Read(byte[] b, int at, int count)
 		{
