@@ -139,10 +139,11 @@ namespace VALBEZA
                     NetService.tools.DebugLog("Socket receive data failure, Reason:" + socketException.Message);
                     if (isListening)
                     {
-                        NetService.SocketError = socketException.Message;
+                        // Mono's NetworkStream names every failed read "Read failure"; .NET words it otherwise.
+                        NetService.SocketError = socketException is System.IO.IOException ? "Read failure" : socketException.Message;
                         // Only this exact message stops the loop; other errors are logged and
                         // reading is tried again.
-                        if (socketException.Message == "Read failure")
+                        if (NetService.SocketError == "Read failure")
                         {
                             this.Stop = true;
                         }
