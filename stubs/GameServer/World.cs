@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace GameServer
 {
-	public class World
+	public partial class World
 	{
 		readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
 		/// <summary>Session id → account name, so a reconnect (SESSION_OPEN openType 1) resumes its account.</summary>
@@ -90,7 +90,7 @@ namespace GameServer
 			Bag.Add(new Goods { BagIndex = 0, ItemId = 3001, Count = 5 });
 			Bag.Add(new Goods { BagIndex = 1, ItemId = 3002, Count = 2 });
 			Mail m = new Mail { Id = 1, Type = 0, Status = 0, From = "System", Title = "Welcome", Time = DateTimeOffset.UtcNow.ToUnixTimeSeconds() };
-			m.Items.Add(new MailItem { ItemId = 3001, Count = 10, ItemType = 1 });
+			m.Items.Add(new MailItem { ItemId = 9000000, Count = 10, ItemType = 1 });
 			Mails.Add(m);
 			// Battle 101 (the first battle) is done and 102 is open, so loading ends in the lobby.
 			Stages.Add(new Stage { Id = 101, Chapter = 1, Name = "1-1", Finished = true, Open = true, RemainTimes = 10, Star = 3 });

@@ -100,7 +100,7 @@ namespace UnityEngine
 		internal static void Guard(Action a)
 		{
 			try { a(); }
-			catch (Exception e) { Debug.LogException(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e); }
+			catch (Exception e) { while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException; Debug.LogException(e); }
 		}
 
 		internal static MethodInfo FindMethod(Type type, string name)
@@ -183,6 +183,7 @@ namespace UnityEngine
 		{
 			var go = new GameObject(name, parent == null) { placeholder = true };
 			if (parent != null) { go.transform.SetParent(parent, false); }
+			if (Art.Children.TryGetValue(name, out string[] children)) foreach (string c in children) go.transform.Find(c);
 			return go;
 		}
 
@@ -190,7 +191,7 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Fills a placeholder component's empty public fields of Object types with placeholders named
-		/// after the field; an array gets one such element. A type already being filled further up is not filled again.
+		/// after the field; an array gets one such element, or one per name the art lists (Art), which also places some single fields. A type already being filled further up is not filled again.
 		/// </summary>
 		static void FillPlaceholders(Component c, GameObject go)
 		{
@@ -204,11 +205,12 @@ namespace UnityEngine
 					Type ft = f.FieldType;
 					if (ft.IsArray)
 					{
-						Array a = Array.CreateInstance(ft.GetElementType(), Fillable(ft.GetElementType()) ? 1 : 0);
-						if (a.Length > 0) a.SetValue(Fill(ft.GetElementType(), f.Name, go), 0);
+						string[] names = Art.Fields.TryGetValue(c.GetType().Name + "." + f.Name, out string[] n) ? n : new[] { f.Name };
+						Array a = Array.CreateInstance(ft.GetElementType(), Fillable(ft.GetElementType()) ? names.Length : 0);
+						for (int i = 0; i < a.Length; i++) a.SetValue(Fill(ft.GetElementType(), names[i], go), i);
 						f.SetValue(c, a);
 					}
-					else if (Fillable(ft)) f.SetValue(c, Fill(ft, f.Name, go));
+					else if (Fillable(ft)) f.SetValue(c, Fill(ft, Art.Fields.TryGetValue(c.GetType().Name + "." + f.Name, out string[] p) ? p[0] : f.Name, go));
 				}
 			}
 			filling.RemoveAt(filling.Count - 1);
