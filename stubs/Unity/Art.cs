@@ -25,6 +25,7 @@ namespace UnityEngine
 			{ "UiAlterName.clickListeners", new[] { "BtnClose", "BtnAlterConfirm", "BtnCancel", "BtnConfirm" } },
 			{ "UiPlayerInfo.icoSkillArray", new[] { "IcoSkill1", "IcoSkill2", "IcoSkill3", "IcoSkill4" } },
 			{ "UiPlayerInfo.icoEquipArray", new[] { "IcoEquip1", "IcoEquip2", "IcoEquip3", "IcoEquip4" } },
+			{ "UiPagePvp.objClick", new[] { "btn_pvp", "btn_pvp_quit", "btn_history", "BtnPlayerRank", "BtnSignIn", "BtnBindWeChat", "BtnOfferReward", "BtnNewHandTask" } },
 			{ "UiReName.clickListeners", new[] { "BtnConfirm", "BtnRandomName" } },
 		};
 

@@ -344,7 +344,7 @@ namespace UnityEngine
 				IEnumerator e = c.stack.Peek();
 				bool more = false;
 				try { more = e.MoveNext(); }
-				catch (Exception ex) { Debug.LogException(ex); c.stack.Clear(); break; }
+				catch (Exception ex) { while (ex is TargetInvocationException && ex.InnerException != null) ex = ex.InnerException; Debug.LogException(ex); c.stack.Clear(); break; }
 				if (!more) { c.stack.Pop(); continue; }
 				object y = e.Current;
 				if (y is IEnumerator nested) { c.stack.Push(nested); continue; }

@@ -190,7 +190,8 @@ namespace UnityEngine
 				T c = t.gameObject.components.OfType<T>().FirstOrDefault();
 				if (c != null) return c;
 			}
-			return default(T);
+			// On a placeholder, as GetComponent does, a missing one is added (to the object itself).
+			return gameObject.placeholder ? (T)(object)gameObject.GetComponent(typeof(T)) : default(T);
 		}
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(methodName, value, options); }
 		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.BroadcastMessage(methodName, value, options); }
