@@ -100,7 +100,7 @@ namespace UnityEngine
 		internal static void Guard(Action a)
 		{
 			try { a(); }
-			catch (Exception e) { Debug.LogException(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e); }
+			catch (Exception e) { while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException; Debug.LogException(e); }
 		}
 
 		internal static MethodInfo FindMethod(Type type, string name)
@@ -190,6 +190,7 @@ namespace UnityEngine
 		}
 
 		static readonly List<Type> filling = new List<Type>();
+		const int ArtArray = 4;
 
 		/// <summary>
 		/// Fills a placeholder component's empty public fields of Object types with placeholders named
@@ -207,8 +208,8 @@ namespace UnityEngine
 					Type ft = f.FieldType;
 					if (ft.IsArray)
 					{
-						Array a = Array.CreateInstance(ft.GetElementType(), Fillable(ft.GetElementType()) ? 1 : 0);
-						if (a.Length > 0) a.SetValue(Fill(ft.GetElementType(), f.Name, go), 0);
+						Array a = Array.CreateInstance(ft.GetElementType(), Fillable(ft.GetElementType()) ? ArtArray : 0);
+						for (int i = 0; i < a.Length; i++) a.SetValue(Fill(ft.GetElementType(), i == 0 ? f.Name : f.Name + i, go), i);
 						f.SetValue(c, a);
 					}
 					else if (Fillable(ft)) f.SetValue(c, Fill(ft, f.Name, go));
@@ -346,7 +347,7 @@ namespace UnityEngine
 				IEnumerator e = c.stack.Peek();
 				bool more = false;
 				try { more = e.MoveNext(); }
-				catch (Exception ex) { Debug.LogException(ex); c.stack.Clear(); break; }
+				catch (Exception ex) { while (ex is TargetInvocationException && ex.InnerException != null) ex = ex.InnerException; Debug.LogException(ex); c.stack.Clear(); break; }
 				if (!more) { c.stack.Pop(); continue; }
 				object y = e.Current;
 				if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
