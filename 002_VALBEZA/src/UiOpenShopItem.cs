@@ -113,6 +113,7 @@ public class UiOpenShopItem : BaseUiPanel {
             objFree.SetActive(false);
             labMoneyNum.text = sd.boxPrice.ToString();
             labMoneyStr.text = string.Empty;
+            boxMoney = sd.boxPrice;
 
             m_GoodsId = 0;
 

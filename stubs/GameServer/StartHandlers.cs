@@ -70,31 +70,6 @@ namespace GameServer
 			});
 		}
 
-		// CS_VipInfo (424) → SC_VipInfo (425): the eighteen VipInfo ints. Remaining time goes in seconds.
-		static void VipInfo(Session s, OutStream r)
-		{
-			Account a = s.Account;
-			bool vip = a.VipDays > 0;
-			int[] v = { a.VipDays * 86400, 0, 0, a.VipLevel, a.TotalCharge, 100, 0, 300, 3, 270,
-				vip ? 10 : 0, vip ? 20 : 0, vip ? 1 : 0, vip ? 86400 : 0, vip ? 1 : 0, vip ? 86400 : 0, vip ? 1 : 0, vip ? 1 : 0 };
-			s.Send(425, b => { b.WriteSByte(1); foreach (int x in v) b.WriteInt(x); });
-		}
-
-		// CS_RollLotteryInfo (418) → SC_RollLotteryInfo (419): free-draw times (0 = ready), the six gold prices, box counts.
-		static void LotteryInfo(Session s, OutStream r)
-		{
-			Account a = s.Account;
-			s.Send(419, b =>
-			{
-				b.WriteSByte(1);
-				b.WriteInt(a.Role.Id);
-				b.WriteLong(0); b.WriteLong(0); b.WriteLong(0);
-				foreach (int price in new[] { 100, 900, 200, 1800, 300, 2700 }) b.WriteInt(price);
-				b.WriteInt(5);
-				b.WriteSByte(0); b.WriteSByte(10); b.WriteSByte(10);
-			});
-		}
-
 		/// <summary>A page of a list: the request's page and page size, or everything for a size of 0 or less.</summary>
 		static List<T> Page<T>(List<T> all, int page, int size, out int totalPage)
 		{
@@ -181,30 +156,6 @@ namespace GameServer
 			s.Send(487, b => { b.WriteSByte(0); b.WriteInt(type); b.WriteInt(1); b.WriteShort((short)0); });
 		}
 
-		// CS_ChargeReward (488): type, rewardKey → SC_ChargeReward (489). Type 0 asks the state; there are no
-		// reward tiers, so taking one (type 1) is refused.
-		static void ChargeReward(Session s, OutStream r)
-		{
-			Account a = s.Account;
-			int type = r.ReadInt();
-			s.Send(489, b =>
-			{
-				b.WriteInt(type); b.WriteSByte((sbyte)(type == 0 ? 0 : -1)); b.WriteInt(a.TotalCharge);
-				b.WriteShort((short)0); b.WriteShort((short)0); b.WriteShort((short)0);
-			});
-		}
-
-		// CS_ChargeRewardTimeLimit (490): type, rewardKey → SC_ChargeRewardTimeLimit (491): no time-limited event runs.
-		static void ChargeRewardTimeLimit(Session s, OutStream r)
-		{
-			int type = r.ReadInt();
-			s.Send(491, b =>
-			{
-				b.WriteInt(type); b.WriteSByte((sbyte)(type == 0 ? 0 : -1)); b.WriteLong(0); b.WriteLong(0); b.WriteInt(0);
-				b.WriteShort((short)0); b.WriteShort((short)0); b.WriteShort((short)0);
-			});
-		}
-
 		// CS_Sign (496): type (0 ask, 1 sign) → SC_Sign (497): type, result, signType (1 signed today), month, days, reward (none).
 		static void Sign(Session s, OutStream r)
 		{
@@ -217,14 +168,6 @@ namespace GameServer
 				b.WriteSByte(type); b.WriteSByte(result); b.WriteInt(a.SignedToday ? 1 : 0);
 				b.WriteInt(DateTime.UtcNow.Month); b.WriteInt(a.SignDays); b.WriteSByte(0);
 			});
-		}
-
-		// CS_VIPGold (494): type → SC_VIPGold (495): type, result (-2 taken today, -1 not VIP), item (none).
-		static void VipGold(Session s, OutStream r)
-		{
-			Account a = s.Account;
-			sbyte type = r.ReadSByte();
-			s.Send(495, b => { b.WriteSByte(type); b.WriteSByte((sbyte)(a.VipGoldTaken ? -2 : a.VipDays <= 0 ? -1 : 0)); b.WriteSByte(0); });
 		}
 
 		// CS_MailList (278): page, pageSize → SC_MailList (279): page, pageSize, totalPage, totalMail, mails, unread count.
@@ -246,26 +189,6 @@ namespace GameServer
 					foreach (MailItem i in m.Items) b.WriteItem(i.ItemId, i.Count, i.ItemType, 0, 0);
 				}
 				b.WriteShort((short)a.Mails.Count(x => x.Status == 0));
-			});
-		}
-
-		// CS_GetBuyGoldRewardList (500): type → SC_GetBuyGoldRewardList (501): result, card groups (none).
-		static void CardGroup(Session s, OutStream r)
-		{
-			s.Send(501, b => { b.WriteSByte(0); b.WriteShort((short)0); });
-		}
-
-		// CS_BlackMarketlist (504): type → SC_BlackMarketlist (505): type, result, refresh price, next refresh time, items.
-		static void BlackMarketList(Session s, OutStream r)
-		{
-			Account a = s.Account;
-			int type = r.ReadInt();
-			long nextHour = (Now() / 3600 + 1) * 3600;
-			s.Send(505, b =>
-			{
-				b.WriteSByte((sbyte)type); b.WriteSByte(0); b.WriteInt(50); b.WriteLong(nextHour);
-				b.WriteShort((short)a.Market.Count);
-				foreach (MarketItem m in a.Market) { b.WriteSByte(m.Type); b.WriteInt(m.Index); b.WriteInt(m.ItemId); b.WriteInt(m.ItemNum); b.WriteInt(m.NeedItemId); b.WriteInt(m.NeedItemNum); }
 			});
 		}
 

@@ -32,11 +32,32 @@ public static class Player
 		Environment.Exit(0);
 	}
 
-	static GameObject Find(string name)
+	static GameObject Find(string name, bool quiet = false)
 	{
 		GameObject go = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => Path(g).EndsWith("/" + name));
-		if (go == null) Console.WriteLine("no active object " + name);
+		if (go == null && !quiet) Console.WriteLine("no active object " + name);
 		return go;
+	}
+
+	/// <summary>
+	/// "PANEL/BUTTON" where BUTTON is art that is not here: a panel wires its buttons (an array, standing as one placeholder
+	/// child) to one click handler, so BUTTON is made as FindChild makes a missing child of a placeholder and wired to
+	/// that handler, as the art's button would be.
+	/// </summary>
+	static GameObject PanelButton(string name)
+	{
+		int cut = name.LastIndexOf('/');
+		GameObject panel = cut > 0 ? Find(name.Substring(0, cut), true) : null;
+		UIEventListener wired = null;
+		for (int i = 0; panel != null && i < panel.transform.childCount && wired == null; i++)
+		{
+			UIEventListener l = panel.transform.GetChild(i).GetComponent<UIEventListener>();
+			if (l != null && l.onClick != null) wired = l;
+		}
+		Transform button = wired == null ? null : panel.transform.FindChild(name.Substring(cut + 1));
+		if (button == null) return null;
+		UIEventListener.Get(button.gameObject).onClick = wired.onClick;
+		return button.gameObject;
 	}
 
 	/// <summary>An object's path from its root; a NAME of the typed input matches the end of it ("parent/child" or "child").</summary>
@@ -45,8 +66,10 @@ public static class Player
 	/// <summary>Raises the click as NGUI's UICamera does: OnClick on the object's components, UIEventListener among them.</summary>
 	static void Click(string[] words)
 	{
-		GameObject go = Find(string.Join(" ", words.Skip(1)));
+		string name = string.Join(" ", words.Skip(1));
+		GameObject go = Find(name, true) ?? PanelButton(name);
 		if (go != null) UICamera.Notify(go, "OnClick", null);
+		else Console.WriteLine("no active object " + name);
 		Engine.Frame();
 	}
 

@@ -1,0 +1,310 @@
+// The game-server stand-in's shop handlers: lottery boxes, the soul box, the black market, card groups, VIP and charge rewards,
+// answered from the account's world and the config rows (gold spent, rewards given).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using VALBEZA;
+
+namespace GameServer
+{
+	public partial class Account
+	{
+		/// <summary>Lottery draws left until the guaranteed one (SC LotteryInfo skill / equip remain counts).</summary>
+		public sbyte SkillDrawsLeft = 10, EquipDrawsLeft = 10;
+		public int SoulDrawsLeft = 12, MarketRefreshes, NextPId = 100;
+		public List<int> CardGroupsBought = new List<int>(), ChargeRewardsTaken = new List<int>();
+	}
+
+	public static partial class Handlers
+	{
+		const int GoldId = 210002, SoulKeyId = 210012, SoulPrice = 200, VipDailyGold = 100, MarketRefreshPrice = 50;
+
+		/// <summary>The rows of a config table of 002_VALBEZA/Xml, each as its attributes.</summary>
+		static List<Dictionary<string, string>> Rows(string file)
+		{
+			return XDocument.Load(Path.Combine(Program.XmlDir, file)).Descendants("item")
+				.Select(e => e.Attributes().ToDictionary(x => x.Name.LocalName, x => x.Value)).ToList();
+		}
+
+		static int Num(Dictionary<string, string> row, string key) { return int.Parse(row[key]); }
+
+		/// <summary>How many of an item the account has: gold, or a bag stack.</summary>
+		static long Have(Account a, int itemId)
+		{
+			if (itemId == GoldId) return a.Gold;
+			Goods g = a.Bag.Find(x => x.ItemId == itemId);
+			return g == null ? 0 : g.Count;
+		}
+
+		/// <summary>Adds (or with a negative count takes) an item: gold, or a bag stack made at its first use.</summary>
+		static void Give(Account a, int itemId, int count)
+		{
+			if (itemId == GoldId) { a.Gold += count; return; }
+			Goods g = a.Bag.Find(x => x.ItemId == itemId);
+			if (g == null) a.Bag.Add(g = new Goods { BagIndex = a.Bag.Count == 0 ? 0 : a.Bag.Max(x => x.BagIndex) + 1, ItemId = itemId });
+			g.Count += count;
+			if (g.Count <= 0) a.Bag.Remove(g);
+			a.BagVersion++;
+		}
+
+		static Equip GiveEquip(Account a, int itemId)
+		{
+			Equip e = new Equip { PId = "E" + a.Id + "_" + a.NextPId++, ItemId = itemId, Level = 1, BagIndex = a.Equips.Count == 0 ? 0 : a.Equips.Max(x => x.BagIndex) + 1 };
+			a.Equips.Add(e);
+			a.BagVersion++;
+			return e;
+		}
+
+		/// <summary>The equipment ids of the config, best quality first.</summary>
+		static List<int> EquipIds()
+		{
+			return Rows("SetEquipData.xml").GroupBy(x => Num(x, "ID")).OrderByDescending(g => Num(g.First(), "quality")).ThenBy(g => g.Key).Select(g => g.Key).ToList();
+		}
+
+		/// <summary>A Reward: silver, exp, items (itemId, count, itemType 1 = equipment), no equips detail, gold.</summary>
+		static void WriteReward(InStream b, List<int> equips)
+		{
+			b.WriteSByte(1); b.WriteInt(0); b.WriteInt(0);
+			b.WriteShort((short)equips.Count);
+			foreach (int id in equips) b.WriteItem(id, 1, 1, 0, 1);
+			b.WriteShort((short)0); b.WriteInt(0);
+		}
+
+		static void WriteLotteryInfo(InStream b, Account a)
+		{
+			b.WriteSByte(1);
+			b.WriteInt(a.Role.Id);
+			b.WriteLong(0); b.WriteLong(0); b.WriteLong(0);
+			List<Dictionary<string, string>> shop = Rows("SetShopData.xml");
+			for (int i = 1; i <= 6; i++) { Dictionary<string, string> row = shop.Find(x => Num(x, "index") == i); b.WriteInt(row == null ? 0 : Num(row, "price")); }
+			b.WriteInt(5);
+			b.WriteSByte(0); b.WriteSByte(a.SkillDrawsLeft); b.WriteSByte(a.EquipDrawsLeft);
+		}
+
+		// CS_RollLotteryInfo (418) → SC_RollLotteryInfo (419): free-draw times (0 = ready), the six box prices of SetShopData, draws left.
+		static void LotteryInfo(Session s, OutStream r)
+		{
+			s.Send(419, b => WriteLotteryInfo(b, s.Account));
+		}
+
+		// CS_RollLottery (420): type (the box's index in SetShopData) → SC_RollLottery (421): result (0, -1 no such box,
+		// -2 too little gold), type, remainTime, reward, lottery info. A box key of the row's itemID in the bag pays instead
+		// of its gold price; the box gives 1, 4 or 7 pieces of equipment as the client lays out cards (type % 3 = 1, 2, 0).
+		[Request(420)]
+		static void RollLottery(Session s, OutStream r)
+		{
+			Account a = s.Account;
+			sbyte type = r.ReadSByte();
+			Dictionary<string, string> box = Rows("SetShopData.xml").Find(x => Num(x, "index") == type);
+			short result = 0;
+			List<int> won = new List<int>();
+			if (box == null) result = -1;
+			else if (Have(a, Num(box, "itemID")) > 0) Give(a, Num(box, "itemID"), -1);
+			else if (a.Gold < Num(box, "price")) result = -2;
+			else a.Gold -= Num(box, "price");
+			if (result == 0)
+			{
+				List<int> ids = EquipIds();
+				int cards = new[] { 7, 1, 4 }[type % 3];
+				bool skillBox = type >= 1 && type <= 3;
+				for (int i = 0; i < cards; i++)
+				{
+					int left = skillBox ? --a.SkillDrawsLeft : --a.EquipDrawsLeft;
+					// The guaranteed draw (none left) is the best equipment; the others go round the rest.
+					int id = left <= 0 ? ids[0] : ids[(a.NextPId + i) % ids.Count];
+					if (left <= 0) { if (skillBox) a.SkillDrawsLeft = 10; else a.EquipDrawsLeft = 10; }
+					won.Add(id);
+				}
+				foreach (int id in won) GiveEquip(a, id);
+			}
+			s.Send(421, b =>
+			{
+				b.WriteShort(result); b.WriteSByte(type); b.WriteLong(0);
+				if (result == 0) WriteReward(b, won); else b.WriteSByte(0);
+				WriteLotteryInfo(b, a);
+			});
+		}
+
+		// CS_RollSoulBox (459): id, type (1 info, 0 draw) → SC_RollSoulBox (460): result, type, remainTime, reward, soul box info.
+		// The box opens once the player owns unlockNeedNum skills and equipment (SaveGlobelData); before that the result is -4.
+		// A draw takes a special key (210012) from the bag, or SoulPrice gold (-2 when short), and gives the box's main drop.
+		[Request(459)]
+		static void SoulBox(Session s, OutStream r)
+		{
+			Account a = s.Account;
+			r.ReadSByte();
+			sbyte type = r.ReadSByte();
+			int need = Num(Rows("SaveGlobelData.xml")[0], "unlockNeedNum");
+			List<int> ids = EquipIds();
+			short result = (short)(a.Skills.Count + a.Equips.Count < need ? -4 : 0);
+			List<int> won = new List<int>();
+			if (result == 0 && type == 0)
+			{
+				if (Have(a, SoulKeyId) > 0) Give(a, SoulKeyId, -1);
+				else if (a.Gold < SoulPrice) result = -2;
+				else a.Gold -= SoulPrice;
+				if (result == 0)
+				{
+					won.Add(ids[0]);
+					GiveEquip(a, ids[0]);
+					if (--a.SoulDrawsLeft <= 0) a.SoulDrawsLeft = 12;
+				}
+			}
+			s.Send(460, b =>
+			{
+				b.WriteShort(result); b.WriteSByte(type); b.WriteLong(EndOfDay() - Now());
+				if (won.Count > 0) WriteReward(b, won); else b.WriteSByte(0);
+				b.WriteSByte((sbyte)(result == 0 ? 1 : 0));
+				if (result == 0)
+				{
+					b.WriteInt(1); b.WriteInt(a.SoulDrawsLeft); b.WriteInt(SoulPrice);
+					b.WriteString(ids[0].ToString()); b.WriteString(ids[Math.Min(1, ids.Count - 1)].ToString());
+				}
+			});
+		}
+
+		/// <summary>The refresh price grows with each refresh; the market refreshes itself on the hour.</summary>
+		static int MarketPrice(Account a) { return MarketRefreshPrice * (a.MarketRefreshes + 1); }
+
+		static void SendMarketList(Session s, int type)
+		{
+			Account a = s.Account;
+			s.Send(505, b =>
+			{
+				b.WriteSByte((sbyte)type); b.WriteSByte(0); b.WriteInt(MarketPrice(a)); b.WriteLong(3600 - Now() % 3600);
+				WriteMarket(b, a);
+			});
+		}
+
+		static void WriteMarket(InStream b, Account a)
+		{
+			b.WriteShort((short)a.Market.Count);
+			foreach (MarketItem m in a.Market) { b.WriteSByte(m.Type); b.WriteInt(m.Index); b.WriteInt(m.ItemId); b.WriteInt(m.ItemNum); b.WriteInt(m.NeedItemId); b.WriteInt(m.NeedItemNum); }
+		}
+
+		// CS_BlackMarketlist (504): type → SC_BlackMarketlist (505): type, result, refresh price, seconds to the next refresh, items.
+		static void BlackMarketList(Session s, OutStream r)
+		{
+			SendMarketList(s, r.ReadInt());
+		}
+
+		// CS_BlackMarket (506): type (0 refresh, 1 buy), index → SC_BlackMarket (507): type, result, items. A refresh costs the
+		// refresh price in gold (-1 when short) and stocks the market's slots anew from the goods rows of types 1 and 2, each sold
+		// for its gold price; the new list follows as SC_BlackMarketlist. A buy (type 0 items only, -1 otherwise or when the
+		// cost is not there) takes the cost and gives the item.
+		[Request(506)]
+		static void BlackMarket(Session s, OutStream r)
+		{
+			Account a = s.Account;
+			int type = r.ReadInt(), index = r.ReadInt();
+			sbyte result = 0;
+			if (type == 0)
+			{
+				int price = MarketPrice(a);
+				if (a.Gold < price) result = -1;
+				else
+				{
+					a.Gold -= price;
+					a.MarketRefreshes++;
+					List<Dictionary<string, string>> goods = Rows("SetGoodsData.xml").FindAll(x => Num(x, "type") == 1 || Num(x, "type") == 2);
+					int slots = Math.Max(a.Market.Count, 1);
+					a.Market.Clear();
+					for (int i = 0; i < slots; i++)
+					{
+						Dictionary<string, string> g = goods[(a.MarketRefreshes + i) % goods.Count];
+						int num = 1 + (a.MarketRefreshes + i) % 3;
+						a.Market.Add(new MarketItem { Type = 0, Index = i + 1, ItemId = Num(g, "ID"), ItemNum = num, NeedItemId = GoldId, NeedItemNum = num * Num(g, "gold") });
+					}
+				}
+			}
+			else
+			{
+				MarketItem m = a.Market.Find(x => x.Index == index);
+				if (m == null || m.Type != 0 || Have(a, m.NeedItemId) < m.NeedItemNum) result = -1;
+				else { Give(a, m.NeedItemId, -m.NeedItemNum); Give(a, m.ItemId, m.ItemNum); m.Type = 1; }
+			}
+			s.Send(507, b => { b.WriteSByte((sbyte)type); b.WriteSByte(result); WriteMarket(b, a); });
+			if (type == 0 && result == 0) SendMarketList(s, 0);
+		}
+
+		// CS_VipInfo (424) → SC_VipInfo (425): the eighteen VipInfo ints. Remaining time goes in seconds.
+		static void VipInfo(Session s, OutStream r)
+		{
+			Account a = s.Account;
+			bool vip = a.VipDays > 0;
+			int[] v = { a.VipDays * 86400, 0, 0, a.VipLevel, a.TotalCharge, 100, 0, 300, 3, 270,
+				vip ? 10 : 0, vip ? 20 : 0, vip ? 1 : 0, vip ? 86400 : 0, vip ? 1 : 0, vip ? 86400 : 0, vip ? 1 : 0, vip ? 1 : 0 };
+			s.Send(425, b => { b.WriteSByte(1); foreach (int x in v) b.WriteInt(x); });
+		}
+
+		// CS_VIPGold (494): type (0 ask, 1 take) → SC_VIPGold (495): type, result (-2 taken today, -1 not VIP), item. A VIP
+		// takes VipDailyGold gold once a day (the client's text 39095 says the same).
+		static void VipGold(Session s, OutStream r)
+		{
+			Account a = s.Account;
+			sbyte type = r.ReadSByte();
+			sbyte result = (sbyte)(a.VipGoldTaken ? -2 : a.VipDays <= 0 ? -1 : 0);
+			bool give = type == 1 && result == 0;
+			if (give) { a.VipGoldTaken = true; a.Gold += VipDailyGold; }
+			s.Send(495, b => { b.WriteSByte(type); b.WriteSByte(result); b.WriteSByte((sbyte)(give ? 1 : 0)); if (give) b.WriteItem(GoldId, VipDailyGold, 0, 0, 0); });
+		}
+
+		// CS_GetBuyGoldRewardList (500): type → SC_GetBuyGoldRewardList (501): result, the card groups (SetChargeData rows of
+		// type 4): group, id, item ids, counts, icon name, type (1 bought).
+		static void CardGroup(Session s, OutStream r)
+		{
+			Account a = s.Account;
+			List<Dictionary<string, string>> groups = Rows("SetChargeData.xml").FindAll(x => Num(x, "type") == 4);
+			s.Send(501, b =>
+			{
+				b.WriteSByte(0); b.WriteShort((short)groups.Count);
+				for (int i = 0; i < groups.Count; i++)
+				{
+					int id = Num(groups[i], "ID");
+					b.WriteInt(i + 1); b.WriteInt(id); b.WriteString(groups[i]["itemID"]); b.WriteString(groups[i]["num"]);
+					b.WriteString("cardgroup" + id + ".png"); b.WriteInt(a.CardGroupsBought.Contains(id) ? 1 : 0);
+				}
+			});
+		}
+
+		// CS_ChargeReward (488): type (0 ask, 1 take), rewardKey → SC_ChargeReward (489): type, result, total charged, keys
+		// taken, all keys, the items given. The tiers are the SetChargeRewardData rows; a tier is due once the total charged
+		// reaches its needNum, and taking one that is not due (or taken, or no tier) is refused with -1.
+		static void ChargeReward(Session s, OutStream r)
+		{
+			Account a = s.Account;
+			int type = r.ReadInt(), key = r.ReadInt();
+			List<Dictionary<string, string>> tiers = Rows("SetChargeRewardData.xml");
+			Dictionary<string, string> tier = tiers.Find(x => Num(x, "key") == key);
+			sbyte result = 0;
+			if (type == 1)
+			{
+				if (tier == null || a.ChargeRewardsTaken.Contains(key) || a.TotalCharge < Num(tier, "needNum")) result = -1;
+				else { a.ChargeRewardsTaken.Add(key); Give(a, Num(tier, "itemID"), Num(tier, "itemNum")); }
+			}
+			bool given = type == 1 && result == 0;
+			s.Send(489, b =>
+			{
+				b.WriteInt(type); b.WriteSByte(result); b.WriteInt(a.TotalCharge);
+				b.WriteInts(a.ChargeRewardsTaken);
+				b.WriteInts(tiers.Select(x => Num(x, "key")).ToList());
+				b.WriteShort((short)(given ? 1 : 0));
+				if (given) b.WriteItem(Num(tier, "itemID"), Num(tier, "itemNum"), 0, 0, 0);
+			});
+		}
+
+		// CS_ChargeRewardTimeLimit (490): type, rewardKey → SC_ChargeRewardTimeLimit (491): no time-limited event runs (begin
+		// time 0), so there is nothing to take and a take is refused with -1.
+		static void ChargeRewardTimeLimit(Session s, OutStream r)
+		{
+			int type = r.ReadInt();
+			s.Send(491, b =>
+			{
+				b.WriteInt(type); b.WriteSByte((sbyte)(type == 0 ? 0 : -1)); b.WriteLong(0); b.WriteLong(0); b.WriteInt(0);
+				b.WriteShort((short)0); b.WriteShort((short)0); b.WriteShort((short)0);
+			});
+		}
+	}
+}
