@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Xml.Linq;
+using System.Xml;
 using VALBEZA;
 
 namespace GameServer
@@ -206,12 +206,11 @@ namespace GameServer
 		static string InviteCode(Account a) { return "C" + a.Role.Id.ToString("D6"); }
 
 		/// <summary>The rows of SetInvite.xml: ID, type (1 friends invited, 2 invited friends past stage type_par), need_num, itemID, itemNum.</summary>
-		static List<XElement> InviteRewards()
+		static List<XmlElement> InviteRewards()
 		{
-			return XDocument.Load(Path.Combine(Program.XmlDir, "SetInvite.xml")).Root.Elements("item").ToList();
+			return Rows("SetInvite.xml");
 		}
 
-		static int Attr(XElement e, string name) { return int.Parse(e.Attribute(name).Value); }
 
 		/// <summary>The ids of the invite rewards the account has reached.</summary>
 		static List<int> InviteRewardsReached(Session s, Account a)
@@ -260,7 +259,7 @@ namespace GameServer
 		{
 			Account a = s.Account;
 			int id = r.ReadSByte();
-			XElement row = InviteRewards().FirstOrDefault(e => Attr(e, "ID") == id);
+			XmlElement row = InviteRewards().FirstOrDefault(e => Attr(e, "ID") == id);
 			bool ok = row != null && !a.InviteRewardsTaken.Contains(id) && InviteRewardsReached(s, a).Contains(id);
 			int itemId = ok ? Attr(row, "itemID") : 0, count = ok ? Attr(row, "itemNum") : 0;
 			if (ok)

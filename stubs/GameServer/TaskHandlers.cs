@@ -22,26 +22,6 @@ namespace GameServer
 
 	public static partial class Handlers
 	{
-		/// <summary>The rows of a config table the client loads too.</summary>
-		internal static List<XmlElement> Rows(string file)
-		{
-			XmlDocument doc = new XmlDocument();
-			doc.Load(Path.Combine(Program.XmlDir, file));
-			return doc.GetElementsByTagName("item").Cast<XmlElement>().ToList();
-		}
-
-		static int Attr(XmlElement e, string name) { return int.Parse(e.GetAttribute(name)); }
-
-		/// <summary>Gives an item: gold (210002) to the purse, anything else to the bag.</summary>
-		static void Give(Account a, int itemId, int count)
-		{
-			if (itemId == 210002) { a.Gold += count; return; }
-			Goods g = a.Bag.Find(x => x.ItemId == itemId);
-			if (g == null) a.Bag.Add(g = new Goods { BagIndex = a.Bag.Count == 0 ? 0 : a.Bag.Max(x => x.BagIndex) + 1, ItemId = itemId });
-			g.Count += count;
-			a.BagVersion++;
-		}
-
 		/// <summary>What a mission row counts, from the account's world; a kind the world does not keep counts 0.</summary>
 		static int Counter(Account a, string kind)
 		{
