@@ -95,6 +95,9 @@ public class UILabel : UIWidget
         get { return mText; }
         set { string v = value ?? ""; if (v != mText) { mText = v; MarkAsChanged(); } }
     }
+
+    /// <summary>A label of the missing art is blank: it shows 0, the number such labels hold before the code writes them.</summary>
+    void Awake() { if (gameObject.placeholder && mText == "") mText = "0"; }
 }
 
 public class UISprite : UIWidget
