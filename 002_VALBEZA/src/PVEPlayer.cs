@@ -97,7 +97,7 @@ public class PVEPlayer {
     //切换 玩家
     public void Change() {
         //修改成 NPC
-        if (controller == PVEDef.Controller.NULL) { controller = PVEDef.Controller.NPC; }
+        if (controller == PVEDef.Controller.PLAYER) { controller = PVEDef.Controller.NPC; }
         else if (controller == PVEDef.Controller.NPC) { controller = PVEDef.Controller.PLAYER; }
 
         Debug.Log("当前行动 : "+controller);

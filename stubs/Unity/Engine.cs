@@ -187,6 +187,8 @@ namespace UnityEngine
 		}
 
 		static readonly List<Type> filling = new List<Type>();
+		/// <summary>The length of an array field ("Class.field") in the missing art, where it holds more than the one placeholder element (the next are named field1, field2 ...).</summary>
+		public static readonly Dictionary<string, int> ArraySizes = new Dictionary<string, int>();
 
 		/// <summary>
 		/// Fills a placeholder component's empty public fields of Object types with placeholders named
@@ -204,8 +206,10 @@ namespace UnityEngine
 					Type ft = f.FieldType;
 					if (ft.IsArray)
 					{
-						Array a = Array.CreateInstance(ft.GetElementType(), Fillable(ft.GetElementType()) ? 1 : 0);
-						if (a.Length > 0) a.SetValue(Fill(ft.GetElementType(), f.Name, go), 0);
+						int size;
+						if (!ArraySizes.TryGetValue(t.Name + "." + f.Name, out size)) size = 1;
+						Array a = Array.CreateInstance(ft.GetElementType(), Fillable(ft.GetElementType()) ? size : 0);
+						for (int i = 0; i < a.Length; i++) a.SetValue(Fill(ft.GetElementType(), i == 0 ? f.Name : f.Name + i, go), i);
 						f.SetValue(c, a);
 					}
 					else if (Fillable(ft)) f.SetValue(c, Fill(ft, f.Name, go));

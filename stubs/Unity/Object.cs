@@ -269,7 +269,8 @@ namespace UnityEngine
 		static float Div(float a, float b) { return b == 0f ? a : a / b; }
 		public Transform root { get { Transform t = this; while (t.parentValue != null) t = t.parentValue; return t; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
+		/// <summary>On a placeholder, a child past the last is made as an empty placeholder (named "child" and its index), as Find makes a missing one.</summary>
+		public Transform GetChild(int index) { while (gameObject.placeholder && index >= children.Count && index >= 0) Engine.Placeholder("child" + children.Count, this); return children[index]; }
 		public int GetSiblingIndex() { return parentValue == null ? 0 : parentValue.children.IndexOf(this); }
 		public void SetSiblingIndex(int index) { if (parentValue != null) { parentValue.children.Remove(this); parentValue.children.Insert(Math.Min(index, parentValue.children.Count), this); } }
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }

@@ -200,7 +200,8 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static int touchCount { get { return 0; } }
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		/// <summary>Where the pointer is on the screen: set by the host while it raises a press or drag.</summary>
+		public static Vector3 mousePosition { get; set; }
 		public static bool GetMouseButtonDown(int button) { return false; }
 		public static bool GetMouseButtonUp(int button) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return false; }

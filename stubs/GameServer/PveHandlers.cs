@@ -1,0 +1,192 @@
+// The game-server stand-in's handlers for the PvE stages: start (stamina, the monster and its AI), restart, revive for gold and finish (stars, rewards, the next stage opened).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using VALBEZA;
+
+namespace GameServer
+{
+	public partial class Account
+	{
+		/// <summary>The stage being played (0 none), its instance id and the gold revives used in it.</summary>
+		public int PveStage, PveRevives;
+		public long PveInstance;
+	}
+
+	public static partial class Handlers
+	{
+		static long nextInstance = 1;
+
+		/// <summary>The rows of a config table (the client's Xml folder) whose attribute key equals the value.</summary>
+		static XElement PveRow(string table, string key, int value)
+		{
+			XDocument doc = XDocument.Load(Path.Combine(Program.XmlDir, table + ".xml"));
+			return doc.Root.Elements("item").FirstOrDefault(e => (string)e.Attribute(key) == value.ToString());
+		}
+
+		static int PveInt(XElement e, string name) { int v; return e != null && int.TryParse((string)e.Attribute(name), out v) ? v : 0; }
+		static double PveDouble(XElement e, string name) { double v; return e != null && double.TryParse((string)e.Attribute(name), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v) ? v : 0; }
+
+		/// <summary>A text of the account's language table (language_configN, as the client reads its des indexes).</summary>
+		static string PveWords(Account a, int index)
+		{
+			XDocument doc = XDocument.Load(Path.Combine(Program.XmlDir, "language_config" + a.Language + ".xml"));
+			return doc.Root.Elements("item").Where(e => (string)e.Attribute("index") == index.ToString()).Select(e => (string)e.Attribute("words")).FirstOrDefault() ?? "";
+		}
+
+		// CS_PlayStage (319): stageId → SC_PlayStage (320): result (-2 not enough stamina, -3 not open, -4 no tries left),
+		// stageId, instanceId, the monster of the stage's boss row with its AI factors (SetAiData row of the monster's "ai").
+		[Request(319)]
+		static void PlayStage(Session s, OutStream r)
+		{
+			Account a = s.Account;
+			int id = r.ReadInt();
+			XElement battle = PveRow("SetBattleData", "ID", id);
+			Stage stage = a.Stages.Find(x => x.Id == id);
+			int power = PveInt(battle, "power");
+			sbyte result = (sbyte)(battle == null || stage == null || !stage.Open ? -3 : stage.RemainTimes <= 0 ? -4 : a.Power < power ? -2 : 0);
+			XElement monster = result == 0 ? PveRow("SetMonsterData", "id", PveInt(battle, "bossID")) : null;
+			XElement ai = monster == null ? null : PveRow("SetAiData", "ID", PveInt(monster, "ai"));
+			if (result == 0)
+			{
+				a.Power -= (short)power;
+				a.PveStage = id;
+				a.PveInstance = nextInstance++;
+				a.PveRevives = 0;
+			}
+			s.Send(320, b =>
+			{
+				b.WriteSByte(result); b.WriteInt(id); b.WriteLong(result == 0 ? a.PveInstance : 0);
+				b.WriteSByte((sbyte)(monster == null ? 0 : 1));
+				if (monster == null) return;
+				b.WriteInt(PveInt(monster, "id")); b.WriteSByte((sbyte)PveInt(monster, "type")); b.WriteString(PveWords(a, PveInt(monster, "des")));
+				b.WriteDouble(PveDouble(monster, "atk")); b.WriteDouble(PveDouble(monster, "hp")); b.WriteDouble(0);
+				int[] skills = Enumerable.Range(0, 4).Select(i => PveInt(monster, "skill" + i)).Where(k => k != 0).ToArray();
+				b.WriteInts(skills);
+				b.WriteSByte((sbyte)PveInt(monster, "turn"));
+				b.WriteSByte((sbyte)(ai == null ? 0 : 1));
+				if (ai != null)
+				{
+					b.WriteInt(PveInt(ai, "ID"));
+					foreach (string c in new[] { "red", "yellow", "blue", "green", "purple" }) b.WriteDouble(PveDouble(ai, c));
+					b.WriteInt(PveInt(ai, "hp")); b.WriteString((string)ai.Attribute("hpHigher") ?? ""); b.WriteString((string)ai.Attribute("hpLower") ?? "");
+					b.WriteDouble(PveDouble(ai, "eliPoints")); b.WriteInt(PveInt(ai, "hpParams")); b.WriteInt(PveInt(ai, "miss"));
+				}
+				b.WriteInt(id);
+				b.WriteInts(new int[0]);
+			});
+		}
+
+		// CS_PlayerPowerInfo (408): playerId → SC_PlayerPowerInfo (409): power, powerMax, recovering (0 when full),
+		// seconds to the next point.
+		[Request(408)]
+		static void PlayerPowerInfo(Session s, OutStream r)
+		{
+			Account a = s.Account;
+			bool recovering = a.Power < a.PowerMax;
+			s.Send(409, b => { b.WriteShort(a.Power); b.WriteShort(a.PowerMax); b.WriteSByte((sbyte)(recovering ? 1 : 0)); b.WriteLong(recovering ? (long)a.PowerRecover : 0); });
+		}
+
+		// CS_PlayStageRestart (321): stageId → SC_PlayStageRestart (322): result. The stage being played starts over
+		// with a new instance; anything else is refused.
+		[Request(321)]
+		static void PlayStageRestart(Session s, OutStream r)
+		{
+			Account a = s.Account;
+			bool ok = a.PveStage != 0 && a.PveStage == r.ReadInt();
+			if (ok) { a.PveInstance = nextInstance++; a.PveRevives = 0; }
+			s.Send(322, b => b.WriteSByte((sbyte)(ok ? 0 : -1)));
+		}
+
+		// CS_VipFunction (422) type 1: a revive in the stage being played, for the gold of config reliveCost at the
+		// revive's turn (the last price repeats) → SC_VipFunction (423): result (-1 no stage, -2 not enough gold), type, vip info.
+		[Request(422)]
+		static void VipFunction(Session s, OutStream r)
+		{
+			Account a = s.Account;
+			sbyte type = r.ReadSByte();
+			short result = -1;
+			if (type == 1 && a.PveStage != 0)
+			{
+				int[] cost = ((string)XDocument.Load(Path.Combine(Program.XmlDir, "SaveGlobelData.xml")).Root.Element("item").Attribute("reliveCost")).Split(',').Select(int.Parse).ToArray();
+				int price = cost[Math.Min(a.PveRevives, cost.Length - 1)];
+				result = (short)(a.Gold < price ? -2 : 0);
+				if (result == 0) { a.Gold -= price; a.PveRevives++; }
+			}
+			bool vip = a.VipDays > 0;
+			int[] v = { a.VipDays * 86400, 0, 0, a.VipLevel, a.TotalCharge, 100, 0, 300, 3, 270,
+				vip ? 10 : 0, vip ? 20 : 0, vip ? 1 : 0, vip ? 86400 : 0, vip ? 1 : 0, vip ? 86400 : 0, vip ? 1 : 0, vip ? 1 : 0 };
+			s.Send(423, b => { b.WriteShort(result); b.WriteSByte(type); b.WriteSByte(1); foreach (int x in v) b.WriteInt(x); });
+		}
+
+		// CS_FinishStage (358): instanceId, result (0 won, 1 lost), playerHp, detail → SC_FinishStage (359). A win earns a
+		// star for each of the battle's star1..3 hp marks the player's hp reaches, the items of its prizeID drop row, saves
+		// the stage and opens its next; a loss costs losePower on top of the stamina spent at the start.
+		[Request(358)]
+		static void FinishStage(Session s, OutStream r)
+		{
+			Account a = s.Account;
+			long instance = r.ReadLong();
+			bool won = r.ReadSByte() == 0;
+			int hp = r.ReadInt();
+			int id = a.PveStage;
+			XElement battle = id == 0 || instance != a.PveInstance ? null : PveRow("SetBattleData", "ID", id);
+			Stage stage = a.Stages.Find(x => x.Id == id);
+			sbyte result = (sbyte)(battle == null || stage == null ? -1 : 0);
+			sbyte star = 0;
+			int consume = 0;
+			List<int> items = new List<int>();
+			if (result == 0)
+			{
+				a.PveStage = 0;
+				stage.RemainTimes--;
+				consume = PveInt(battle, "power");
+				if (won)
+				{
+					star = (sbyte)new[] { "star1", "star2", "star3" }.Count(k => hp >= PveInt(battle, k));
+					XElement drop = PveRow("SetBattleDropData", "ID", PveInt(battle, "prizeID"));
+					items = Enumerable.Range(0, 5).Select(i => PveInt(drop, "pID" + i)).Where(x => x != 0).ToList();
+					foreach (int item in items) PveAddGoods(a, item, 1);
+					stage.Finished = true;
+					stage.Star = Math.Max(stage.Star, star);
+					a.SavedStage = id;
+					int next = PveInt(battle, "next");
+					XElement nextRow = next == 0 ? null : PveRow("SetBattleData", "ID", next);
+					if (nextRow != null && !a.Stages.Exists(x => x.Id == next))
+						a.Stages.Add(new Stage { Id = next, Chapter = PveInt(nextRow, "chapterID"), Name = (string)nextRow.Attribute("name"), Open = true, RemainTimes = (sbyte)PveInt(nextRow, "fightCount") });
+				}
+				else
+				{
+					int lose = PveInt(battle, "losePower");
+					a.Power = (short)Math.Max(0, a.Power - lose);
+					consume += lose;
+				}
+			}
+			s.Send(359, b =>
+			{
+				b.WriteSByte(result); b.WriteLong(instance); b.WriteInt(consume);
+				b.WriteSByte((sbyte)(won && result == 0 ? 1 : 0));
+				if (won && result == 0)
+				{
+					b.WriteInt(0); b.WriteInt(0);
+					b.WriteShort((short)items.Count); foreach (int item in items) b.WriteItem(item, 1, 1, 0, 0);
+					b.WriteShort((short)0); b.WriteInt(0);
+				}
+				b.WriteShort((short)items.Count); foreach (int item in items) b.WriteItem(item, 1, 1, 0, 0);
+				b.WriteSByte(star); b.WriteInt(id);
+				b.WriteShort((short)0);
+			});
+		}
+
+		/// <summary>Puts count of an item in the bag, on its stack or in the next free place.</summary>
+		static void PveAddGoods(Account a, int itemId, int count)
+		{
+			Goods g = a.Bag.Find(x => x.ItemId == itemId);
+			if (g == null) a.Bag.Add(g = new Goods { BagIndex = a.Bag.Count == 0 ? 0 : a.Bag.Max(x => x.BagIndex) + 1, ItemId = itemId });
+			g.Count += count;
+			a.BagVersion++;
+		}
+	}
+}
