@@ -13,6 +13,15 @@ namespace GameServer
 		/// <summary>The stage being played (0 none), its instance id and the gold revives used in it.</summary>
 		public int PveStage, PveRevives;
 		public long PveInstance;
+
+		/// <summary>Setting GAME_FIRST_BATTLE=1: a new account has played nothing, so loading sends it into the first battle.</summary>
+		void BeforeTheFirstBattle()
+		{
+			SavedStage = 0;
+			Stages.RemoveAll(x => x.Id != 101);
+			Stages[0].Finished = false;
+			Stages[0].Star = 0;
+		}
 	}
 
 	public static partial class Handlers
@@ -79,24 +88,25 @@ namespace GameServer
 			});
 		}
 
+		// (The tasks branch answers 408 too, with recovery over time; keep one of the two when both are in.)
 		// CS_PlayerPowerInfo (408): playerId → SC_PlayerPowerInfo (409): power, powerMax, recovering (0 when full),
 		// seconds to the next point.
 		[Request(408)]
-		static void PlayerPowerInfo(Session s, OutStream r)
+		static void PvePowerInfo(Session s, OutStream r)
 		{
 			Account a = s.Account;
 			bool recovering = a.Power < a.PowerMax;
 			s.Send(409, b => { b.WriteShort(a.Power); b.WriteShort(a.PowerMax); b.WriteSByte((sbyte)(recovering ? 1 : 0)); b.WriteLong(recovering ? (long)a.PowerRecover : 0); });
 		}
 
-		// CS_PlayStageRestart (321): stageId → SC_PlayStageRestart (322): result. The stage being played starts over
-		// with a new instance; anything else is refused.
+		// CS_PlayStageRestart (321): stageId → SC_PlayStageRestart (322): result. The stage being played starts over in
+		// the same instance (the reply carries no new one), its revives counted afresh; anything else is refused.
 		[Request(321)]
 		static void PlayStageRestart(Session s, OutStream r)
 		{
 			Account a = s.Account;
 			bool ok = a.PveStage != 0 && a.PveStage == r.ReadInt();
-			if (ok) { a.PveInstance = nextInstance++; a.PveRevives = 0; }
+			if (ok) a.PveRevives = 0;
 			s.Send(322, b => b.WriteSByte((sbyte)(ok ? 0 : -1)));
 		}
 

@@ -11,7 +11,7 @@ public static class Player
 		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
 		// The Inspector arrays of the missing art that the code indexes past their first element.
 		foreach (string a in new[] { "PVEUiPlayerMagic.energyBarAniDic", "PVEUiPlayerMagic.energyMaxAniDic", "PVEUiSkillTip.energyLabelArray" }) Engine.ArraySizes[a] = 5;
-		foreach (string a in new[] { "PVEUiGameOverTip.effectStar", "PVEUiGameOverTip.sprStar" }) Engine.ArraySizes[a] = 3;
+		foreach (string a in new[] { "PVEUiGameOverTip.effectStar", "PVEUiGameOverTip.sprStar", "UiStageItem.sprStarArr" }) Engine.ArraySizes[a] = 3;
 		GameObject main = Engine.CreatePlaceholder("Main");
 		main.AddComponent<global::Main>();
 		Engine.LoadFirstScene("SceneLogin");
@@ -31,7 +31,6 @@ public static class Player
 				case "type": Type(words); break;
 				case "rename": Rename(words); break;
 				case "swap": case "skill": if (!PveInput(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries).Skip(1).Select(int.Parse).ToArray(), words[0] == "swap")) Console.WriteLine("no PvE board"); break;
-				case "tree": foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>()) if (words.Length < 2 || Path(t.gameObject).Contains(words[1])) Console.WriteLine("  " + Path(t.gameObject) + " [" + string.Join(",", t.gameObject.GetComponents<Component>().Select(c => c.GetType().Name)) + "]"); break;
 				default: Console.WriteLine("unknown command " + words[0]); break;
 			}
 		}

@@ -187,17 +187,20 @@ namespace UnityEngine
 		}
 
 		static readonly List<Type> filling = new List<Type>();
+		static readonly List<Component> owners = new List<Component>();
 		/// <summary>The length of an array field ("Class.field") in the missing art, where it holds more than the one placeholder element (the next are named field1, field2 ...).</summary>
 		public static readonly Dictionary<string, int> ArraySizes = new Dictionary<string, int>();
 
 		/// <summary>
 		/// Fills a placeholder component's empty public fields of Object types with placeholders named
-		/// after the field; an array gets one such element. A type already being filled further up is not filled again.
+		/// after the field; an array gets one such element. A type already being filled further up is not filled again:
+		/// a field of that type refers back to that component, as the art's link to its owner does.
 		/// </summary>
 		static void FillPlaceholders(Component c, GameObject go)
 		{
 			if (filling.Contains(c.GetType())) return;
 			filling.Add(c.GetType());
+			owners.Add(c);
 			for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
@@ -213,9 +216,11 @@ namespace UnityEngine
 						f.SetValue(c, a);
 					}
 					else if (Fillable(ft)) f.SetValue(c, Fill(ft, f.Name, go));
+					else if (filling.Contains(ft)) f.SetValue(c, owners[filling.IndexOf(ft)]);
 				}
 			}
 			filling.RemoveAt(filling.Count - 1);
+			owners.RemoveAt(owners.Count - 1);
 		}
 
 		static bool Fillable(Type type) { return typeof(Object).IsAssignableFrom(type) && !type.IsAbstract && !filling.Contains(type); }

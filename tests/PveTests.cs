@@ -1,0 +1,101 @@
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+/// <summary>J32-J35: the PvE fight from the lobby's start: pick a stage, play the board, pause, revive, game over.</summary>
+public class PveTests
+{
+	/// <summary>The lobby's stage button (its art is named btn_pve) and the skill carry tip's enter button, into stage 102.</summary>
+	static readonly string[] enter = { "wait 6", "rename pagePve/clickListeners btn_pve", "click btn_pve", "wait 1",
+		"rename skillcarrytip(Clone)/clickListeners BtnEnter", "click BtnEnter", "wait 20" };
+	/// <summary>On 102's board: a 4-match (another move), a 3-match (the NPC's turn), then the fire skill that ends it.</summary>
+	static readonly string[] play = { "swap 1 4 1 5", "wait 12", "show", "swap 4 5 4 6", "wait 40", "show", "skill 1", "wait 15", "show" };
+
+	/// <summary>What each show printed (the client's log comes after them all, from its error stream).</summary>
+	static string[] Shows(string output) { return output.Split("> show").Skip(1).ToArray(); }
+
+	[Fact]
+	public void PickingTheStageSpendsStaminaAndOpensItsFight()
+	{
+		using var game = new Harness();
+		string output = game.Play(enter.Concat(new[] { "show", "click pauseBtn", "click pauseTip/quitListener", "wait 6", "show" }).ToArray());
+		string[] shows = Shows(output);
+		Assert.Contains("scene SceneFightPVE", shows[0]);
+		Assert.Contains("label npcNameLabel: 山贼头目", shows[0]);
+		Assert.Contains("label hpLabel: 420/420", shows[0]);
+		// 5 for the stage and 1 more for losing it by quitting.
+		Assert.Contains("label LabPowerInfo: [b]24/30[-]", shows[1]);
+	}
+
+	[Fact]
+	public void SwapsDeleteAndRefillAndTheNpcTakesItsTurnAndASkillIsCast()
+	{
+		using var game = new Harness();
+		game.env["GAME_LOG"] = "1";
+		string output = game.Play(enter.Concat(new[] { "show" }).Concat(play).ToArray());
+		string[] shows = Shows(output);
+		Assert.Contains("board 4: 2 0 2 2 3 1 3 0", shows[0]);
+		// Row 4's four 2s are gone, the gems above fell and new ones filled the board; the damage shows.
+		Assert.DoesNotContain("board 4: 2 0 2 2 3 1 3 0", shows[1]);
+		Assert.DoesNotContain(" . ", shows[1]);
+		Assert.Contains("label hpLabel: 20/420", shows[1]);
+		// The NPC's turn: its skill hits the player.
+		Assert.Contains("npc释放技能：1005", output);
+		Assert.Contains("label hpLabel: 880/1000", shows[2]);
+		Assert.Contains("PVE GAME OVER : WINNER PLAYER", output);
+	}
+
+	[Fact]
+	public void PauseRestartStartsTheStageOver()
+	{
+		using var game = new Harness();
+		string[] shows = Shows(game.Play(enter.Concat(new[] { "swap 1 4 1 5", "wait 12", "show", "click pauseBtn", "wait 1", "click restartListener", "wait 15", "show" }).ToArray()));
+		Assert.Contains("label hpLabel: 20/420", shows[0]);
+		Assert.Contains("label hpLabel: 420/420", shows[1]);
+		Assert.Contains("scene SceneFightPVE", shows[1]);
+	}
+
+	[Fact]
+	public void WinningOpensTheNextStageAndLosingItAfterARevivePaysGoldAndEndsInTheLobby()
+	{
+		using var game = new Harness();
+		game.env["GAME_LOG"] = "1";
+		string[] after = { "click okEvent", "wait 6", "click okEvent", "wait 6", "click okEvent", "wait 6", "click okEvent", "wait 6", "show",
+			// 103 (not in noTipsLevel: its info panel comes first): its monster kills at once; one revive for 10 gold, then the end.
+			"rename pagePve/clickListeners btn_pve", "click btn_pve", "wait 1", "click btnEnter", "wait 1", "rename skillcarrytip(Clone)/clickListeners BtnEnter", "click BtnEnter", "wait 20", "show",
+			"click reviveListener", "wait 15", "show", "click reviveTip/quitListener", "wait 8", "show", "click okEvent", "wait 6", "show" };
+		string output = game.Play(enter.Concat(play).Concat(after).ToArray());
+		string[] shows = Shows(output);
+		Assert.Contains("label labStageName: 3.再接再厉", shows[3]);
+		// The AI's choice: the NPC, moving first, takes the swap that kills the player.
+		Assert.Contains("移动宝石可以杀死玩家", output);
+		Assert.Contains("label hpLabel: 0/1000", shows[4]);
+		Assert.Contains("label labMoney: 10", shows[4]);
+		// Revived at 50 hp and killed again: the next revive costs 20.
+		Assert.Contains("label labMoney: 20", shows[5]);
+		Assert.Contains("label labPower: [ff0000]-6[-]", shows[6]);
+		Assert.Contains("scene SceneUi", shows[7]);
+		Assert.Contains("label labStageName: 3.再接再厉", shows[7]);
+		Assert.Contains("label LabPowerInfo: [b]19/30[-]", shows[7]);
+	}
+
+	[Fact]
+	public void FirstLoginBeforeTheFirstBattleGoesStraightIntoIt()
+	{
+		using var game = new Harness(new Dictionary<string, string> { ["GAME_FIRST_BATTLE"] = "1" });
+		string output = game.Play("wait 12", "show");
+		Assert.Contains("scene SceneFightPVE", output);
+		Assert.Contains("label npcNameLabel: 山贼\n", output);
+	}
+
+	/// <summary>Match finding: a swap that makes no line of three is swapped back and the turn stays.</summary>
+	[Fact]
+	public void SwapWithoutAMatchIsSwappedBack()
+	{
+		using var game = new Harness();
+		game.env["GAME_LOG"] = "1";
+		string output = game.Play(enter.Concat(new[] { "show", "swap 0 0 1 0", "wait 5", "show" }).ToArray());
+		Assert.Contains("board 0: 3 1 2 1 2 3 0 1", Shows(output)[1]);
+		Assert.DoesNotContain("当前行动 : NPC", output);
+	}
+}
