@@ -4,14 +4,14 @@ using Xunit;
 /// <summary>J18-J23: the shop page, from the Player's start against the game-server stand-in.</summary>
 public class ShopTests
 {
-	static readonly string[] buyBox = { "wait 5", "click Boxes", "wait 1", "click openshopitem(Clone)/btnBuy", "wait 8" };
+	static readonly string[] buyBox = { "wait 5", "click Boxes", "wait 1", "click openshopitem(Clone)/objClick/btnBuy", "wait 8" };
 
 	[Fact]
 	public void LotteryBoxSpendsItsPriceGivesEquipmentAndTooLittleGoldGetsTheTip()
 	{
 		using var game = new Harness();
 		string output = game.Play(buyBox[0], buyBox[1], buyBox[2], buyBox[3], buyBox[4], "show",
-			"click ShopLottery/backListener", "wait 2", "click Boxes", "wait 1", "click openshopitem(Clone)/btnBuy", "wait 1", "show");
+			"click ShopLottery/backListener", "wait 2", "click Boxes", "wait 1", "click openshopitem(Clone)/objClick/btnBuy", "wait 1", "show");
 		string[] shows = output.Split("> show");
 		// Box 0 costs 600 of the 1000 gold and gives seven cards of equipment from the config.
 		Assert.Contains("label LabGold: 400", shows[1]);
@@ -24,21 +24,23 @@ public class ShopTests
 	{
 		using var game = new Harness();
 		string output = game.Play("wait 5", "show", buyBox[1], buyBox[2], buyBox[3], buyBox[4], "click ShopLottery/backListener", "wait 2",
-			"click specialLottery/BtnLottery", "wait 1", "click openshopitem(Clone)/btnBuy", "wait 3", "show");
+			"click specialLottery/listeners/BtnLottery", "wait 1", "click openshopitem(Clone)/objClick/btnBuy", "wait 3", "show",
+			"click SpecialLottery/backListener", "wait 2", "show");
 		string[] shows = output.Split("> show");
-		Assert.DoesNotContain("labBornName", shows[1]);
-		// Five things owned at the start, twelve after the box: the soul box opens showing its main drop, and a draw gives
-		// that drop as a second card of it.
-		Assert.Contains("label labBornName: [ffffff]布靴[-]", shows[2]);
+		Assert.Contains("label labBornName: 0", shows[1]);
+		// Five things owned at the start, twelve after the box: the soul box opens showing its drops (the born name is the
+		// last main drop's), and a draw of 200 gold gives the first main drop as a second card of it.
+		Assert.Contains("label labBornName: [ffffff]皮甲[-]", shows[2]);
 		Assert.Contains("label labPrice: 200", shows[2]);
-		Assert.Equal(2, Regex.Matches(shows[2], @"label labName: \[ffffff\]布靴\[-\]").Count);
+		Assert.Equal(2, Regex.Matches(shows[2], @"label labName: \[ffffff\]铁剑\[-\]").Count);
+		Assert.Contains("label LabGold: 200", shows[3]);
 	}
 
 	[Fact]
 	public void BlackMarketRefreshRestocksForGoldAndABuyPaysItsPrice()
 	{
 		using var game = new Harness();
-		string output = game.Play("wait 5", "show", "click blackMark/BtnRefresh", "wait 2", "show", "click ObjItem(Clone)/ObjBtnBuy", "wait 2", "show");
+		string output = game.Play("wait 5", "show", "click blackMark/ObjClick/BtnRefresh", "wait 2", "show", "click ObjItem(Clone)/ObjBtnBuy", "wait 2", "show");
 		string[] shows = output.Split("> show");
 		Assert.Matches(@"label LabRefreshTime: [0-5]\d:[0-5]\d\n", shows[1]);
 		Assert.Contains("label LabGetCount: 1", shows[1]);
@@ -55,7 +57,7 @@ public class ShopTests
 	{
 		using var game = new Harness();
 		game.env["GAME_LOG"] = "1";
-		string output = game.Play("wait 5", "click topBar/BtnVip", "wait 1", "show", "click uivipinfo(Clone)/BtnBuy", "wait 5", "show");
+		string output = game.Play("wait 5", "click topBar/objClick/BtnVip", "wait 1", "show", "click uivipinfo(Clone)/objClick/BtnBuy", "wait 5", "show");
 		string[] shows = output.Split("> show");
 		Assert.Contains("label labRemainTime: [b]未开通[-]", shows[1]);
 		Assert.Contains("/pay/createorder.php?account_id=1&buy_id=3", shows[2]);

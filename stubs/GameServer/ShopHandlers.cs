@@ -110,6 +110,7 @@ namespace GameServer
 		// CS_RollSoulBox (459): id, type (1 info, 0 draw) → SC_RollSoulBox (460): result, type, remainTime, reward, soul box info.
 		// The box opens once the player owns unlockNeedNum skills and equipment (SaveGlobelData); before that the result is -4.
 		// A draw takes a special key (210012) from the bag, or SoulPrice gold (-2 when short), and gives the box's main drop.
+		// The box shows its pools: every equipment as the main drops (the first is drawn), every skill as the second ones.
 		[Request(459)]
 		static void SoulBox(Session s, OutStream r)
 		{
@@ -140,7 +141,7 @@ namespace GameServer
 				if (result == 0)
 				{
 					b.WriteInt(1); b.WriteInt(a.SoulDrawsLeft); b.WriteInt(SoulPrice);
-					b.WriteString(ids[0].ToString()); b.WriteString(ids[Math.Min(1, ids.Count - 1)].ToString());
+					b.WriteString(string.Join(",", ids)); b.WriteString(string.Join(",", Rows("SetSkillData.xml").Select(x => Attr(x, "ID")).Distinct()));
 				}
 			});
 		}
