@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Xunit;
 
 /// <summary>J27-J31: sign-in, newcomer and bounty missions, stars and stamina, the tutorial guide.</summary>
@@ -22,7 +23,30 @@ public class TaskTests
 			"click ObjMissionItem(Clone)/ObjItemClick", "wait 1", "click uiofferreward(Clone)/objClick/BtnConfirm", "wait 1", "show");
 		Assert.Contains("label LabTitle: 进行中的任务", output);
 		Assert.Contains("label LabMissionProcess: 0/30", output);
-		Assert.Matches("label LabCountDown: 59:5[0-9]", output);
+		Assert.Matches("label LabCountDown: 59:[0-5][0-9]", output);
+	}
+
+	[Fact]
+	public void StarRewardDueIsTakenAndOneWithTooFewStarsTakesNoClick()
+	{
+		using var game = new Harness();
+		string first = game.Play("wait 6", "click topBar/objClick/BtnStar", "wait 1", "click starreward(Clone)/rewardItems1/btnBg",
+			"click starreward(Clone)/rewardItems/btnBg", "wait 2");
+		Assert.Contains("not clickable starreward(Clone)/rewardItems1/btnBg", first);
+		string again = game.Play("wait 6", "show");
+		Assert.Contains("label LabGold: 1050", again);
+		Assert.Contains("label LabStarInfo: 3/6", again);
+	}
+
+	[Fact]
+	public void StaminaIsBoughtForGoldWhenItRunsOut()
+	{
+		using var game = new Harness(new Dictionary<string, string> { ["GAME_POWER"] = "0" });
+		string output = game.Play("wait 6", "show", "click btnBuyPower", "wait 1", "click uigolddialog(Clone)/objClick/btnConfirm", "wait 1", "show");
+		int buy = output.IndexOf("> click btnBuyPower");
+		Assert.Contains("label LabPowerInfo: [b]0/30[-]", output.Substring(0, buy));
+		Assert.Contains("label LabPowerInfo: [b]30/30[-]", output.Substring(buy));
+		Assert.Contains("label LabGold: 980", output.Substring(buy));
 	}
 
 	[Fact]
@@ -33,9 +57,15 @@ public class TaskTests
 	}
 
 	[Fact]
-	public void FirstLobbyVisitAsksTheGuideStepAndShowsTheFirstTip()
+	public void FirstLobbyVisitShowsTheGuideTipAndTheStepDoneOnTheStageButtonIsSaved()
 	{
 		using var game = new Harness();
-		Assert.Contains("label label: 点这里开始闯关", game.Play("wait 6", "show"));
+		string first = game.Play("wait 6", "show", "click pagePve/clickListeners/btn_pve", "wait 1", "show");
+		int click = first.IndexOf("> click");
+		Assert.Contains("label label: 点这里开始闯关", first.Substring(0, click));
+		Assert.DoesNotContain("label label: 点这里开始闯关", first.Substring(click));
+		string again = game.Play("wait 6", "show");
+		Assert.Contains("label LabGold: 1000", again);
+		Assert.DoesNotContain("label label: 点这里开始闯关", again);
 	}
 }

@@ -55,7 +55,8 @@ namespace GameServer
 		public Role Role;
 		public int Language;
 		public long Gold = 1000, Silver = 5000;
-		public short Power = 30, PowerMax = 30;
+		/// <summary>Stamina; GAME_POWER starts new accounts with another amount.</summary>
+		public short Power = short.TryParse(Environment.GetEnvironmentVariable("GAME_POWER"), out short power) ? power : (short)30, PowerMax = 30;
 		public double PowerRecover = 300, Atk = 100, Hp = 1000, DoubleAtk = 0.05, Morale = 100, Sta = 0;
 		public int VipLevel, VipDays, TotalCharge, PvpPoint = 1000, PvpTotal, PvpWin;
 		public bool VipGoldTaken, SignedToday;
@@ -102,7 +103,9 @@ namespace GameServer
 			Stages.Add(new Stage { Id = 101, Chapter = 1, Name = "1-1", Finished = true, Open = true, RemainTimes = 10, Star = 3 });
 			Stages.Add(new Stage { Id = 102, Chapter = 1, Name = "1-2", Finished = false, Open = true, RemainTimes = 10, Star = 0 });
 			SavedStage = 101;
-			StarRewards.Add(new StarReward { Chapter = 1, Index = 1, StarCount = 6, Reward = 3001, RewardCount = 1 });
+			StarRewards.Add(new StarReward { Chapter = 1, Index = 1, StarCount = 3, Reward = 3001, RewardCount = 50 });
+			StarRewards.Add(new StarReward { Chapter = 1, Index = 2, StarCount = 6, Reward = 3001, RewardCount = 100 });
+			StarRewards.Add(new StarReward { Chapter = 1, Index = 3, StarCount = 9, Reward = 3001, RewardCount = 150 });
 			Market.Add(new MarketItem { Type = 0, Index = 1, ItemId = 3001, ItemNum = 1, NeedItemId = 3002, NeedItemNum = 5 });
 		}
 

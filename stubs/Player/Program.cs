@@ -93,12 +93,16 @@ public static class Player
 		return go.name == "" ? parent : parent + "/" + go.name;
 	}
 
-	/// <summary>Raises the click as NGUI's UICamera does: OnClick on the object's components, UIEventListener among them.</summary>
+	/// <summary>
+	/// Raises the click as NGUI's UICamera does: OnClick on the object's components, UIEventListener among them.
+	/// An object whose collider is switched off takes no click (UICamera's ray passes it by).
+	/// </summary>
 	static void Click(string[] words)
 	{
 		string name = string.Join(" ", words.Skip(1));
 		GameObject go = Find(name, true) ?? ArrayButton(name);
-		if (go != null) UICamera.Notify(go, "OnClick", null);
+		if (go != null && go.GetComponents<Collider>().Any(c => !c.enabled)) Console.WriteLine("not clickable " + name);
+		else if (go != null) UICamera.Notify(go, "OnClick", null);
 		else Console.WriteLine("no active object " + name);
 		Engine.Frame();
 	}
