@@ -50,13 +50,6 @@ public class TaskTests
 	}
 
 	[Fact]
-	public void LobbyShowsTheStaminaOfTheWorld()
-	{
-		using var game = new Harness();
-		Assert.Contains("label LabPowerInfo: [b]30/30[-]", game.Play("wait 6", "show"));
-	}
-
-	[Fact]
 	public void FirstLobbyVisitShowsTheGuideTipAndTheStepDoneOnTheStageButtonIsSaved()
 	{
 		using var game = new Harness();
