@@ -88,17 +88,6 @@ namespace GameServer
 			});
 		}
 
-		// (The tasks branch answers 408 too, with recovery over time; keep one of the two when both are in.)
-		// CS_PlayerPowerInfo (408): playerId → SC_PlayerPowerInfo (409): power, powerMax, recovering (0 when full),
-		// seconds to the next point.
-		[Request(408)]
-		static void PvePowerInfo(Session s, OutStream r)
-		{
-			Account a = s.Account;
-			bool recovering = a.Power < a.PowerMax;
-			s.Send(409, b => { b.WriteShort(a.Power); b.WriteShort(a.PowerMax); b.WriteSByte((sbyte)(recovering ? 1 : 0)); b.WriteLong(recovering ? (long)a.PowerRecover : 0); });
-		}
-
 		// CS_PlayStageRestart (321): stageId → SC_PlayStageRestart (322): result. The stage being played starts over in
 		// the same instance (the reply carries no new one), its revives counted afresh; anything else is refused.
 		[Request(321)]
