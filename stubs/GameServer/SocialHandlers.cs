@@ -87,7 +87,7 @@ namespace GameServer
 		}
 
 		// CS_FriendLink (476): type, targetId, targetName, targetIdList → SC_FriendLink (477): result, type, links.
-		// 2 find by name (-2 none), 3 ask to be friends (the target gets SC_FriendLink 3 with the asker), 4 accept,
+		// 2 find by name or id (-2 none), 3 ask to be friends (the target gets SC_FriendLink 3 with the asker), 4 accept,
 		// 5 refuse, 6 delete, 7 refuse all in the list. -3: not a player, oneself, already friends or no such request.
 		// Accepting and deleting send both sides their new friend list.
 		[Request(476)]
@@ -106,7 +106,7 @@ namespace GameServer
 			switch (type)
 			{
 				case 2:
-					target = s.World.Accounts.FirstOrDefault(a => a.Role != null && a.Role.Name == name);
+					target = s.World.Accounts.FirstOrDefault(a => a.Role != null && (a.Role.Name == name || a.Role.Id.ToString() == name));
 					if (target == null) result = -2; else links.Add(target);
 					break;
 				case 3:
