@@ -112,6 +112,7 @@ namespace GameServer
 			Queue.Remove(a); Queue.Remove(b);
 			PvpMatch m = new PvpMatch { Id = nextMatch++, Sides = new[] { Side(a), b == null ? StandIn(a) : Side(b) } };
 			m.Rnd = Seed != 0 ? new Random(Seed) : new Random();
+			Matches.Add(m);
 			foreach (PvpSide s in m.Sides) { s.Hp = s.HpMax; if (s.Account != null) s.Account.Match = m; }
 			NewBoard(m);
 			foreach (PvpSide s in m.Sides)
