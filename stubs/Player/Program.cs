@@ -125,10 +125,5 @@ public static class Player
 		Console.WriteLine("scene " + (scene == null ? Application.loadedLevelName : scene.GetType().Name));
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
 			if (!string.IsNullOrEmpty(label.text)) Console.WriteLine("label " + label.name + ": " + label.text);
-		// On the PvP board, its gem types row by row (column 0 first; "." for an empty cell), as the player sees the board.
-		SceneFight fight = scene as SceneFight;
-		if (fight != null && fight.gem != null)
-			for (int row = 0; row < 8; row++)
-				Console.WriteLine("board " + row + ": " + string.Join(" ", Enumerable.Range(0, 8).Select(col => fight.gem.GetGem(col, row) == null ? "." : fight.gem.GetGem(col, row).type.ToString())));
 	}
 }
