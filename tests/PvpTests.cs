@@ -1,17 +1,25 @@
+using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 /// <summary>J36-J39: PvP from the lobby's PvP page, against the game-server stand-in.</summary>
 public class PvpTests
 {
-	/// <summary>The first PvP asks for the free rename and the skill-carry reminder, then joins the queue.</summary>
-	static readonly string[] join = { "wait 5", "click pagePvp/objClick/btn_pvp", "wait 1", "type uirename(Clone)/InputName Hero",
-		"click uirename(Clone)/clickListeners/BtnConfirm", "wait 1", "click skillcarrytip(Clone)/clickListeners/BtnEnter" };
+	/// <summary>The first PvP asks for the free rename (to NAME) and the skill-carry reminder, then joins the queue; then the lines given.</summary>
+	static string[] Join(string name, params string[] then)
+	{
+		return new[] { "wait 5", "click pagePvp/objClick/btn_pvp", "wait 1", "type uirename(Clone)/InputName " + name,
+			"click uirename(Clone)/clickListeners/BtnConfirm", "wait 1", "click skillcarrytip(Clone)/clickListeners/BtnEnter" }.Concat(then).ToArray();
+	}
+
+	/// <summary>Two players matched with each other (no stand-in comes, and it would not move).</summary>
+	static readonly Dictionary<string, string> pair = new Dictionary<string, string> { ["GAME_PVP_WAIT_MS"] = "600000", ["GAME_PVP_BOT_MS"] = "600000" };
 
 	[Fact]
 	public void MatchmakingAloneGetsTheStandInOpponentAndOpensTheFight()
 	{
 		using var game = new Harness();
-		string output = game.Play(join[0], join[1], join[2], join[3], join[4], join[5], join[6], "wait 30", "show");
+		string output = game.Play(Join("Hero", "wait 30", "show"));
 		Assert.Contains("scene SceneFight", output);
 	}
 
@@ -19,9 +27,9 @@ public class PvpTests
 	public void CancelledMatchmakingStaysInTheLobby()
 	{
 		// No stand-in opponent comes while the test cancels.
-		using var game = new Harness(new System.Collections.Generic.Dictionary<string, string> { ["GAME_PVP_WAIT_MS"] = "600000" });
+		using var game = new Harness(new Dictionary<string, string> { ["GAME_PVP_WAIT_MS"] = "600000" });
 		game.env["GAME_LOG"] = "1";
-		string output = game.Play(join[0], join[1], join[2], join[3], join[4], join[5], join[6], "click pagePvp/objClick/btn_pvp_quit", "wait 30", "show");
+		string output = game.Play(Join("Hero", "click pagePvp/objClick/btn_pvp_quit", "wait 30", "show"));
 		Assert.Contains("quit ok", output);
 		Assert.Contains("scene SceneUi", output);
 	}
@@ -33,15 +41,37 @@ public class PvpTests
 	[Fact]
 	public void FightWithTimeOutsChatAndQuitEndsInTheLobbyWithThePointsChanged()
 	{
-		using var game = new Harness(new System.Collections.Generic.Dictionary<string, string> { ["GAME_PVP_TURN_SECS"] = "1", ["GAME_PVP_BOT_MS"] = "600000" });
+		using var game = new Harness(new Dictionary<string, string> { ["GAME_PVP_TURN_SECS"] = "1", ["GAME_PVP_BOT_MS"] = "600000" });
 		game.env["GAME_LOG"] = "1";
-		string output = game.Play(join[0], join[1], join[2], join[3], join[4], join[5], join[6], "wait 60", "click playerChatListener",
-			"click textItemArray/listener", "show", "click pauseTip/EndBtn", "wait 30", "show", "click btnClose", "wait 10", "show");
+		string output = game.Play(Join("Hero", "wait 60", "click playerChatListener", "click textItemArray/listener", "show",
+			"click pauseTip/EndBtn", "wait 30", "show", "click btnClose", "wait 10", "show"));
 		Assert.True(System.Text.RegularExpressions.Regex.Matches(output, "SetNextPlayer TurnResult").Count >= 3, output);
 		Assert.Contains("label playerTextLabel: 你好！", output);
 		Assert.Contains("label labAddScore: ([ff0000]-10[-])", output);
 		string lobby = output.Substring(output.LastIndexOf("> show"));
 		Assert.Contains("scene SceneUi", lobby);
 		Assert.Contains("label LabPvpScore: 990", lobby);
+	}
+
+	/// <summary>
+	/// Bob quits, Hero wins: Hero's history shows the win over Bob and copies his skills, the ranking lists both by their new
+	/// points, and the win's star fills the free box (one star here), which gives its gold.
+	/// </summary>
+	[Fact]
+	public void AfterAWinTheHistoryCopiesTheRivalsSkillsTheRankingListsBothAndTheFreeBoxOpens()
+	{
+		using var game = new Harness(new Dictionary<string, string>(pair) { ["GAME_PVP_BOX_STARS"] = "1" });
+		string[] outputs = game.PlayTogether(
+			("ua", Join("Hero", "wait 60", "click btnClose", "wait 10", "click pagePvp/objClick/btn_history", "wait 2", "click ObjItem(Clone)/objClick/BtnCopy",
+				"wait 2", "click pagePvp/objClick/BtnPlayerRank", "wait 3", "show", "click freeBoxInfo/objClick/BtnGetBox", "wait 5", "show")),
+			("ub", Join("Bob", "wait 20", "click pauseTip/EndBtn", "wait 30")));
+		string lobby = outputs[0].Substring(outputs[0].IndexOf("> click pagePvp/objClick/btn_history")), box = lobby.Substring(lobby.LastIndexOf("> show"));
+		Assert.Contains("label textInfoRight: Bob", lobby);
+		Assert.Contains("label winner: [F62358FF]胜利[-]", lobby);
+		Assert.Contains("label labMsg: 已复制到你的技能栏", lobby);
+		Assert.Contains("label labPlayerName: Hero\nlabel labRankIndex: 1\nlabel labScore: 1020\nlabel labPlayerName: Bob\nlabel labRankIndex: 2\nlabel labScore: 990", lobby);
+		Assert.Contains("label LabTimeInfo: 可以开启", lobby.Substring(0, lobby.LastIndexOf("> show")));
+		Assert.Contains("label LabGold: 1100", box);
+		Assert.Contains("label LabTimeInfo: 0/1", box);
 	}
 }

@@ -64,7 +64,6 @@ public class UiFreeBoxInfo : BaseUiPanel {
         // Only the first reward item is used; an empty item list throws here.
         getCount = buff.reward.items[0].count;
         itemId = buff.reward.items[0].itemId;
-        Main.data.bag.AddCount(itemId,getCount);
 
         Main.scene.ui.topBar.SetBarBaseInfo();
         Main.scene.ui.pageShop.UpdateShopBoxItem();

@@ -55,6 +55,9 @@ namespace GameServer
 		/// <summary>Seconds of a turn, the wait before a lone player gets the stand-in opponent and before it moves (ms), and the board seed.</summary>
 		public static readonly int TurnSecs = Setting("GAME_PVP_TURN_SECS", 30), WaitMs = Setting("GAME_PVP_WAIT_MS", 1000),
 			BotMs = Setting("GAME_PVP_BOT_MS", 300), Seed = Setting("GAME_PVP_SEED", 0);
+		/// <summary>Stars (one a win) that fill the free box, and the gold it gives.</summary>
+		public static readonly int BoxStars = Setting("GAME_PVP_BOX_STARS", 5);
+		public const int BoxGold = 100;
 		public static readonly List<PvpMatch> Matches = new List<PvpMatch>();
 		public static readonly List<Account> Queue = new List<Account>();
 		static int nextMatch = 1;
@@ -415,7 +418,7 @@ namespace GameServer
 
 		public const int WinPoints = 20, LosePoints = 10;
 
-		/// <summary>SC_PvPMatchEnd to each player: result 0 won, its points before and the change, one star for a win; the record is kept.</summary>
+		/// <summary>SC_PvPMatchEnd to each player: result 0 won, its points before and the change, one star for a win (up to the free box's); the record is kept.</summary>
 		public static void End(PvpMatch m, PvpSide winner)
 		{
 			m.Over = true;
@@ -428,8 +431,8 @@ namespace GameServer
 				Account a = s.Account;
 				if (a == null) continue;
 				a.Match = null;
-				a.PvpPoint = s.PvpPoint + add; a.PvpTotal++; if (won) a.PvpWin++;
-				a.PvpHistory.Insert(0, new PvpRecord { TargetId = o.Id, TargetName = o.Name, TargetIcon = o.IconId, Won = won, Add = add, Time = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), TargetSkills = o.Skills.ToList() });
+				a.PvpPoint = s.PvpPoint + add; a.PvpTotal++; if (won) { a.PvpWin++; a.PvpStars = Math.Min(BoxStars, a.PvpStars + 1); }
+				a.PvpHistory.Insert(0, new PvpRecord { Self = s, Target = o, Won = won, Add = add, TargetAdd = oAdd, Time = DateTimeOffset.UtcNow.ToUnixTimeSeconds() });
 				if (s.Session != null)
 					s.Session.Send(442, w =>
 					{
@@ -440,13 +443,15 @@ namespace GameServer
 						w.WriteInt(a.PvpWin); w.WriteInt(won ? 1 : 0); w.WriteSByte(0); w.WriteSByte(1); w.WriteSByte(1); w.WriteInt(0); w.WriteInt(a.PvpPoint);
 					});
 			}
+			// The points changed the ranking (type 11 drops the client's pages); a win's star counts toward the free box (the lottery info, as CS_RollLotteryInfo answers it).
+			foreach (PvpSide s in m.Sides) if (s.Session != null) { Handlers.Ranking(s.Session, 0, 0, 11); if (s == winner) Handlers.Table[418](s.Session, null); }
 		}
 	}
 
-	/// <summary>A finished match as the player's history keeps it.</summary>
-	public class PvpRecord { public int TargetId, TargetIcon, Add; public string TargetName; public bool Won; public long Time; public List<Skill> TargetSkills; }
+	/// <summary>A finished match as the player's history keeps it: both sides as they entered it, and the points each got.</summary>
+	public class PvpRecord { public PvpSide Self, Target; public int Add, TargetAdd; public bool Won; public long Time; }
 
-	public partial class Account { public List<PvpRecord> PvpHistory = new List<PvpRecord>(); }
+	public partial class Account { public List<PvpRecord> PvpHistory = new List<PvpRecord>(); public int PvpStars; }
 
 	public static partial class Handlers
 	{
@@ -519,6 +524,84 @@ namespace GameServer
 			foreach (PvpSide p in m.Sides)
 				if (p.Session != null) p.Session.Send(415, b => { b.WriteInt(side.Id); b.WriteSByte(0); });
 			Pvp.End(m, m.Other(side));
+		}
+
+		/// <summary>"id,id,id,id|lv,lv,lv,lv": the side's skill slots as the history item reads them (0 an empty slot).</summary>
+		static string SkillSlots(PvpSide s)
+		{
+			IEnumerable<Skill> slots = s.Skills.Concat(Enumerable.Repeat(new Skill(), Math.Max(0, 4 - s.Skills.Count)));
+			return string.Join(",", slots.Select(k => k.Id)) + "|" + string.Join(",", slots.Select(k => k.Level));
+		}
+
+		/// <summary>The PVPRecordList of SC_PVPInfo: the account's matches, oldest first (the history page shows the last first).</summary>
+		internal static void WriteRecords(InStream b, Account a)
+		{
+			b.WriteShort((short)a.PvpHistory.Count);
+			int index = a.PvpHistory.Count;
+			foreach (PvpRecord p in a.PvpHistory.AsEnumerable().Reverse())
+			{
+				b.WriteSByte((sbyte)(p.Won ? 0 : 1)); b.WriteInt(index--); b.WriteLong(p.Time);
+				foreach (var side in new[] { (p.Self, p.Add), (p.Target, p.TargetAdd) })
+				{
+					b.WriteInt(side.Item1.Id); b.WriteString(side.Item1.Name); b.WriteInt(side.Item1.IconId); b.WriteString(""); b.WriteInt(0);
+					b.WriteInt(side.Item1.PvpPoint); b.WriteInt(side.Item2); b.WriteInt(0); b.WriteString(SkillSlots(side.Item1)); b.WriteString("0");
+				}
+			}
+		}
+
+		const int SeasonName = 30130;
+
+		static void WriteRank(InStream b, int rank, Account a)
+		{
+			b.WriteInt(rank); b.WriteInt(a.Role.Id); b.WriteString(a.Role.Name); b.WriteInt(a.Fight()); b.WriteInt(a.PvpPoint);
+			b.WriteSByte((sbyte)a.VipLevel); b.WriteInt(0); b.WriteInt(a.Role.IconId); b.WriteInt(0); b.WriteInt(0); b.WriteString("");
+		}
+
+		// CS_PlayerFCRanking (410): page, pageSize, type → SC_PlayerFCRanking (411).
+		[Request(410)]
+		static void PlayerFCRanking(Session s, OutStream r)
+		{
+			short page = r.ReadShort(), size = r.ReadShort();
+			Ranking(s, page, size, r.ReadSByte());
+		}
+
+		/// <summary>
+		/// SC_PlayerFCRanking: type 1, this season: the world's players by PvP points (ties by id), the page asked and the player's
+		/// own row; type 11 (pushed when a match changed the points): no page, the own row, and the client drops its cached pages;
+		/// type 2, the last season: none (the world starts now).
+		/// </summary>
+		internal static void Ranking(Session s, short page, short size, sbyte type)
+		{
+			List<Account> all = type == 2 ? new List<Account>() : s.World.Accounts.Where(x => x.Role != null).OrderByDescending(x => x.PvpPoint).ThenBy(x => x.Role.Id).ToList();
+			List<Account> list = type == 1 ? all.Skip(page * size).Take(size).ToList() : new List<Account>();
+			int self = all.IndexOf(s.Account);
+			s.Send(411, b =>
+			{
+				b.WriteShort(page); b.WriteShort(size); b.WriteShort((short)(size == 0 ? 0 : (all.Count + size - 1) / size)); b.WriteShort((short)all.Count); b.WriteSByte(type);
+				b.WriteShort((short)list.Count);
+				for (int i = 0; i < list.Count; i++) WriteRank(b, page * size + i + 1, list[i]);
+				b.WriteLong(0); b.WriteString(SeasonName.ToString()); b.WriteLong(30 * 86400);
+				b.WriteShort((short)(self < 0 ? 0 : 1));
+				if (self >= 0) WriteRank(b, self + 1, s.Account);
+			});
+		}
+
+		/// <summary>
+		/// CS_RollLottery (420) type 8, the PvP free box (ShopHandlers.RollLottery hands it here): once the wins' stars fill it,
+		/// BoxGold gold and the stars start again → SC_RollLottery (421): result (-1 not full yet), type, remainTime, reward, lottery info.
+		/// </summary>
+		static void FreeBox(Session s, sbyte type)
+		{
+			Account a = s.Account;
+			bool full = a.PvpStars >= Pvp.BoxStars;
+			if (full) { a.PvpStars = 0; Give(a, GoldId, Pvp.BoxGold); }
+			s.Send(421, b =>
+			{
+				b.WriteShort((short)(full ? 0 : -1)); b.WriteSByte(type); b.WriteLong(0);
+				if (full) { b.WriteSByte(1); b.WriteInt(0); b.WriteInt(0); b.WriteShort((short)1); b.WriteItem(GoldId, Pvp.BoxGold, 0, 0, 1); b.WriteShort((short)0); b.WriteInt(0); }
+				else b.WriteSByte(0);
+				WriteLotteryInfo(b, a);
+			});
 		}
 
 		// CS_ModifyName (449): name → SC_ModifyName (450): result (-1 empty), name. A first PvP asks for a free rename first.

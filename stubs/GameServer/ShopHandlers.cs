@@ -59,8 +59,8 @@ namespace GameServer
 			b.WriteLong(0); b.WriteLong(0); b.WriteLong(0);
 			List<XmlElement> shop = Rows("SetShopData.xml");
 			for (int i = 1; i <= 6; i++) { XmlElement row = shop.Find(x => Attr(x, "index") == i); b.WriteInt(row == null ? 0 : Attr(row, "price")); }
-			b.WriteInt(5);
-			b.WriteSByte(0); b.WriteSByte(a.SkillDrawsLeft); b.WriteSByte(a.EquipDrawsLeft);
+			b.WriteInt(Pvp.BoxStars);
+			b.WriteSByte((sbyte)a.PvpStars); b.WriteSByte(a.SkillDrawsLeft); b.WriteSByte(a.EquipDrawsLeft);
 		}
 
 		// CS_RollLotteryInfo (418) → SC_RollLotteryInfo (419): free-draw times (0 = ready), the six box prices of SetShopData, draws left.
@@ -77,6 +77,7 @@ namespace GameServer
 		{
 			Account a = s.Account;
 			sbyte type = r.ReadSByte();
+			if (type == 8) { FreeBox(s, type); return; }
 			XmlElement box = Rows("SetShopData.xml").Find(x => Attr(x, "index") == type);
 			short result = 0;
 			List<int> won = new List<int>();

@@ -110,7 +110,7 @@ namespace GameServer
 			});
 		}
 
-		// CS_PVPInfo (438): playerId → SC_PVPInfo (439): playerId, the PvP record and an (empty) fight history.
+		// CS_PVPInfo (438): playerId → SC_PVPInfo (439): playerId, the PvP record and the fight history.
 		static void PvpInfo(Session s, OutStream r)
 		{
 			Account a = s.Account;
@@ -121,7 +121,7 @@ namespace GameServer
 				b.WriteSByte(1);
 				b.WriteInt(a.PvpPoint); b.WriteInt(a.PvpTotal); b.WriteInt(a.PvpWin); b.WriteInt(0); b.WriteInt(0);
 				b.WriteSByte(1);
-				b.WriteShort((short)0);
+				WriteRecords(b, a);
 			});
 		}
 
