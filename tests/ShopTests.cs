@@ -28,11 +28,11 @@ public class ShopTests
 			"click SpecialLottery/backListener", "wait 2", "show");
 		string[] shows = output.Split("> show");
 		Assert.Contains("label labBornName: 0", shows[1]);
-		// Five things owned at the start, twelve after the box: the soul box opens showing its drops (the born name is the
-		// last main drop's), and a draw of 200 gold gives the first main drop as a second card of it.
-		Assert.Contains("label labBornName: [ffffff]皮甲[-]", shows[2]);
+		// Five things owned at the start, twelve after the box: the soul box opens showing its five main drops (the born
+		// name is the last one's), and a draw of 200 gold gives the first main drop.
+		Assert.Contains("label labBornName: [ffffff]铁剑[-]", shows[2]);
 		Assert.Contains("label labPrice: 200", shows[2]);
-		Assert.Equal(2, Regex.Matches(shows[2], @"label labName: \[ffffff\]铁剑\[-\]").Count);
+		Assert.Equal(3, Regex.Matches(shows[2], @"label labName: \[ffffff\]铁剑\[-\]").Count);
 		Assert.Contains("label LabGold: 200", shows[3]);
 	}
 

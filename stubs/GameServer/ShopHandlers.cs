@@ -142,7 +142,10 @@ namespace GameServer
 				if (result == 0)
 				{
 					b.WriteInt(1); b.WriteInt(a.SoulDrawsLeft); b.WriteInt(SoulPrice);
-					b.WriteString(string.Join(",", ids)); b.WriteString(string.Join(",", Rows("SetSkillData.xml").Select(x => Attr(x, "ID")).Distinct()));
+					List<int> skills = Rows("SetSkillData.xml").Select(x => Attr(x, "ID")).Distinct().ToList();
+					// The box shows five main and five second drops, the config's pools in turn.
+					b.WriteString(string.Join(",", Enumerable.Range(0, 5).Select(i => ids[i % ids.Count])));
+					b.WriteString(string.Join(",", Enumerable.Range(0, 5).Select(i => skills[i % skills.Count])));
 				}
 			});
 		}
