@@ -117,6 +117,8 @@ public class LoginTests
 		Assert.True(drop > 0 && login > drop && loading > login, output);
 		// Two answered heartbeats: no reconnect for a missing answer before the drop.
 		Assert.DoesNotContain("[Log] reconnect\n", output.Substring(0, drop));
+		// The one show is at the end, after the drop: the second login reached the lobby.
+		Assert.Contains("scene SceneUi", output);
 	}
 
 	[Fact]
@@ -128,6 +130,19 @@ public class LoginTests
 			"click btnConfirmLogin", "wait 0.2", "click btnConfirmLogin", "wait 0.2", "show", "click btnConfirmLogin", "wait 1", "show");
 		int logout = output.IndexOf("sdkLogoutCallback");
 		Assert.True(logout > output.IndexOf("labMsg: 登陆失败") && output.IndexOf("Start SceneLogin !", logout) > logout, output);
+	}
+
+	[Fact]
+	public void LogoutFromTheSettingsAsksForALoginAndLoggingInAgainReachesTheLobby()
+	{
+		// The language switch logs out through the SDK; the data of the first login must not answer the second.
+		using var game = AccountServer();
+		var steps = new List<string>(Register("erin", "pw", "pw")) { "click topBar/objClick/BtnPlayer", "wait 1", "click togListeners/tabSetting", "wait 1",
+			"click uiSetting/objClick/FontStyle", "wait 5", "show", "click btnLogin", "type objLoginArea/inputAccount erin", "type objLoginArea/inputPassword pw",
+			"click btnConfirmLogin", "wait 5", "show" };
+		string[] shows = game.Play(steps.ToArray()).Split("> show");
+		Assert.Contains("scene SceneLogin", shows[2]);
+		Assert.Contains("scene SceneUi", shows[3]);
 	}
 
 	[Fact]

@@ -36,6 +36,8 @@ public class SceneManager
 		currentScene = null;
 		// UiSetting destroys the config on a language switch; the next load fills a new one.
 		if (Main.config.language == null) Main.config = new ConfigManager();
+		// Back at the login scene the whole start runs again (the account read from PlayerPrefs, the loading counts of fresh replies).
+		if (_state == DefScene.SceneState.LOGIN) Main.data = new DataManager();
 
 		switch (_state)
 		{
