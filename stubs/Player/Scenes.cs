@@ -10,18 +10,17 @@ public static class Scenes
 		SceneLogin login = c as SceneLogin;
 		if (login == null) return;
 		Transform t = login.transform;
-		// The account login and register areas start hidden; the buttons' names are the ones SceneLogin._objClick reads.
+		// The areas hold their buttons and inputs; the account login and register areas and the version update start hidden.
+		login.objLoginByAccount = t.Find("objLoginByAccount").gameObject;
 		login.objLoginArea = t.Find("objLoginArea").gameObject;
 		login.objRegisterArea = t.Find("objRegisterArea").gameObject;
-		login.objLoginArea.SetActive(false);
-		login.objRegisterArea.SetActive(false);
-		// The progress bar sits in a panel of its own, which HideSliderLoadProgress hides.
-		login.SliderLoadProgress = t.Find("LoadProgress/SliderLoadProgress").GetComponent<UISlider>();
+		login.ObjVerUpdate = t.Find("ObjVerUpdate").gameObject;
+		foreach (GameObject area in new[] { login.objLoginArea, login.objRegisterArea, login.ObjVerUpdate }) area.SetActive(false);
 		login.btn_quickLogin = t.Find("btn_quicklogin").gameObject;
 		login.btn_wxLogin = t.Find("btn_wxlogin").gameObject;
 		login.loginInputArea = new[] { "objLoginArea/inputAccount", "objLoginArea/inputPassword" }.Select(p => t.Find(p).GetComponent<UIInput>()).ToArray();
 		login.regInputArea = new[] { "objRegisterArea/inputAccount", "objRegisterArea/inputPassword", "objRegisterArea/inputPassword2" }.Select(p => t.Find(p).GetComponent<UIInput>()).ToArray();
-		// The last listener is the one _quickLogin hides beside the quick-login button.
+		// The buttons' names are the ones SceneLogin._objClick reads; the last is the one _quickLogin hides beside the quick-login button.
 		login.listeners = new[] { "objLoginByAccount/btnLogin", "objLoginByAccount/btnRegister", "objLoginArea/btnConfirmLogin", "objLoginArea/btnCancelLogin",
 			"objRegisterArea/btnConfirmRegister", "objRegisterArea/btnCancelRegister", "ObjVerUpdate/BtnDownload", "btn_quicklogin", "btn_wxlogin" }
 			.Select(p => t.Find(p).GetComponent<UIEventListener>()).ToArray();
