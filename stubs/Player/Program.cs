@@ -27,7 +27,10 @@ public static class Player
 				case "show": Show(); break;
 				case "click": Click(words); break;
 				case "type": Type(words); break;
-				case "swap": case "skill": if (!PvpInput(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries))) Console.WriteLine("no PvP board"); break;
+				case "swap": case "skill":
+					string[] move = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+					if (!PvpInput(move) && !PveInput(move.Skip(1).Select(int.Parse).ToArray(), words[0] == "swap")) Console.WriteLine("no board");
+					break;
 				case "native": Native(words); break;
 				default: Console.WriteLine("unknown command " + words[0]); break;
 			}
@@ -93,14 +96,54 @@ public static class Player
 		return go.name == "" ? parent : parent + "/" + go.name;
 	}
 
-	/// <summary>Raises the click as NGUI's UICamera does: OnClick on the object's components, UIEventListener among them.</summary>
+	/// <summary>
+	/// Raises the click as NGUI's UICamera does: OnClick on the object's components, UIEventListener among them.
+	/// An object whose collider is switched off takes no click (UICamera's ray passes it by).
+	/// </summary>
 	static void Click(string[] words)
 	{
 		string name = string.Join(" ", words.Skip(1));
 		GameObject go = Find(name, true) ?? ArrayButton(name);
-		if (go != null) UICamera.Notify(go, "OnClick", null);
+		if (go != null && go.GetComponents<Collider>().Any(c => !c.enabled)) Console.WriteLine("not clickable " + name);
+		else if (go != null) UICamera.Notify(go, "OnClick", null);
 		else Console.WriteLine("no active object " + name);
 		Engine.Frame();
+	}
+
+	/// <summary>
+	/// The PvE board as a user plays it, through the handlers PVEGemItem and PVEUiSkillBarBtn listen on. `swap COL ROW COL ROW`:
+	/// press the first gem, move the pointer onto the second (the camera's last hit, which PVESwap polls while pressed), release.
+	/// `skill N`: press the skill bar's button N (its index N-1), drag it onto the board, release.
+	/// </summary>
+	static bool PveInput(int[] n, bool swap)
+	{
+		SceneFightPVE fight = global::Main.scene == null ? null : global::Main.scene.fightPVE;
+		if (fight == null) return false;
+		if (swap)
+		{
+			PVEGemItem a = fight.gem.GetGem(n[0], n[1]), b = fight.gem.GetGem(n[2], n[3]);
+			if (a == null || b == null) { Console.WriteLine("no gem at " + (a == null ? n[0] + " " + n[1] : n[2] + " " + n[3])); return true; }
+			UICamera.Notify(a.eventListener.gameObject, "OnPress", true);
+			Engine.Frame();
+			UICamera.lastHit = new RaycastHit { collider = b.collider };
+			Engine.Frame();
+			UICamera.Notify(a.eventListener.gameObject, "OnPress", false);
+			UICamera.lastHit = new RaycastHit();
+			Engine.Frame();
+			return true;
+		}
+		PVEUiSkillBarBtn btn = fight.res.skillBar.btnArray.FirstOrDefault(x => x.index == n[0] - 1 && x.gameObject.activeInHierarchy);
+		if (btn == null) { Console.WriteLine("no skill button " + n[0]); return true; }
+		GameObject go = btn.eventListener.gameObject;
+		UICamera.Notify(go, "OnPress", true);
+		Engine.Frame();
+		Input.mousePosition = UICamera.mainCamera.WorldToScreenPoint(fight.res.gridLayer.position);
+		UICamera.Notify(go, "OnDrag", Vector2.zero);
+		UICamera.Notify(go, "OnDragEnd", null);
+		UICamera.Notify(go, "OnPress", false);
+		Input.mousePosition = Vector3.zero;
+		Engine.Frame();
+		return true;
 	}
 
 	static void Type(string[] words)
@@ -125,5 +168,10 @@ public static class Player
 		Console.WriteLine("scene " + (scene == null ? Application.loadedLevelName : scene.GetType().Name));
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
 			if (!string.IsNullOrEmpty(label.text)) Console.WriteLine("label " + label.name + ": " + label.text);
+		// On a PvE board, its gem types row by row (column 0 first; "." for an empty cell), as the player sees the board.
+		SceneFightPVE fight = scene as SceneFightPVE;
+		if (fight != null && fight.gem != null)
+			for (int row = 0; row < 8; row++)
+				Console.WriteLine("board " + row + ": " + string.Join(" ", Enumerable.Range(0, 8).Select(col => fight.gem.GetGem(col, row) == null ? "." : fight.gem.GetGem(col, row).type.ToString())));
 	}
 }

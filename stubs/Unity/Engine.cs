@@ -190,16 +190,21 @@ namespace UnityEngine
 		}
 
 		static readonly List<Type> filling = new List<Type>();
-		const int ArtArray = 4;
+		/// <summary>An array of the missing art holds five, as the code indexes them (five energy colours, five buttons ...); one the code says holds fewer holds that many.</summary>
+		const int ArtArray = 5;
+		static readonly Dictionary<string, int> ArtArrayStated = new Dictionary<string, int> { { "UiPageShop.shopItems", 4 } };
+		static readonly List<Component> owners = new List<Component>();
 
 		/// <summary>
 		/// Fills a placeholder component's empty public fields of Object types with placeholders named
-		/// after the field; an array gets one such element. A type already being filled further up is not filled again.
+		/// after the field; an array holds five elements (placeholders named field, field1 ...; values; empty strings). A type already being filled further up is not filled again:
+		/// a field of that type refers back to that component, as the art's link to its owner does.
 		/// </summary>
 		static void FillPlaceholders(Component c, GameObject go)
 		{
 			if (filling.Contains(c.GetType())) return;
 			filling.Add(c.GetType());
+			owners.Add(c);
 			for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
@@ -208,14 +213,18 @@ namespace UnityEngine
 					Type ft = f.FieldType;
 					if (ft.IsArray)
 					{
-						Array a = Array.CreateInstance(ft.GetElementType(), Fillable(ft.GetElementType()) ? ArtArray : 0);
-						for (int i = 0; i < a.Length; i++) a.SetValue(Fill(ft.GetElementType(), i == 0 ? f.Name : f.Name + i, go), i);
+						Type et = ft.GetElementType();
+						int length = ArtArrayStated.TryGetValue(t.Name + "." + f.Name, out int stated) ? stated : ArtArray;
+						Array a = Array.CreateInstance(et, Fillable(et) || et.IsValueType || et == typeof(string) ? length : 0);
+						for (int i = 0; i < a.Length && !et.IsValueType; i++) a.SetValue(et == typeof(string) ? "" : Fill(et, i == 0 ? f.Name : f.Name + i, go), i);
 						f.SetValue(c, a);
 					}
 					else if (Fillable(ft)) f.SetValue(c, Fill(ft, f.Name, go));
+					else if (filling.Contains(ft)) f.SetValue(c, owners[filling.IndexOf(ft)]);
 				}
 			}
 			filling.RemoveAt(filling.Count - 1);
+			owners.RemoveAt(owners.Count - 1);
 		}
 
 		static bool Fillable(Type type) { return typeof(Object).IsAssignableFrom(type) && !type.IsAbstract && !filling.Contains(type); }
