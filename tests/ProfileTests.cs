@@ -1,34 +1,36 @@
 using System.IO;
+using System.Linq;
 using Xunit;
 
 /// <summary>J14-J17: mail, redeem codes and settings, the language switch, a player's details; from the Player's start.</summary>
 public class ProfileTests
 {
-	static readonly string[] openMail = { "wait 5", "click topBar/objClick/BtnPlayer", "wait 1", "click togListeners/tabMail", "wait 1" };
+	/// <summary>The lines that open the player panel's tab (tabMail, tabSetting ...) from the start, then the given ones.</summary>
+	static string[] Open(string tab, params string[] lines) { return new[] { "wait 5", "click topBar/objClick/BtnPlayer", "wait 1", "click togListeners/" + tab, "wait 1" }.Concat(lines).ToArray(); }
 
 	[Fact]
 	public void MailIsReadItsAttachmentsTakenAndItIsDeleted()
 	{
 		using var game = new Harness();
-		// The read panel's attachment icons are art that is not here (a search by name below the icon), so
-		// the attachment is taken with "get all".
-		string output = game.Play(openMail[0], openMail[1], openMail[2], openMail[3], openMail[4],
-			"click listeners/SprIsRead", "wait 1", "show", "click uiMail/clickListeners/btnBack", "click uiMail/clickListeners/btnGetAll", "wait 1", "show",
-			"click listeners/SprFlag", "click uiMail/clickListeners/btnDel", "wait 1", "show");
+		// The read panel's attachment icons are found by a deep search by name (MonoTool.GetGameObjectByName), which
+		// the blank art can't answer, so the attachment (10 equipment segments; the new role holds 5) is taken with "get all".
+		// The list's rows sit outside the blank scroll view that a delete clears, so the next start shows the deletion.
+		string output = game.Play(Open("tabMail", "click listeners/SprIsRead", "wait 1", "show", "click uiMail/clickListeners/btnBack", "click uiMail/clickListeners/btnGetAll", "wait 1", "show",
+			"click listeners/SprFlag", "click uiMail/clickListeners/btnDel", "wait 1"));
+		string next = game.Play(Open("tabMail", "show"));
 		string[] shows = output.Split("> show");
 		Assert.Contains("label labContent: Welcome! Take the attachment.", shows[1]);
-		Assert.Contains("label LabEquipSegment: 10", shows[2]);
-		Assert.DoesNotContain("label labSendName: System", shows[3]);
+		Assert.Contains("label LabEquipSegment: 15", shows[2]);
+		Assert.DoesNotContain("label labSendName: System", next);
 	}
 
 	[Fact]
 	public void ARedeemCodeGivesItsRewardOnceAndAMailCodeArrivesAsNewMail()
 	{
 		using var game = new Harness();
-		string output = game.Play("wait 5", "click topBar/objClick/BtnPlayer", "wait 1", "click togListeners/tabSetting", "wait 1",
+		string output = game.Play(Open("tabSetting", "click uiSetting/objClick/Expiry", "type inputValue GIFT2017", "click uiSetting/objClick/btnGet", "wait 1", "show",
 			"click uiSetting/objClick/Expiry", "type inputValue GIFT2017", "click uiSetting/objClick/btnGet", "wait 1", "show",
-			"click uiSetting/objClick/Expiry", "type inputValue GIFT2017", "click uiSetting/objClick/btnGet", "wait 1", "show",
-			"click uiSetting/objClick/Expiry", "type inputValue MAILGOLD", "click uiSetting/objClick/btnGet", "wait 1", "click togListeners/tabMail", "click uiMail/clickListeners/btnGetAll", "wait 1", "show");
+			"click uiSetting/objClick/Expiry", "type inputValue MAILGOLD", "click uiSetting/objClick/btnGet", "wait 1", "click togListeners/tabMail", "click uiMail/clickListeners/btnGetAll", "wait 1", "show"));
 		string[] shows = output.Split("> show");
 		Assert.Contains("能量药水[-]+3", shows[1]);
 		Assert.Contains("label labMsg: 该兑换码已被领取", shows[2]);
@@ -40,7 +42,7 @@ public class ProfileTests
 	public void AnUnknownCodeIsRefused()
 	{
 		using var game = new Harness();
-		string output = game.Play("wait 5", "click topBar/objClick/BtnPlayer", "wait 1", "click togListeners/tabSetting", "wait 1", "click uiSetting/objClick/Expiry", "type inputValue NOPE", "click uiSetting/objClick/btnGet", "wait 1", "show");
+		string output = game.Play(Open("tabSetting", "click uiSetting/objClick/Expiry", "type inputValue NOPE", "click uiSetting/objClick/btnGet", "wait 1", "show"));
 		Assert.Contains("label labMsg: 兑换码不正确", output);
 	}
 
@@ -48,11 +50,12 @@ public class ProfileTests
 	public void TheMusicSwitchIsKeptAcrossStarts()
 	{
 		using var game = new Harness();
-		string first = game.Play("wait 5", "click topBar/objClick/BtnPlayer", "wait 1", "click togListeners/tabSetting", "wait 1", "click uiSetting/objClick/Music", "show");
-		string second = game.Play("wait 5", "show");
-		// The button offers the other action: open (开启) once the music is off.
+		string first = game.Play(Open("tabSetting", "click uiSetting/objClick/Music", "show"));
+		string second = game.Play(Open("tabSetting", "show"));
+		// The button offers the other action: open (开启) once the music is off; the sound stays on (关闭 offered).
 		Assert.Contains("label Music0: 开启", first.Split("> show")[1]);
-		Assert.Contains("label Music0: 开启", second.Split("> show")[1]);
+		Assert.Contains("label btnMusic0: 开启", second.Split("> show")[1]);
+		Assert.Contains("label btnSound0: 关闭", second.Split("> show")[1]);
 	}
 
 	[Fact]
@@ -60,7 +63,7 @@ public class ProfileTests
 	{
 		using var game = new Harness();
 		game.env["GAME_LOG"] = "1";
-		string output = game.Play("wait 5", "click topBar/objClick/BtnPlayer", "wait 1", "click togListeners/tabSetting", "wait 1", "click uiSetting/objClick/FontStyle", "wait 5", "show");
+		string output = game.Play(Open("tabSetting", "click uiSetting/objClick/FontStyle", "wait 5", "show"));
 		Assert.Contains("Start SceneLogin", output.Substring(output.IndexOf("> click uiSetting/objClick/FontStyle")));
 		Assert.True(File.Exists(Path.Combine(game.dataPath, "XMLConfig", "language_config1.xml")));
 	}
