@@ -149,11 +149,13 @@ namespace GameServer
 			});
 		}
 
-		// CS_BillBoard (486): type (language) → SC_BillBoard (487): result, type, version, notices (none).
+		// CS_BillBoard (486): type (language) → SC_BillBoard (487): result, type, version, the world's notices of that language
+		// (index, image file under xml0/<type>/).
 		static void BillBoard(Session s, OutStream r)
 		{
 			int type = r.ReadInt();
-			s.Send(487, b => { b.WriteSByte(0); b.WriteInt(type); b.WriteInt(1); b.WriteShort((short)0); });
+			string[] notices = World.Notices[type == 1 ? 1 : 0];
+			s.Send(487, b => { b.WriteSByte(0); b.WriteInt(type); b.WriteInt(World.NoticeVersion); b.WriteShort((short)notices.Length); for (int i = 0; i < notices.Length; i++) { b.WriteInt(i); b.WriteString(notices[i]); } });
 		}
 
 		// CS_MailList (278): page, pageSize → SC_MailList (279): page, pageSize, totalPage, totalMail, mails, unread count.
