@@ -603,15 +603,5 @@ namespace GameServer
 				WriteLotteryInfo(b, a);
 			});
 		}
-
-		// CS_ModifyName (449): name → SC_ModifyName (450): result (-1 empty), name. A first PvP asks for a free rename first.
-		[Request(449)]
-		static void PvpModifyName(Session s, OutStream r)
-		{
-			string name = r.ReadString();
-			bool ok = name.Length > 0;
-			if (ok) { s.Account.Role.Name = name; s.Account.Role.NameModifyTimes++; }
-			s.Send(450, b => { b.WriteSByte((sbyte)(ok ? 0 : -1)); b.WriteString(name); });
-		}
 	}
 }
