@@ -65,7 +65,7 @@ public class UIButtonScale : MonoBehaviour
 
 public class UIPlaySound : MonoBehaviour
 {
-    public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease }
+    public enum Trigger { OnClick, OnPress, OnRelease }
 
     public AudioClip audioClip;
     public Trigger trigger = Trigger.OnClick;
@@ -110,9 +110,6 @@ public class UIInput : MonoBehaviour
         get { return selection == this; }
         set { if (value) selection = this; else if (selection == this) selection = null; }
     }
-
-    // What the Enter key does.
-    public void Submit() { EventDelegate.Execute(onSubmit); }
 }
 
 public class UISlider : MonoBehaviour

@@ -165,14 +165,4 @@ public class EventDelegate
     }
 
     public static void Set(List<EventDelegate> list, Callback callback) { Set(list, new EventDelegate(callback)); }
-
-    public static void Add(List<EventDelegate> list, EventDelegate del)
-    {
-        if (list == null || del == null) return;
-        if (!list.Contains(del)) list.Add(del);
-    }
-
-    public static void Add(List<EventDelegate> list, Callback callback) { Add(list, new EventDelegate(callback)); }
-
-    public static bool Remove(List<EventDelegate> list, EventDelegate del) { return list != null && list.Remove(del); }
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UIScrollView : MonoBehaviour
 {
-    public enum Movement { Horizontal, Vertical, Unrestricted }
+    public enum Movement { Horizontal, Vertical }
     public delegate void OnDragNotification();
 
     public Movement movement = Movement.Horizontal;

@@ -8,18 +8,16 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public enum LogType { Error, Assert, Warning, Log, Exception }
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
+	public enum LogType { Error, Log, Exception }
+	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, Android }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum KeyCode { None, Escape = 27 }
+	public enum KeyCode { Escape = 27 }
 
 	public static class Time
 	{
 		public static float time;
 		public static float deltaTime;
 		public static int frameCount;
-		public static float realtimeSinceStartup { get { return time; } }
-		public static float timeScale = 1f;
 	}
 
 	public static class Debug
@@ -31,7 +29,6 @@ namespace UnityEngine
 			Application.logCallback?.Invoke(text, stack ?? "", type);
 		}
 		public static void Log(object message) { Emit(message == null ? "Null" : message.ToString(), null, LogType.Log); }
-		public static void LogWarning(object message) { Emit(message?.ToString(), null, LogType.Warning); }
 		public static void LogError(object message) { Emit(message?.ToString(), null, LogType.Error); }
 		public static void LogException(Exception e) { Emit(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace, e.StackTrace, LogType.Exception); }
 	}
@@ -78,10 +75,8 @@ namespace UnityEngine
 		}
 		static void Set(string key, object value) { Values[key] = value; Save(); }
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
@@ -92,8 +87,6 @@ namespace UnityEngine
 			File.WriteAllLines(FilePath, Values.Select(p => Uri.EscapeDataString(p.Key) + "\t" + (p.Value is int ? "i" : p.Value is float ? "f" : "s") + "\t"
 				+ Uri.EscapeDataString(Convert.ToString(p.Value, System.Globalization.CultureInfo.InvariantCulture))));
 		}
-		/// <summary>For the host: forget what was read, so the next read comes from the file.</summary>
-		public static void Reload() { values = null; }
 	}
 
 	/// <summary>Prefabs and art are not here: each path loads as one blank placeholder asset, kept per path.</summary>
@@ -123,7 +116,6 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 		public static AssetBundle CreateFromFile(string path) { return File.Exists(path) ? new AssetBundle { name = Path.GetFileName(path) } : null; }
-		public static AssetBundle LoadFromMemory(byte[] bytes) { return new AssetBundle(); }
 		public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
 		public Object LoadAsset(string name, Type type)
 		{
@@ -131,7 +123,6 @@ namespace UnityEngine
 			return o;
 		}
 		public string[] GetAllAssetNames() { return assets.Keys.Select(k => k.Substring(k.IndexOf(':') + 1)).ToArray(); }
-		public void Unload(bool unloadAllLoadedObjects) { assets.Clear(); }
 	}
 
 	/// <summary>Real HTTP. GAME_HTTP_REDIRECT sends every request to that base (this machine's game-server stand-in), whatever host the code names.</summary>
@@ -218,7 +209,6 @@ namespace UnityEngine
 				return c;
 			}
 		}
-		public float orthographicSize = 1f;
 		public Vector3 WorldToScreenPoint(Vector3 p) { return transform.InverseTransformPoint(p) + new Vector3(Screen.width / 2f, Screen.height / 2f, 0f); }
 		public Vector3 ScreenToWorldPoint(Vector3 p) { return transform.TransformPoint(p - new Vector3(Screen.width / 2f, Screen.height / 2f, 0f)); }
 	}
@@ -227,27 +217,24 @@ namespace UnityEngine
 	public class Texture2D : Texture { public Texture2D() { } public Texture2D(int w, int h) { width = w; height = h; } }
 	public class Sprite : Object { }
 	public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
-	public class Material : Object { public Texture mainTexture = new Texture2D(); public Color color = Color.white; public Shader shader; }
-	public class TextAsset : Object { public string text = ""; }
+	public class Material : Object { public Texture mainTexture = new Texture2D(); public Color color = Color.white; }
 	public class AudioClip : Object { public float length; }
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public bool loop, mute, playOnAwake;
+		public bool mute;
 		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = clip != null && !mute; }
 		public void Stop() { isPlaying = false; }
 		public void PlayOneShot(AudioClip c) { }
 	}
-	public class Renderer : Component { public Material material = new Material(); public int sortingOrder; public bool enabled = true; }
+	public class Renderer : Component { public Material material = new Material(); public int sortingOrder; }
 	public class MeshRenderer : Renderer { }
 	public class SpriteRenderer : Renderer { public Color color = Color.white; public Sprite sprite; }
-	public class ParticleSystem : Component { public bool isPlaying; public void Play() { isPlaying = true; } public void Stop() { isPlaying = false; } }
+	public class ParticleSystem : Component { }
 	public class Collider : Component { public bool enabled = true; }
 	public class BoxCollider : Collider { public Vector3 size = Vector3.one; public Vector3 center = Vector3.zero; }
-	public class Animation : Behaviour { public bool Play() { return true; } public bool Play(string name) { return true; } }
-	public struct RaycastHit { public Collider collider; public Vector3 point; }
+	public struct RaycastHit { public Collider collider; }
 
 	public struct Keyframe
 	{
