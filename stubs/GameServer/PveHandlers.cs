@@ -21,12 +21,16 @@ namespace GameServer
 			Stages.RemoveAll(x => x.Id != 101);
 			Stages[0].Finished = false;
 			Stages[0].Star = 0;
+			GuideStep = 0;
 		}
 	}
 
 	public static partial class Handlers
 	{
 		static long nextInstance = 1;
+
+		/// <summary>The guide's first step outside the first battle (its rows of pages 5 and 6, the board and the game over, come first).</summary>
+		internal static short GuideAfterTheFirstBattle() { return (short)Rows("SetGuideData.xml").Where(e => Attr(e, "page") < 5).Min(e => Attr(e, "ID")); }
 
 		/// <summary>The rows of a config table (the client's Xml folder) whose attribute key equals the value.</summary>
 		static XElement PveRow(string table, string key, int value)

@@ -102,6 +102,7 @@ namespace GameServer
 			Stages.Add(new Stage { Id = 101, Chapter = 1, Name = "1-1", Finished = true, Open = true, RemainTimes = 10, Star = 3 });
 			Stages.Add(new Stage { Id = 102, Chapter = 1, Name = "1-2", Finished = false, Open = true, RemainTimes = 10, Star = 0 });
 			SavedStage = 101;
+			GuideStep = Handlers.GuideAfterTheFirstBattle();
 			if (Environment.GetEnvironmentVariable("GAME_FIRST_BATTLE") == "1") BeforeTheFirstBattle();
 			StarRewards.Add(new StarReward { Chapter = 1, Index = 1, StarCount = 6, Reward = 3001, RewardCount = 1 });
 			Market.Add(new MarketItem { Type = 0, Index = 1, ItemId = 3001, ItemNum = 1, NeedItemId = 3002, NeedItemNum = 5 });
