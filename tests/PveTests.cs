@@ -79,13 +79,19 @@ public class PveTests
 		Assert.Contains("label LabPowerInfo: [b]19/30[-]", shows[7]);
 	}
 
+	/// <summary>J2's branch and J31's battle steps: the guide's drag step takes only its own swap, then its tip shows and a click on it moves on.</summary>
 	[Fact]
-	public void FirstLoginBeforeTheFirstBattleGoesStraightIntoIt()
+	public void FirstLoginBeforeTheFirstBattleGoesStraightIntoItAndItsGuideLeadsTheFirstSwap()
 	{
 		using var game = new Harness(new Dictionary<string, string> { ["GAME_FIRST_BATTLE"] = "1" });
-		string output = game.Play("wait 12", "show");
-		Assert.Contains("scene SceneFightPVE", output);
-		Assert.Contains("label npcNameLabel: 山贼\n", output);
+		string[] shows = Shows(game.Play("wait 30", "show", "swap 5 2 5 3", "wait 30", "show", "click maskMiddle", "wait 1", "show"));
+		Assert.Contains("scene SceneFightPVE", shows[0]);
+		Assert.Contains("label npcNameLabel: 山贼\n", shows[0]);
+		Assert.Contains("label topDesLabel: 交换宝石，连成三个同色即可消除", shows[0]);
+		Assert.Contains("board 2: 3 2 2 3 2 1 0 0", shows[0]);
+		Assert.DoesNotContain("board 2: 3 2 2 3 2 1 0 0", shows[1]);
+		Assert.Contains("label topDesLabel: 连成四个会有额外伤害", shows[1]);
+		Assert.DoesNotContain("label topDesLabel: 连成四个会有额外伤害", shows[2]);
 	}
 
 	/// <summary>Match finding: a swap that makes no line of three is swapped back and the turn stays.</summary>
