@@ -103,6 +103,7 @@ namespace GameServer
 			Stages.Add(new Stage { Id = 101, Chapter = 1, Name = "1-1", Finished = true, Open = true, RemainTimes = 10, Star = 3 });
 			Stages.Add(new Stage { Id = 102, Chapter = 1, Name = "1-2", Finished = false, Open = true, RemainTimes = 10, Star = 0 });
 			SavedStage = 101;
+			GuideStep = Handlers.GuideAfterTheFirstBattle();
 			if (Environment.GetEnvironmentVariable("GAME_FIRST_BATTLE") == "1") BeforeTheFirstBattle();
 			StarRewards.Add(new StarReward { Chapter = 1, Index = 1, StarCount = 3, Reward = 3001, RewardCount = 50 });
 			StarRewards.Add(new StarReward { Chapter = 1, Index = 2, StarCount = 6, Reward = 3001, RewardCount = 100 });
