@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Xml.Linq;
+using System.Xml;
 using VALBEZA;
 
 namespace GameServer
@@ -32,21 +32,11 @@ namespace GameServer
 		/// <summary>The guide's first step outside the first battle (its rows of pages 5 and 6, the board and the game over, come first).</summary>
 		internal static short GuideAfterTheFirstBattle() { return (short)Rows("SetGuideData.xml").Where(e => Attr(e, "page") < 5).Min(e => Attr(e, "ID")); }
 
-		/// <summary>The rows of a config table (the client's Xml folder) whose attribute key equals the value.</summary>
-		static XElement PveRow(string table, string key, int value)
-		{
-			XDocument doc = XDocument.Load(Path.Combine(Program.XmlDir, table + ".xml"));
-			return doc.Root.Elements("item").FirstOrDefault(e => (string)e.Attribute(key) == value.ToString());
-		}
-
-		static int PveInt(XElement e, string name) { int v; return e != null && int.TryParse((string)e.Attribute(name), out v) ? v : 0; }
-		static double PveDouble(XElement e, string name) { double v; return e != null && double.TryParse((string)e.Attribute(name), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v) ? v : 0; }
-
 		/// <summary>A text of the account's language table (language_configN, as the client reads its des indexes).</summary>
 		static string PveWords(Account a, int index)
 		{
-			XDocument doc = XDocument.Load(Path.Combine(Program.XmlDir, "language_config" + a.Language + ".xml"));
-			return doc.Root.Elements("item").Where(e => (string)e.Attribute("index") == index.ToString()).Select(e => (string)e.Attribute("words")).FirstOrDefault() ?? "";
+			XmlElement row = Row("language_config" + a.Language, e => Int(e, "index") == index);
+			return row == null ? "" : row.GetAttribute("words");
 		}
 
 		// CS_PlayStage (319): stageId → SC_PlayStage (320): result (-2 not enough stamina, -3 not open, -4 no tries left),
@@ -56,12 +46,12 @@ namespace GameServer
 		{
 			Account a = s.Account;
 			int id = r.ReadInt();
-			XElement battle = PveRow("SetBattleData", "ID", id);
+			XmlElement battle = Row("SetBattleData", e => Int(e, "ID") == id);
 			Stage stage = a.Stages.Find(x => x.Id == id);
-			int power = PveInt(battle, "power");
+			int power = Int(battle, "power");
 			sbyte result = (sbyte)(battle == null || stage == null || !stage.Open ? -3 : stage.RemainTimes <= 0 ? -4 : a.Power < power ? -2 : 0);
-			XElement monster = result == 0 ? PveRow("SetMonsterData", "id", PveInt(battle, "bossID")) : null;
-			XElement ai = monster == null ? null : PveRow("SetAiData", "ID", PveInt(monster, "ai"));
+			XmlElement monster = result == 0 ? Row("SetMonsterData", e => Int(e, "id") == Int(battle, "bossID")) : null;
+			XmlElement ai = monster == null ? null : Row("SetAiData", e => Int(e, "ID") == Int(monster, "ai"));
 			if (result == 0)
 			{
 				a.Power -= (short)power;
@@ -74,18 +64,18 @@ namespace GameServer
 				b.WriteSByte(result); b.WriteInt(id); b.WriteLong(result == 0 ? a.PveInstance : 0);
 				b.WriteSByte((sbyte)(monster == null ? 0 : 1));
 				if (monster == null) return;
-				b.WriteInt(PveInt(monster, "id")); b.WriteSByte((sbyte)PveInt(monster, "type")); b.WriteString(PveWords(a, PveInt(monster, "des")));
-				b.WriteDouble(PveDouble(monster, "atk")); b.WriteDouble(PveDouble(monster, "hp")); b.WriteDouble(0);
-				int[] skills = Enumerable.Range(0, 4).Select(i => PveInt(monster, "skill" + i)).Where(k => k != 0).ToArray();
+				b.WriteInt(Int(monster, "id")); b.WriteSByte((sbyte)Int(monster, "type")); b.WriteString(PveWords(a, Int(monster, "des")));
+				b.WriteDouble(Real(monster, "atk")); b.WriteDouble(Real(monster, "hp")); b.WriteDouble(0);
+				int[] skills = Enumerable.Range(0, 4).Select(i => Int(monster, "skill" + i)).Where(k => k != 0).ToArray();
 				b.WriteInts(skills);
-				b.WriteSByte((sbyte)PveInt(monster, "turn"));
+				b.WriteSByte((sbyte)Int(monster, "turn"));
 				b.WriteSByte((sbyte)(ai == null ? 0 : 1));
 				if (ai != null)
 				{
-					b.WriteInt(PveInt(ai, "ID"));
-					foreach (string c in new[] { "red", "yellow", "blue", "green", "purple" }) b.WriteDouble(PveDouble(ai, c));
-					b.WriteInt(PveInt(ai, "hp")); b.WriteString((string)ai.Attribute("hpHigher") ?? ""); b.WriteString((string)ai.Attribute("hpLower") ?? "");
-					b.WriteDouble(PveDouble(ai, "eliPoints")); b.WriteInt(PveInt(ai, "hpParams")); b.WriteInt(PveInt(ai, "miss"));
+					b.WriteInt(Int(ai, "ID"));
+					foreach (string c in new[] { "red", "yellow", "blue", "green", "purple" }) b.WriteDouble(Real(ai, c));
+					b.WriteInt(Int(ai, "hp")); b.WriteString(ai.GetAttribute("hpHigher")); b.WriteString(ai.GetAttribute("hpLower"));
+					b.WriteDouble(Real(ai, "eliPoints")); b.WriteInt(Int(ai, "hpParams")); b.WriteInt(Int(ai, "miss"));
 				}
 				b.WriteInt(id);
 				b.WriteInts(new int[0]);
@@ -113,7 +103,7 @@ namespace GameServer
 			short result = -1;
 			if (type == 1 && a.PveStage != 0)
 			{
-				int[] cost = ((string)XDocument.Load(Path.Combine(Program.XmlDir, "SaveGlobelData.xml")).Root.Element("item").Attribute("reliveCost")).Split(',').Select(int.Parse).ToArray();
+				int[] cost = Rows("SaveGlobelData.xml")[0].GetAttribute("reliveCost").Split(',').Select(int.Parse).ToArray();
 				int price = cost[Math.Min(a.PveRevives, cost.Length - 1)];
 				result = (short)(a.Gold < price ? -2 : 0);
 				if (result == 0) { a.Gold -= price; a.PveRevives++; }
@@ -135,7 +125,7 @@ namespace GameServer
 			bool won = r.ReadSByte() == 0;
 			int hp = r.ReadInt();
 			int id = a.PveStage;
-			XElement battle = id == 0 || instance != a.PveInstance ? null : PveRow("SetBattleData", "ID", id);
+			XmlElement battle = id == 0 || instance != a.PveInstance ? null : Row("SetBattleData", e => Int(e, "ID") == id);
 			Stage stage = a.Stages.Find(x => x.Id == id);
 			sbyte result = (sbyte)(battle == null || stage == null ? -1 : 0);
 			sbyte star = 0;
@@ -145,24 +135,24 @@ namespace GameServer
 			{
 				a.PveStage = 0;
 				stage.RemainTimes--;
-				consume = PveInt(battle, "power");
+				consume = Int(battle, "power");
 				if (won)
 				{
-					star = (sbyte)new[] { "star1", "star2", "star3" }.Count(k => hp >= PveInt(battle, k));
-					XElement drop = PveRow("SetBattleDropData", "ID", PveInt(battle, "prizeID"));
-					items = Enumerable.Range(0, 5).Select(i => PveInt(drop, "pID" + i)).Where(x => x != 0).ToList();
+					star = (sbyte)new[] { "star1", "star2", "star3" }.Count(k => hp >= Int(battle, k));
+					XmlElement drop = Row("SetBattleDropData", e => Int(e, "ID") == Int(battle, "prizeID"));
+					items = Enumerable.Range(0, 5).Select(i => Int(drop, "pID" + i)).Where(x => x != 0).ToList();
 					foreach (int item in items) PveAddGoods(a, item, 1);
 					stage.Finished = true;
 					stage.Star = Math.Max(stage.Star, star);
 					a.SavedStage = id;
-					int next = PveInt(battle, "next");
-					XElement nextRow = next == 0 ? null : PveRow("SetBattleData", "ID", next);
+					int next = Int(battle, "next");
+					XmlElement nextRow = next == 0 ? null : Row("SetBattleData", e => Int(e, "ID") == next);
 					if (nextRow != null && !a.Stages.Exists(x => x.Id == next))
-						a.Stages.Add(new Stage { Id = next, Chapter = PveInt(nextRow, "chapterID"), Name = (string)nextRow.Attribute("name"), Open = true, RemainTimes = (sbyte)PveInt(nextRow, "fightCount") });
+						a.Stages.Add(new Stage { Id = next, Chapter = Int(nextRow, "chapterID"), Name = nextRow.GetAttribute("name"), Open = true, RemainTimes = (sbyte)Int(nextRow, "fightCount") });
 				}
 				else
 				{
-					int lose = PveInt(battle, "losePower");
+					int lose = Int(battle, "losePower");
 					a.Power = (short)Math.Max(0, a.Power - lose);
 					consume += lose;
 				}

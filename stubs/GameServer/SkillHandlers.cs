@@ -27,8 +27,6 @@ namespace GameServer
 	public static partial class Handlers
 	{
 		const int SkillPiece = 8000000, EquipPiece = 9000000, Soul = 210013;
-		static XmlElement Row(string table, Func<XmlElement, bool> match) { return Rows(table + ".xml").FirstOrDefault(match); }
-		static int Int(XmlElement row, string attribute) { return row == null || row.GetAttribute(attribute) == "" ? 0 : int.Parse(row.GetAttribute(attribute)); }
 
 		static void WriteBagItems(InStream b, ICollection<Goods> list)
 		{
