@@ -74,4 +74,26 @@ public class PvpTests
 		Assert.Contains("label LabGold: 1100", box);
 		Assert.Contains("label LabTimeInfo: 0/1", box);
 	}
+
+	/// <summary>
+	/// J39: Bob (a friend of Alice's, Player1) challenges her from the friend list; she sees his name and refuses, which he is
+	/// told; he challenges again, she accepts, both pick their set and are ready, and both open the fight.
+	/// </summary>
+	[Fact]
+	public void ChallengedFriendRefusesThenAcceptsAndBothOpenTheFight()
+	{
+		using var game = new Harness();
+		game.PlayTogether(("alice", new[] { "wait 4" }));
+		game.PlayTogether(("bob", new[] { "wait 6", "click friendList/clickListeners/BtnAddFriend", "wait 0.5", "type friendManage/InputPlayerName Player1",
+			"click friendManage/eventListeners/BtnAddFriend", "wait 0.5", "click friendManage/eventListeners/BtnAddFriendConfirm", "wait 1" }));
+		const string invite = "click friendItem(Clone)/clickListeners/BtnInvite", start = "click ObjSelectGroup/clickListeners/BtnStart";
+		string[] o = game.PlayTogether(
+			("alice", new[] { "wait 6", "click pageFriends/objClickListeners/BtnInviteFriend", "wait 0.5", "click inviteItem(Clone)/objClickListeners/BtnAccept", "wait 40", "show",
+				"click ObjInviteConfirm/eventListeners/BtnRefuse", "wait 40", "click ObjInviteConfirm/eventListeners/BtnAccept", "wait 1", start, "wait 40", "show" }),
+			("bob", new[] { "wait 26", invite, "wait 40", "show", invite, "wait 40", start, "wait 20", "show" }));
+		Assert.Contains("label LabPlayerName: Player2", o[0]);
+		Assert.Contains("label labMsg: 对方拒绝了挑战", o[1]);
+		Assert.Contains("scene SceneFight", o[0].Substring(o[0].LastIndexOf("> show")));
+		Assert.Contains("scene SceneFight", o[1].Substring(o[1].LastIndexOf("> show")));
+	}
 }

@@ -129,7 +129,7 @@ namespace GameServer
 			NextTurn(m, 0, 0);
 		}
 
-		static void WriteRole(InStream w, PvpSide s)
+		internal static void WriteRole(InStream w, PvpSide s)
 		{
 			w.WriteInt(s.Id); w.WriteString(s.Name); w.WriteShort((short)0); w.WriteInt(s.Atk * 2 + s.HpMax / 10);
 			w.WriteLong(0); w.WriteLong(0); w.WriteSByte(0); w.WriteInt(s.PvpPoint); w.WriteInt(s.IconId); w.WriteShort((short)1);
