@@ -3,39 +3,29 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-/// <summary>J1-J3: from the Player's start through the SDK login and loading to the lobby.</summary>
+/// <summary>J1-J3: from the Player's start through the SDK login and loading to the lobby; a closed server and a wrong protocol version.</summary>
 public class BootTests
 {
+	/// <summary>J1-J3 and what the lobby shows at once: the bag's segments in the top bar (J13) and the shop page's card groups (J23).</summary>
 	[Fact]
-	public void SdkLoginReachesTheLoadingScene()
+	public void FirstStartLogsInThroughTheSdkCachesTheConfigsCreatesTheRoleAndOpensTheLobby()
 	{
 		using var game = new Harness();
 		game.env["GAME_LOG"] = "1";
-		string output = game.Play("wait 2");
+		string output = game.Play("wait 6", "show");
 		int init = output.IndexOf("initSDK"), login = output.IndexOf("sdkLoginCallback"), loading = output.IndexOf("Start SceneLoading");
 		Assert.True(init >= 0 && init < login && login < loading, output);
-	}
-
-	[Fact]
-	public void LoadingCachesEveryConfigAndCreatesTheRole()
-	{
-		using var game = new Harness();
-		game.env["GAME_LOG"] = "1";
-		string output = game.Play("wait 5");
 		Assert.Contains("创建角色成功", output);
-		string cache = Path.Combine(game.dataPath, "XMLConfig");
 		// Every config file but the other language's.
-		Assert.Equal(Directory.GetFiles(Path.Combine(Harness.Root, "002_VALBEZA", "Xml")).Length - 1, Directory.GetFiles(cache).Length);
-	}
-
-	[Fact]
-	public void FirstStartCreatesARoleAndOpensTheLobbyWithItsNameAndGold()
-	{
-		using var game = new Harness();
-		string output = game.Play("wait 5", "show");
+		Assert.Equal(Directory.GetFiles(Path.Combine(Harness.Root, "002_VALBEZA", "Xml")).Length - 1, Directory.GetFiles(Path.Combine(game.dataPath, "XMLConfig")).Length);
 		Assert.Contains("scene SceneUi", output);
 		Assert.Contains("label LabPlayerName: Player1", output);
 		Assert.Contains("label LabGold: 1000", output);
+		Assert.Contains("label LabSkillSegment: 10", output);
+		Assert.Contains("label LabEquipSegment: 5", output);
+		foreach (string name in new[] { "一", "二", "三", "四" })
+			Assert.Contains("label LabName: 超值卡组" + name, output);
+		Assert.Contains("label labMoney: ￥18", output);
 	}
 
 	[Fact]

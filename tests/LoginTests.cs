@@ -86,10 +86,11 @@ public class LoginTests
 		using var game = AccountServer();
 		game.env["GAME_LOG"] = "1";
 		game.env["GAME_LANGUAGE"] = "1";
-		string output = game.Play("wait 3", "click btnLogin", "click btnCancelLogin", "click btn_wxlogin", "wait 3", "click lbl_tips", "show");
+		string output = game.Play("wait 3", "click btnLogin", "click btnCancelLogin", "click btn_wxlogin", "wait 3", "click lbl_tips", "click btn_quicklogin");
 		Assert.DoesNotContain("_WXLogin", output);
 		Assert.DoesNotContain("no active object lbl_tips", output);
-		Assert.Contains("scene SceneLogin", output);
+		// The button hides itself and the quick-login button.
+		Assert.Contains("no active object btn_quicklogin", output);
 	}
 
 	[Fact]
@@ -133,9 +134,9 @@ public class LoginTests
 	}
 
 	[Fact]
-	public void LogoutFromTheSettingsAsksForALoginAndLoggingInAgainReachesTheLobby()
+	public void TheLanguageSwitchLoadsTheOtherLanguageAndAsksForALoginAndLoggingInAgainReachesTheLobby()
 	{
-		// The language switch logs out through the SDK; the data of the first login must not answer the second.
+		// The language switch (J16) logs out through the SDK (J10); the data of the first login must not answer the second.
 		using var game = AccountServer();
 		var steps = new List<string>(Register("erin", "pw", "pw")) { "click topBar/objClick/BtnPlayer", "wait 1", "click togListeners/tabSetting", "wait 1",
 			"click uiSetting/objClick/FontStyle", "wait 5", "show", "click btnLogin", "type objLoginArea/inputAccount erin", "type objLoginArea/inputPassword pw",
@@ -143,6 +144,7 @@ public class LoginTests
 		string[] shows = game.Play(steps.ToArray()).Split("> show");
 		Assert.Contains("scene SceneLogin", shows[2]);
 		Assert.Contains("scene SceneUi", shows[3]);
+		Assert.True(File.Exists(Path.Combine(game.dataPath, "XMLConfig", "language_config1.xml")));
 	}
 
 	[Fact]

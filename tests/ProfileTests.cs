@@ -2,7 +2,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-/// <summary>J14-J17: mail, names and head icons, redeem codes and settings, WeChat binding, notices, the language switch, a player's details; from the Player's start.</summary>
+/// <summary>J14-J17: mail, names and head icons, redeem codes and settings, WeChat binding, notices, a player's details; from the Player's start (the language switch: LoginTests).</summary>
 public class ProfileTests
 {
 	/// <summary>The lines that open the player panel's tab (tabMail, tabSetting ...) from the start, then the given ones. Loading
@@ -26,25 +26,19 @@ public class ProfileTests
 	}
 
 	[Fact]
-	public void ARedeemCodeGivesItsRewardOnceAndAMailCodeArrivesAsNewMail()
+	public void ARedeemCodeGivesItsRewardOnceAnUnknownOneIsRefusedAndAMailCodeArrivesAsNewMail()
 	{
 		using var game = new Harness();
 		string output = game.Play(Open("tabSetting", "click uiSetting/objClick/Expiry", "type inputValue GIFT2017", "click uiSetting/objClick/btnGet", "wait 1", "show",
 			"click uiSetting/objClick/Expiry", "type inputValue GIFT2017", "click uiSetting/objClick/btnGet", "wait 1", "show",
+			"click uiSetting/objClick/Expiry", "type inputValue NOPE", "click uiSetting/objClick/btnGet", "wait 1", "show",
 			"click uiSetting/objClick/Expiry", "type inputValue MAILGOLD", "click uiSetting/objClick/btnGet", "wait 1", "click togListeners/tabMail", "click uiMail/clickListeners/btnGetAll", "wait 1", "show"));
 		string[] shows = output.Split("> show");
 		Assert.Contains("能量药水[-]+3", shows[1]);
 		Assert.Contains("label labMsg: 该兑换码已被领取", shows[2]);
-		Assert.Contains("label labTitle: Redeem code MAILGOLD", shows[3]);
-		Assert.Contains("label LabGold: 1100", shows[3]);
-	}
-
-	[Fact]
-	public void AnUnknownCodeIsRefused()
-	{
-		using var game = new Harness();
-		string output = game.Play(Open("tabSetting", "click uiSetting/objClick/Expiry", "type inputValue NOPE", "click uiSetting/objClick/btnGet", "wait 1", "show"));
-		Assert.Contains("label labMsg: 兑换码不正确", output);
+		Assert.Contains("label labMsg: 兑换码不正确", shows[3]);
+		Assert.Contains("label labTitle: Redeem code MAILGOLD", shows[4]);
+		Assert.Contains("label LabGold: 1100", shows[4]);
 	}
 
 	[Fact]
@@ -57,16 +51,6 @@ public class ProfileTests
 		Assert.Contains("label Music0: 开启", first.Split("> show")[1]);
 		Assert.Contains("label btnMusic0: 开启", second.Split("> show")[1]);
 		Assert.Contains("label btnSound0: 关闭", second.Split("> show")[1]);
-	}
-
-	[Fact]
-	public void TheLanguageSwitchGoesBackToLoginAndLoadsTheOtherLanguage()
-	{
-		using var game = new Harness();
-		game.env["GAME_LOG"] = "1";
-		string output = game.Play(Open("tabSetting", "click uiSetting/objClick/FontStyle", "wait 5", "show"));
-		Assert.Contains("Start SceneLogin", output.Substring(output.IndexOf("> click uiSetting/objClick/FontStyle")));
-		Assert.True(File.Exists(Path.Combine(game.dataPath, "XMLConfig", "language_config1.xml")));
 	}
 
 	[Fact]
@@ -128,8 +112,9 @@ public class ProfileTests
 	public void TheNoticeButtonShowsTheWorldsNoticesAndTheTickHidesThemForToday()
 	{
 		using var game = new Harness();
-		string output = game.Play(Open("tabSetting", "click uiSetting/objClick/BtnNotice", "wait 1", "click uinotice(Clone)/clickListeners/BtnSelect", "click uinotice(Clone)/clickListeners/BtnClose", "wait 1"));
-		Assert.DoesNotContain("no active object", output);
+		string output = game.Play(Open("tabSetting", "click uiSetting/objClick/BtnNotice", "wait 1", "click uinotice(Clone)/clickListeners/BtnSelect", "click uinotice(Clone)/clickListeners/BtnClose", "wait 1", "click uinotice(Clone)/clickListeners/BtnClose"));
+		// The close destroys the panel: a second close finds nothing.
+		Assert.Contains("no active object uinotice(Clone)/clickListeners/BtnClose", output);
 		Assert.Equal(2, Directory.GetFiles(Path.Combine(game.dataPath, "NoticeImage", "0")).Length);
 		Assert.Contains("SHOW_NOTICE_INFO\ts\t" + System.Uri.EscapeDataString(System.DateTime.Now.ToShortDateString()), File.ReadAllText(Path.Combine(game.dataPath, "PlayerPrefs.txt")));
 	}

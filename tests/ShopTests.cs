@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>J18-J23: the shop page, from the Player's start against the game-server stand-in.</summary>
+/// <summary>J18-J22: the shop page, from the Player's start against the game-server stand-in (J23's card groups: BootTests).</summary>
 public class ShopTests
 {
 	static readonly string[] buyBox = { "wait 5", "click Boxes", "wait 1", "click openshopitem(Clone)/objClick/btnBuy", "wait 8" };
@@ -78,15 +78,5 @@ public class ShopTests
 		Assert.Contains("label LabRemainGoldCount: [b]6[-]", first);
 		Assert.Contains("label LabGold: 1000", again);
 		Assert.Contains("label labObjName: 购买即得6个", again);
-	}
-
-	[Fact]
-	public void CardGroupsAreTheConfigsChargeRowsOfTypeFour()
-	{
-		using var game = new Harness();
-		string output = game.Play("wait 5", "show");
-		foreach (string name in new[] { "一", "二", "三", "四" })
-			Assert.Contains("label LabName: 超值卡组" + name, output);
-		Assert.Contains("label labMoney: ￥18", output);
 	}
 }

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// J11-J13: the skill and equipment page (lobby page 2), upgrade, compose and the bag, from the Player's start.
+/// J11-J12: the skill and equipment page (lobby page 2), upgrade and compose, from the Player's start (J13's bag: BootTests).
 /// A second Player on the same account shows what the server kept. Buttons a panel wires through objClick
 /// (one placeholder) are clicked as PANEL/BUTTON.
 /// </summary>
@@ -87,14 +87,5 @@ public class SkillTests
 		string output = game.Play("wait 6", "click tabEquip", "click EquipIco2003", "click equipinfo(Clone)/objClick/BtnCompose", "wait 1", "show");
 		Assert.Contains("label LabInfo: 装备碎片可在关卡中获得", output);
 		Assert.Contains("label LabEquipSegment: 5", game.Play("wait 6", "show"));
-	}
-
-	[Fact]
-	public void TheBagReachesTheTopBar()
-	{
-		using var game = new Harness();
-		string output = game.Play("wait 6", "show");
-		Assert.Contains("label LabSkillSegment: 10", output);
-		Assert.Contains("label LabEquipSegment: 5", output);
 	}
 }

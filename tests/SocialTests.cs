@@ -101,19 +101,14 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void WrongInviteCodeIsRefused()
+	public void AnUnknownOrOwnInviteCodeIsRefused()
 	{
 		using var game = new Harness();
-		string output = game.Play(inputCode.Concat(new[] { "type inviteInfo/InputCode C999999", "click inviteInfo/ObjClickListeners/BtnControl", "wait 0.2", "show" }).ToArray());
-		Assert.Contains("label LabError: [b]邀请码不存在[-]", output);
-	}
-
-	[Fact]
-	public void OwnInviteCodeIsRefused()
-	{
-		using var game = new Harness();
-		string output = game.Play(inputCode.Concat(new[] { "type inviteInfo/InputCode C010001", "click inviteInfo/ObjClickListeners/BtnControl", "wait 0.2", "show" }).ToArray());
-		Assert.Contains("label LabError: [b]不能输入自己的邀请码[-]", output);
+		string output = game.Play(inputCode.Concat(new[] { "type inviteInfo/InputCode C999999", "click inviteInfo/ObjClickListeners/BtnControl", "wait 0.2", "show",
+			"type inviteInfo/InputCode C010001", "click inviteInfo/ObjClickListeners/BtnControl", "wait 0.2", "show" }).ToArray());
+		string[] shows = output.Split("> show");
+		Assert.Contains("label LabError: [b]邀请码不存在[-]", shows[1]);
+		Assert.Contains("label LabError: [b]不能输入自己的邀请码[-]", shows[2]);
 	}
 
 	[Fact]

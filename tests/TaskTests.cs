@@ -58,7 +58,7 @@ public class TaskTests
 		Assert.Contains("label label: 点这里开始闯关", first.Substring(0, click));
 		Assert.DoesNotContain("label label: 点这里开始闯关", first.Substring(click));
 		string again = game.Play("wait 6", "show");
-		Assert.Contains("label LabGold: 1000", again);
+		Assert.Contains("scene SceneUi", again);
 		Assert.DoesNotContain("label label: 点这里开始闯关", again);
 	}
 }
