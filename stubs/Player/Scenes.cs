@@ -7,6 +7,7 @@ public static class Scenes
 	/// <summary>Sets the serialized fields of a scene's component before its Awake (Engine.Serialized).</summary>
 	public static void Wire(Component c)
 	{
+		if (c is UiChargeReward chargeReward) ChargeReward(chargeReward);
 		SceneLogin login = c as SceneLogin;
 		if (login == null) return;
 		Transform t = login.transform;
@@ -24,5 +25,19 @@ public static class Scenes
 		login.listeners = new[] { "objLoginByAccount/btnLogin", "objLoginByAccount/btnRegister", "objLoginArea/btnConfirmLogin", "objLoginArea/btnCancelLogin",
 			"objRegisterArea/btnConfirmRegister", "objRegisterArea/btnCancelRegister", "ObjVerUpdate/BtnDownload", "btn_quicklogin", "btn_wxlogin" }
 			.Select(p => t.Find(p).GetComponent<UIEventListener>()).ToArray();
+	}
+
+	/// <summary>
+	/// The charge reward panel: the time-limited page is hidden until TabLimitReward shows it; the tabs are the buttons
+	/// UiChargeReward._objClick names, the second the one ShowInfo hides while no time-limited reward runs.
+	/// </summary>
+	static void ChargeReward(UiChargeReward panel)
+	{
+		Transform t = panel.transform;
+		GameObject byTime = t.Find("rewardByTime").gameObject;
+		byTime.SetActive(false);
+		panel.rewardByTime = byTime.GetComponent<ChargeRewardByTime>();
+		panel.toggleArray = new[] { "TabChargeReward", "TabLimitReward" }.Select(n => t.Find(n).gameObject).ToArray();
+		panel.clickListeners = new[] { "BtnClose", "TabChargeReward", "TabLimitReward" }.Select(n => t.Find(n).GetComponent<UIEventListener>()).ToArray();
 	}
 }
