@@ -79,8 +79,14 @@ public class SocialTests
 		using var game = new Harness();
 		string[] outputs = game.PlayTogether(
 			("reader", new[] { "wait 2" }.Concat(openWorldChat).Concat(new[] { "wait 10", "show" }).ToArray()),
-			("writer", openWorldChat.Concat(new[] { "wait 2", "type worldChat/InputMsg hello all", "click worldChat/clickListeners/BtnSend", "wait 1" }).ToArray()));
+			("writer", openWorldChat.Concat(new[] { "wait 2", "type worldChat/InputMsg hello all", "click worldChat/clickListeners/BtnSend", "wait 1",
+				"type worldChat/InputMsg bye all", "click worldChat/clickListeners/BtnSend", "wait 1" }).ToArray()));
 		Assert.Contains("label LabInfo: hello all", outputs[0]);
+		// One who opens the world chat for the first time after them sees the lines said before, not the newest alone.
+		game.env["GAME_SDK_UID"] = "late";
+		string late = game.Play(openWorldChat.Concat(new[] { "wait 2", "show" }).ToArray());
+		Assert.Contains("label LabInfo: hello all", late);
+		Assert.Contains("label LabInfo: bye all", late);
 	}
 
 	static readonly string[] inputCode = { "wait 6", "click uishare(Clone)/objClickListeners/BtnInputCode" };

@@ -326,8 +326,10 @@ namespace UnityEngine
 			invokes.Add(new Invocation { target = target, method = method, time = Time.time + time, repeat = repeat });
 		}
 
+		/// <summary>Starts a coroutine; on an inactive object none is started, as Unity refuses it with an error.</summary>
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
 		{
+			if (!owner.gameObject.activeInHierarchy) { Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!"); return null; }
 			var c = new Coroutine { owner = owner, method = method };
 			c.stack.Push(routine);
 			coroutines.Add(c);
