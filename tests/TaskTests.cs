@@ -16,6 +16,19 @@ public class TaskTests
 	}
 
 	[Fact]
+	public void NewcomerDaysShowAndADaysClaimGivesItsRewardWhileLaterRepliesAreStillHandled()
+	{
+		using var game = new Harness(new Dictionary<string, string> { ["GAME_POWER"] = "0" });
+		string output = game.Play("wait 6", "click pagePvp/objClick/BtnNewHandTask", "wait 1", "show", "click uinewhandtask(Clone)/objClick/BtnSignGet", "wait 2",
+			"click btnBuyPower", "wait 1", "click uigolddialog(Clone)/objClick/btnConfirm", "wait 1", "show");
+		Assert.Contains("label LabDayInfo: 第7天", output);
+		Assert.Contains("label LabTaskInfo: 通关第一关", output);
+		// Day 1's sign reward (1 gold) is taken; the stamina bought after it (20 gold) is still answered.
+		Assert.Contains("label LabGold: 981", output);
+		Assert.Contains("label LabPowerInfo: [b]30/30[-]", output);
+	}
+
+	[Fact]
 	public void BountyMissionIsTakenAndItsTokenTimerRuns()
 	{
 		using var game = new Harness();

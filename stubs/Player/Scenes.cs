@@ -8,6 +8,8 @@ public static class Scenes
 	public static void Wire(Component c)
 	{
 		if (c is UiChargeReward chargeReward) ChargeReward(chargeReward);
+		if (c is UiNewHandTask newHandTask) NewHandTask(newHandTask);
+		if (c is UiPagePvp pagePvp) NewHandTaskButton(pagePvp);
 		SceneLogin login = c as SceneLogin;
 		if (login == null) return;
 		Transform t = login.transform;
@@ -39,5 +41,19 @@ public static class Scenes
 		panel.rewardByTime = byTime.GetComponent<ChargeRewardByTime>();
 		panel.toggleArray = new[] { "TabChargeReward", "TabLimitReward" }.Select(n => t.Find(n).gameObject).ToArray();
 		panel.clickListeners = new[] { "BtnClose", "TabChargeReward", "TabLimitReward" }.Select(n => t.Find(n).GetComponent<UIEventListener>()).ToArray();
+	}
+
+	/// <summary>The newcomer panel's day item is a template that holds the children UiNewHandTask._setSignDayItem looks up by name.</summary>
+	static void NewHandTask(UiNewHandTask panel)
+	{
+		panel.ObjDayItem = panel.transform.Find("ObjDayItem").gameObject;
+		panel.ObjDayItem.SetActive(false);
+		foreach (string n in new[] { "LabDayInfo", "SprFrame", "SprIcon", "SprIsSign", "SprFlag", "SprIsSoul", "ObjScale" }) panel.ObjDayItem.transform.Find(n);
+	}
+
+	/// <summary>The PvP page's newcomer button (the name its _objClick reads) holds the flag UiPagePvp.FreshNewHandMission looks up by name.</summary>
+	static void NewHandTaskButton(UiPagePvp page)
+	{
+		page.BtnNewHandTask = new[] { page.transform.Find("BtnNewHandTask/SprFlag").parent.gameObject };
 	}
 }
