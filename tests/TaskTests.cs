@@ -44,8 +44,10 @@ public class TaskTests
 	{
 		using var game = new Harness();
 		string first = game.Play("wait 6", "click topBar/objClick/BtnStar", "wait 1", "click starreward(Clone)/rewardItems1/btnBg",
-			"click starreward(Clone)/rewardItems/btnBg", "wait 2");
+			"click starreward(Clone)/rewardItems/btnBg", "wait 4", "show");
 		Assert.Contains("not clickable starreward(Clone)/rewardItems1/btnBg", first);
+		// The top bar shows the new gold once the coins have flown (GetGoldEffect's coin count starts at its range's low end).
+		Assert.Contains("label LabGold: 1050", first);
 		string again = game.Play("wait 6", "show");
 		Assert.Contains("label LabGold: 1050", again);
 		Assert.Contains("label LabStarInfo: 3/6", again);

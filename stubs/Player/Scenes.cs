@@ -1,5 +1,7 @@
 // Stands in for the scene files: the serialized wiring of scene objects that the code reads from arrays, which a blank placeholder cannot name.
+using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static class Scenes
@@ -7,6 +9,7 @@ public static class Scenes
 	/// <summary>Sets the serialized fields of a scene's component before its Awake (Engine.Serialized).</summary>
 	public static void Wire(Component c)
 	{
+		RangeLowEnds(c);
 		if (c is UiChargeReward chargeReward) ChargeReward(chargeReward);
 		if (c is UiNewHandTask newHandTask) NewHandTask(newHandTask);
 		if (c is UiPagePvp pagePvp) NewHandTaskButton(pagePvp);
@@ -55,5 +58,16 @@ public static class Scenes
 	static void NewHandTaskButton(UiPagePvp page)
 	{
 		page.BtnNewHandTask = new[] { page.transform.Find("BtnNewHandTask/SprFlag").parent.gameObject };
+	}
+
+	/// <summary>A number field with a [Range] starts at the range's low end (GetGoldEffect.objGoldCount: the coins that fly).</summary>
+	static void RangeLowEnds(Component c)
+	{
+		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+		{
+			RangeAttribute range = f.GetCustomAttribute<RangeAttribute>();
+			if (range == null || Convert.ToSingle(f.GetValue(c)) >= range.min) continue;
+			f.SetValue(c, f.FieldType == typeof(int) ? (object)(int)range.min : range.min);
+		}
 	}
 }
