@@ -33,9 +33,11 @@ public class TaskTests
 	{
 		using var game = new Harness();
 		string output = game.Play("wait 6", "click pagePvp/objClick/BtnOfferReward", "wait 1", "click ObjRewardItem(Clone)/ObjItemClick", "wait 1",
-			"click ObjMissionItem(Clone)/ObjItemClick", "wait 1", "click uiofferreward(Clone)/objClick/BtnConfirm", "wait 1", "show");
+			"click ObjMissionItem(Clone)#2/ObjItemClick", "wait 1", "click uiofferreward(Clone)/objClick/BtnConfirm", "wait 1", "show");
 		Assert.Contains("label LabTitle: 进行中的任务", output);
-		Assert.Contains("label LabMissionProcess: 0/30", output);
+		// The second mission of the list (three PvP wins) is the one taken.
+		Assert.Contains("label LabMissionInfo: 任务内容：赢得3场对战", output);
+		Assert.Contains("label LabMissionProcess: 0/3\n", output);
 		Assert.Matches("label LabCountDown: 59:[0-5][0-9]", output);
 	}
 

@@ -85,7 +85,6 @@ public class UiSignInfo : BaseUiPanel
             
             UiSignItem uiSignItem = go.GetComponent<UiSignItem>();
             uiSignItem.SetInfo(signList[i], i + 1, signCount);
-            UIEventListener.Get(go).onClick = uiSignItem.ClickToSign;
             signItemList.Add(uiSignItem);
             // Four items per row: column = i % 4 and row = i / 4. For example, i=5 is placed at
             // x=-195+130=-65 and y=250-150=100.

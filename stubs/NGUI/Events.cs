@@ -1,4 +1,4 @@
-// Stands in for NGUI's event side: UIEventListener, UICamera (message delivery only) and EventDelegate (calls by method name).
+// Stands in for NGUI's event side: UIEventListener, UIButtonMessage, UICamera (message delivery only) and EventDelegate (calls by method name).
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -25,6 +25,17 @@ public class UIEventListener : MonoBehaviour
         UIEventListener listener = go.GetComponent<UIEventListener>();
         if (listener == null) listener = go.AddComponent<UIEventListener>();
         return listener;
+    }
+}
+
+// Sends functionName to its own object with the clicked object, on a click.
+public class UIButtonMessage : MonoBehaviour
+{
+    public string functionName;
+
+    void OnClick()
+    {
+        if (enabled && !string.IsNullOrEmpty(functionName)) gameObject.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
     }
 }
 

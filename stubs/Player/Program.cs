@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 public static class Player
@@ -38,9 +39,17 @@ public static class Player
 		Environment.Exit(0);
 	}
 
+	/// <summary>NAME#N is the N-th of the active objects NAME names (`ObjMissionItem(Clone)#2`); a path after it is looked up under that one.</summary>
 	static GameObject Find(string name, bool quiet = false)
 	{
-		GameObject go = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => Path(g).EndsWith("/" + name));
+		var all = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject);
+		Match nth = Regex.Match(name, @"^(.+?)#(\d+)(/.*)?$");
+		GameObject go = all.FirstOrDefault(g => Path(g).EndsWith("/" + name));
+		if (nth.Success)
+		{
+			GameObject at = all.Where(g => g.name != "" && Path(g).EndsWith("/" + nth.Groups[1].Value)).Skip(int.Parse(nth.Groups[2].Value) - 1).FirstOrDefault();
+			go = at == null || nth.Groups[3].Value == "" ? at : all.FirstOrDefault(g => g.transform.IsChildOf(at.transform) && Path(g) == Path(at) + nth.Groups[3].Value);
+		}
 		if (go == null && !quiet) Console.WriteLine("no active object " + name);
 		return go;
 	}

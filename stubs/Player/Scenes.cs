@@ -1,4 +1,4 @@
-// Stands in for the scene files: the serialized wiring of scene objects that the code reads from arrays, which a blank placeholder cannot name.
+// Stands in for the scene and prefab files: the serialized wiring, start states and named children of the objects the code reads, which a blank placeholder cannot carry.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -13,6 +13,7 @@ public static class Scenes
 		if (c is UiChargeReward chargeReward) ChargeReward(chargeReward);
 		if (c is UiNewHandTask newHandTask) NewHandTask(newHandTask);
 		if (c is UiPagePvp pagePvp) NewHandTaskButton(pagePvp);
+		if (c is UiSignItem signItem) SignItem(signItem);
 		SceneLogin login = c as SceneLogin;
 		if (login == null) return;
 		Transform t = login.transform;
@@ -69,5 +70,11 @@ public static class Scenes
 			if (range == null || Convert.ToSingle(f.GetValue(c)) >= range.min) continue;
 			f.SetValue(c, f.FieldType == typeof(int) ? (object)(int)range.min : range.min);
 		}
+	}
+
+	/// <summary>A sign item's click signs (UiSignItem.ClickToSign takes the clicked object), as the item's button sends it.</summary>
+	static void SignItem(UiSignItem item)
+	{
+		item.gameObject.AddComponent<UIButtonMessage>().functionName = "ClickToSign";
 	}
 }
