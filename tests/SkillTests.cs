@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -16,23 +15,23 @@ public class SkillTests
 	{
 		using var game = new Harness();
 		game.Play("wait 6", "click tabEquip", "click EquipIco2002", "click useListener", "click equipGrid/gridArray/gridListener", "wait 1",
-			"click tabSkill", "click SkillIco1003", "click useListener", "click skillGrid/gridArray/gridListener", "wait 1");
-		string output = game.Play("wait 6", "show");
-		// Slot 0 holds the helmet and the skill 聚能 (grid and list) instead of the sword and 火球术 (list only).
+			"click tabSkill", "click SkillIco1003", "click useListener", "click skillGrid/gridArray1/gridListener", "wait 1");
+		string output = game.Play("wait 6", "show", "click skillGrid/gridArray1/gridListener", "show");
+		// Slot 0 holds the helmet instead of the sword; the second skill cell (slot 1) holds 聚能.
 		Assert.Contains("label LabName: 皮盔", output);
 		Assert.DoesNotContain("label LabName: 铁剑", output);
-		Assert.True(Count(output, "label LabName: 聚能") >= 2);
-		Assert.Equal(1, Count(output, "label LabName: 火球术"));
+		Assert.Contains("label nameLabel: [ffffff]聚能[-]", output);
 	}
 
 	[Fact]
 	public void SwitchingTheSkillSetShowsItsSlotsAndIsKept()
 	{
-		using var game = new Harness(new Dictionary<string, string> { ["GAME_SKILL_SET"] = "1" });
-		string output = game.Play("wait 6", "show", "click skillSelectBg/bgListener", "click currentBtnArray/listener", "wait 1", "show");
-		int switched = output.LastIndexOf("> show");
-		Assert.DoesNotContain("label LabName: 铁剑", output.Substring(0, switched));
-		Assert.Contains("label LabName: 铁剑", output.Substring(switched));
+		using var game = new Harness();
+		string output = game.Play("wait 6", "click currentBtnArray1/listener", "wait 1", "show", "click currentBtnArray/listener", "wait 1", "show");
+		int back = output.LastIndexOf("> show");
+		// Set 1 is empty; set 0 holds the sword.
+		Assert.DoesNotContain("label LabName: 铁剑", output.Substring(0, back));
+		Assert.Contains("label LabName: 铁剑", output.Substring(back));
 		Assert.Contains("label LabName: 铁剑", game.Play("wait 6", "show"));
 	}
 
@@ -50,7 +49,7 @@ public class SkillTests
 	public void InfoTipsShowTheSkillAndTheFittedEquipment()
 	{
 		using var game = new Harness();
-		string output = game.Play("wait 6", "click SkillIco1004", "show", "click skillSelectBg/bgListener", "click equipGrid/gridArray/gridListener", "show");
+		string output = game.Play("wait 6", "click SkillIco1004", "show", "click equipGrid/gridArray/gridListener", "show");
 		Assert.Contains("label nameLabel: [ffffff]灼烧[-]", output);
 		Assert.Contains("label nameLabel: [ffffff]铁剑[-]", output);
 	}
@@ -59,10 +58,10 @@ public class SkillTests
 	public void UpgradingTheFittedEquipmentRaisesItsLevel()
 	{
 		using var game = new Harness();
-		game.Play("wait 6", "click skillSelectBg/bgListener", "click equipGrid/gridArray/gridListener",
+		game.Play("wait 6", "click equipGrid/gridArray/gridListener",
 			"click equipinfo(Clone)/objClick/BtnUpgrade", 
 			"click uidialog(Clone)/objClick/btnConfirm", "wait 2");
-		string output = game.Play("wait 6", "click skillSelectBg/bgListener", "click equipGrid/gridArray/gridListener", "show");
+		string output = game.Play("wait 6", "click equipGrid/gridArray/gridListener", "show");
 		Assert.Contains("label LabRank: [b]2[-]", output);
 		// The upgrade took 10 of the 30 souls.
 		Assert.Contains("label LabAllCount: 20", output);

@@ -1,4 +1,5 @@
 // Stands in for the scene files: the serialized wiring of scene objects that the code reads from arrays, which a blank placeholder cannot name.
+using System;
 using System.Linq;
 using UnityEngine;
 
@@ -7,6 +8,7 @@ public static class Scenes
 	/// <summary>Sets the serialized fields of a scene's component before its Awake (Engine.Serialized).</summary>
 	public static void Wire(Component c)
 	{
+		SkillPage(c);
 		SceneLogin login = c as SceneLogin;
 		if (login == null) return;
 		Transform t = login.transform;
@@ -24,5 +26,23 @@ public static class Scenes
 		login.listeners = new[] { "objLoginByAccount/btnLogin", "objLoginByAccount/btnRegister", "objLoginArea/btnConfirmLogin", "objLoginArea/btnCancelLogin",
 			"objRegisterArea/btnConfirmRegister", "objRegisterArea/btnCancelRegister", "ObjVerUpdate/BtnDownload", "btn_quicklogin", "btn_wxlogin" }
 			.Select(p => t.Find(p).GetComponent<UIEventListener>()).ToArray();
+	}
+
+	/// <summary>An array's cells made as children named as the engine names array elements (field, field1 ...), each wired with its position.</summary>
+	static T[] Cells<T>(Component owner, string field, int length, Action<T, int> wire) where T : Component
+	{
+		return Enumerable.Range(0, length).Select(i => { T cell = owner.transform.Find(i == 0 ? field : field + i).GetComponent<T>(); wire(cell, i); return cell; }).ToArray();
+	}
+
+	/// <summary>
+	/// The skill page: a tab per skill set (DataCharacter reads set0-set2) and a cell per slot of a set (the four skill slots the
+	/// server states, the four equipment slots item0-item3), each index its position; the choosing overlay starts hidden.
+	/// </summary>
+	static void SkillPage(Component c)
+	{
+		if (c is UiPageSkill skillPage) skillPage.currentBtnArray = Cells<UiPageSkillCurrentBtn>(c, "currentBtnArray", 3, (b, i) => b.index = i);
+		if (c is UiPageSkillGrid skillGrid) skillGrid.gridArray = Cells<UiPageSkillGridItem>(c, "gridArray", 4, (g, i) => g.index = i);
+		if (c is UiPageSkillEquipGrid equipGrid) equipGrid.gridArray = Cells<UiPageSkillEquipGridItem>(c, "gridArray", 4, (g, i) => g.index = i);
+		if (c is UiPageSkillSelectBg) c.gameObject.SetActive(false);
 	}
 }
