@@ -13,16 +13,22 @@ public class ProfileTests
 	public void MailIsReadItsAttachmentsTakenAndItIsDeleted()
 	{
 		using var game = new Harness();
-		// The read panel's attachment icons are found by a deep search by name (MonoTool.GetGameObjectByName), which
-		// the blank art can't answer, so the attachment (10 equipment segments; the new role holds 5) is taken with "get all".
-		// The list's rows sit outside the blank scroll view that a delete clears, so the next start shows the deletion.
-		string output = game.Play(Open("tabMail", "click listeners/SprIsRead", "wait 1", "show", "click uiMail/clickListeners/btnBack", "click uiMail/clickListeners/btnGetAll", "wait 1", "show",
-			"click listeners/SprFlag", "click uiMail/clickListeners/btnDel", "wait 1"));
+		// The welcome mail is read, its attachment (10 equipment segments; the new role holds 5) taken alone and the mail deleted;
+		// then a code's mail (100 gold) arrives, is read and its attachment taken alone.
+		string output = game.Play(Open("tabMail", "click listeners/SprIsRead", "wait 1", "show", "click uiMail/clickListeners/btnGetAttachment", "wait 3",
+			"click uiMail/clickListeners/btnBack", "click listeners/SprFlag", "click uiMail/clickListeners/btnDel", "wait 1", "show",
+			"click togListeners/tabSetting", "click uiSetting/objClick/Expiry", "type inputValue MAILGOLD", "click uiSetting/objClick/btnGet", "wait 1",
+			"click togListeners/tabMail", "wait 1", "click listeners/SprIsRead", "wait 1", "click uiMail/clickListeners/btnGetAttachment", "wait 3", "show"));
 		string next = game.Play(Open("tabMail", "show"));
 		string[] shows = output.Split("> show");
 		Assert.Contains("label labContent: Welcome! Take the attachment.", shows[1]);
 		Assert.Contains("label LabEquipSegment: 15", shows[2]);
-		Assert.DoesNotContain("label labSendName: System", next);
+		Assert.DoesNotContain("label labSendName: System", shows[2]);
+		Assert.Contains("label LabGold: 1100", shows[3]);
+		Assert.Single(shows[3].Split("label labSendName: System").Skip(1));
+		Assert.Contains("label labTitle: Redeem code MAILGOLD", next);
+		Assert.DoesNotContain("label labTitle: Welcome", next);
+		Assert.DoesNotContain("Exception", output);
 	}
 
 	[Fact]

@@ -9,6 +9,7 @@ public static class Scenes
 	public static void Wire(Component c)
 	{
 		SkillPage(c);
+		if (c is UiMail mail) Mail(mail);
 		SceneLogin login = c as SceneLogin;
 		if (login == null) return;
 		Transform t = login.transform;
@@ -44,5 +45,22 @@ public static class Scenes
 		if (c is UiPageSkillGrid skillGrid) skillGrid.gridArray = Cells<UiPageSkillGridItem>(c, "gridArray", 4, (g, i) => g.index = i);
 		if (c is UiPageSkillEquipGrid equipGrid) equipGrid.gridArray = Cells<UiPageSkillEquipGridItem>(c, "gridArray", 4, (g, i) => g.index = i);
 		if (c is UiPageSkillSelectBg) c.gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// The mail panel: the row template sits in the scroll view (_addItems makes the rows beside it, ReloadMailItems clears the
+	/// scroll view's rows); the attachment template holds the icons _setAttachmentIcon looks up by name and its count label as the
+	/// second child (_setAttachmentInfo). Both templates start hidden: the code shows each copy it makes.
+	/// </summary>
+	static void Mail(UiMail mail)
+	{
+		mail.sv = mail.transform.Find("sv").GetComponent<UIScrollView>();
+		mail.mailItem = mail.sv.transform.Find("mailItem").gameObject;
+		Transform attachment = mail.transform.Find("ObjMailAttachment");
+		attachment.Find("SprItemIcon");
+		attachment.GetChild(1).GetComponent<UILabel>();
+		attachment.Find("SprSoulFrame/SprSoul");
+		mail.ObjMailAttachment = attachment.gameObject;
+		foreach (GameObject template in new[] { mail.mailItem, mail.ObjMailAttachment }) template.SetActive(false);
 	}
 }
