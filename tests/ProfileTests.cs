@@ -110,13 +110,18 @@ public class ProfileTests
 	}
 
 	[Fact]
-	public void AHeadIconCodeBringsTheNewIconNoticeAtTheNextStart()
+	public void AHeadIconCodeBringsTheNewIconNoticeAndTheChosenIconIsKept()
 	{
 		using var game = new Harness();
-		// Changing the head (UiAlterHead) is not reachable: its icons are the image bundle's asset names, which blank bundles lack.
-		game.Play(Open("tabSetting", "click uiSetting/objClick/Expiry", "type inputValue HEAD2", "click uiSetting/objClick/btnGet", "wait 1"));
-		string output = game.Play("wait 8", "show");
+		// The code gives icon 2, which is chosen over the start icon 25 (the head panel's cells are named after the icons).
+		game.Play(Open("tabSetting", "click uiSetting/objClick/Expiry", "type inputValue HEAD2", "click uiSetting/objClick/btnGet", "wait 1",
+			"click iconClick", "click 2/ObjIcon1", "click btnConfirm", "wait 1"));
+		// At the next start the panel marks the kept icon: only its cell's first child (the mark) is shown.
+		string output = game.Play("wait 8", "show", "click topBar/objClick/BtnPlayer", "wait 1", "click iconClick", "click 2/ObjIcon0", "click 25/ObjIcon0");
 		Assert.Contains("label labGetIconInfo: 获得新头像山贼", output);
+		Assert.DoesNotContain("no active object 2/ObjIcon0", output);
+		Assert.Contains("no active object 25/ObjIcon0", output);
+		Assert.DoesNotContain("Exception", output);
 	}
 
 	[Fact]

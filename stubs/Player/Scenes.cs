@@ -10,6 +10,7 @@ public static class Scenes
 	{
 		SkillPage(c);
 		if (c is UiMail mail) Mail(mail);
+		if (c is UiAlterHead head) AlterHead(head);
 		SceneLogin login = c as SceneLogin;
 		if (login == null) return;
 		Transform t = login.transform;
@@ -62,5 +63,17 @@ public static class Scenes
 		attachment.Find("SprSoulFrame/SprSoul");
 		mail.ObjMailAttachment = attachment.gameObject;
 		foreach (GameObject template in new[] { mail.mailItem, mail.ObjMailAttachment }) template.SetActive(false);
+	}
+
+	/// <summary>
+	/// The head panel's icon cell, named after its icon by _init: its first child is the selection mark (_iconClick and SetInfo
+	/// show it), another holds the texture, whose parent's name _iconClick reads as the icon id. The template starts hidden.
+	/// </summary>
+	static void AlterHead(UiAlterHead head)
+	{
+		Transform icon = head.transform.Find("ObjIcon");
+		icon.GetChild(1).GetComponent<UITexture>();
+		head.ObjIcon = icon.gameObject;
+		head.ObjIcon.SetActive(false);
 	}
 }

@@ -111,18 +111,27 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Asset bundles are blank: every named asset loads as a placeholder.</summary>
+	/// <summary>
+	/// Asset bundles are blank: the bundle's bytes list its asset paths, one a line (GetAllAssetNames), and every named asset
+	/// loads as a placeholder. LoadAsset takes a name with or without folder and extension and the asset is named without them, as in Unity.
+	/// </summary>
 	public class AssetBundle : Object
 	{
 		readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
-		public static AssetBundle CreateFromFile(string path) { return File.Exists(path) ? new AssetBundle { name = Path.GetFileName(path) } : null; }
+		string[] names;
+		internal static AssetBundle Load(string name, byte[] bytes)
+		{
+			return new AssetBundle { name = name, names = System.Text.Encoding.UTF8.GetString(bytes ?? new byte[0]).Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries) };
+		}
+		public static AssetBundle CreateFromFile(string path) { return File.Exists(path) ? Load(Path.GetFileName(path), File.ReadAllBytes(path)) : null; }
 		public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
 		public Object LoadAsset(string name, Type type)
 		{
+			name = Path.GetFileNameWithoutExtension(name);
 			if (!assets.TryGetValue(type.Name + ":" + name, out Object o)) assets[type.Name + ":" + name] = o = Resources.Asset(name, type);
 			return o;
 		}
-		public string[] GetAllAssetNames() { return assets.Keys.Select(k => k.Substring(k.IndexOf(':') + 1)).ToArray(); }
+		public string[] GetAllAssetNames() { return names; }
 	}
 
 	/// <summary>Real HTTP. GAME_HTTP_REDIRECT sends every request to that base (this machine's game-server stand-in), whatever host the code names.</summary>
@@ -138,7 +147,7 @@ namespace UnityEngine
 		public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public Texture2D texture { get { return new Texture2D(2, 2) { name = Path.GetFileName(url) }; } }
-		public AssetBundle assetBundle { get { return error == null ? new AssetBundle { name = Path.GetFileName(new Uri(url).AbsolutePath) } : null; } }
+		public AssetBundle assetBundle { get { return error == null ? AssetBundle.Load(Path.GetFileName(new Uri(url).AbsolutePath), bytes) : null; } }
 
 		public WWW(string url)
 		{
