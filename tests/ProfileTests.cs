@@ -76,13 +76,22 @@ public class ProfileTests
 	}
 
 	[Fact]
-	public void ThePlayerButtonShowsTheRolesDetails()
+	public void ThePlayerButtonShowsTheRolesDetailsAndARankRowAnothersInThePopup()
 	{
 		using var game = new Harness();
-		string output = game.Play("wait 8", "click topBar/objClick/BtnPlayer", "wait 1", "show");
-		Assert.Contains("label labId: 10001", output);
-		Assert.Contains("label labOftenSkill: 火球术", output);
-		Assert.Contains("label labTreasure: 2", output);
+		// Another player, Player1 (10001), first in the ranking; this one is Player2 (10002).
+		game.env["GAME_SDK_UID"] = "other";
+		game.Play("wait 4");
+		game.env.Remove("GAME_SDK_UID");
+		string output = game.Play("wait 8", "click topBar/objClick/BtnPlayer", "wait 1", "show", "click pagePvp/objClick/BtnPlayerRank", "wait 2", "click rankItemObj(Clone)", "wait 1", "show");
+		string[] shows = output.Split("> show");
+		Assert.Contains("label labId: 10002", shows[1]);
+		Assert.DoesNotContain("label labId: 10001", shows[1]);
+		Assert.Contains("label labOftenSkill: 火球术", shows[1]);
+		Assert.Contains("label labTreasure: 2", shows[1]);
+		// The own details stay in the personal panel beside the popup's.
+		Assert.Contains("label labId: 10002", shows[2]);
+		Assert.Contains("label labId: 10001", shows[2]);
 	}
 
 	/// <summary>The first PvP asks for a name: the lines that open the rename panel and confirm the typed or random name.</summary>

@@ -11,6 +11,7 @@ public static class Scenes
 		SkillPage(c);
 		if (c is UiMail mail) Mail(mail);
 		if (c is UiAlterHead head) AlterHead(head);
+		if (c is UiPlayerInfo popup && popup.GetComponents<UiPersonalInfo>().Length == 0) popup.gameObject.SetActive(false);
 		SceneLogin login = c as SceneLogin;
 		if (login == null) return;
 		Transform t = login.transform;
