@@ -1,35 +1,42 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>J18-J23: the shop page, from the Player's start against the game-server stand-in.</summary>
 public class ShopTests
 {
-	static readonly string[] buyBox = { "wait 5", "click Boxes", "wait 1", "click openshopitem(Clone)/objClick/btnBuy", "wait 8" };
+	/// <summary>The lines that draw a lottery box (the shop page's Boxes, Boxes1 ... carry the boxes of SetShopData: 1 for 100 gold, 2 for 300), then show and go back.</summary>
+	static string[] Buy(string box, bool show = false)
+	{
+		return new[] { "click " + box, "wait 1", "click openshopitem(Clone)/objClick/btnBuy", "wait 8" }.Concat(show ? new[] { "show" } : new string[0]).Concat(new[] { "click ShopLottery/backListener", "wait 2" }).ToArray();
+	}
 
 	[Fact]
 	public void LotteryBoxSpendsItsPriceGivesEquipmentAndTooLittleGoldGetsTheTip()
 	{
 		using var game = new Harness();
-		string output = game.Play(buyBox[0], buyBox[1], buyBox[2], buyBox[3], buyBox[4], "show",
-			"click ShopLottery/backListener", "wait 2", "click Boxes", "wait 1", "click openshopitem(Clone)/objClick/btnBuy", "wait 1", "show");
+		string output = game.Play(new[] { "wait 5" }.Concat(Buy("Boxes", true)).Concat(Buy("Boxes1", true)).Concat(Buy("Boxes1")).Concat(Buy("Boxes1"))
+			.Concat(new[] { "click Boxes", "wait 1", "click openshopitem(Clone)/objClick/btnBuy", "wait 1", "show" }).ToArray());
 		string[] shows = output.Split("> show");
-		// Box 0 costs 600 of the 1000 gold and gives seven cards of equipment from the config.
-		Assert.Contains("label LabGold: 400", shows[1]);
-		Assert.Equal(7, Regex.Matches(shows[1], @"label labName: \[ffffff\]").Count);
-		Assert.Contains("label LabInfo: 还需要200金币", shows[2]);
+		// Box 1 costs 100 of the 1000 gold and gives one card of equipment from the config, box 2 costs 300 and gives four.
+		Assert.Contains("label LabGold: 900", shows[1]);
+		Assert.Equal(1, Regex.Matches(shows[1], @"label labName: \[ffffff\]").Count);
+		Assert.Contains("label LabGold: 600", shows[2]);
+		Assert.Equal(4, Regex.Matches(shows[2], @"label labName: \[ffffff\]").Count);
+		Assert.Contains("label LabInfo: 还需要100金币", shows[3]);
 	}
 
 	[Fact]
 	public void SoulBoxOpensOnceEnoughIsOwnedAndDrawsItsMainDrop()
 	{
 		using var game = new Harness();
-		string output = game.Play("wait 5", "show", buyBox[1], buyBox[2], buyBox[3], buyBox[4], "click ShopLottery/backListener", "wait 2",
+		string output = game.Play(new[] { "wait 5", "show" }.Concat(Buy("Boxes1")).Concat(Buy("Boxes1")).Concat(new[] {
 			"click specialLottery/listeners/BtnLottery", "wait 1", "click openshopitem(Clone)/objClick/btnBuy", "wait 3", "show",
-			"click SpecialLottery/backListener", "wait 2", "show");
+			"click SpecialLottery/backListener", "wait 2", "show" }).ToArray());
 		string[] shows = output.Split("> show");
 		Assert.Contains("label labBornName: 0", shows[1]);
-		// Five things owned at the start, twelve after the box: the soul box opens showing its five main drops (the born
-		// name is the last one's), and a draw of 200 gold gives the first main drop.
+		// Five things owned at the start, thirteen after two boxes of four: the soul box opens showing its five main drops (the
+		// born name is the last one's), and a draw of 200 gold gives the first main drop.
 		Assert.Contains("label labBornName: [ffffff]铁剑[-]", shows[2]);
 		Assert.Contains("label labPrice: 200", shows[2]);
 		Assert.Equal(3, Regex.Matches(shows[2], @"label labName: \[ffffff\]铁剑\[-\]").Count);

@@ -11,6 +11,7 @@ public static class Scenes
 		SkillPage(c);
 		if (c is UiMail mail) Mail(mail);
 		if (c is UiAlterHead head) AlterHead(head);
+		if (c is UiPageShop shop) Shop(shop);
 		if (c is UiPlayerInfo popup && popup.GetComponents<UiPersonalInfo>().Length == 0) popup.gameObject.SetActive(false);
 		SceneLogin login = c as SceneLogin;
 		if (login == null) return;
@@ -76,5 +77,12 @@ public static class Scenes
 		icon.GetChild(1).GetComponent<UITexture>();
 		head.ObjIcon = icon.gameObject;
 		head.ObjIcon.SetActive(false);
+	}
+
+	/// <summary>The shop page's lottery boxes: one per box of the lottery info's six (ids 1-6) that SetShopData has a row for, each carrying its id.</summary>
+	static void Shop(UiPageShop shop)
+	{
+		int[] ids = Enumerable.Range(1, 6).Where(id => Main.config.shop.GetDataById(id).boxId == id).ToArray();
+		shop.Boxes = Cells<UiShopBox>(shop, "Boxes", ids.Length, (b, i) => b.boxId = ids[i]).Select(b => b.gameObject).ToArray();
 	}
 }
