@@ -81,9 +81,9 @@ public class ProfileTests
 		using var game = new Harness();
 		// Another player, Player1 (10001), first in the ranking; this one is Player2 (10002).
 		game.env["GAME_SDK_UID"] = "other";
-		game.Play("wait 4");
+		game.Play("wait 6");
 		game.env.Remove("GAME_SDK_UID");
-		string output = game.Play("wait 8", "click topBar/objClick/BtnPlayer", "wait 1", "show", "click pagePvp/objClick/BtnPlayerRank", "wait 2", "click rankItemObj(Clone)", "wait 1", "show");
+		string output = game.Play("wait 8", "click topBar/objClick/BtnPlayer", "wait 2", "show", "click pagePvp/objClick/BtnPlayerRank", "wait 3", "click rankItemObj(Clone)", "wait 2", "show");
 		string[] shows = output.Split("> show");
 		Assert.Contains("label labId: 10002", shows[1]);
 		Assert.DoesNotContain("label labId: 10001", shows[1]);

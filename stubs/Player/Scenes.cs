@@ -1,4 +1,4 @@
-// Stands in for the scene files: the serialized wiring of scene objects that the code reads from arrays, which a blank placeholder cannot name.
+// Stands in for the scene and prefab files: the serialized values, start states and named children of the objects the code reads, which a blank placeholder cannot name.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -12,7 +12,7 @@ public static class Scenes
 		if (c is UiMail mail) Mail(mail);
 		if (c is UiAlterHead head) AlterHead(head);
 		if (c is UiPageShop shop) Shop(shop);
-		if (c is UiPlayerInfo popup && popup.GetComponents<UiPersonalInfo>().Length == 0) popup.gameObject.SetActive(false);
+		if (c is UiPlayerInfo popup) PlayerPopup(popup);
 		SceneLogin login = c as SceneLogin;
 		if (login == null) return;
 		Transform t = login.transform;
@@ -84,5 +84,11 @@ public static class Scenes
 	{
 		int[] ids = Enumerable.Range(1, 6).Where(id => Main.config.shop.GetDataById(id).boxId == id).ToArray();
 		shop.Boxes = Cells<UiShopBox>(shop, "Boxes", ids.Length, (b, i) => b.boxId = ids[i]).Select(b => b.gameObject).ToArray();
+	}
+
+	/// <summary>The other-player popup (the PlayerInfo prefab; the personal panel holds a UiPlayerInfo of its own) starts hidden: every caller shows it before asking for the details.</summary>
+	static void PlayerPopup(UiPlayerInfo popup)
+	{
+		if (popup.GetComponents<UiPersonalInfo>().Length == 0) popup.gameObject.SetActive(false);
 	}
 }
