@@ -13,16 +13,22 @@ public class ProfileTests
 	public void MailIsReadItsAttachmentsTakenAndItIsDeleted()
 	{
 		using var game = new Harness();
-		// The read panel's attachment icons are found by a deep search by name (MonoTool.GetGameObjectByName), which
-		// the blank art can't answer, so the attachment (10 equipment segments; the new role holds 5) is taken with "get all".
-		// The list's rows sit outside the blank scroll view that a delete clears, so the next start shows the deletion.
-		string output = game.Play(Open("tabMail", "click listeners/SprIsRead", "wait 1", "show", "click uiMail/clickListeners/btnBack", "click uiMail/clickListeners/btnGetAll", "wait 1", "show",
-			"click listeners/SprFlag", "click uiMail/clickListeners/btnDel", "wait 1"));
+		// The welcome mail is read, its attachment (10 equipment segments; the new role holds 5) taken alone and the mail deleted;
+		// then a code's mail (100 gold) arrives, is read and its attachment taken alone.
+		string output = game.Play(Open("tabMail", "click listeners/SprIsRead", "wait 1", "show", "click uiMail/clickListeners/btnGetAttachment", "wait 3",
+			"click uiMail/clickListeners/btnBack", "click listeners/SprFlag", "click uiMail/clickListeners/btnDel", "wait 1", "show",
+			"click togListeners/tabSetting", "click uiSetting/objClick/Expiry", "type inputValue MAILGOLD", "click uiSetting/objClick/btnGet", "wait 1",
+			"click togListeners/tabMail", "wait 1", "click listeners/SprIsRead", "wait 1", "click uiMail/clickListeners/btnGetAttachment", "wait 3", "show"));
 		string next = game.Play(Open("tabMail", "show"));
 		string[] shows = output.Split("> show");
 		Assert.Contains("label labContent: Welcome! Take the attachment.", shows[1]);
 		Assert.Contains("label LabEquipSegment: 15", shows[2]);
-		Assert.DoesNotContain("label labSendName: System", next);
+		Assert.DoesNotContain("label labSendName: System", shows[2]);
+		Assert.Contains("label LabGold: 1100", shows[3]);
+		Assert.Single(shows[3].Split("label labSendName: System").Skip(1));
+		Assert.Contains("label labTitle: Redeem code MAILGOLD", next);
+		Assert.DoesNotContain("label labTitle: Welcome", next);
+		Assert.DoesNotContain("Exception", output);
 	}
 
 	[Fact]
@@ -54,13 +60,22 @@ public class ProfileTests
 	}
 
 	[Fact]
-	public void ThePlayerButtonShowsTheRolesDetails()
+	public void ThePlayerButtonShowsTheRolesDetailsAndARankRowAnothersInThePopup()
 	{
 		using var game = new Harness();
-		string output = game.Play("wait 8", "click topBar/objClick/BtnPlayer", "wait 1", "show");
-		Assert.Contains("label labId: 10001", output);
-		Assert.Contains("label labOftenSkill: 火球术", output);
-		Assert.Contains("label labTreasure: 2", output);
+		// Another player, Player1 (10001), first in the ranking; this one is Player2 (10002).
+		game.env["GAME_SDK_UID"] = "other";
+		game.Play("wait 6");
+		game.env.Remove("GAME_SDK_UID");
+		string output = game.Play("wait 8", "click topBar/objClick/BtnPlayer", "wait 2", "show", "click pagePvp/objClick/BtnPlayerRank", "wait 3", "click rankItemObj(Clone)", "wait 2", "show");
+		string[] shows = output.Split("> show");
+		Assert.Contains("label labId: 10002", shows[1]);
+		Assert.DoesNotContain("label labId: 10001", shows[1]);
+		Assert.Contains("label labOftenSkill: 火球术", shows[1]);
+		Assert.Contains("label labTreasure: 2", shows[1]);
+		// The own details stay in the personal panel beside the popup's.
+		Assert.Contains("label labId: 10002", shows[2]);
+		Assert.Contains("label labId: 10001", shows[2]);
 	}
 
 	/// <summary>The first PvP asks for a name: the lines that open the rename panel and confirm the typed or random name.</summary>
@@ -88,13 +103,18 @@ public class ProfileTests
 	}
 
 	[Fact]
-	public void AHeadIconCodeBringsTheNewIconNoticeAtTheNextStart()
+	public void AHeadIconCodeBringsTheNewIconNoticeAndTheChosenIconIsKept()
 	{
 		using var game = new Harness();
-		// Changing the head (UiAlterHead) is not reachable: its icons are the image bundle's asset names, which blank bundles lack.
-		game.Play(Open("tabSetting", "click uiSetting/objClick/Expiry", "type inputValue HEAD2", "click uiSetting/objClick/btnGet", "wait 1"));
-		string output = game.Play("wait 8", "show");
+		// The code gives icon 2, which is chosen over the start icon 25 (the head panel's cells are named after the icons).
+		game.Play(Open("tabSetting", "click uiSetting/objClick/Expiry", "type inputValue HEAD2", "click uiSetting/objClick/btnGet", "wait 1",
+			"click iconClick", "click 2/ObjIcon1", "click btnConfirm", "wait 1"));
+		// At the next start the panel marks the kept icon: only its cell's first child (the mark) is shown.
+		string output = game.Play("wait 8", "show", "click topBar/objClick/BtnPlayer", "wait 1", "click iconClick", "click 2/ObjIcon0", "click 25/ObjIcon0");
 		Assert.Contains("label labGetIconInfo: 获得新头像山贼", output);
+		Assert.DoesNotContain("no active object 2/ObjIcon0", output);
+		Assert.Contains("no active object 25/ObjIcon0", output);
+		Assert.DoesNotContain("Exception", output);
 	}
 
 	[Fact]

@@ -14,6 +14,11 @@ public static class Scenes
 		if (c is UiNewHandTask newHandTask) NewHandTask(newHandTask);
 		if (c is UiPagePvp pagePvp) NewHandTaskButton(pagePvp);
 		if (c is UiSignItem signItem) SignItem(signItem);
+		SkillPage(c);
+		if (c is UiMail mail) Mail(mail);
+		if (c is UiAlterHead head) AlterHead(head);
+		if (c is UiPageShop shop) Shop(shop);
+		if (c is UiPlayerInfo popup) PlayerPopup(popup);
 		SceneLogin login = c as SceneLogin;
 		if (login == null) return;
 		Transform t = login.transform;
@@ -76,5 +81,65 @@ public static class Scenes
 	static void SignItem(UiSignItem item)
 	{
 		item.gameObject.AddComponent<UIButtonMessage>().functionName = "ClickToSign";
+	}
+
+	/// <summary>An array's cells made as children named as the engine names array elements (field, field1 ...), each wired with its position.</summary>
+	static T[] Cells<T>(Component owner, string field, int length, Action<T, int> wire) where T : Component
+	{
+		return Enumerable.Range(0, length).Select(i => { T cell = owner.transform.Find(i == 0 ? field : field + i).GetComponent<T>(); wire(cell, i); return cell; }).ToArray();
+	}
+
+	/// <summary>
+	/// The skill page: a tab per skill set (DataCharacter reads set0-set2) and a cell per slot of a set (the four skill slots the
+	/// server states, the four equipment slots item0-item3), each index its position; the choosing overlay starts hidden.
+	/// </summary>
+	static void SkillPage(Component c)
+	{
+		if (c is UiPageSkill skillPage) skillPage.currentBtnArray = Cells<UiPageSkillCurrentBtn>(c, "currentBtnArray", 3, (b, i) => b.index = i);
+		if (c is UiPageSkillGrid skillGrid) skillGrid.gridArray = Cells<UiPageSkillGridItem>(c, "gridArray", 4, (g, i) => g.index = i);
+		if (c is UiPageSkillEquipGrid equipGrid) equipGrid.gridArray = Cells<UiPageSkillEquipGridItem>(c, "gridArray", 4, (g, i) => g.index = i);
+		if (c is UiPageSkillSelectBg) c.gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// The mail panel: the row template sits in the scroll view (_addItems makes the rows beside it, ReloadMailItems clears the
+	/// scroll view's rows); the attachment template holds the icons _setAttachmentIcon looks up by name and its count label as the
+	/// second child (_setAttachmentInfo). Both templates start hidden: the code shows each copy it makes.
+	/// </summary>
+	static void Mail(UiMail mail)
+	{
+		mail.sv = mail.transform.Find("sv").GetComponent<UIScrollView>();
+		mail.mailItem = mail.sv.transform.Find("mailItem").gameObject;
+		Transform attachment = mail.transform.Find("ObjMailAttachment");
+		attachment.Find("SprItemIcon");
+		attachment.GetChild(1).GetComponent<UILabel>();
+		attachment.Find("SprSoulFrame/SprSoul");
+		mail.ObjMailAttachment = attachment.gameObject;
+		foreach (GameObject template in new[] { mail.mailItem, mail.ObjMailAttachment }) template.SetActive(false);
+	}
+
+	/// <summary>
+	/// The head panel's icon cell, named after its icon by _init: its first child is the selection mark (_iconClick and SetInfo
+	/// show it), another holds the texture, whose parent's name _iconClick reads as the icon id. The template starts hidden.
+	/// </summary>
+	static void AlterHead(UiAlterHead head)
+	{
+		Transform icon = head.transform.Find("ObjIcon");
+		icon.GetChild(1).GetComponent<UITexture>();
+		head.ObjIcon = icon.gameObject;
+		head.ObjIcon.SetActive(false);
+	}
+
+	/// <summary>The shop page's lottery boxes: one per box of the lottery info's six (ids 1-6) that SetShopData has a row for, each carrying its id.</summary>
+	static void Shop(UiPageShop shop)
+	{
+		int[] ids = Enumerable.Range(1, 6).Where(id => Main.config.shop.GetDataById(id).boxId == id).ToArray();
+		shop.Boxes = Cells<UiShopBox>(shop, "Boxes", ids.Length, (b, i) => b.boxId = ids[i]).Select(b => b.gameObject).ToArray();
+	}
+
+	/// <summary>The other-player popup (the PlayerInfo prefab; the personal panel holds a UiPlayerInfo of its own) starts hidden: every caller shows it before asking for the details.</summary>
+	static void PlayerPopup(UiPlayerInfo popup)
+	{
+		if (popup.GetComponents<UiPersonalInfo>().Length == 0) popup.gameObject.SetActive(false);
 	}
 }
