@@ -8,8 +8,8 @@ public class PveTests
 	/// <summary>The lobby's stage button (its art is named btn_pve) and the skill carry tip's enter button, into stage 102.</summary>
 	static readonly string[] enter = { "wait 6", "click pagePve/clickListeners/btn_pve", "wait 1",
 		"click skillcarrytip(Clone)/clickListeners/BtnEnter", "wait 20" };
-	/// <summary>On 102's board: a 4-match (another move), a 3-match (the NPC's turn), then the fire skill that ends it.</summary>
-	static readonly string[] play = { "swap 1 4 1 5", "wait 12", "show", "swap 4 5 4 6", "wait 40", "show", "skill 1", "wait 15", "show" };
+	/// <summary>On 102's board: a 4-match (another move), a green 3-match (the NPC's turn), then the heal (the second skill) and the fire skill that ends it.</summary>
+	static readonly string[] play = { "swap 1 4 1 5", "wait 12", "show", "swap 2 4 3 4", "wait 40", "show", "skill 2", "wait 15", "show", "skill 1", "wait 15", "show" };
 
 	/// <summary>What each show printed (the client's log comes after them all, from its error stream).</summary>
 	static string[] Shows(string output) { return output.Split("> show").Skip(1).ToArray(); }
@@ -42,6 +42,7 @@ public class PveTests
 		// The NPC's turn: its skill hits the player.
 		Assert.Contains("npc释放技能：1005", output);
 		Assert.Contains("label hpLabel: 880/1000", shows[2]);
+		Assert.Contains("label hpLabel: 910/1000", shows[3]);
 		Assert.Contains("PVE GAME OVER : WINNER PLAYER", output);
 	}
 
@@ -66,17 +67,17 @@ public class PveTests
 			"click reviveListener", "wait 15", "show", "click reviveTip/quitListener", "wait 8", "show", "click okEvent", "wait 6", "show" };
 		string output = game.Play(enter.Concat(play).Concat(after).ToArray());
 		string[] shows = Shows(output);
-		Assert.Contains("label labStageName: 3.再接再厉", shows[3]);
+		Assert.Contains("label labStageName: 3.再接再厉", shows[4]);
 		// The AI's choice: the NPC, moving first, takes the swap that kills the player.
 		Assert.Contains("移动宝石可以杀死玩家", output);
-		Assert.Contains("label hpLabel: 0/1000", shows[4]);
-		Assert.Contains("label labMoney: 10", shows[4]);
+		Assert.Contains("label hpLabel: 0/1000", shows[5]);
+		Assert.Contains("label labMoney: 10", shows[5]);
 		// Revived at 50 hp and killed again: the next revive costs 20.
-		Assert.Contains("label labMoney: 20", shows[5]);
-		Assert.Contains("label labPower: [ff0000]-6[-]", shows[6]);
-		Assert.Contains("scene SceneUi", shows[7]);
-		Assert.Contains("label labStageName: 3.再接再厉", shows[7]);
-		Assert.Contains("label LabPowerInfo: [b]19/30[-]", shows[7]);
+		Assert.Contains("label labMoney: 20", shows[6]);
+		Assert.Contains("label labPower: [ff0000]-6[-]", shows[7]);
+		Assert.Contains("scene SceneUi", shows[8]);
+		Assert.Contains("label labStageName: 3.再接再厉", shows[8]);
+		Assert.Contains("label LabPowerInfo: [b]19/30[-]", shows[8]);
 	}
 
 	/// <summary>J2's branch and J31's battle steps: the guide's drag step takes only its own swap, then its tip shows and a click on it moves on.</summary>

@@ -35,22 +35,49 @@ public class PvpTests
 	}
 
 	/// <summary>
-	/// A whole fight against the stand-in (which never moves here): turns pass by time-out, a chat line, the quit, the
-	/// match end's panel with the points lost, and back in the lobby with the new points.
+	/// A whole fight against the stand-in (which moves in its turns, replayed on the board): turns pass by time-out, a chat
+	/// line, the quit, the match end's panel with the points lost, and back in the lobby with the new points.
 	/// </summary>
 	[Fact]
 	public void FightWithTimeOutsChatAndQuitEndsInTheLobbyWithThePointsChanged()
 	{
-		using var game = new Harness(new Dictionary<string, string> { ["GAME_PVP_TURN_SECS"] = "1", ["GAME_PVP_BOT_MS"] = "600000" });
+		using var game = new Harness(new Dictionary<string, string> { ["GAME_PVP_TURN_SECS"] = "1" });
 		game.env["GAME_LOG"] = "1";
 		string output = game.Play(Join("Hero", "wait 60", "click playerChatListener", "click textItemArray/listener", "show",
 			"click pauseTip/EndBtn", "wait 30", "show", "click btnClose", "wait 10", "show"));
 		Assert.True(System.Text.RegularExpressions.Regex.Matches(output, "SetNextPlayer TurnResult").Count >= 3, output);
+		Assert.Contains("RtMoving TurnResult", output);
+		Assert.DoesNotContain("Exception", output);
 		Assert.Contains("label playerTextLabel: 你好！", output);
 		Assert.Contains("label labAddScore: ([ff0000]-10[-])", output);
 		string lobby = output.Substring(output.LastIndexOf("> show"));
 		Assert.Contains("scene SceneUi", lobby);
 		Assert.Contains("label LabPvpScore: 990", lobby);
+	}
+
+	/// <summary>
+	/// J37's board (seed 1): a swap without a match is swapped back; a red match gives the fire skill its energy and the
+	/// stand-in's move is replayed; the skill ends the fight by hp, and the lobby shows the points won.
+	/// </summary>
+	[Fact]
+	public void MovesAndASkillEndTheFightByHpInTheLobbyWithThePointsWon()
+	{
+		using var game = new Harness(new Dictionary<string, string> { ["GAME_PVP_SEED"] = "1" });
+		game.env["GAME_LOG"] = "1";
+		string output = game.Play(Join("Hero", "wait 20", "show", "swap 1 0 2 0", "wait 2", "show", "swap 2 0 3 0", "wait 10", "show",
+			"skill 1", "wait 15", "show", "click btnClose", "wait 10", "show"));
+		string[] shows = output.Split("> show").Skip(1).ToArray();
+		Assert.Contains("board 0: 0 0 1 0 3 1 0 1", shows[0]);
+		Assert.Contains("board 0: 0 0 1 0 3 1 0 1", shows[1]);
+		Assert.Contains("移动失败!", output);
+		Assert.DoesNotContain("board 0: 0 0 1 0 3 1 0 1", shows[2]);
+		Assert.Contains("label redLabel: 3", shows[2]);
+		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(output, "RtMoving TurnResult").Count);
+		Assert.Contains("label hpLabel1: 0/1000", shows[3]);
+		Assert.Contains("label labAddScore: ([ff0000]+20[-])", shows[3]);
+		Assert.Contains("scene SceneUi", shows[4]);
+		Assert.Contains("label LabPvpScore: 1020", shows[4]);
+		Assert.DoesNotContain("Exception", output);
 	}
 
 	/// <summary>

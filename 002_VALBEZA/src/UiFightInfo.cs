@@ -84,7 +84,7 @@ public class UiFightInfo : MonoBehaviour
         playerIco.SetActive(true);
         npcIco.SetActive(true);
 
-        if (!isPvp && Main.scene.fight == null)
+        if (!isPvp)
         {
             Main.scene.fightPVE.controller.StartInfoFinish();
         }

@@ -10,6 +10,7 @@ public static class Player
 	{
 		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
 		Engine.Serialized = Scenes.Wire;
+		Engine.Bundled = Scenes.Bundle;
 		GameObject main = Engine.CreatePlaceholder("Main");
 		main.AddComponent<global::Main>();
 		Engine.LoadFirstScene("SceneLogin");
@@ -168,10 +169,13 @@ public static class Player
 		Console.WriteLine("scene " + (scene == null ? Application.loadedLevelName : scene.GetType().Name));
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
 			if (!string.IsNullOrEmpty(label.text)) Console.WriteLine("label " + label.name + ": " + label.text);
-		// On a PvE board, its gem types row by row (column 0 first; "." for an empty cell), as the player sees the board.
-		SceneFightPVE fight = scene as SceneFightPVE;
-		if (fight != null && fight.gem != null)
+		// On a PvE or PvP board, its gem types row by row (column 0 first; "." for an empty cell), as the player sees the board.
+		SceneFightPVE pve = scene as SceneFightPVE;
+		SceneFight pvp = scene as SceneFight;
+		Func<int, int, string> cell = pve != null && pve.gem != null ? (col, row) => pve.gem.GetGem(col, row) == null ? "." : pve.gem.GetGem(col, row).type.ToString()
+			: pvp != null && pvp.gem != null ? (col, row) => pvp.gem.GetGem(col, row) == null ? "." : pvp.gem.GetGem(col, row).type.ToString() : null;
+		if (cell != null)
 			for (int row = 0; row < 8; row++)
-				Console.WriteLine("board " + row + ": " + string.Join(" ", Enumerable.Range(0, 8).Select(col => fight.gem.GetGem(col, row) == null ? "." : fight.gem.GetGem(col, row).type.ToString())));
+				Console.WriteLine("board " + row + ": " + string.Join(" ", Enumerable.Range(0, 8).Select(col => cell(col, row))));
 	}
 }

@@ -181,6 +181,9 @@ namespace UnityEngine
 		/// <summary>The host's scene content: sets a placeholder component's serialized fields before its Awake, as a scene file would.</summary>
 		public static Action<Component> Serialized;
 
+		/// <summary>The host's bundle content: the prefabs a bundle of that name holds, as the art would.</summary>
+		public static Func<string, IEnumerable<GameObject>> Bundled;
+
 		/// <summary>A blank placeholder object, for the art, prefabs and scenes that are not here.</summary>
 		internal static GameObject Placeholder(string name, Transform parent)
 		{
@@ -391,5 +394,8 @@ namespace UnityEngine
 
 		/// <summary>Makes a blank placeholder object in the world, as a host's scene holds one.</summary>
 		public static GameObject CreatePlaceholder(string name) { return Placeholder(name, null); }
+
+		/// <summary>Makes a blank placeholder prefab outside the world, as a host's bundle holds one.</summary>
+		public static GameObject CreateAsset(string name) { return new GameObject(name, false) { placeholder = true }; }
 	}
 }

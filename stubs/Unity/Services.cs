@@ -111,11 +111,17 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Asset bundles are blank: every named asset loads as a placeholder.</summary>
+	/// <summary>Asset bundles are blank: they hold the prefabs the host's art gives them (Engine.Bundled); every other named asset loads as a placeholder.</summary>
 	public class AssetBundle : Object
 	{
 		readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
-		public static AssetBundle CreateFromFile(string path) { return File.Exists(path) ? new AssetBundle { name = Path.GetFileName(path) } : null; }
+		internal static AssetBundle Open(string name)
+		{
+			var b = new AssetBundle { name = name };
+			if (Engine.Bundled != null) foreach (GameObject go in Engine.Bundled(name)) b.assets[typeof(GameObject).Name + ":" + go.name] = go;
+			return b;
+		}
+		public static AssetBundle CreateFromFile(string path) { return File.Exists(path) ? Open(Path.GetFileName(path)) : null; }
 		public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
 		public Object LoadAsset(string name, Type type)
 		{
@@ -138,7 +144,7 @@ namespace UnityEngine
 		public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public Texture2D texture { get { return new Texture2D(2, 2) { name = Path.GetFileName(url) }; } }
-		public AssetBundle assetBundle { get { return error == null ? new AssetBundle { name = Path.GetFileName(new Uri(url).AbsolutePath) } : null; } }
+		public AssetBundle assetBundle { get { return error == null ? AssetBundle.Open(Path.GetFileName(new Uri(url).AbsolutePath)) : null; } }
 
 		public WWW(string url)
 		{
