@@ -1,4 +1,4 @@
-// Stands in for the scene files: the serialized wiring of scene objects that the code reads from arrays, which a blank placeholder cannot name.
+// Stands in for the scene files and the art bundles: the serialized wiring of scene objects and prefabs that the code reads, which a blank placeholder cannot name.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
