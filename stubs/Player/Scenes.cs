@@ -1,5 +1,6 @@
-// Stands in for the scene and prefab files: the serialized wiring, start states and named children of the objects the code reads, which a blank placeholder cannot carry.
+// Stands in for the scene and prefab files and the art bundles: the serialized wiring, start states and named children of the objects the code reads, which a blank placeholder cannot carry.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -19,6 +20,9 @@ public static class Scenes
 		if (c is UiAlterHead head) AlterHead(head);
 		if (c is UiPageShop shop) Shop(shop);
 		if (c is UiPlayerInfo popup) PlayerPopup(popup);
+		if (c is SceneFight fight) GemLayer(fight);
+		if (c is UiFightInfo fightInfo) FightInfo(fightInfo);
+		if (c is SceneFightPVEUiRes pveRes) PveSkillBar(pveRes);
 		SceneLogin login = c as SceneLogin;
 		if (login == null) return;
 		Transform t = login.transform;
@@ -141,5 +145,39 @@ public static class Scenes
 	static void PlayerPopup(UiPlayerInfo popup)
 	{
 		if (popup.GetComponents<UiPersonalInfo>().Length == 0) popup.gameObject.SetActive(false);
+	}
+
+	/// <summary>SceneFight holds the layer of the PvP gems, which its Awake finds by name (GameObject.Find("GemLayer")).</summary>
+	static void GemLayer(SceneFight fight)
+	{
+		fight.transform.Find("GemLayer");
+	}
+
+	/// <summary>The versus panel of the PvP scene (SceneFight) is the PvP one: its end hands on to the PvP controller (UiFightInfo.EndInfo).</summary>
+	static void FightInfo(UiFightInfo info)
+	{
+		info.isPvp = info.transform.root.GetComponents<SceneFight>().Length > 0;
+	}
+
+	/// <summary>The PvE skill bar's buttons: each one's index is its position in btnArray (PVEUiSkillBar.InitUi matches it to the skill's slot).</summary>
+	static void PveSkillBar(SceneFightPVEUiRes res)
+	{
+		res.skillBar = res.transform.Find("skillBar").GetComponent<PVEUiSkillBar>();
+		for (int i = 0; i < res.skillBar.btnArray.Length; i++) res.skillBar.btnArray[i].index = i;
+	}
+
+	/// <summary>
+	/// The bundles' prefabs: the ui bundle holds one blank gem prefab a gem type (DefGem.TYPE_*), named so that FightCreate's
+	/// "GemPrefab" search finds it, its FightGemObj of that type.
+	/// </summary>
+	public static IEnumerable<GameObject> Bundle(string name)
+	{
+		if (name != "ui.assetbundle") yield break;
+		foreach (FieldInfo f in typeof(DefGem).GetFields().Where(f => f.IsLiteral && f.Name.StartsWith("TYPE_")))
+		{
+			GameObject gem = Engine.CreateAsset("gemprefab" + f.GetValue(null));
+			gem.GetComponent<FightGemObj>().type = (int)f.GetValue(null);
+			yield return gem;
+		}
 	}
 }

@@ -112,8 +112,9 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Asset bundles are blank: the bundle's bytes list its asset paths, one a line (GetAllAssetNames), and every named asset
-	/// loads as a placeholder. LoadAsset takes a name with or without folder and extension and the asset is named without them, as in Unity.
+	/// Asset bundles are blank: the bundle's bytes list its asset paths, one a line, and it holds the prefabs the host's art gives
+	/// it (Engine.Bundled); every other named asset loads as a placeholder. LoadAsset takes a name with or without folder and
+	/// extension and the asset is named without them, as in Unity.
 	/// </summary>
 	public class AssetBundle : Object
 	{
@@ -121,7 +122,10 @@ namespace UnityEngine
 		string[] names;
 		internal static AssetBundle Load(string name, byte[] bytes)
 		{
-			return new AssetBundle { name = name, names = System.Text.Encoding.UTF8.GetString(bytes ?? new byte[0]).Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries) };
+			var b = new AssetBundle { name = name, names = System.Text.Encoding.UTF8.GetString(bytes ?? new byte[0]).Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries) };
+			if (Engine.Bundled != null) foreach (GameObject go in Engine.Bundled(name)) b.assets[typeof(GameObject).Name + ":" + go.name] = go;
+			b.names = b.names.Concat(b.assets.Keys.Select(k => k.Substring(k.IndexOf(':') + 1))).ToArray();
+			return b;
 		}
 		public static AssetBundle CreateFromFile(string path) { return File.Exists(path) ? Load(Path.GetFileName(path), File.ReadAllBytes(path)) : null; }
 		public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
