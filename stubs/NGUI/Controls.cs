@@ -60,7 +60,6 @@ public class UIButtonScale : MonoBehaviour
     }
 
     void OnPress(bool isPressed) { if (enabled) ScaleTo(isPressed ? pressed : Vector3.one); }
-    void OnHover(bool isOver) { if (enabled) ScaleTo(isOver ? hover : Vector3.one); }
 }
 
 public class UIPlaySound : MonoBehaviour

@@ -71,7 +71,6 @@ public class EventDelegate
     MethodInfo mMethod;
     Callback mCallback;
     bool mCached;
-    public bool oneShot;
 
     public EventDelegate() { }
     public EventDelegate(Callback call) { Set(call); }
@@ -151,7 +150,6 @@ public class EventDelegate
                 catch (System.Exception ex) { Debug.LogError((ex.InnerException ?? ex).ToString()); }
                 if (i >= list.Count) break;
                 if (list[i] != del) continue;
-                if (del.oneShot) { list.RemoveAt(i); continue; }
             }
             ++i;
         }

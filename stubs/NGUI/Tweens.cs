@@ -57,12 +57,12 @@ public abstract class UITweener : MonoBehaviour
             mFactor = Mathf.Clamp01(mFactor);
             Sample(mFactor, true);
             enabled = false;
-            // Delegates run once per finish; ones not marked oneShot stay for the next play.
+            // Delegates run once per finish and stay for the next play.
             List<EventDelegate> finished = onFinished;
             onFinished = new List<EventDelegate>();
             EventDelegate.Execute(finished);
             foreach (EventDelegate ed in finished)
-                if (ed != null && !ed.oneShot && !onFinished.Contains(ed)) onFinished.Add(ed);
+                if (ed != null && !onFinished.Contains(ed)) onFinished.Add(ed);
             if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
                 eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
         }

@@ -48,7 +48,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static string pendingScene;
 		static readonly int frameSleep = int.TryParse(Environment.GetEnvironmentVariable("GAME_FRAME_MS"), out int ms) ? ms : 5;
-		public static int frameCount;
 
 		/// <summary>Runs an action at the start of the next frame on the main thread (native callbacks).</summary>
 		public static void Post(Action action) { lock (posted) posted.Add(action); }
@@ -69,10 +68,8 @@ namespace UnityEngine
 		{
 			if (frameSleep > 0) Thread.Sleep(frameSleep);
 			WWW.WaitPending();
-			frameCount++;
 			Time.time += Step;
 			Time.deltaTime = Step;
-			Time.frameCount = frameCount;
 			Action[] actions;
 			lock (posted) { actions = posted.ToArray(); posted.Clear(); }
 			foreach (Action a in actions) Guard(a);

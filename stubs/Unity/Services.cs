@@ -17,7 +17,6 @@ namespace UnityEngine
 	{
 		public static float time;
 		public static float deltaTime;
-		public static int frameCount;
 	}
 
 	public static class Debug
@@ -224,8 +223,7 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f;
 		public bool mute;
-		public bool isPlaying { get; private set; }
-		public void Stop() { isPlaying = false; }
+		public void Stop() { }
 		public void PlayOneShot(AudioClip c) { }
 	}
 	public class Renderer : Component { public Material material = new Material(); public int sortingOrder; }
