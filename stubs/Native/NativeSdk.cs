@@ -4,9 +4,6 @@ using UnityEngine;
 
 public static class NativeSdk
 {
-    /// Billing: false (default) leaves every order unpaid, so no payment is reported; a test sets it to report one.
-    public static bool paid;
-
     /// The signed-in SDK user id (setting GAME_SDK_UID, default uid1001).
     public static string Uid
     {
@@ -21,8 +18,8 @@ public static class NativeSdk
             case "sdkLogin": Answer("sdkLoginCallback", Uid); break;
             // the exit dialog has no user to confirm it here, so it is dismissed
             case "sdkExit": Answer("sdkExitCancelCallback", null); break;
-            // args: order_id, buy_id, item_name, price, count, extra info
-            case "sdkCharge": if (paid) Answer("sdkChargeCallback", (string)args[0]); break;
+            // billing (args: order_id, buy_id, item_name, price, count, extra info) answers unpaid: no payment is reported
+            case "sdkCharge": break;
             case "_WXLogin": Answer("WXLoginCallback", "wxcode_" + Uid); break;
             case "_WXLink": Answer("WXLinkCallback", "wxcode_" + Uid); break;
             case "_WXShare": Answer("WXShareCallBack", "0"); break; // 0 = shared

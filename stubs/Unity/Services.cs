@@ -124,7 +124,7 @@ namespace UnityEngine
 		public string[] GetAllAssetNames() { return assets.Keys.Select(k => k.Substring(k.IndexOf(':') + 1)).ToArray(); }
 	}
 
-	/// <summary>Real HTTP. GAME_HTTP_REDIRECT sends every request to that base (this machine's game-server stand-in), whatever host the code names.</summary>
+	/// <summary>Real HTTP, and files (file://) read from disk. GAME_HTTP_REDIRECT sends every http and https request to that base (this machine's game-server stand-in), whatever host the code names.</summary>
 	public class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
@@ -143,13 +143,18 @@ namespace UnityEngine
 		{
 			this.url = url;
 			pending.Add(this);
-			task = Fetch(Redirect(url));
+			task = Uri.TryCreate(url, UriKind.Absolute, out Uri u) && u.IsFile ? Read(u.LocalPath) : Fetch(Redirect(url));
 		}
-		public static string Redirect(string url)
+		static string Redirect(string url)
 		{
 			string to = Environment.GetEnvironmentVariable("GAME_HTTP_REDIRECT");
-			if (string.IsNullOrEmpty(to) || !Uri.TryCreate(url, UriKind.Absolute, out Uri u)) return url;
+			if (string.IsNullOrEmpty(to) || !Uri.TryCreate(url, UriKind.Absolute, out Uri u) || (u.Scheme != Uri.UriSchemeHttp && u.Scheme != Uri.UriSchemeHttps)) return url;
 			return to.TrimEnd('/') + u.PathAndQuery;
+		}
+		Task Read(string path)
+		{
+			if (File.Exists(path)) bytes = File.ReadAllBytes(path); else error = "Couldn't open file " + path;
+			return Task.CompletedTask;
 		}
 		async Task Fetch(string address)
 		{
