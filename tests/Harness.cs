@@ -18,6 +18,7 @@ public sealed class Harness : IDisposable
 		var info = Start("GameServer.dll", serverEnv);
 		info.Environment["GAME_SERVER_HTTP_PORT"] = "0";
 		info.Environment["GAME_SERVER_TCP_PORT"] = "0";
+		info.Environment["GAME_SERVER_DATA_PATH"] = Path.Combine(dataPath, "server");
 		server = Process.Start(info);
 		string[] words = server.StandardOutput.ReadLine().Split(' ');
 		env["GAME_HTTP_REDIRECT"] = "http://127.0.0.1:" + words[2];

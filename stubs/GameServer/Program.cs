@@ -12,7 +12,7 @@ namespace GameServer
 		public static int HttpPort, TcpPort, Status, LoginType, DropHeartbeat;
 		public static long ProtocolVersion;
 		public static string XmlDir;
-		public static readonly World World = new World();
+		public static World World;
 
 		public static void Main()
 		{
@@ -26,6 +26,10 @@ namespace GameServer
 			// The version the client writes in CmdLogin.CheckVersion.
 			ProtocolVersion = long.Parse(Env("GAME_PROTOCOL_VERSION", "2017005111426"));
 			XmlDir = Env("GAME_XML_DIR", null) ?? FindXmlDir();
+			// The world's folder: GAME_SERVER_DATA_PATH, by default beside the client's data folder (GAME_PERSISTENT_DATA_PATH, or
+			// the Unity stand-in's default) with "-server" after its name, so the same client data starts in the same world.
+			string client = Env("GAME_PERSISTENT_DATA_PATH", null) ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "game-client");
+			World = World.Load(Path.Combine(Env("GAME_SERVER_DATA_PATH", null) ?? Path.TrimEndingDirectorySeparator(client) + "-server", "world.json"));
 
 			TcpListener http = new TcpListener(IPAddress.Loopback, HttpPort);
 			TcpListener tcp = new TcpListener(IPAddress.Loopback, TcpPort);

@@ -1,6 +1,10 @@
-// The game-server stand-in's in-memory world: one account per login name, each with the starting kit made at its first login.
+// The game-server stand-in's world: one account per login name, each with the starting kit made at its first login; kept in a file.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Serialization.Metadata;
 
 namespace GameServer
 {
@@ -28,6 +32,40 @@ namespace GameServer
 		public Account FindOrCreate(string name) { return Find(name) ?? Create(name, ""); }
 		public int NewRoleId() { return nextRoleId++; }
 		public string NewSessionId() { return "S" + nextSession++ + "_" + Environment.TickCount; }
+
+		/// <summary>What the file keeps: the id counters and the accounts. Sessions, matches and challenges live only while the
+		/// server runs, and a PvP record's sides keep no link to their accounts.</summary>
+		public class Kept { public int NextAccountId, NextRoleId; public List<Account> Accounts; }
+		static readonly Type[] running = { typeof(Session), typeof(PvpMatch), typeof(PvpInvite) };
+		static readonly JsonSerializerOptions json = new JsonSerializerOptions
+		{
+			IncludeFields = true,
+			TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { t => {
+				foreach (JsonPropertyInfo p in t.Properties.ToList())
+					if (running.Contains(p.PropertyType) || t.Type == typeof(PvpSide) && p.PropertyType == typeof(Account)) t.Properties.Remove(p);
+			} } },
+		};
+		string file;
+
+		/// <summary>The world kept in the file, or a new one when there is none yet.</summary>
+		public static World Load(string file)
+		{
+			World w = new World { file = file };
+			if (!File.Exists(file)) return w;
+			Kept k = JsonSerializer.Deserialize<Kept>(File.ReadAllText(file), json);
+			w.nextAccountId = k.NextAccountId;
+			w.nextRoleId = k.NextRoleId;
+			foreach (Account a in k.Accounts) w.accounts[a.Name] = a;
+			return w;
+		}
+
+		/// <summary>Writes the world to its file (a new file, then moved over the old one).</summary>
+		public void Save()
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(file));
+			File.WriteAllText(file + ".new", JsonSerializer.Serialize(new Kept { NextAccountId = nextAccountId, NextRoleId = nextRoleId, Accounts = accounts.Values.ToList() }, json));
+			File.Move(file + ".new", file, true);
+		}
 	}
 
 	public class Role
