@@ -29,10 +29,10 @@ public class ShopTests
 		string[] shows = output.Split("> show");
 		Assert.Contains("label labBornName: 0", shows[1]);
 		// Five things owned at the start, twelve after the box: the soul box opens showing its five main drops (the born
-		// name is the last one's), and a draw of 200 gold gives the first main drop.
+		// name is the last one's), and a draw of 200 gold gives one of them: its card and the five drops name equipment.
 		Assert.Contains("label labBornName: [ffffff]铁剑[-]", shows[2]);
 		Assert.Contains("label labPrice: 200", shows[2]);
-		Assert.Equal(3, Regex.Matches(shows[2], @"label labName: \[ffffff\]铁剑\[-\]").Count);
+		Assert.Equal(6, Regex.Matches(shows[2], @"label labName: \[ffffff\](铁剑|皮盔|布靴|皮甲)\[-\]").Count);
 		Assert.Contains("label LabGold: 200", shows[3]);
 	}
 

@@ -94,7 +94,8 @@ namespace GameServer
 		}
 
 		// CS_VipFunction (422) type 1: a revive in the stage being played, for the gold of config reliveCost at the
-		// revive's turn (the last price repeats) → SC_VipFunction (423): result (-1 no stage, -2 not enough gold), type, vip info.
+		// revive's turn (the last price repeats) → SC_VipFunction (423): result (-1 no stage, -2 not enough gold), type, vip info;
+		// the new gold goes first (286).
 		[Request(422)]
 		static void VipFunction(Session s, OutStream r)
 		{
@@ -106,7 +107,7 @@ namespace GameServer
 				int[] cost = Rows("SaveGlobelData.xml")[0].GetAttribute("reliveCost").Split(',').Select(int.Parse).ToArray();
 				int price = cost[Math.Min(a.PveRevives, cost.Length - 1)];
 				result = (short)(a.Gold < price ? -2 : 0);
-				if (result == 0) { a.Gold -= price; a.PveRevives++; }
+				if (result == 0) { a.Gold -= price; a.PveRevives++; SendGold(s, a.Gold + price); }
 			}
 			bool vip = a.VipDays > 0;
 			int[] v = { a.VipDays * 86400, 0, 0, a.VipLevel, a.TotalCharge, 100, 0, 300, 3, 270,

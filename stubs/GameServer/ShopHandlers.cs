@@ -13,7 +13,9 @@ namespace GameServer
 	{
 		/// <summary>Lottery draws left until the guaranteed one (SC LotteryInfo skill / equip remain counts).</summary>
 		public sbyte SkillDrawsLeft = 10, EquipDrawsLeft = 10;
-		public int SoulDrawsLeft = 12, MarketRefreshes, NextPId = 100;
+		public int SoulDrawsLeft = 12, MarketRefreshes, MarketStocks, NextPId = 100;
+		/// <summary>The hour (Unix time / 3600) the black market's stock is of; at the next hour it restocks.</summary>
+		public long MarketHour = DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 3600;
 		public List<int> CardGroupsBought = new List<int>(), ChargeRewardsTaken = new List<int>();
 	}
 
@@ -110,8 +112,8 @@ namespace GameServer
 
 		// CS_RollSoulBox (459): id, type (1 info, 0 draw) → SC_RollSoulBox (460): result, type, remainTime, reward, soul box info.
 		// The box opens once the player owns unlockNeedNum skills and equipment (SaveGlobelData); before that the result is -4.
-		// A draw takes a special key (210012) from the bag, or SoulPrice gold (-2 when short), and gives the box's main drop.
-		// The box shows its pools: every equipment as the main drops (the first is drawn), every skill as the second ones.
+		// A draw takes a special key (210012) from the bag, or SoulPrice gold (-2 when short), and gives one of the box's main drops.
+		// The box shows its pools: every equipment as the main drops, every skill as the second ones.
 		[Request(459)]
 		static void SoulBox(Session s, OutStream r)
 		{
@@ -120,6 +122,8 @@ namespace GameServer
 			sbyte type = r.ReadSByte();
 			int need = Attr(Rows("SaveGlobelData.xml")[0], "unlockNeedNum");
 			List<int> ids = EquipIds();
+			// The box shows five main and five second drops, the config's pools in turn.
+			List<int> main = Enumerable.Range(0, 5).Select(i => ids[i % ids.Count]).ToList();
 			short result = (short)(a.Skills.Count + a.Equips.Count < need ? -4 : 0);
 			List<int> won = new List<int>();
 			if (result == 0 && type == 0)
@@ -129,8 +133,8 @@ namespace GameServer
 				else a.Gold -= SoulPrice;
 				if (result == 0)
 				{
-					won.Add(ids[0]);
-					GiveEquip(a, ids[0]);
+					won.Add(SoulDraw(main));
+					GiveEquip(a, won[0]);
 					if (--a.SoulDrawsLeft <= 0) a.SoulDrawsLeft = 12;
 				}
 			}
@@ -143,19 +147,49 @@ namespace GameServer
 				{
 					b.WriteInt(1); b.WriteInt(a.SoulDrawsLeft); b.WriteInt(SoulPrice);
 					List<int> skills = Rows("SetSkillData.xml").Select(x => Attr(x, "ID")).Distinct().ToList();
-					// The box shows five main and five second drops, the config's pools in turn.
-					b.WriteString(string.Join(",", Enumerable.Range(0, 5).Select(i => ids[i % ids.Count])));
+					b.WriteString(string.Join(",", main));
 					b.WriteString(string.Join(",", Enumerable.Range(0, 5).Select(i => skills[i % skills.Count])));
 				}
 			});
 		}
 
+		static readonly Random soulRandom = new Random();
+
+		/// <summary>One of the box's main drops, each as the equipment config weighs it by quality: the best quality once,
+		/// each lower quality once more than the one above it.</summary>
+		static int SoulDraw(List<int> main)
+		{
+			Dictionary<int, int> quality = Rows("SetEquipData.xml").GroupBy(x => Attr(x, "ID")).ToDictionary(g => g.Key, g => Attr(g.First(), "quality"));
+			int best = main.Max(id => quality[id]);
+			int n = soulRandom.Next(main.Sum(id => best + 1 - quality[id]));
+			foreach (int id in main) if ((n -= best + 1 - quality[id]) < 0) return id;
+			return main[0];
+		}
+
 		/// <summary>The refresh price grows with each refresh; the market refreshes itself on the hour.</summary>
 		static int MarketPrice(Account a) { return MarketRefreshPrice * (a.MarketRefreshes + 1); }
+
+		/// <summary>Stocks the market's slots anew from the goods rows of types 1 and 2, each sold for its gold price.</summary>
+		static void Restock(Account a)
+		{
+			a.MarketStocks++;
+			a.MarketHour = Now() / 3600;
+			List<XmlElement> goods = Rows("SetGoodsData.xml").FindAll(x => Attr(x, "type") == 1 || Attr(x, "type") == 2);
+			int slots = Math.Max(a.Market.Count, 1);
+			a.Market.Clear();
+			for (int i = 0; i < slots; i++)
+			{
+				XmlElement g = goods[(a.MarketStocks + i) % goods.Count];
+				int num = 1 + (a.MarketStocks + i) % 3;
+				a.Market.Add(new MarketItem { Type = 0, Index = i + 1, ItemId = Attr(g, "ID"), ItemNum = num, NeedItemId = GoldId, NeedItemNum = num * Attr(g, "gold") });
+			}
+		}
 
 		static void SendMarketList(Session s, int type)
 		{
 			Account a = s.Account;
+			// The list asked for when the countdown has ended (a new hour) finds the market restocked.
+			if (a.MarketHour != Now() / 3600) Restock(a);
 			s.Send(505, b =>
 			{
 				b.WriteSByte((sbyte)type); b.WriteSByte(0); b.WriteInt(MarketPrice(a)); b.WriteLong(3600 - Now() % 3600);
@@ -176,9 +210,8 @@ namespace GameServer
 		}
 
 		// CS_BlackMarket (506): type (0 refresh, 1 buy), index → SC_BlackMarket (507): type, result, items. A refresh costs the
-		// refresh price in gold (-1 when short) and stocks the market's slots anew from the goods rows of types 1 and 2, each sold
-		// for its gold price; the new list follows as SC_BlackMarketlist. A buy (type 0 items only, -1 otherwise or when the
-		// cost is not there) takes the cost and gives the item.
+		// refresh price in gold (-1 when short) and restocks the market; the new list follows as SC_BlackMarketlist. A buy (type 0
+		// items only, -1 otherwise or when the cost is not there) takes the cost and gives the item.
 		[Request(506)]
 		static void BlackMarket(Session s, OutStream r)
 		{
@@ -193,15 +226,7 @@ namespace GameServer
 				{
 					a.Gold -= price;
 					a.MarketRefreshes++;
-					List<XmlElement> goods = Rows("SetGoodsData.xml").FindAll(x => Attr(x, "type") == 1 || Attr(x, "type") == 2);
-					int slots = Math.Max(a.Market.Count, 1);
-					a.Market.Clear();
-					for (int i = 0; i < slots; i++)
-					{
-						XmlElement g = goods[(a.MarketRefreshes + i) % goods.Count];
-						int num = 1 + (a.MarketRefreshes + i) % 3;
-						a.Market.Add(new MarketItem { Type = 0, Index = i + 1, ItemId = Attr(g, "ID"), ItemNum = num, NeedItemId = GoldId, NeedItemNum = num * Attr(g, "gold") });
-					}
+					Restock(a);
 				}
 			}
 			else

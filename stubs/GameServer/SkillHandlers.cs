@@ -1,4 +1,4 @@
-// The game-server stand-in's handlers for the skill and equipment page and the bag: fitting, skill sets, upgrade, compose, use and sell.
+// The game-server stand-in's handlers for the skill and equipment page and the bag: fitting, skill sets, upgrade and compose.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -155,54 +155,6 @@ namespace GameServer
 				else a.Equips.Add(new Equip { PId = "E" + a.Id + "_" + (a.Equips.Count + 1), ItemId = made, Level = 1, BagIndex = a.Equips.Count });
 			}
 			s.Send(355, b => { b.WriteSByte(result); b.WriteBool(oneKey); b.WriteInt(itemId); b.WriteInt(a.BagVersion); WriteBagItems(b, changed); });
-		}
-
-		// Using and selling bag items. No CS_ class of the client writes these two requests; their fields are read as the
-		// replies name them (bagIndex, count). Use (325) → SC_UseBagItem (326): result, version, the changed items,
-		// bagIndex, count. Sell (327): a list of (bagIndex, count) → SC_SellItems (328): result, the sold entries, gold,
-		// silver (the goods' price in SetGoodsData, paid in silver), version, the changed items. -1: not that many held.
-		[Request(325)]
-		static void UseBagItem(Session s, OutStream r)
-		{
-			Account a = s.Account;
-			int bagIndex = r.ReadInt(), count = r.ReadInt();
-			Goods g = a.Bag.Find(x => x.BagIndex == bagIndex);
-			bool ok = g != null && count > 0 && g.Count >= count;
-			if (ok) a.AddItem(g.ItemId, -count);
-			s.Send(326, b =>
-			{
-				b.WriteSByte((sbyte)(ok ? 0 : -1)); b.WriteInt(a.BagVersion);
-				WriteBagItems(b, ok ? new List<Goods> { g } : new List<Goods>());
-				b.WriteInt(bagIndex); b.WriteInt(count);
-			});
-		}
-
-		[Request(327)]
-		static void SellItems(Session s, OutStream r)
-		{
-			Account a = s.Account;
-			short n = r.ReadShort();
-			List<int[]> sold = new List<int[]>();
-			for (int i = 0; i < n; i++) sold.Add(new[] { r.ReadInt(), r.ReadInt() });
-			bool ok = sold.All(x => x[1] > 0 && a.Bag.Exists(g => g.BagIndex == x[0] && g.Count >= x[1]));
-			List<Goods> changed = new List<Goods>();
-			int silver = 0;
-			if (ok)
-				foreach (int[] x in sold)
-				{
-					Goods g = a.Bag.Find(y => y.BagIndex == x[0]);
-					silver += x[1] * Int(Row("SetGoodsData", y => Int(y, "ID") == g.ItemId), "gold");
-					changed.Add(a.AddItem(g.ItemId, -x[1]));
-				}
-			a.Silver += silver;
-			s.Send(328, b =>
-			{
-				b.WriteSByte((sbyte)(ok ? 0 : -1));
-				b.WriteShort((short)(ok ? sold.Count : 0));
-				if (ok) foreach (int[] x in sold) { b.WriteInt(x[0]); b.WriteInt(x[1]); }
-				b.WriteInt(0); b.WriteInt(silver); b.WriteInt(a.BagVersion);
-				WriteBagItems(b, changed);
-			});
 		}
 	}
 }

@@ -253,7 +253,7 @@ namespace GameServer
 		}
 
 		// CS_GetInviteFriendReward (465): the reward id → SC_GetInviteFriendReward (466): result, the ids taken, the reward
-		// (silver, exp, items, equips, gold) put in the bag. -1: not reached or taken before.
+		// (silver, exp, items, equips, gold): gold to the purse (told by 286), anything else to the bag. -1: not reached or taken before.
 		[Request(465)]
 		static void GetInviteFriendReward(Session s, OutStream r)
 		{
@@ -262,20 +262,15 @@ namespace GameServer
 			XmlElement row = InviteRewards().FirstOrDefault(e => Attr(e, "ID") == id);
 			bool ok = row != null && !a.InviteRewardsTaken.Contains(id) && InviteRewardsReached(s, a).Contains(id);
 			int itemId = ok ? Attr(row, "itemID") : 0, count = ok ? Attr(row, "itemNum") : 0;
-			if (ok)
-			{
-				a.InviteRewardsTaken.Add(id);
-				Goods g = a.Bag.Find(x => x.ItemId == itemId);
-				if (g == null) a.Bag.Add(new Goods { BagIndex = a.Bag.Count == 0 ? 0 : a.Bag.Max(x => x.BagIndex) + 1, ItemId = itemId, Count = count });
-				else g.Count += count;
-				a.BagVersion++;
-			}
+			long gold = a.Gold;
+			if (ok) { a.InviteRewardsTaken.Add(id); Give(a, itemId, count); }
 			s.Send(466, b =>
 			{
 				b.WriteShort((short)(ok ? 0 : -1)); b.WriteString(string.Join(",", a.InviteRewardsTaken));
 				b.WriteSByte((sbyte)(ok ? 1 : 0));
 				if (ok) { b.WriteInt(0); b.WriteInt(0); b.WriteShort((short)1); b.WriteItem(itemId, count, 1, 0, 0); b.WriteShort((short)0); b.WriteInt(0); }
 			});
+			if (a.Gold != gold) SendGold(s, gold);
 		}
 	}
 }
