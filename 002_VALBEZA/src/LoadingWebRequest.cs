@@ -1,9 +1,9 @@
 using System.IO;
 
 /// <summary>
-/// The blocking GET the loading step uses (CmdLogin.GetServerInfo): Lab_WebRequest.Request waits for the
-/// answer (up to its time-out); once the body has come, IsRequestComplete is true and GetData reads it.
-/// A request that fails or times out never completes.
+/// The blocking GET of CmdLogin.GetServerInfo (the login scene asks for the server info with WWW instead):
+/// Lab_WebRequest.Request waits for the answer (up to its time-out); once the body has come, IsRequestComplete
+/// is true and GetData reads it. A request that fails or times out never completes.
 /// </summary>
 public class LoadingWebRequest : Lab_WebRequest
 {

@@ -9,10 +9,6 @@ public static class Player
 	public static void Main(string[] args)
 	{
 		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
-		// The device's network: the client's own web requests (Lab_WebRequest) go through GAME_HTTP_REDIRECT as their proxy,
-		// so they reach the game-server stand-in whatever host the code names, as WWW's requests do.
-		string redirect = Environment.GetEnvironmentVariable("GAME_HTTP_REDIRECT");
-		if (!string.IsNullOrEmpty(redirect)) System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy(redirect);
 		Engine.Serialized = Scenes.Wire;
 		GameObject main = Engine.CreatePlaceholder("Main");
 		main.AddComponent<global::Main>();
