@@ -42,11 +42,11 @@ namespace GameServer
 					Action<Session, OutStream> handler;
 					if (!Handlers.Table.TryGetValue(id, out handler)) Console.Error.WriteLine("tcp: no reply for request " + id);
 					else if (Account == null && !beforeLogin.Contains(id)) Console.Error.WriteLine("tcp: request " + id + " before login");
-					else lock (World) { handler(this, r); World.Save(); }
+					else lock (World) { handler(this, r); World.Changed(); }
 				}
 			}
 			catch (Exception e) { Console.Error.WriteLine("tcp: " + e.Message); }
-			finally { if (dropped) client.Client.Close(0); client.Close(); if (Account != null) lock (World) { Handlers.Presence(this, false); World.Save(); } }
+			finally { if (dropped) client.Client.Close(0); client.Close(); if (Account != null) lock (World) { Handlers.Presence(this, false); World.Changed(); } }
 		}
 
 		/// <summary>Drops the connection after this request as a failing network does: reset, not closed in order.</summary>

@@ -3,8 +3,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Text.Json;
 using System.Text.Json.Serialization.Metadata;
+using System.Threading;
 
 namespace GameServer
 {
@@ -46,25 +48,54 @@ namespace GameServer
 			} } },
 		};
 		string file;
+		bool changed;
+		readonly object writing = new object();
+		/// <summary>Stopping the server (SIGTERM, as start.sh stops it) writes the last change first.</summary>
+		static PosixSignalRegistration stop;
 
-		/// <summary>The world kept in the file, or a new one when there is none yet.</summary>
+		/// <summary>The world kept in the file, or a new one when there is none yet. A writer of its own keeps the file from then
+		/// on, and the last change is written when the server is stopped.</summary>
 		public static World Load(string file)
 		{
 			World w = new World { file = file };
-			if (!File.Exists(file)) return w;
-			Kept k = JsonSerializer.Deserialize<Kept>(File.ReadAllText(file), json);
-			w.nextAccountId = k.NextAccountId;
-			w.nextRoleId = k.NextRoleId;
-			foreach (Account a in k.Accounts) w.accounts[a.Name] = a;
+			if (File.Exists(file))
+			{
+				Kept k = JsonSerializer.Deserialize<Kept>(File.ReadAllText(file), json);
+				w.nextAccountId = k.NextAccountId;
+				w.nextRoleId = k.NextRoleId;
+				foreach (Account a in k.Accounts) w.accounts[a.Name] = a;
+			}
+			new Thread(w.Keep) { IsBackground = true }.Start();
+			stop = PosixSignalRegistration.Create(PosixSignal.SIGTERM, c => w.Write());
 			return w;
 		}
 
-		/// <summary>Writes the world to its file (a new file, then moved over the old one).</summary>
-		public void Save()
+		/// <summary>Marks the world changed (a request was answered); the writer writes it within a quarter second.</summary>
+		public void Changed() { changed = true; }
+
+		void Keep()
 		{
-			Directory.CreateDirectory(Path.GetDirectoryName(file));
-			File.WriteAllText(file + ".new", JsonSerializer.Serialize(new Kept { NextAccountId = nextAccountId, NextRoleId = nextRoleId, Accounts = accounts.Values.ToList() }, json));
-			File.Move(file + ".new", file, true);
+			// The serializer's first use is slow: it is made on an account of its own, outside the world's lock.
+			JsonSerializer.Serialize(new Account(0, "", ""), json);
+			while (true) { Write(); Thread.Sleep(250); }
+		}
+
+		/// <summary>Writes the world, if changed, to its file: read under the world's lock, written as a new file moved over the old one.</summary>
+		void Write()
+		{
+			lock (writing)
+			{
+				string text;
+				lock (this)
+				{
+					if (!changed) return;
+					changed = false;
+					text = JsonSerializer.Serialize(new Kept { NextAccountId = nextAccountId, NextRoleId = nextRoleId, Accounts = accounts.Values.ToList() }, json);
+				}
+				Directory.CreateDirectory(Path.GetDirectoryName(file));
+				File.WriteAllText(file + ".new", text);
+				File.Move(file + ".new", file, true);
+			}
 		}
 	}
 
