@@ -58,6 +58,7 @@ public sealed class Harness : IDisposable
 	public void Dispose()
 	{
 		server.Kill(true);
+		server.WaitForExit();
 		server.Dispose();
 		Directory.Delete(dataPath, true);
 	}
