@@ -1,6 +1,12 @@
-// The game-server stand-in's in-memory world: one account per login name, each with the starting kit made at its first login.
+// The game-server stand-in's world: one account per login name, each with the starting kit made at its first login; kept in a file.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text.Json;
+using System.Text.Json.Serialization.Metadata;
+using System.Threading;
 
 namespace GameServer
 {
@@ -28,6 +34,69 @@ namespace GameServer
 		public Account FindOrCreate(string name) { return Find(name) ?? Create(name, ""); }
 		public int NewRoleId() { return nextRoleId++; }
 		public string NewSessionId() { return "S" + nextSession++ + "_" + Environment.TickCount; }
+
+		/// <summary>What the file keeps: the id counters and the accounts. Sessions, matches and challenges live only while the
+		/// server runs, and a PvP record's sides keep no link to their accounts.</summary>
+		public class Kept { public int NextAccountId, NextRoleId; public List<Account> Accounts; }
+		static readonly Type[] running = { typeof(Session), typeof(PvpMatch), typeof(PvpInvite) };
+		static readonly JsonSerializerOptions json = new JsonSerializerOptions
+		{
+			IncludeFields = true,
+			TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { t => {
+				foreach (JsonPropertyInfo p in t.Properties.ToList())
+					if (running.Contains(p.PropertyType) || t.Type == typeof(PvpSide) && p.PropertyType == typeof(Account)) t.Properties.Remove(p);
+			} } },
+		};
+		string file;
+		bool changed;
+		readonly object writing = new object();
+		/// <summary>Stopping the server (SIGTERM, as start.sh stops it) writes the last change first.</summary>
+		static PosixSignalRegistration stop;
+
+		/// <summary>The world kept in the file, or a new one when there is none yet. A writer of its own keeps the file from then
+		/// on, and the last change is written when the server is stopped.</summary>
+		public static World Load(string file)
+		{
+			World w = new World { file = file };
+			if (File.Exists(file))
+			{
+				Kept k = JsonSerializer.Deserialize<Kept>(File.ReadAllText(file), json);
+				w.nextAccountId = k.NextAccountId;
+				w.nextRoleId = k.NextRoleId;
+				foreach (Account a in k.Accounts) w.accounts[a.Name] = a;
+			}
+			new Thread(w.Keep) { IsBackground = true }.Start();
+			stop = PosixSignalRegistration.Create(PosixSignal.SIGTERM, c => w.Write());
+			return w;
+		}
+
+		/// <summary>Marks the world changed (a request was answered); the writer writes it within a quarter second.</summary>
+		public void Changed() { changed = true; }
+
+		void Keep()
+		{
+			// The serializer's first use is slow: it is made on an account of its own, outside the world's lock.
+			JsonSerializer.Serialize(new Account(0, "", ""), json);
+			while (true) { Write(); Thread.Sleep(250); }
+		}
+
+		/// <summary>Writes the world, if changed, to its file: read under the world's lock, written as a new file moved over the old one.</summary>
+		void Write()
+		{
+			lock (writing)
+			{
+				string text;
+				lock (this)
+				{
+					if (!changed) return;
+					changed = false;
+					text = JsonSerializer.Serialize(new Kept { NextAccountId = nextAccountId, NextRoleId = nextRoleId, Accounts = accounts.Values.ToList() }, json);
+				}
+				Directory.CreateDirectory(Path.GetDirectoryName(file));
+				File.WriteAllText(file + ".new", text);
+				File.Move(file + ".new", file, true);
+			}
+		}
 	}
 
 	public class Role

@@ -17,7 +17,6 @@ namespace UnityEngine
 	{
 		public static float time;
 		public static float deltaTime;
-		public static int frameCount;
 	}
 
 	public static class Debug
@@ -138,7 +137,7 @@ namespace UnityEngine
 		public string[] GetAllAssetNames() { return names; }
 	}
 
-	/// <summary>Real HTTP. GAME_HTTP_REDIRECT sends every request to that base (this machine's game-server stand-in), whatever host the code names.</summary>
+	/// <summary>Real HTTP, and files (file://) read from disk. GAME_HTTP_REDIRECT sends every http and https request to that base (this machine's game-server stand-in), whatever host the code names.</summary>
 	public class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
@@ -157,13 +156,18 @@ namespace UnityEngine
 		{
 			this.url = url;
 			pending.Add(this);
-			task = Fetch(Redirect(url));
+			task = Uri.TryCreate(url, UriKind.Absolute, out Uri u) && u.IsFile ? Read(u.LocalPath) : Fetch(Redirect(url));
 		}
-		public static string Redirect(string url)
+		static string Redirect(string url)
 		{
 			string to = Environment.GetEnvironmentVariable("GAME_HTTP_REDIRECT");
-			if (string.IsNullOrEmpty(to) || !Uri.TryCreate(url, UriKind.Absolute, out Uri u)) return url;
+			if (string.IsNullOrEmpty(to) || !Uri.TryCreate(url, UriKind.Absolute, out Uri u) || (u.Scheme != Uri.UriSchemeHttp && u.Scheme != Uri.UriSchemeHttps)) return url;
 			return to.TrimEnd('/') + u.PathAndQuery;
+		}
+		Task Read(string path)
+		{
+			if (File.Exists(path)) bytes = File.ReadAllBytes(path); else error = "Couldn't open file " + path;
+			return Task.CompletedTask;
 		}
 		async Task Fetch(string address)
 		{
@@ -237,8 +241,7 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f;
 		public bool mute;
-		public bool isPlaying { get; private set; }
-		public void Stop() { isPlaying = false; }
+		public void Stop() { }
 		public void PlayOneShot(AudioClip c) { }
 	}
 	public class Renderer : Component { public Material material = new Material(); public int sortingOrder; }
