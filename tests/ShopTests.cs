@@ -79,12 +79,13 @@ public class ShopTests
 	{
 		using var game = new Harness();
 		string first = game.Play("wait 5", "click uiCharge/ObjBtnChargeReward", "show", "click chargeReward/clickListeners/BtnGet", "wait 2",
-			"click uichargereward(Clone)");
+			"click TabLimitReward", "wait 2", "show", "click TabChargeReward", "wait 2", "click uichargereward(Clone)");
 		string again = game.Play("wait 5", "show");
 		// Nothing is charged (billing answers unpaid): the first tier (6) is still to charge, so a take sends no due key and
 		// the server gives nothing. At the next start its 50 gold would show, and the next tier (30) would be the one to charge.
 		Assert.Contains("label LabRemainGoldCount: [b]6[-]", first);
-		// The panel stays open: its time-limited page starts hidden, so no countdown of an event that is not running closes it.
+		// The panel stays open, and both tabs can be chosen: the week's time-limited event counts down on its own page.
+		Assert.Matches(@"label LabCountDown: \d天", first.Split("> show")[2]);
 		Assert.DoesNotContain("no active object", first);
 		Assert.DoesNotContain("Exception", first);
 		Assert.Contains("label LabGold: 1000", again);

@@ -16,7 +16,7 @@ namespace GameServer
 		public int SoulDrawsLeft = 12, MarketRefreshes, MarketStocks, NextPId = 100;
 		/// <summary>The hour (Unix time / 3600) the black market's stock is of; at the next hour it restocks.</summary>
 		public long MarketHour = DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 3600;
-		public List<int> CardGroupsBought = new List<int>(), ChargeRewardsTaken = new List<int>();
+		public List<int> CardGroupsBought = new List<int>(), ChargeRewardsTaken = new List<int>(), ChargeLimitRewardsTaken = new List<int>();
 	}
 
 	public static partial class Handlers
@@ -305,15 +305,30 @@ namespace GameServer
 			});
 		}
 
-		// CS_ChargeRewardTimeLimit (490): type, rewardKey → SC_ChargeRewardTimeLimit (491): no time-limited event runs (begin
-		// time 0), so there is nothing to take and a take is refused with -1.
+		// CS_ChargeRewardTimeLimit (490): type, rewardKey → SC_ChargeRewardTimeLimit (491): type, result, the event's begin and
+		// end (seconds), total charged, keys taken, all keys, the tiers (key, needNum, item, count). A time-limited event runs
+		// each week (Monday to Monday, UTC) with the SetChargeRewardData tiers; a take follows the same rule as 488's.
 		static void ChargeRewardTimeLimit(Session s, OutStream r)
 		{
-			int type = r.ReadInt();
+			Account a = s.Account;
+			int type = r.ReadInt(), key = r.ReadInt();
+			List<XmlElement> tiers = Rows("SetChargeRewardData.xml");
+			XmlElement tier = tiers.Find(x => Attr(x, "key") == key);
+			sbyte result = 0;
+			if (type == 1)
+			{
+				if (tier == null || a.ChargeLimitRewardsTaken.Contains(key) || a.TotalCharge < Attr(tier, "needNum")) result = -1;
+				else { a.ChargeLimitRewardsTaken.Add(key); Give(a, Attr(tier, "itemID"), Attr(tier, "itemNum")); }
+			}
+			DateTime today = DateTime.UtcNow.Date;
+			long begin = new DateTimeOffset(today.AddDays(-(((int)today.DayOfWeek + 6) % 7)), TimeSpan.Zero).ToUnixTimeSeconds();
 			s.Send(491, b =>
 			{
-				b.WriteInt(type); b.WriteSByte((sbyte)(type == 0 ? 0 : -1)); b.WriteLong(0); b.WriteLong(0); b.WriteInt(0);
-				b.WriteShort((short)0); b.WriteShort((short)0); b.WriteShort((short)0);
+				b.WriteInt(type); b.WriteSByte(result); b.WriteLong(begin); b.WriteLong(begin + 7 * 86400); b.WriteInt(a.TotalCharge);
+				b.WriteInts(a.ChargeLimitRewardsTaken);
+				b.WriteInts(tiers.Select(x => Attr(x, "key")).ToList());
+				b.WriteShort((short)tiers.Count);
+				foreach (XmlElement x in tiers) foreach (string n in new[] { "key", "needNum", "itemID", "itemNum" }) b.WriteInt(Attr(x, n));
 			});
 		}
 	}
