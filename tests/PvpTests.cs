@@ -16,14 +16,6 @@ public class PvpTests
 	static readonly Dictionary<string, string> pair = new Dictionary<string, string> { ["GAME_PVP_WAIT_MS"] = "600000", ["GAME_PVP_BOT_MS"] = "600000" };
 
 	[Fact]
-	public void MatchmakingAloneGetsTheStandInOpponentAndOpensTheFight()
-	{
-		using var game = new Harness();
-		string output = game.Play(Join("Hero", "wait 30", "show"));
-		Assert.Contains("scene SceneFight", output);
-	}
-
-	[Fact]
 	public void CancelledMatchmakingStaysInTheLobby()
 	{
 		// No stand-in opponent comes while the test cancels.
@@ -35,7 +27,7 @@ public class PvpTests
 	}
 
 	/// <summary>
-	/// A whole fight against the stand-in (which moves in its turns, replayed on the board): turns pass by time-out, a chat
+	/// A whole fight against the stand-in that matchmaking alone gets (it moves in its turns, replayed on the board): turns pass by time-out, a chat
 	/// line, the quit, the match end's panel with the points lost, and back in the lobby with the new points.
 	/// </summary>
 	[Fact]
@@ -48,6 +40,8 @@ public class PvpTests
 		Assert.True(System.Text.RegularExpressions.Regex.Matches(output, "SetNextPlayer TurnResult").Count >= 3, output);
 		Assert.Contains("RtMoving TurnResult", output);
 		Assert.DoesNotContain("Exception", output);
+		// Matchmaking alone gets the stand-in opponent and opens the fight.
+		Assert.Contains("scene SceneFight", output.Split("> show")[1]);
 		Assert.Contains("label playerTextLabel: 你好！", output);
 		Assert.Contains("label labAddScore: ([ff0000]-10[-])", output);
 		string lobby = output.Substring(output.LastIndexOf("> show"));
