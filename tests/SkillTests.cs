@@ -56,16 +56,17 @@ public class SkillTests
 	}
 
 	[Fact]
-	public void UpgradingTheFittedEquipmentRaisesItsLevel()
+	public void UpgradingTheFittedEquipmentTwiceRaisesItsLevel()
 	{
 		using var game = new Harness();
 		game.Play("wait 6", "click skillSelectBg/bgListener", "click equipGrid/gridArray/gridListener",
 			"click equipinfo(Clone)/objClick/BtnUpgrade", 
-			"click uidialog(Clone)/objClick/btnConfirm", "wait 2");
+			"click uidialog(Clone)/objClick/btnConfirm", "wait 2", "click equipGrid/gridArray/gridListener",
+			"click equipinfo(Clone)/objClick/BtnUpgrade", "click uidialog(Clone)/objClick/btnConfirm", "wait 2");
 		string output = game.Play("wait 6", "click skillSelectBg/bgListener", "click equipGrid/gridArray/gridListener", "show");
-		Assert.Contains("label LabRank: [b]2[-]", output);
-		// The upgrade took 10 of the 30 souls.
-		Assert.Contains("label LabAllCount: 20", output);
+		Assert.Contains("label LabRank: [b]3[-]", output);
+		// The upgrades to levels 2 and 3 took 10 and 15 of the 30 souls.
+		Assert.Contains("label LabAllCount: 5", output);
 	}
 
 	[Fact]
