@@ -27,21 +27,26 @@ public class PveTests
 		Assert.Contains("label LabPowerInfo: [b]24/30[-]", shows[1]);
 	}
 
+	/// <summary>With the composed burn skill on the bar's first slot: a 4-match, the burn on the NPC, a 3-match (the NPC's turn), a 3-match (the next).</summary>
 	[Fact]
-	public void SwapsDeleteAndRefillAndTheNpcTakesItsTurnAndASkillIsCast()
+	public void SwapsDeleteAndRefillAndTheNpcTakesItsTurnAndTheBurnSkillBurnsEachRound()
 	{
 		using var game = new Harness();
 		game.env["GAME_LOG"] = "1";
-		string output = game.Play(enter.Concat(new[] { "show" }).Concat(play).ToArray());
+		string[] burn = { "wait 6", "click SkillIco1004", "click skillinfotip(Clone)/objClick/BtnCompose", "wait 2", "click SkillIco1004", "click useListener", "click skillGrid/gridArray/gridListener", "wait 1" };
+		string output = game.Play(burn.Concat(enter.Skip(1)).Concat(new[] { "show", "swap 1 4 1 5", "wait 12", "show", "skill 1", "wait 15", "swap 4 5 4 6", "wait 40", "show", "swap 3 4 4 4", "wait 40" }).ToArray());
 		string[] shows = Shows(output);
 		Assert.Contains("board 4: 2 0 2 2 3 1 3 0", shows[0]);
 		// Row 4's four 2s are gone, the gems above fell and new ones filled the board; the damage shows.
 		Assert.DoesNotContain("board 4: 2 0 2 2 3 1 3 0", shows[1]);
 		Assert.DoesNotContain(" . ", shows[1]);
 		Assert.Contains("label hpLabel: 20/420", shows[1]);
-		// The NPC's turn: its skill hits the player.
+		// The NPC's turn: the burn takes 10 and shows on the NPC, its skill hits the player.
 		Assert.Contains("npc释放技能：1005", output);
 		Assert.Contains("label hpLabel: 880/1000", shows[2]);
+		Assert.Contains("label hpLabel: 10/420", shows[2]);
+		Assert.Contains("label npcBuffInfo1: 灼烧伤害", shows[2]);
+		// Its next turn: the burn takes the last 10.
 		Assert.Contains("PVE GAME OVER : WINNER PLAYER", output);
 	}
 
