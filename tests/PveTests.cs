@@ -65,23 +65,26 @@ public class PveTests
 	{
 		using var game = new Harness();
 		game.env["GAME_LOG"] = "1";
-		string[] after = { "click okEvent", "wait 6", "click okEvent", "wait 6", "click okEvent", "wait 6", "click okEvent", "wait 6", "show",
+		string[] after = { "click okEvent", "wait 6", "show", "click okEvent", "wait 6", "click okEvent", "wait 6", "show",
 			// 103 (not in noTipsLevel: its info panel comes first): its monster kills at once; one revive for 10 gold, then the end.
 			"click pagePve/clickListeners/btn_pve", "wait 1", "click btnEnter", "wait 1", "click skillcarrytip(Clone)/clickListeners/BtnEnter", "wait 20", "show",
 			"click reviveListener", "wait 15", "show", "click reviveTip/quitListener", "wait 8", "show", "click okEvent", "wait 6", "show" };
 		string output = game.Play(enter.Concat(play).Concat(after).ToArray());
 		string[] shows = Shows(output);
-		Assert.Contains("label labStageName: 3.再接再厉", shows[3]);
+		// The stage's drops are shown as the equipment they are.
+		Assert.Contains("label labName: 布靴\nlabel labType: 装备", shows[3]);
+		Assert.Contains("label labStageName: 3.再接再厉", shows[4]);
 		// The AI's choice: the NPC, moving first, takes the swap that kills the player.
 		Assert.Contains("移动宝石可以杀死玩家", output);
-		Assert.Contains("label hpLabel: 0/1000", shows[4]);
-		Assert.Contains("label labMoney: 10", shows[4]);
+		Assert.Contains("label hpLabel: 0/1000", shows[5]);
+		Assert.Contains("label labMoney: 10", shows[5]);
 		// Revived at 50 hp and killed again: the next revive costs 20.
-		Assert.Contains("label labMoney: 20", shows[5]);
-		Assert.Contains("label labPower: [ff0000]-6[-]", shows[6]);
-		Assert.Contains("scene SceneUi", shows[7]);
-		Assert.Contains("label labStageName: 3.再接再厉", shows[7]);
-		Assert.Contains("label LabPowerInfo: [b]19/30[-]", shows[7]);
+		Assert.Contains("label labMoney: 20", shows[6]);
+		Assert.Contains("label labPower: [ff0000]-6[-]", shows[7]);
+		Assert.Contains("label labTip: 本次未获得物品", shows[7]);
+		Assert.Contains("scene SceneUi", shows[8]);
+		Assert.Contains("label labStageName: 3.再接再厉", shows[8]);
+		Assert.Contains("label LabPowerInfo: [b]19/30[-]", shows[8]);
 	}
 
 	/// <summary>J2's branch and J31's battle steps: the guide's drag step takes only its own swap, then its tip shows and a click on it moves on.</summary>

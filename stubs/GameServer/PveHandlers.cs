@@ -115,7 +115,7 @@ namespace GameServer
 		}
 
 		// CS_FinishStage (358): instanceId, result (0 won, 1 lost), playerHp, detail → SC_FinishStage (359). A win earns a
-		// star for each of the battle's star1..3 hp marks the player's hp reaches, the items of its prizeID drop row, saves
+		// star for each of the battle's star1..3 hp marks the player's hp reaches, the items of its prizeID drop row (equipment or goods), saves
 		// the stage and opens its next; a loss costs losePower on top of the stamina spent at the start.
 		[Request(358)]
 		static void FinishStage(Session s, OutStream r)
@@ -141,7 +141,7 @@ namespace GameServer
 					star = (sbyte)new[] { "star1", "star2", "star3" }.Count(k => hp >= Int(battle, k));
 					XmlElement drop = Row("SetBattleDropData", e => Int(e, "ID") == Int(battle, "prizeID"));
 					items = Enumerable.Range(0, 5).Select(i => Int(drop, "pID" + i)).Where(x => x != 0).ToList();
-					foreach (int item in items) PveAddGoods(a, item, 1);
+					foreach (int item in items) if (EquipIds().Contains(item)) GiveEquip(a, item); else PveAddGoods(a, item, 1);
 					stage.Finished = true;
 					stage.Star = Math.Max(stage.Star, star);
 					a.SavedStage = id;
