@@ -92,7 +92,7 @@ public class PvpTests
 				"click ObjInviteConfirm/eventListeners/BtnRefuse", "wait 40", "click ObjInviteConfirm/eventListeners/BtnAccept", "wait 1", start, "wait 40", "show" }),
 			("bob", new[] { "wait 26", invite, "wait 40", "show", invite, "wait 40", start, "wait 20", "show" }));
 		Assert.Contains("label LabPlayerName: Player2", o[0]);
-		Assert.Contains("label labMsg: 对方拒绝了挑战", o[1]);
+		Assert.Contains("label labMsg: 对方拒绝或取消了挑战", o[1]);
 		Assert.Contains("scene SceneFight", o[0].Substring(o[0].LastIndexOf("> show")));
 		Assert.Contains("scene SceneFight", o[1].Substring(o[1].LastIndexOf("> show")));
 	}
