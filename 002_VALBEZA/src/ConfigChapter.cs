@@ -285,12 +285,10 @@ public class ConfigChapter
 			index = int.Parse(item.GetAttribute("des"));
 			monsterData.des = _Language.GetInfoByIndex(index);
 			monsterData.fight = int.Parse(item.GetAttribute("fight"));
-			// atk, hp, doubleHit and morale are all parsed from the "id" attribute, so each equals
-			// the monster id.
-			monsterData.atk = int.Parse(item.GetAttribute("id"));
-			monsterData.hp = int.Parse(item.GetAttribute("id"));
-			monsterData.doubleHit = int.Parse(item.GetAttribute("id"));
-			monsterData.morale = int.Parse(item.GetAttribute("id"));
+			monsterData.atk = int.Parse(item.GetAttribute("atk"));
+			monsterData.hp = int.Parse(item.GetAttribute("hp"));
+			monsterData.doubleHit = int.Parse(item.GetAttribute("doubleHit"));
+			monsterData.morale = int.Parse(item.GetAttribute("morale"));
 			monsterData.skillArray = new int [4];
 			monsterData.skillArray[0] = int.Parse(item.GetAttribute("skill0"));
 			monsterData.skillArray[1] = int.Parse(item.GetAttribute("skill1"));
