@@ -72,7 +72,7 @@ public class PVEPlayerRevive {
     //复活完毕
     public void ReviveComplate() {
         //复活消耗增加
-        if (reviveCount < Main.config.global.reviveGoldList.Count && isGoldRevive) {
+        if (reviveCount < Main.config.global.reviveGoldList.Count - 1 && isGoldRevive) {
             // Raises the next gold price. Any non-gold revive counts as free.
             reviveCount++;
         } else if (isGoldRevive == false) {

@@ -27,6 +27,7 @@ public class SceneManager
 		if (currentScene != null)
 		{
 			currentScene.Destroy();
+			Object.DestroyImmediate(currentScene.gameObject);
 		}
 		login = null;
 		loading = null;
