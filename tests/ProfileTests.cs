@@ -37,6 +37,8 @@ public class ProfileTests
 		Assert.Contains("label labMsg: 该兑换码已被领取", shows[2]);
 		Assert.Contains("label labTitle: Redeem code MAILGOLD", shows[3]);
 		Assert.Contains("label LabGold: 1100", shows[3]);
+		// "Get all" claimed both unread mails (the welcome and the code's): no unread count is left.
+		Assert.DoesNotContain("label labNotReadCount", shows[3]);
 	}
 
 	[Fact]

@@ -410,10 +410,8 @@ public class UiMail : MonoBehaviour
 		//获取所有附件
 		void _getAllAttachment ()
 		{
-				// tempCount stays 0, so claiming everything leaves the unread count as it is but
-				// still sends it to the server.
-				int tempCount = 0;
 				List<int>mailIdArray = Main.data.mail.GetAllAttachment();
+				int tempCount = mailItems.FindAll(x => mailIdArray.Contains(x.mailId) && x.mailHead.status == 0).Count;
 				Main.cmd.mail.GetAward(mailIdArray.ToArray());
 				_getMail(mailIdArray.ToArray());
 				int tmpCount = GetNotReadCount();
