@@ -102,12 +102,10 @@ public class FightUiHead : MonoBehaviour
 
     public void InitHpData()
     {
-        // The player bar is filled from NPC data and the NPC bar from PLAYER data, the reverse of
-        // how UpdateInfo pairs them.
-        DefFight.FightPlayerData otherPlayerData = Main.scene.fight.data.GetPlayerData(DefFight.Controller.NPC);
+        DefFight.FightPlayerData otherPlayerData = Main.scene.fight.data.GetPlayerData(DefFight.Controller.PLAYER);
         playerHpBar.InitHpBar(otherPlayerData.hp, otherPlayerData.totalHp);
 
-        otherPlayerData = Main.scene.fight.data.GetPlayerData(DefFight.Controller.PLAYER);
+        otherPlayerData = Main.scene.fight.data.GetPlayerData(DefFight.Controller.NPC);
         npcHpBar.InitHpBar(otherPlayerData.hp, otherPlayerData.totalHp);
     }
 
