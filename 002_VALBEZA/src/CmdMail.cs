@@ -16,11 +16,11 @@ public class CmdMail : CmdBase
     {
         DataMail dataMail = Main.data.mail;
 
-        // The local cache is used when floor(count / pageSize) >= page. For example, 120 cached
-        // mails with pageSize 50 give floor(2.4) = 2, so pages 0 to 2 are served locally.
+        // The local cache is used when floor(count / pageSize) > page. For example, 120 cached
+        // mails with pageSize 50 give floor(2.4) = 2, so pages 0 and 1 are served locally.
         VALBEZA.MailHead[] mailHeads = dataMail.GetAllMail();
         //本地足够,不需要请求服务器
-        if (mailHeads.Length != 0 && (Mathf.FloorToInt(mailHeads.Length * 1.0f / pageSize) >= page))
+        if (mailHeads.Length != 0 && (Mathf.FloorToInt(mailHeads.Length * 1.0f / pageSize) > page))
         {
             // The whole cached array is handed to the UI, not just the requested page.
             _addMailInfo(mailHeads);
