@@ -124,9 +124,7 @@ public class PVEDelete
             if (tmpList.Count == 5 && Main.config.gem.CheckDeleteData(num, tmpList))
             {
                 SaveDeleteInfo(_dataList, i, 5);
-                // Together with the loop's i++ this moves past the run plus one more index, so the
-                // gem right after a run is never the start of the next run.
-                i += 5;
+                i += 4;
             }
             else
             {
@@ -134,7 +132,7 @@ public class PVEDelete
                 if (tmpList.Count == 4 && Main.config.gem.CheckDeleteData(num, tmpList))
                 {
                     SaveDeleteInfo(_dataList, i, 4);
-                    i += 4;
+                    i += 3;
                 }
                 else
                 {
@@ -142,7 +140,7 @@ public class PVEDelete
                     if (tmpList.Count == 3 && Main.config.gem.CheckDeleteData(num, tmpList))
                     {
                         SaveDeleteInfo(_dataList, i, 3);
-                        i += 3;
+                        i += 2;
                     }
                     else
                     {
