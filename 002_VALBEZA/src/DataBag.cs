@@ -57,7 +57,7 @@ public class DataBag
         if (KEYS_List_ID.Contains(itemId) || itemId == GOLD_ID || itemId == SKILL_SEGMENT_ID || itemId == EQUIP_SEGMENT_ID 
             || itemId == VIP_ID || itemId == ALL_POWERFUL_SOUL)
         {
-            goods_quality[itemId] = _getGoodsFrameNameByQualityId(qualityId);
+            goods_quality.Add(itemId, _getGoodsFrameNameByQualityId(qualityId));
         }
     }
 
