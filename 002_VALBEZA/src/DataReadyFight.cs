@@ -45,10 +45,7 @@ public class DataReadyFight
 	/// </summary>
 	public void MatchComplete(SC_PvPMatch _buff)
 	{
-		if (_buff.target != null && Main.scene.ui != null)
-		{
-			Main.scene.ui.pagePvp.PvpDontCancel(_buff.target.iconId, _buff.target.name);
-		}
+		Main.scene.ui.pagePvp.PvpDontCancel(_buff.target.iconId, _buff.target.name);
 	}
 
 	public void MatchStart(SC_PvPMatchStart _buff)
@@ -57,10 +54,7 @@ public class DataReadyFight
 		battleID = 0;
 		monsterInfo = null;
 		pvpInstance = _buff.instance;
-		if (pvpInstance != null)
-		{
-			instanceId = pvpInstance.id;
-		}
+		instanceId = pvpInstance.id;
 		pvpSelf = _buff.self;
 		pvpEnemy = _buff.target;
 	}
@@ -167,25 +161,15 @@ public class DataReadyFight
 	{
 		DefFight.FightPlayerData data = new DefFight.FightPlayerData();
 		data.player = DefFight.Controller.PLAYER;
-		if (pvpSelf == null)
-		{
-			return data;
-		}
-		if (pvpSelf.role != null)
-		{
-			data.userID = pvpSelf.role.id;
-			data.playerName = pvpSelf.role.name;
-			data.headIcon = pvpSelf.role.iconId.ToString();
-		}
-		if (pvpSelf.properties != null)
-		{
-			data.hp = (int)pvpSelf.properties.hp;
-			data.totalHp = data.hp;
-			data.attack = (int)pvpSelf.properties.atk;
-			data.oAttack = data.attack;
-			data.speed = (int)pvpSelf.properties.morale;
-			data.doubleHit = (float)pvpSelf.properties.doubleAtk;
-		}
+		data.userID = pvpSelf.role.id;
+		data.playerName = pvpSelf.role.name;
+		data.headIcon = pvpSelf.role.iconId.ToString();
+		data.hp = (int)pvpSelf.properties.hp;
+		data.totalHp = data.hp;
+		data.attack = (int)pvpSelf.properties.atk;
+		data.oAttack = data.attack;
+		data.speed = (int)pvpSelf.properties.morale;
+		data.doubleHit = (float)pvpSelf.properties.doubleAtk;
 		return data;
 	}
 
@@ -195,24 +179,14 @@ public class DataReadyFight
 	private DefMonster.MonsterData GetPvpEnemyData()
 	{
 		DefMonster.MonsterData data = new DefMonster.MonsterData();
-		if (pvpEnemy == null)
-		{
-			return data;
-		}
-		if (pvpEnemy.role != null)
-		{
-			data.ID = pvpEnemy.role.id;
-			data.des = pvpEnemy.role.name;
-			data.headRes = pvpEnemy.role.iconId.ToString();
-			data.pvpPoint = pvpEnemy.role.pvpPoint;
-		}
-		if (pvpEnemy.properties != null)
-		{
-			data.atk = pvpEnemy.properties.atk;
-			data.hp = pvpEnemy.properties.hp;
-			data.doubleHit = pvpEnemy.properties.doubleAtk;
-			data.morale = pvpEnemy.properties.morale;
-		}
+		data.ID = pvpEnemy.role.id;
+		data.des = pvpEnemy.role.name;
+		data.headRes = pvpEnemy.role.iconId.ToString();
+		data.pvpPoint = pvpEnemy.role.pvpPoint;
+		data.atk = pvpEnemy.properties.atk;
+		data.hp = pvpEnemy.properties.hp;
+		data.doubleHit = pvpEnemy.properties.doubleAtk;
+		data.morale = pvpEnemy.properties.morale;
 		List<int> skills = new List<int>();
 		List<int> levels = new List<int>();
 		if (pvpEnemy.skills != null)

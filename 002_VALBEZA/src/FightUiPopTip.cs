@@ -13,18 +13,11 @@ public class FightUiPopTip
 
     public FightUiPopTip(FightUiObj _uiObj)
     {
-        if (_uiObj != null)
-        {
-            popTxt = _uiObj.popTxt;
-        }
+        popTxt = _uiObj.popTxt;
     }
 
     public void Run(float _time)
     {
-        if (popTxt == null)
-        {
-            return;
-        }
         if (!popTxt.activeSelf)
         {
             showStartTime = -1f;

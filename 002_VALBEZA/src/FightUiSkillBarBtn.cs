@@ -6,11 +6,6 @@ using UnityEngine;
 /// </summary>
 public class FightUiSkillBarBtn : MonoBehaviour
 {
-    /// <summary>
-    /// A negative server turn count means the skill stays locked for the rest of the fight.
-    /// </summary>
-    private const int CD_FOREVER = int.MaxValue;
-
     public UITexture icospr;
     public UILabel nameLabel;
     public UILabel cdLabel;
@@ -83,16 +78,13 @@ public class FightUiSkillBarBtn : MonoBehaviour
 
     public void UpdateCd()
     {
-        if (currentCd != CD_FOREVER)
-        {
-            SetCd(Mathf.Max(currentCd - 1, 0));
-        }
+        SetCd(Mathf.Max(currentCd - 1, 0));
     }
 
     public void SetCd(int _turn)
     {
-        currentCd = _turn < 0 ? CD_FOREVER : _turn;
-        cdLabel.text = currentCd > 0 && currentCd != CD_FOREVER ? currentCd.ToString() : string.Empty;
+        currentCd = _turn;
+        cdLabel.text = currentCd > 0 ? currentCd.ToString() : string.Empty;
     }
 
     public bool IsCd()

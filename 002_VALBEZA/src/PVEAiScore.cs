@@ -70,7 +70,7 @@ public class PVEAiScore
 		{
 			_hpVariation = -data.hp;
 		}
-		float hpParams = aiInfo != null ? aiInfo.hpParams : 0;
+		float hpParams = (float)aiInfo.hpParams;
 		return _hpVariation * hpParams / 100f;
 	}
 
@@ -90,14 +90,10 @@ public class PVEAiScore
 	}
 
 	/// <summary>
-	/// The monster's factor for the colour; 1 when the server sent no factors.
+	/// The monster's factor for the colour.
 	/// </summary>
 	private float GetFactor(GemType _type)
 	{
-		if (aiInfo == null)
-		{
-			return 1f;
-		}
 		switch (_type)
 		{
 			case GemType.red: return (float)aiInfo.redMagicFactor;

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 public class PVEBirth
 {
 	private List<PVEBirthItem> itemList = new List<PVEBirthItem>();
-	private int birthCount;
 
 	public void Destroy()
 	{
@@ -50,7 +49,6 @@ public class PVEBirth
 	/// </summary>
 	public void Start()
 	{
-		birthCount = 0;
 		for (int i = 0; i < itemList.Count; i++)
 		{
 			itemList[i].Reset();
@@ -58,20 +56,14 @@ public class PVEBirth
 	}
 
 	/// <summary>
-	/// The first point whose entry cell is free, or null when every entry cell is held. No refill
-	/// places more gems than the board has cells.
+	/// The first point whose entry cell is free, or null when every entry cell is held.
 	/// </summary>
 	public PVEBirthItem Birth()
 	{
-		if (birthCount >= PVEDef.COL * PVEDef.ROW)
-		{
-			return null;
-		}
 		for (int i = 0; i < itemList.Count; i++)
 		{
 			if (itemList[i].IsCanBirth())
 			{
-				birthCount++;
 				return itemList[i];
 			}
 		}

@@ -4,7 +4,7 @@ using VALBEZA;
 /// <summary>
 /// Picks the skill the NPC saves energy for and how much of each colour it still lacks. The
 /// monster's AI factors name the skills to aim at: hpHigher while its hp is above the factor's
-/// threshold, hpLower at or below it (skill IDs split by ',', '-' or ';'). Without usable names
+/// threshold, hpLower at or below it (skill IDs split by ','). Without usable names
 /// the NPC's own skills are the targets, best AI score first.
 /// </summary>
 public class PVETargetMagicAi
@@ -36,10 +36,6 @@ public class PVETargetMagicAi
 		currentTarget = new TargetMagicValue();
 		if (idList.Count > 0)
 		{
-			if (_index < 0)
-			{
-				_index = 0;
-			}
 			currentTarget = GetValue(idList[_index % idList.Count]);
 		}
 		return currentTarget;
@@ -137,11 +133,11 @@ public class PVETargetMagicAi
 			string names = _isHpHigher ? aiInfo.hpHigher : aiInfo.hpLower;
 			if (!string.IsNullOrEmpty(names))
 			{
-				string[] parts = names.Split(',', '-', ';');
+				string[] parts = names.Split(',');
 				for (int i = 0; i < parts.Length; i++)
 				{
-					int id;
-					if (int.TryParse(parts[i].Trim(), out id) && npcList.Contains(id) && !list.Contains(id))
+					int id = int.Parse(parts[i]);
+					if (npcList.Contains(id) && !list.Contains(id))
 					{
 						list.Add(id);
 					}

@@ -13,7 +13,6 @@ public static class SystemTools
     /// <summary>Label text without NGUI markup ([b], [-], [ff0000], [url=..] ...).</summary>
     public static string GetStr(string str)
     {
-        if (str == null) return string.Empty;
         return Regex.Replace(str, @"\[(?:[0-9a-fA-F]{6}|[0-9a-fA-F]{8}|-|/?[bius]|/?sub|/?sup|/?url(?:=[^\]]*)?|/?c)\]", string.Empty);
     }
 
@@ -34,7 +33,7 @@ public static class SystemTools
     public static List<int> GetIntList(string str)
     {
         List<int> list = new List<int>();
-        foreach (Match m in Regex.Matches(str ?? string.Empty, @"\d+"))
+        foreach (Match m in Regex.Matches(str, @"\d+"))
             list.Add(int.Parse(m.Value));
         return list;
     }
@@ -43,7 +42,7 @@ public static class SystemTools
     public static List<float> GetNumList(string str)
     {
         List<float> list = new List<float>();
-        foreach (Match m in Regex.Matches(str ?? string.Empty, @"\d+(?:\.\d+)?"))
+        foreach (Match m in Regex.Matches(str, @"\d+(?:\.\d+)?"))
             list.Add(float.Parse(m.Value, CultureInfo.InvariantCulture));
         return list;
     }

@@ -76,11 +76,7 @@ public class UiPageSkillInfoTip : UiGoodsItemInfoTip
     public override void UseClick(GameObject _obj)
     {
         gameObject.SetActive(false);
-        // Use is only wired when the tip was opened from the selection overlay.
-        if (skillUseClickFun != null && objSkill != null)
-        {
-            skillUseClickFun(objSkill);
-        }
+        skillUseClickFun(objSkill);
     }
 
     public override void ComposeClick(GameObject _obj)
