@@ -92,12 +92,14 @@ public class PveTests
 	public void FirstLoginBeforeTheFirstBattleGoesStraightIntoItAndItsGuideLeadsTheFirstSwap()
 	{
 		using var game = new Harness(new Dictionary<string, string> { ["GAME_FIRST_BATTLE"] = "1" });
-		string[] shows = Shows(game.Play("wait 30", "show", "swap 5 2 5 3", "wait 30", "show", "click maskMiddle", "wait 1", "show"));
+		string[] shows = Shows(game.Play("wait 30", "show", "swap 3 0 4 0", "wait 30", "show", "click maskMiddle", "wait 1", "show"));
 		Assert.Contains("scene SceneFightPVE", shows[0]);
 		Assert.Contains("label npcNameLabel: 山贼\n", shows[0]);
 		Assert.Contains("label topDesLabel: 交换宝石，连成三个同色即可消除", shows[0]);
-		Assert.Contains("board 2: 3 2 2 3 2 1 0 0", shows[0]);
-		Assert.DoesNotContain("board 2: 3 2 2 3 2 1 0 0", shows[1]);
+		// Its monster is slower than the player: the player moves first, at full hp.
+		Assert.Contains("label hpLabel: 1000/1000", shows[0]);
+		Assert.Contains("board 0: 3 0 0 2 0 1 3 2", shows[0]);
+		Assert.DoesNotContain("board 0: 3 0 0 2 0 1 3 2", shows[1]);
 		Assert.Contains("label topDesLabel: 连成四个会有额外伤害", shows[1]);
 		Assert.DoesNotContain("label topDesLabel: 连成四个会有额外伤害", shows[2]);
 	}
