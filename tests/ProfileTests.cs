@@ -2,7 +2,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-/// <summary>J14-J17: mail, names and head icons, redeem codes and settings, WeChat binding, notices, the language switch, a player's details; from the Player's start.</summary>
+/// <summary>J14-J17: mail, names and head icons, redeem codes and settings, WeChat binding, notices, a player's details; from the Player's start (the language switch: LoginTests).</summary>
 public class ProfileTests
 {
 	/// <summary>The lines that open the player panel's tab (tabMail, tabSetting ...) from the start, then the given ones. Loading
@@ -13,40 +13,40 @@ public class ProfileTests
 	public void MailIsReadItsAttachmentsTakenAndItIsDeleted()
 	{
 		using var game = new Harness();
-		// The read panel's attachment icons are found by a deep search by name (MonoTool.GetGameObjectByName), which
-		// the blank art can't answer, so the attachment (10 equipment segments; the new role holds 5) is taken with "get all".
-		// The list's rows sit outside the blank scroll view that a delete clears, so the next start shows the deletion.
-		string output = game.Play(Open("tabMail", "click listeners/SprIsRead", "wait 1", "show", "click uiMail/clickListeners/btnBack", "click uiMail/clickListeners/btnGetAll", "wait 1", "show",
-			"click listeners/SprFlag", "click uiMail/clickListeners/btnDel", "wait 1"));
+		// The welcome mail is read, its attachment (10 equipment segments; the new role holds 5) taken alone and the mail deleted;
+		// then a code's mail (100 gold) arrives, is read and its attachment taken alone.
+		string output = game.Play(Open("tabMail", "click listeners/SprIsRead", "wait 1", "show", "click uiMail/clickListeners/btnGetAttachment", "wait 3",
+			"click uiMail/clickListeners/btnBack", "click listeners/SprFlag", "click uiMail/clickListeners/btnDel", "wait 1", "show",
+			"click togListeners/tabSetting", "click uiSetting/objClick/Expiry", "type inputValue MAILGOLD", "click uiSetting/objClick/btnGet", "wait 1",
+			"click togListeners/tabMail", "wait 1", "click listeners/SprIsRead", "wait 1", "click uiMail/clickListeners/btnGetAttachment", "wait 3", "show"));
 		string next = game.Play(Open("tabMail", "show"));
 		string[] shows = output.Split("> show");
 		Assert.Contains("label labContent: Welcome! Take the attachment.", shows[1]);
 		Assert.Contains("label LabEquipSegment: 15", shows[2]);
-		Assert.DoesNotContain("label labSendName: System", next);
+		Assert.DoesNotContain("label labSendName: System", shows[2]);
+		Assert.Contains("label LabGold: 1100", shows[3]);
+		Assert.Single(shows[3].Split("label labSendName: System").Skip(1));
+		Assert.Contains("label labTitle: Redeem code MAILGOLD", next);
+		Assert.DoesNotContain("label labTitle: Welcome", next);
+		Assert.DoesNotContain("Exception", output);
 	}
 
 	[Fact]
-	public void ARedeemCodeGivesItsRewardOnceAndAMailCodeArrivesAsNewMail()
+	public void ARedeemCodeGivesItsRewardOnceAnUnknownOneIsRefusedAndAMailCodeArrivesAsNewMail()
 	{
 		using var game = new Harness();
 		string output = game.Play(Open("tabSetting", "click uiSetting/objClick/Expiry", "type inputValue GIFT2017", "click uiSetting/objClick/btnGet", "wait 1", "show",
 			"click uiSetting/objClick/Expiry", "type inputValue GIFT2017", "click uiSetting/objClick/btnGet", "wait 1", "show",
+			"click uiSetting/objClick/Expiry", "type inputValue NOPE", "click uiSetting/objClick/btnGet", "wait 1", "show",
 			"click uiSetting/objClick/Expiry", "type inputValue MAILGOLD", "click uiSetting/objClick/btnGet", "wait 1", "click togListeners/tabMail", "click uiMail/clickListeners/btnGetAll", "wait 1", "show"));
 		string[] shows = output.Split("> show");
 		Assert.Contains("能量药水[-]+3", shows[1]);
 		Assert.Contains("label labMsg: 该兑换码已被领取", shows[2]);
-		Assert.Contains("label labTitle: Redeem code MAILGOLD", shows[3]);
-		Assert.Contains("label LabGold: 1100", shows[3]);
+		Assert.Contains("label labMsg: 兑换码不正确", shows[3]);
+		Assert.Contains("label labTitle: Redeem code MAILGOLD", shows[4]);
+		Assert.Contains("label LabGold: 1100", shows[4]);
 		// "Get all" claimed both unread mails (the welcome and the code's): no unread count is left.
-		Assert.DoesNotContain("label labNotReadCount", shows[3]);
-	}
-
-	[Fact]
-	public void AnUnknownCodeIsRefused()
-	{
-		using var game = new Harness();
-		string output = game.Play(Open("tabSetting", "click uiSetting/objClick/Expiry", "type inputValue NOPE", "click uiSetting/objClick/btnGet", "wait 1", "show"));
-		Assert.Contains("label labMsg: 兑换码不正确", output);
+		Assert.DoesNotContain("label labNotReadCount", shows[4]);
 	}
 
 	[Fact]
@@ -62,23 +62,22 @@ public class ProfileTests
 	}
 
 	[Fact]
-	public void TheLanguageSwitchGoesBackToLoginAndLoadsTheOtherLanguage()
+	public void ThePlayerButtonShowsTheRolesDetailsAndARankRowAnothersInThePopup()
 	{
 		using var game = new Harness();
-		game.env["GAME_LOG"] = "1";
-		string output = game.Play(Open("tabSetting", "click uiSetting/objClick/FontStyle", "wait 5", "show"));
-		Assert.Contains("Start SceneLogin", output.Substring(output.IndexOf("> click uiSetting/objClick/FontStyle")));
-		Assert.True(File.Exists(Path.Combine(game.dataPath, "XMLConfig", "language_config1.xml")));
-	}
-
-	[Fact]
-	public void ThePlayerButtonShowsTheRolesDetails()
-	{
-		using var game = new Harness();
-		string output = game.Play("wait 8", "click topBar/objClick/BtnPlayer", "wait 1", "show");
-		Assert.Contains("label labId: 10001", output);
-		Assert.Contains("label labOftenSkill: 火球术", output);
-		Assert.Contains("label labTreasure: 2", output);
+		// Another player, Player1 (10001), first in the ranking; this one is Player2 (10002).
+		game.env["GAME_SDK_UID"] = "other";
+		game.Play("wait 6");
+		game.env.Remove("GAME_SDK_UID");
+		string output = game.Play("wait 8", "click topBar/objClick/BtnPlayer", "wait 2", "show", "click pagePvp/objClick/BtnPlayerRank", "wait 3", "click rankItemObj(Clone)", "wait 2", "show");
+		string[] shows = output.Split("> show");
+		Assert.Contains("label labId: 10002", shows[1]);
+		Assert.DoesNotContain("label labId: 10001", shows[1]);
+		Assert.Contains("label labOftenSkill: 火球术", shows[1]);
+		Assert.Contains("label labTreasure: 2", shows[1]);
+		// The own details stay in the personal panel beside the popup's.
+		Assert.Contains("label labId: 10002", shows[2]);
+		Assert.Contains("label labId: 10001", shows[2]);
 	}
 
 	/// <summary>The first PvP asks for a name: the lines that open the rename panel and confirm the typed or random name.</summary>
@@ -106,13 +105,18 @@ public class ProfileTests
 	}
 
 	[Fact]
-	public void AHeadIconCodeBringsTheNewIconNoticeAtTheNextStart()
+	public void AHeadIconCodeBringsTheNewIconNoticeAndTheChosenIconIsKept()
 	{
 		using var game = new Harness();
-		// Changing the head (UiAlterHead) is not reachable: its icons are the image bundle's asset names, which blank bundles lack.
-		game.Play(Open("tabSetting", "click uiSetting/objClick/Expiry", "type inputValue HEAD2", "click uiSetting/objClick/btnGet", "wait 1"));
-		string output = game.Play("wait 8", "show");
+		// The code gives icon 2, which is chosen over the start icon 25 (the head panel's cells are named after the icons).
+		game.Play(Open("tabSetting", "click uiSetting/objClick/Expiry", "type inputValue HEAD2", "click uiSetting/objClick/btnGet", "wait 1",
+			"click iconClick", "click 2/ObjIcon1", "click btnConfirm", "wait 1"));
+		// At the next start the panel marks the kept icon: only its cell's first child (the mark) is shown.
+		string output = game.Play("wait 8", "show", "click topBar/objClick/BtnPlayer", "wait 1", "click iconClick", "click 2/ObjIcon0", "click 25/ObjIcon0");
 		Assert.Contains("label labGetIconInfo: 获得新头像山贼", output);
+		Assert.DoesNotContain("no active object 2/ObjIcon0", output);
+		Assert.Contains("no active object 25/ObjIcon0", output);
+		Assert.DoesNotContain("Exception", output);
 	}
 
 	[Fact]
@@ -130,8 +134,9 @@ public class ProfileTests
 	public void TheNoticeButtonShowsTheWorldsNoticesAndTheTickHidesThemForToday()
 	{
 		using var game = new Harness();
-		string output = game.Play(Open("tabSetting", "click uiSetting/objClick/BtnNotice", "wait 1", "click uinotice(Clone)/clickListeners/BtnSelect", "click uinotice(Clone)/clickListeners/BtnClose", "wait 1"));
-		Assert.DoesNotContain("no active object", output);
+		string output = game.Play(Open("tabSetting", "click uiSetting/objClick/BtnNotice", "wait 1", "click uinotice(Clone)/clickListeners/BtnSelect", "click uinotice(Clone)/clickListeners/BtnClose", "wait 1", "click uinotice(Clone)/clickListeners/BtnClose"));
+		// The close destroys the panel: a second close finds nothing.
+		Assert.Contains("no active object uinotice(Clone)/clickListeners/BtnClose", output);
 		Assert.Equal(2, Directory.GetFiles(Path.Combine(game.dataPath, "NoticeImage", "0")).Length);
 		Assert.Contains("SHOW_NOTICE_INFO\ts\t" + System.Uri.EscapeDataString(System.DateTime.Now.ToShortDateString()), File.ReadAllText(Path.Combine(game.dataPath, "PlayerPrefs.txt")));
 	}

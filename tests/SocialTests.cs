@@ -79,8 +79,14 @@ public class SocialTests
 		using var game = new Harness();
 		string[] outputs = game.PlayTogether(
 			("reader", new[] { "wait 2" }.Concat(openWorldChat).Concat(new[] { "wait 10", "show" }).ToArray()),
-			("writer", openWorldChat.Concat(new[] { "wait 2", "type worldChat/InputMsg hello all", "click worldChat/clickListeners/BtnSend", "wait 1" }).ToArray()));
+			("writer", openWorldChat.Concat(new[] { "wait 2", "type worldChat/InputMsg hello all", "click worldChat/clickListeners/BtnSend", "wait 1",
+				"type worldChat/InputMsg bye all", "click worldChat/clickListeners/BtnSend", "wait 1" }).ToArray()));
 		Assert.Contains("label LabInfo: hello all", outputs[0]);
+		// One who opens the world chat for the first time after them sees the lines said before, not the newest alone.
+		game.env["GAME_SDK_UID"] = "late";
+		string late = game.Play(openWorldChat.Concat(new[] { "wait 2", "show" }).ToArray());
+		Assert.Contains("label LabInfo: hello all", late);
+		Assert.Contains("label LabInfo: bye all", late);
 	}
 
 	static readonly string[] inputCode = { "wait 6", "click uishare(Clone)/objClickListeners/BtnInputCode" };
@@ -101,19 +107,14 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void WrongInviteCodeIsRefused()
+	public void AnUnknownOrOwnInviteCodeIsRefused()
 	{
 		using var game = new Harness();
-		string output = game.Play(inputCode.Concat(new[] { "type inviteInfo/InputCode C999999", "click inviteInfo/ObjClickListeners/BtnControl", "wait 0.2", "show" }).ToArray());
-		Assert.Contains("label LabError: [b]邀请码不存在[-]", output);
-	}
-
-	[Fact]
-	public void OwnInviteCodeIsRefused()
-	{
-		using var game = new Harness();
-		string output = game.Play(inputCode.Concat(new[] { "type inviteInfo/InputCode C010001", "click inviteInfo/ObjClickListeners/BtnControl", "wait 0.2", "show" }).ToArray());
-		Assert.Contains("label LabError: [b]不能输入自己的邀请码[-]", output);
+		string output = game.Play(inputCode.Concat(new[] { "type inviteInfo/InputCode C999999", "click inviteInfo/ObjClickListeners/BtnControl", "wait 0.2", "show",
+			"type inviteInfo/InputCode C010001", "click inviteInfo/ObjClickListeners/BtnControl", "wait 0.2", "show" }).ToArray());
+		string[] shows = output.Split("> show");
+		Assert.Contains("label LabError: [b]邀请码不存在[-]", shows[1]);
+		Assert.Contains("label LabError: [b]不能输入自己的邀请码[-]", shows[2]);
 	}
 
 	[Fact]

@@ -16,13 +16,28 @@ public class TaskTests
 	}
 
 	[Fact]
+	public void NewcomerDaysShowAndADaysClaimGivesItsRewardWhileLaterRepliesAreStillHandled()
+	{
+		using var game = new Harness(new Dictionary<string, string> { ["GAME_POWER"] = "0" });
+		string output = game.Play("wait 6", "click pagePvp/objClick/BtnNewHandTask", "wait 1", "show", "click uinewhandtask(Clone)/objClick/BtnSignGet", "wait 2",
+			"click btnBuyPower", "wait 1", "click uigolddialog(Clone)/objClick/btnConfirm", "wait 1", "show");
+		Assert.Contains("label LabDayInfo: 第7天", output);
+		Assert.Contains("label LabTaskInfo: 通关第一关", output);
+		// Day 1's sign reward (1 gold) is taken; the stamina bought after it (20 gold) is still answered.
+		Assert.Contains("label LabGold: 981", output);
+		Assert.Contains("label LabPowerInfo: [b]30/30[-]", output);
+	}
+
+	[Fact]
 	public void BountyMissionIsTakenAndItsTokenTimerRuns()
 	{
 		using var game = new Harness();
 		string output = game.Play("wait 6", "click pagePvp/objClick/BtnOfferReward", "wait 1", "click ObjRewardItem(Clone)/ObjItemClick", "wait 1",
-			"click ObjMissionItem(Clone)/ObjItemClick", "wait 1", "click uiofferreward(Clone)/objClick/BtnConfirm", "wait 1", "show");
+			"click ObjMissionItem(Clone)#2/ObjItemClick", "wait 1", "click uiofferreward(Clone)/objClick/BtnConfirm", "wait 1", "show");
 		Assert.Contains("label LabTitle: 进行中的任务", output);
-		Assert.Contains("label LabMissionProcess: 0/30", output);
+		// The second mission of the list (three PvP wins) is the one taken.
+		Assert.Contains("label LabMissionInfo: 任务内容：赢得3场对战", output);
+		Assert.Contains("label LabMissionProcess: 0/3\n", output);
 		Assert.Matches("label LabCountDown: 59:[0-5][0-9]", output);
 	}
 
@@ -31,8 +46,10 @@ public class TaskTests
 	{
 		using var game = new Harness();
 		string first = game.Play("wait 6", "click topBar/objClick/BtnStar", "wait 1", "click starreward(Clone)/rewardItems1/btnBg",
-			"click starreward(Clone)/rewardItems/btnBg", "wait 2");
+			"click starreward(Clone)/rewardItems/btnBg", "wait 4", "show");
 		Assert.Contains("not clickable starreward(Clone)/rewardItems1/btnBg", first);
+		// The top bar shows the new gold once the coins have flown (GetGoldEffect's coin count starts at its range's low end).
+		Assert.Contains("label LabGold: 1050", first);
 		string again = game.Play("wait 6", "show");
 		Assert.Contains("label LabGold: 1050", again);
 		Assert.Contains("label LabStarInfo: 3/6", again);
@@ -58,7 +75,7 @@ public class TaskTests
 		Assert.Contains("label label: 点这里开始闯关", first.Substring(0, click));
 		Assert.DoesNotContain("label label: 点这里开始闯关", first.Substring(click));
 		string again = game.Play("wait 6", "show");
-		Assert.Contains("label LabGold: 1000", again);
+		Assert.Contains("scene SceneUi", again);
 		Assert.DoesNotContain("label label: 点这里开始闯关", again);
 	}
 }

@@ -1,5 +1,8 @@
-// Stands in for the scene files: the serialized wiring of scene objects that the code reads from arrays, which a blank placeholder cannot name.
+// Stands in for the scene and prefab files and the art bundles: the serialized wiring, start states and named children of the objects the code reads, which a blank placeholder cannot carry.
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static class Scenes
@@ -7,6 +10,19 @@ public static class Scenes
 	/// <summary>Sets the serialized fields of a scene's component before its Awake (Engine.Serialized).</summary>
 	public static void Wire(Component c)
 	{
+		RangeLowEnds(c);
+		if (c is UiChargeReward chargeReward) ChargeReward(chargeReward);
+		if (c is UiNewHandTask newHandTask) NewHandTask(newHandTask);
+		if (c is UiPagePvp pagePvp) NewHandTaskButton(pagePvp);
+		if (c is UiSignItem signItem) SignItem(signItem);
+		SkillPage(c);
+		if (c is UiMail mail) Mail(mail);
+		if (c is UiAlterHead head) AlterHead(head);
+		if (c is UiPageShop shop) Shop(shop);
+		if (c is UiPlayerInfo popup) PlayerPopup(popup);
+		if (c is SceneFight fight) GemLayer(fight);
+		if (c is UiFightInfo fightInfo) FightInfo(fightInfo);
+		if (c is SceneFightPVEUiRes pveRes) PveSkillBar(pveRes);
 		SceneLogin login = c as SceneLogin;
 		if (login == null) return;
 		Transform t = login.transform;
@@ -24,5 +40,144 @@ public static class Scenes
 		login.listeners = new[] { "objLoginByAccount/btnLogin", "objLoginByAccount/btnRegister", "objLoginArea/btnConfirmLogin", "objLoginArea/btnCancelLogin",
 			"objRegisterArea/btnConfirmRegister", "objRegisterArea/btnCancelRegister", "ObjVerUpdate/BtnDownload", "btn_quicklogin", "btn_wxlogin" }
 			.Select(p => t.Find(p).GetComponent<UIEventListener>()).ToArray();
+	}
+
+	/// <summary>
+	/// The charge reward panel: the time-limited page is hidden until TabLimitReward shows it; the tabs are the buttons
+	/// UiChargeReward._objClick names, the second the one ShowInfo hides while no time-limited reward runs.
+	/// </summary>
+	static void ChargeReward(UiChargeReward panel)
+	{
+		Transform t = panel.transform;
+		GameObject byTime = t.Find("rewardByTime").gameObject;
+		byTime.SetActive(false);
+		panel.rewardByTime = byTime.GetComponent<ChargeRewardByTime>();
+		panel.toggleArray = new[] { "TabChargeReward", "TabLimitReward" }.Select(n => t.Find(n).gameObject).ToArray();
+		panel.clickListeners = new[] { "BtnClose", "TabChargeReward", "TabLimitReward" }.Select(n => t.Find(n).GetComponent<UIEventListener>()).ToArray();
+	}
+
+	/// <summary>The newcomer panel's day item is a template that holds the children UiNewHandTask._setSignDayItem looks up by name.</summary>
+	static void NewHandTask(UiNewHandTask panel)
+	{
+		panel.ObjDayItem = panel.transform.Find("ObjDayItem").gameObject;
+		panel.ObjDayItem.SetActive(false);
+		foreach (string n in new[] { "LabDayInfo", "SprFrame", "SprIcon", "SprIsSign", "SprFlag", "SprIsSoul", "ObjScale" }) panel.ObjDayItem.transform.Find(n);
+	}
+
+	/// <summary>The PvP page's newcomer button (the name its _objClick reads) holds the flag UiPagePvp.FreshNewHandMission looks up by name.</summary>
+	static void NewHandTaskButton(UiPagePvp page)
+	{
+		page.BtnNewHandTask = new[] { page.transform.Find("BtnNewHandTask/SprFlag").parent.gameObject };
+	}
+
+	/// <summary>A number field with a [Range] starts at the range's low end (GetGoldEffect.objGoldCount: the coins that fly).</summary>
+	static void RangeLowEnds(Component c)
+	{
+		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+		{
+			RangeAttribute range = f.GetCustomAttribute<RangeAttribute>();
+			if (range == null || Convert.ToSingle(f.GetValue(c)) >= range.min) continue;
+			f.SetValue(c, f.FieldType == typeof(int) ? (object)(int)range.min : range.min);
+		}
+	}
+
+	/// <summary>A sign item's click signs (UiSignItem.ClickToSign takes the clicked object), as the item's button sends it.</summary>
+	static void SignItem(UiSignItem item)
+	{
+		item.gameObject.AddComponent<UIButtonMessage>().functionName = "ClickToSign";
+	}
+
+	/// <summary>An array's cells made as children named as the engine names array elements (field, field1 ...), each wired with its position.</summary>
+	static T[] Cells<T>(Component owner, string field, int length, Action<T, int> wire) where T : Component
+	{
+		return Enumerable.Range(0, length).Select(i => { T cell = owner.transform.Find(i == 0 ? field : field + i).GetComponent<T>(); wire(cell, i); return cell; }).ToArray();
+	}
+
+	/// <summary>
+	/// The skill page: a tab per skill set (DataCharacter reads set0-set2) and a cell per slot of a set (the four skill slots the
+	/// server states, the four equipment slots item0-item3), each index its position; the choosing overlay starts hidden.
+	/// </summary>
+	static void SkillPage(Component c)
+	{
+		if (c is UiPageSkill skillPage) skillPage.currentBtnArray = Cells<UiPageSkillCurrentBtn>(c, "currentBtnArray", 3, (b, i) => b.index = i);
+		if (c is UiPageSkillGrid skillGrid) skillGrid.gridArray = Cells<UiPageSkillGridItem>(c, "gridArray", 4, (g, i) => g.index = i);
+		if (c is UiPageSkillEquipGrid equipGrid) equipGrid.gridArray = Cells<UiPageSkillEquipGridItem>(c, "gridArray", 4, (g, i) => g.index = i);
+		if (c is UiPageSkillSelectBg) c.gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// The mail panel: the row template sits in the scroll view (_addItems makes the rows beside it, ReloadMailItems clears the
+	/// scroll view's rows); the attachment template holds the icons _setAttachmentIcon looks up by name and its count label as the
+	/// second child (_setAttachmentInfo). Both templates start hidden: the code shows each copy it makes.
+	/// </summary>
+	static void Mail(UiMail mail)
+	{
+		mail.sv = mail.transform.Find("sv").GetComponent<UIScrollView>();
+		mail.mailItem = mail.sv.transform.Find("mailItem").gameObject;
+		Transform attachment = mail.transform.Find("ObjMailAttachment");
+		attachment.Find("SprItemIcon");
+		attachment.GetChild(1).GetComponent<UILabel>();
+		attachment.Find("SprSoulFrame/SprSoul");
+		mail.ObjMailAttachment = attachment.gameObject;
+		foreach (GameObject template in new[] { mail.mailItem, mail.ObjMailAttachment }) template.SetActive(false);
+	}
+
+	/// <summary>
+	/// The head panel's icon cell, named after its icon by _init: its first child is the selection mark (_iconClick and SetInfo
+	/// show it), another holds the texture, whose parent's name _iconClick reads as the icon id. The template starts hidden.
+	/// </summary>
+	static void AlterHead(UiAlterHead head)
+	{
+		Transform icon = head.transform.Find("ObjIcon");
+		icon.GetChild(1).GetComponent<UITexture>();
+		head.ObjIcon = icon.gameObject;
+		head.ObjIcon.SetActive(false);
+	}
+
+	/// <summary>The shop page's lottery boxes: one per box of the lottery info's six (ids 1-6) that SetShopData has a row for, each carrying its id.</summary>
+	static void Shop(UiPageShop shop)
+	{
+		int[] ids = Enumerable.Range(1, 6).Where(id => Main.config.shop.GetDataById(id).boxId == id).ToArray();
+		shop.Boxes = Cells<UiShopBox>(shop, "Boxes", ids.Length, (b, i) => b.boxId = ids[i]).Select(b => b.gameObject).ToArray();
+	}
+
+	/// <summary>The other-player popup (the PlayerInfo prefab; the personal panel holds a UiPlayerInfo of its own) starts hidden: every caller shows it before asking for the details.</summary>
+	static void PlayerPopup(UiPlayerInfo popup)
+	{
+		if (popup.GetComponents<UiPersonalInfo>().Length == 0) popup.gameObject.SetActive(false);
+	}
+
+	/// <summary>SceneFight holds the layer of the PvP gems, which its Awake finds by name (GameObject.Find("GemLayer")).</summary>
+	static void GemLayer(SceneFight fight)
+	{
+		fight.transform.Find("GemLayer");
+	}
+
+	/// <summary>The versus panel of the PvP scene (SceneFight) is the PvP one: its end hands on to the PvP controller (UiFightInfo.EndInfo).</summary>
+	static void FightInfo(UiFightInfo info)
+	{
+		info.isPvp = info.transform.root.GetComponents<SceneFight>().Length > 0;
+	}
+
+	/// <summary>The PvE skill bar's buttons: each one's index is its position in btnArray (PVEUiSkillBar.InitUi matches it to the skill's slot).</summary>
+	static void PveSkillBar(SceneFightPVEUiRes res)
+	{
+		res.skillBar = res.transform.Find("skillBar").GetComponent<PVEUiSkillBar>();
+		for (int i = 0; i < res.skillBar.btnArray.Length; i++) res.skillBar.btnArray[i].index = i;
+	}
+
+	/// <summary>
+	/// The bundles' prefabs: the ui bundle holds one blank gem prefab a gem type (DefGem.TYPE_*), named so that FightCreate's
+	/// "GemPrefab" search finds it, its FightGemObj of that type.
+	/// </summary>
+	public static IEnumerable<GameObject> Bundle(string name)
+	{
+		if (name != "ui.assetbundle") yield break;
+		foreach (FieldInfo f in typeof(DefGem).GetFields().Where(f => f.IsLiteral && f.Name.StartsWith("TYPE_")))
+		{
+			GameObject gem = Engine.CreateAsset("gemprefab" + f.GetValue(null));
+			gem.GetComponent<FightGemObj>().type = (int)f.GetValue(null);
+			yield return gem;
+		}
 	}
 }

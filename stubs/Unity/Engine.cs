@@ -48,7 +48,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static string pendingScene;
 		static readonly int frameSleep = int.TryParse(Environment.GetEnvironmentVariable("GAME_FRAME_MS"), out int ms) ? ms : 5;
-		public static int frameCount;
 
 		/// <summary>Runs an action at the start of the next frame on the main thread (native callbacks).</summary>
 		public static void Post(Action action) { lock (posted) posted.Add(action); }
@@ -69,10 +68,8 @@ namespace UnityEngine
 		{
 			if (frameSleep > 0) Thread.Sleep(frameSleep);
 			WWW.WaitPending();
-			frameCount++;
 			Time.time += Step;
 			Time.deltaTime = Step;
-			Time.frameCount = frameCount;
 			Action[] actions;
 			lock (posted) { actions = posted.ToArray(); posted.Clear(); }
 			foreach (Action a in actions) Guard(a);
@@ -180,6 +177,9 @@ namespace UnityEngine
 
 		/// <summary>The host's scene content: sets a placeholder component's serialized fields before its Awake, as a scene file would.</summary>
 		public static Action<Component> Serialized;
+
+		/// <summary>The host's bundle content: the prefabs a bundle of that name holds, as the art would.</summary>
+		public static Func<string, IEnumerable<GameObject>> Bundled;
 
 		/// <summary>A blank placeholder object, for the art, prefabs and scenes that are not here.</summary>
 		internal static GameObject Placeholder(string name, Transform parent)
@@ -326,8 +326,10 @@ namespace UnityEngine
 			invokes.Add(new Invocation { target = target, method = method, time = Time.time + time, repeat = repeat });
 		}
 
+		/// <summary>Starts a coroutine; on an inactive object none is started, as Unity refuses it with an error.</summary>
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
 		{
+			if (!owner.gameObject.activeInHierarchy) { Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!"); return null; }
 			var c = new Coroutine { owner = owner, method = method };
 			c.stack.Push(routine);
 			coroutines.Add(c);
@@ -391,5 +393,8 @@ namespace UnityEngine
 
 		/// <summary>Makes a blank placeholder object in the world, as a host's scene holds one.</summary>
 		public static GameObject CreatePlaceholder(string name) { return Placeholder(name, null); }
+
+		/// <summary>Makes a blank placeholder prefab outside the world, as a host's bundle holds one.</summary>
+		public static GameObject CreateAsset(string name) { return new GameObject(name, false) { placeholder = true }; }
 	}
 }

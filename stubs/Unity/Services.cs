@@ -17,7 +17,6 @@ namespace UnityEngine
 	{
 		public static float time;
 		public static float deltaTime;
-		public static int frameCount;
 	}
 
 	public static class Debug
@@ -111,21 +110,34 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Asset bundles are blank: every named asset loads as a placeholder.</summary>
+	/// <summary>
+	/// Asset bundles are blank: the bundle's bytes list its asset paths, one a line, and it holds the prefabs the host's art gives
+	/// it (Engine.Bundled); every other named asset loads as a placeholder. LoadAsset takes a name with or without folder and
+	/// extension and the asset is named without them, as in Unity.
+	/// </summary>
 	public class AssetBundle : Object
 	{
 		readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
-		public static AssetBundle CreateFromFile(string path) { return File.Exists(path) ? new AssetBundle { name = Path.GetFileName(path) } : null; }
+		string[] names;
+		internal static AssetBundle Load(string name, byte[] bytes)
+		{
+			var b = new AssetBundle { name = name, names = System.Text.Encoding.UTF8.GetString(bytes ?? new byte[0]).Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries) };
+			if (Engine.Bundled != null) foreach (GameObject go in Engine.Bundled(name)) b.assets[typeof(GameObject).Name + ":" + go.name] = go;
+			b.names = b.names.Concat(b.assets.Keys.Select(k => k.Substring(k.IndexOf(':') + 1))).ToArray();
+			return b;
+		}
+		public static AssetBundle CreateFromFile(string path) { return File.Exists(path) ? Load(Path.GetFileName(path), File.ReadAllBytes(path)) : null; }
 		public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
 		public Object LoadAsset(string name, Type type)
 		{
+			name = Path.GetFileNameWithoutExtension(name);
 			if (!assets.TryGetValue(type.Name + ":" + name, out Object o)) assets[type.Name + ":" + name] = o = Resources.Asset(name, type);
 			return o;
 		}
-		public string[] GetAllAssetNames() { return assets.Keys.Select(k => k.Substring(k.IndexOf(':') + 1)).ToArray(); }
+		public string[] GetAllAssetNames() { return names; }
 	}
 
-	/// <summary>Real HTTP. GAME_HTTP_REDIRECT sends every request to that base (this machine's game-server stand-in), whatever host the code names.</summary>
+	/// <summary>Real HTTP, and files (file://) read from disk. GAME_HTTP_REDIRECT sends every http and https request to that base (this machine's game-server stand-in), whatever host the code names.</summary>
 	public class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
@@ -138,19 +150,24 @@ namespace UnityEngine
 		public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public Texture2D texture { get { return new Texture2D(2, 2) { name = Path.GetFileName(url) }; } }
-		public AssetBundle assetBundle { get { return error == null ? new AssetBundle { name = Path.GetFileName(new Uri(url).AbsolutePath) } : null; } }
+		public AssetBundle assetBundle { get { return error == null ? AssetBundle.Load(Path.GetFileName(new Uri(url).AbsolutePath), bytes) : null; } }
 
 		public WWW(string url)
 		{
 			this.url = url;
 			pending.Add(this);
-			task = Fetch(Redirect(url));
+			task = Uri.TryCreate(url, UriKind.Absolute, out Uri u) && u.IsFile ? Read(u.LocalPath) : Fetch(Redirect(url));
 		}
-		public static string Redirect(string url)
+		static string Redirect(string url)
 		{
 			string to = Environment.GetEnvironmentVariable("GAME_HTTP_REDIRECT");
-			if (string.IsNullOrEmpty(to) || !Uri.TryCreate(url, UriKind.Absolute, out Uri u)) return url;
+			if (string.IsNullOrEmpty(to) || !Uri.TryCreate(url, UriKind.Absolute, out Uri u) || (u.Scheme != Uri.UriSchemeHttp && u.Scheme != Uri.UriSchemeHttps)) return url;
 			return to.TrimEnd('/') + u.PathAndQuery;
+		}
+		Task Read(string path)
+		{
+			if (File.Exists(path)) bytes = File.ReadAllBytes(path); else error = "Couldn't open file " + path;
+			return Task.CompletedTask;
 		}
 		async Task Fetch(string address)
 		{
@@ -224,8 +241,7 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f;
 		public bool mute;
-		public bool isPlaying { get; private set; }
-		public void Stop() { isPlaying = false; }
+		public void Stop() { }
 		public void PlayOneShot(AudioClip c) { }
 	}
 	public class Renderer : Component { public Material material = new Material(); public int sortingOrder; }
