@@ -13,6 +13,7 @@ public static class SystemTools
     /// <summary>Label text without NGUI markup ([b], [-], [ff0000], [url=..] ...).</summary>
     public static string GetStr(string str)
     {
+        if (str == null) return string.Empty;
         return Regex.Replace(str, @"\[(?:[0-9a-fA-F]{6}|[0-9a-fA-F]{8}|-|/?[bius]|/?sub|/?sup|/?url(?:=[^\]]*)?|/?c)\]", string.Empty);
     }
 
