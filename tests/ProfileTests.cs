@@ -45,6 +45,8 @@ public class ProfileTests
 		Assert.Contains("label labMsg: 兑换码不正确", shows[3]);
 		Assert.Contains("label labTitle: Redeem code MAILGOLD", shows[4]);
 		Assert.Contains("label LabGold: 1100", shows[4]);
+		// "Get all" claimed both unread mails (the welcome and the code's): no unread count is left.
+		Assert.DoesNotContain("label labNotReadCount", shows[4]);
 	}
 
 	[Fact]

@@ -27,21 +27,25 @@ public class PveTests
 		Assert.Contains("label LabPowerInfo: [b]24/30[-]", shows[1]);
 	}
 
+	/// <summary>As play, with the composed burn skill (the bar's third slot) cast on the NPC after the 4-match.</summary>
 	[Fact]
-	public void SwapsDeleteAndRefillAndTheNpcTakesItsTurnAndASkillIsCast()
+	public void SwapsDeleteAndRefillAndTheNpcTakesItsTurnAndSkillsAreCastTheBurnEachRound()
 	{
 		using var game = new Harness();
 		game.env["GAME_LOG"] = "1";
-		string output = game.Play(enter.Concat(new[] { "show" }).Concat(play).ToArray());
+		string[] burn = { "wait 6", "click SkillIco1004", "click skillinfotip(Clone)/objClick/BtnCompose", "wait 2", "click SkillIco1004", "click useListener", "click skillGrid/gridArray2/gridListener", "wait 1" };
+		string output = game.Play(burn.Concat(enter.Skip(1)).Concat(new[] { "show" }).Concat(play.Take(3)).Concat(new[] { "skill 3", "wait 15" }).Concat(play.Skip(3)).ToArray());
 		string[] shows = Shows(output);
 		Assert.Contains("board 4: 2 0 2 2 3 1 3 0", shows[0]);
 		// Row 4's four 2s are gone, the gems above fell and new ones filled the board; the damage shows.
 		Assert.DoesNotContain("board 4: 2 0 2 2 3 1 3 0", shows[1]);
 		Assert.DoesNotContain(" . ", shows[1]);
 		Assert.Contains("label hpLabel: 20/420", shows[1]);
-		// The NPC's turn: its skill hits the player.
+		// The NPC's turn: the burn takes 10 and shows on the NPC, its skill hits the player.
 		Assert.Contains("npc释放技能：1005", output);
 		Assert.Contains("label hpLabel: 880/1000", shows[2]);
+		Assert.Contains("label hpLabel: 10/420", shows[2]);
+		Assert.Contains("label npcBuffInfo1: 灼烧伤害", shows[2]);
 		Assert.Contains("label hpLabel: 910/1000", shows[3]);
 		Assert.Contains("PVE GAME OVER : WINNER PLAYER", output);
 	}
@@ -61,23 +65,26 @@ public class PveTests
 	{
 		using var game = new Harness();
 		game.env["GAME_LOG"] = "1";
-		string[] after = { "click okEvent", "wait 6", "click okEvent", "wait 6", "click okEvent", "wait 6", "click okEvent", "wait 6", "show",
+		string[] after = { "click okEvent", "wait 6", "show", "click okEvent", "wait 6", "click okEvent", "wait 6", "show",
 			// 103 (not in noTipsLevel: its info panel comes first): its monster kills at once; one revive for 10 gold, then the end.
 			"click pagePve/clickListeners/btn_pve", "wait 1", "click btnEnter", "wait 1", "click skillcarrytip(Clone)/clickListeners/BtnEnter", "wait 20", "show",
 			"click reviveListener", "wait 15", "show", "click reviveTip/quitListener", "wait 8", "show", "click okEvent", "wait 6", "show" };
 		string output = game.Play(enter.Concat(play).Concat(after).ToArray());
 		string[] shows = Shows(output);
-		Assert.Contains("label labStageName: 3.再接再厉", shows[4]);
+		// The stage's drops are shown as the equipment they are.
+		Assert.Contains("label labName: 布靴\nlabel labType: 装备", shows[4]);
+		Assert.Contains("label labStageName: 3.再接再厉", shows[5]);
 		// The AI's choice: the NPC, moving first, takes the swap that kills the player.
 		Assert.Contains("移动宝石可以杀死玩家", output);
-		Assert.Contains("label hpLabel: 0/1000", shows[5]);
-		Assert.Contains("label labMoney: 10", shows[5]);
+		Assert.Contains("label hpLabel: 0/1000", shows[6]);
+		Assert.Contains("label labMoney: 10", shows[6]);
 		// Revived at 50 hp and killed again: the next revive costs 20.
-		Assert.Contains("label labMoney: 20", shows[6]);
-		Assert.Contains("label labPower: [ff0000]-6[-]", shows[7]);
-		Assert.Contains("scene SceneUi", shows[8]);
-		Assert.Contains("label labStageName: 3.再接再厉", shows[8]);
-		Assert.Contains("label LabPowerInfo: [b]19/30[-]", shows[8]);
+		Assert.Contains("label labMoney: 20", shows[7]);
+		Assert.Contains("label labPower: [ff0000]-6[-]", shows[8]);
+		Assert.Contains("label labTip: 本次未获得物品", shows[8]);
+		Assert.Contains("scene SceneUi", shows[9]);
+		Assert.Contains("label labStageName: 3.再接再厉", shows[9]);
+		Assert.Contains("label LabPowerInfo: [b]19/30[-]", shows[9]);
 	}
 
 	/// <summary>J2's branch and J31's battle steps: the guide's drag step takes only its own swap, then its tip shows and a click on it moves on.</summary>
@@ -85,12 +92,14 @@ public class PveTests
 	public void FirstLoginBeforeTheFirstBattleGoesStraightIntoItAndItsGuideLeadsTheFirstSwap()
 	{
 		using var game = new Harness(new Dictionary<string, string> { ["GAME_FIRST_BATTLE"] = "1" });
-		string[] shows = Shows(game.Play("wait 30", "show", "swap 5 2 5 3", "wait 30", "show", "click maskMiddle", "wait 1", "show"));
+		string[] shows = Shows(game.Play("wait 30", "show", "swap 3 0 4 0", "wait 30", "show", "click maskMiddle", "wait 1", "show"));
 		Assert.Contains("scene SceneFightPVE", shows[0]);
 		Assert.Contains("label npcNameLabel: 山贼\n", shows[0]);
 		Assert.Contains("label topDesLabel: 交换宝石，连成三个同色即可消除", shows[0]);
-		Assert.Contains("board 2: 3 2 2 3 2 1 0 0", shows[0]);
-		Assert.DoesNotContain("board 2: 3 2 2 3 2 1 0 0", shows[1]);
+		// Its monster is slower than the player: the player moves first, at full hp.
+		Assert.Contains("label hpLabel: 1000/1000", shows[0]);
+		Assert.Contains("board 0: 3 0 0 2 0 1 3 2", shows[0]);
+		Assert.DoesNotContain("board 0: 3 0 0 2 0 1 3 2", shows[1]);
 		Assert.Contains("label topDesLabel: 连成四个会有额外伤害", shows[1]);
 		Assert.DoesNotContain("label topDesLabel: 连成四个会有额外伤害", shows[2]);
 	}

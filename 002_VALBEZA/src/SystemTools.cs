@@ -34,7 +34,7 @@ public static class SystemTools
     public static List<int> GetIntList(string str)
     {
         List<int> list = new List<int>();
-        foreach (Match m in Regex.Matches(str ?? string.Empty, @"\d+"))
+        foreach (Match m in Regex.Matches(str, @"\d+"))
             list.Add(int.Parse(m.Value));
         return list;
     }
@@ -43,7 +43,7 @@ public static class SystemTools
     public static List<float> GetNumList(string str)
     {
         List<float> list = new List<float>();
-        foreach (Match m in Regex.Matches(str ?? string.Empty, @"\d+(?:\.\d+)?"))
+        foreach (Match m in Regex.Matches(str, @"\d+(?:\.\d+)?"))
             list.Add(float.Parse(m.Value, CultureInfo.InvariantCulture));
         return list;
     }
