@@ -8,8 +8,6 @@ public class PveTests
 	/// <summary>The lobby's stage button (its art is named btn_pve) and the skill carry tip's enter button, into stage 102.</summary>
 	static readonly string[] enter = { "wait 6", "click pagePve/clickListeners/btn_pve", "wait 1",
 		"click skillcarrytip(Clone)/clickListeners/BtnEnter", "wait 20" };
-	/// <summary>On 102's board: a 4-match (another move), a green 3-match (the NPC's turn), then the heal (the second skill) and the fire skill that ends it.</summary>
-	static readonly string[] play = { "swap 1 4 1 5", "wait 12", "show", "swap 2 4 3 4", "wait 40", "show", "skill 2", "wait 15", "show", "skill 1", "wait 15", "show" };
 
 	/// <summary>What each show printed (the client's log comes after them all, from its error stream).</summary>
 	static string[] Shows(string output) { return output.Split("> show").Skip(1).ToArray(); }
@@ -27,14 +25,33 @@ public class PveTests
 		Assert.Contains("label LabPowerInfo: [b]24/30[-]", shows[1]);
 	}
 
-	/// <summary>As play, with the composed burn skill (the bar's third slot) cast on the NPC after the 4-match.</summary>
 	[Fact]
-	public void SwapsDeleteAndRefillAndTheNpcTakesItsTurnAndSkillsAreCastTheBurnEachRound()
+	public void PauseRestartStartsTheStageOver()
+	{
+		using var game = new Harness();
+		string[] shows = Shows(game.Play(enter.Concat(new[] { "swap 1 4 1 5", "wait 12", "show", "click pauseBtn", "wait 1", "click restartListener", "wait 15", "show" }).ToArray()));
+		Assert.Contains("label hpLabel: 20/420", shows[0]);
+		Assert.Contains("label hpLabel: 420/420", shows[1]);
+		Assert.Contains("scene SceneFightPVE", shows[1]);
+	}
+
+	/// <summary>
+	/// Stage 102 with the composed burn skill in the bar's third slot: a 4-match (another move), the burn on the NPC, a green
+	/// 3-match (the NPC's turn), the heal (the second skill) and the fire skill that ends it; its rewards and the next stage;
+	/// then 103 lost after a revive, back in the lobby.
+	/// </summary>
+	[Fact]
+	public void SwapsSkillsAndTheBurnWinTheStageWhichOpensTheNextAndLosingItAfterARevivePaysGoldAndEndsInTheLobby()
 	{
 		using var game = new Harness();
 		game.env["GAME_LOG"] = "1";
 		string[] burn = { "wait 6", "click SkillIco1004", "click skillinfotip(Clone)/objClick/BtnCompose", "wait 2", "click SkillIco1004", "click useListener", "click skillGrid/gridArray2/gridListener", "wait 1" };
-		string output = game.Play(burn.Concat(enter.Skip(1)).Concat(new[] { "show" }).Concat(play.Take(3)).Concat(new[] { "skill 3", "wait 15" }).Concat(play.Skip(3)).ToArray());
+		string[] after = { "click okEvent", "wait 6", "show", "click okEvent", "wait 6", "click okEvent", "wait 6", "show",
+			// 103 (not in noTipsLevel: its info panel comes first): its monster kills at once; one revive for 10 gold, then the end.
+			"click pagePve/clickListeners/btn_pve", "wait 1", "click btnEnter", "wait 1", "click skillcarrytip(Clone)/clickListeners/BtnEnter", "wait 20", "show",
+			"click reviveListener", "wait 15", "show", "click reviveTip/quitListener", "wait 8", "show", "click okEvent", "wait 6", "show" };
+		string[] play = { "show", "swap 1 4 1 5", "wait 12", "show", "skill 3", "wait 15", "swap 2 4 3 4", "wait 40", "show", "skill 2", "wait 15", "show", "skill 1", "wait 15", "show" };
+		string output = game.Play(burn.Concat(enter.Skip(1)).Concat(play).Concat(after).ToArray());
 		string[] shows = Shows(output);
 		Assert.Contains("board 4: 2 0 2 2 3 1 3 0", shows[0]);
 		// Row 4's four 2s are gone, the gems above fell and new ones filled the board; the damage shows.
@@ -48,43 +65,20 @@ public class PveTests
 		Assert.Contains("label npcBuffInfo1: 灼烧伤害", shows[2]);
 		Assert.Contains("label hpLabel: 910/1000", shows[3]);
 		Assert.Contains("PVE GAME OVER : WINNER PLAYER", output);
-	}
-
-	[Fact]
-	public void PauseRestartStartsTheStageOver()
-	{
-		using var game = new Harness();
-		string[] shows = Shows(game.Play(enter.Concat(new[] { "swap 1 4 1 5", "wait 12", "show", "click pauseBtn", "wait 1", "click restartListener", "wait 15", "show" }).ToArray()));
-		Assert.Contains("label hpLabel: 20/420", shows[0]);
-		Assert.Contains("label hpLabel: 420/420", shows[1]);
-		Assert.Contains("scene SceneFightPVE", shows[1]);
-	}
-
-	[Fact]
-	public void WinningOpensTheNextStageAndLosingItAfterARevivePaysGoldAndEndsInTheLobby()
-	{
-		using var game = new Harness();
-		game.env["GAME_LOG"] = "1";
-		string[] after = { "click okEvent", "wait 6", "show", "click okEvent", "wait 6", "click okEvent", "wait 6", "show",
-			// 103 (not in noTipsLevel: its info panel comes first): its monster kills at once; one revive for 10 gold, then the end.
-			"click pagePve/clickListeners/btn_pve", "wait 1", "click btnEnter", "wait 1", "click skillcarrytip(Clone)/clickListeners/BtnEnter", "wait 20", "show",
-			"click reviveListener", "wait 15", "show", "click reviveTip/quitListener", "wait 8", "show", "click okEvent", "wait 6", "show" };
-		string output = game.Play(enter.Concat(play).Concat(after).ToArray());
-		string[] shows = Shows(output);
 		// The stage's drops are shown as the equipment they are.
-		Assert.Contains("label labName: 布靴\nlabel labType: 装备", shows[4]);
-		Assert.Contains("label labStageName: 3.再接再厉", shows[5]);
+		Assert.Contains("label labName: 布靴\nlabel labType: 装备", shows[5]);
+		Assert.Contains("label labStageName: 3.再接再厉", shows[6]);
 		// The AI's choice: the NPC, moving first, takes the swap that kills the player.
 		Assert.Contains("移动宝石可以杀死玩家", output);
-		Assert.Contains("label hpLabel: 0/1000", shows[6]);
-		Assert.Contains("label labMoney: 10", shows[6]);
+		Assert.Contains("label hpLabel: 0/1000", shows[7]);
+		Assert.Contains("label labMoney: 10", shows[7]);
 		// Revived at 50 hp and killed again: the next revive costs 20.
-		Assert.Contains("label labMoney: 20", shows[7]);
-		Assert.Contains("label labPower: [ff0000]-6[-]", shows[8]);
-		Assert.Contains("label labTip: 本次未获得物品", shows[8]);
-		Assert.Contains("scene SceneUi", shows[9]);
-		Assert.Contains("label labStageName: 3.再接再厉", shows[9]);
-		Assert.Contains("label LabPowerInfo: [b]19/30[-]", shows[9]);
+		Assert.Contains("label labMoney: 20", shows[8]);
+		Assert.Contains("label labPower: [ff0000]-6[-]", shows[9]);
+		Assert.Contains("label labTip: 本次未获得物品", shows[9]);
+		Assert.Contains("scene SceneUi", shows[10]);
+		Assert.Contains("label labStageName: 3.再接再厉", shows[10]);
+		Assert.Contains("label LabPowerInfo: [b]19/30[-]", shows[10]);
 	}
 
 	/// <summary>J2's branch and J31's battle steps: the guide's drag step takes only its own swap, then its tip shows and a click on it moves on.</summary>
