@@ -288,12 +288,7 @@ namespace GameServer
 			int type = r.ReadInt(), key = r.ReadInt();
 			List<XmlElement> tiers = Rows("SetChargeRewardData.xml");
 			XmlElement tier = tiers.Find(x => Attr(x, "key") == key);
-			sbyte result = 0;
-			if (type == 1)
-			{
-				if (tier == null || a.ChargeRewardsTaken.Contains(key) || a.TotalCharge < Attr(tier, "needNum")) result = -1;
-				else { a.ChargeRewardsTaken.Add(key); Give(a, Attr(tier, "itemID"), Attr(tier, "itemNum")); }
-			}
+			sbyte result = TakeTier(a, a.ChargeRewardsTaken, type, tier);
 			bool given = type == 1 && result == 0;
 			s.Send(489, b =>
 			{
@@ -305,6 +300,17 @@ namespace GameServer
 			});
 		}
 
+		/// <summary>A take (type 1) of a charge reward tier: refused with -1 when there is no tier, it is taken, or the total charged
+		/// is below its needNum; else it is marked taken and its item given. An ask (type 0) is answered 0.</summary>
+		static sbyte TakeTier(Account a, List<int> taken, int type, XmlElement tier)
+		{
+			if (type != 1) return 0;
+			if (tier == null || taken.Contains(Attr(tier, "key")) || a.TotalCharge < Attr(tier, "needNum")) return -1;
+			taken.Add(Attr(tier, "key"));
+			Give(a, Attr(tier, "itemID"), Attr(tier, "itemNum"));
+			return 0;
+		}
+
 		// CS_ChargeRewardTimeLimit (490): type, rewardKey → SC_ChargeRewardTimeLimit (491): type, result, the event's begin and
 		// end (seconds), total charged, keys taken, all keys, the tiers (key, needNum, item, count). A time-limited event runs
 		// each week (Monday to Monday, UTC) with the SetChargeRewardData tiers; a take follows the same rule as 488's.
@@ -313,13 +319,7 @@ namespace GameServer
 			Account a = s.Account;
 			int type = r.ReadInt(), key = r.ReadInt();
 			List<XmlElement> tiers = Rows("SetChargeRewardData.xml");
-			XmlElement tier = tiers.Find(x => Attr(x, "key") == key);
-			sbyte result = 0;
-			if (type == 1)
-			{
-				if (tier == null || a.ChargeLimitRewardsTaken.Contains(key) || a.TotalCharge < Attr(tier, "needNum")) result = -1;
-				else { a.ChargeLimitRewardsTaken.Add(key); Give(a, Attr(tier, "itemID"), Attr(tier, "itemNum")); }
-			}
+			sbyte result = TakeTier(a, a.ChargeLimitRewardsTaken, type, tiers.Find(x => Attr(x, "key") == key));
 			DateTime today = DateTime.UtcNow.Date;
 			long begin = new DateTimeOffset(today.AddDays(-(((int)today.DayOfWeek + 6) % 7)), TimeSpan.Zero).ToUnixTimeSeconds();
 			s.Send(491, b =>
