@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -39,6 +41,7 @@ public class ShopTests
 		// born name is the last one's), and a draw of 200 gold gives one of them: its card and the five drops name equipment.
 		Assert.Contains("label labBornName: [ffffff]铁剑[-]", shows[2]);
 		Assert.Contains("label labPrice: 200", shows[2]);
+		Assert.Matches(@"label labRefreshTime: \d+小时\d+分后刷新\n", shows[2]);
 		Assert.Equal(6, Regex.Matches(shows[2], @"label labName: \[ffffff\](铁剑|皮盔|布靴|皮甲)\[-\]").Count);
 		Assert.Contains("label LabGold: 200", shows[3]);
 	}
@@ -75,20 +78,21 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void ChargeRewardPanelShowsWhatIsStillToChargeAndATakeOfNothingDueIsRefused()
+	public void TimeLimitedChargeRewardTiersAreTakenOneAfterTheOtherAndTheCardShowsTheirEquipment()
 	{
-		using var game = new Harness();
-		string first = game.Play("wait 5", "click uiCharge/ObjBtnChargeReward", "show", "click chargeReward/clickListeners/BtnGet", "wait 2",
-			"click TabLimitReward", "wait 2", "show", "click TabChargeReward", "wait 2", "click uichargereward(Clone)");
-		string again = game.Play("wait 5", "show");
-		// Nothing is charged (billing answers unpaid): the first tier (6) is still to charge, so a take sends no due key and
-		// the server gives nothing. At the next start its 50 gold would show, and the next tier (30) would be the one to charge.
-		Assert.Contains("label LabRemainGoldCount: [b]6[-]", first);
-		// The panel stays open, and both tabs can be chosen: the week's time-limited event counts down on its own page.
-		Assert.Matches(@"label LabCountDown: \d天", first.Split("> show")[2]);
-		Assert.DoesNotContain("no active object", first);
-		Assert.DoesNotContain("Exception", first);
-		Assert.Contains("label LabGold: 1000", again);
-		Assert.Contains("label labObjName: 购买即得6个", again);
+		// Billing answers unpaid; the account starts with 30 charged, which reaches both tiers (6 and 30).
+		using var game = new Harness(new Dictionary<string, string> { ["GAME_TOTAL_CHARGE"] = "30" });
+		string output = game.Play("wait 5", "click uiCharge/ObjBtnChargeReward", "click TabLimitReward", "wait 2", "show",
+			"click rewardByTime/clickListeners/BtnGet", "wait 3", "show", "click rewardByTime/clickListeners/BtnGet", "wait 3", "show");
+		string[] shows = output.Split("> show");
+		// The week's time-limited event counts down on its own page; each take shows its tier's equipment as new, and the
+		// second take is the second tier's, which the server gives too. Neither gives gold.
+		Assert.Matches(@"label LabCountDown: \d天", shows[1]);
+		Assert.Contains("label labGetSkill: 获得新装备", shows[2]);
+		Assert.Contains("label LabName: 布靴", shows[2]);
+		Assert.Contains("label LabName: 皮甲", shows[3]);
+		Assert.Contains("label LabGold: 1000", shows[3]);
+		Assert.DoesNotContain("Exception", output);
+		Assert.Contains("\"ChargeLimitRewardsTaken\":[1,2]", File.ReadAllText(Path.Combine(game.dataPath, "server", "world.json")));
 	}
 }

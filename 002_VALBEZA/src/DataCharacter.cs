@@ -875,8 +875,7 @@ public class DataCharacter {
 		for (int i = 0, j = dataList.Length; i < j; i++) {
 			if (chargeList.Contains(dataList[i].key))
 			{
-				// Matches on key but collects itemId.
-				rewardInfo.Add(dataList[i].itemId);
+				rewardInfo.Add(dataList[i].key);
 			}
 		}
 		return rewardInfo.ToArray();

@@ -109,10 +109,7 @@ namespace GameServer
 				result = (short)(a.Gold < price ? -2 : 0);
 				if (result == 0) { a.Gold -= price; a.PveRevives++; SendGold(s, a.Gold + price); }
 			}
-			bool vip = a.VipDays > 0;
-			int[] v = { a.VipDays * 86400, 0, 0, a.VipLevel, a.TotalCharge, 100, 0, 300, 3, 270,
-				vip ? 10 : 0, vip ? 20 : 0, vip ? 1 : 0, vip ? 86400 : 0, vip ? 1 : 0, vip ? 86400 : 0, vip ? 1 : 0, vip ? 1 : 0 };
-			s.Send(423, b => { b.WriteShort(result); b.WriteSByte(type); b.WriteSByte(1); foreach (int x in v) b.WriteInt(x); });
+			s.Send(423, b => { b.WriteShort(result); b.WriteSByte(type); WriteVipInfo(b, a); });
 		}
 
 		// CS_FinishStage (358): instanceId, result (0 won, 1 lost), playerHp, detail → SC_FinishStage (359). A win earns a

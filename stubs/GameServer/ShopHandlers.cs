@@ -239,14 +239,19 @@ namespace GameServer
 			if (type == 0 && result == 0) SendMarketList(s, 0);
 		}
 
-		// CS_VipInfo (424) → SC_VipInfo (425): the eighteen VipInfo ints. Remaining time goes in seconds.
-		static void VipInfo(Session s, OutStream r)
+		/// <summary>A VipInfo: one, then its eighteen ints. Remaining time goes in seconds.</summary>
+		static void WriteVipInfo(InStream b, Account a)
 		{
-			Account a = s.Account;
 			bool vip = a.VipDays > 0;
 			int[] v = { a.VipDays * 86400, 0, 0, a.VipLevel, a.TotalCharge, 100, 0, 300, 3, 270,
 				vip ? 10 : 0, vip ? 20 : 0, vip ? 1 : 0, vip ? 86400 : 0, vip ? 1 : 0, vip ? 86400 : 0, vip ? 1 : 0, vip ? 1 : 0 };
-			s.Send(425, b => { b.WriteSByte(1); foreach (int x in v) b.WriteInt(x); });
+			b.WriteSByte(1); foreach (int x in v) b.WriteInt(x);
+		}
+
+		// CS_VipInfo (424) → SC_VipInfo (425): the VipInfo.
+		static void VipInfo(Session s, OutStream r)
+		{
+			s.Send(425, b => WriteVipInfo(b, s.Account));
 		}
 
 		// CS_VIPGold (494): type (0 ask, 1 take) → SC_VIPGold (495): type, result (-2 taken today, -1 not VIP), item. A VIP
@@ -288,7 +293,7 @@ namespace GameServer
 			int type = r.ReadInt(), key = r.ReadInt();
 			List<XmlElement> tiers = Rows("SetChargeRewardData.xml");
 			XmlElement tier = tiers.Find(x => Attr(x, "key") == key);
-			sbyte result = TakeTier(a, a.ChargeRewardsTaken, type, tier);
+			sbyte result = TakeTier(s, a.ChargeRewardsTaken, type, tier);
 			bool given = type == 1 && result == 0;
 			s.Send(489, b =>
 			{
@@ -301,13 +306,18 @@ namespace GameServer
 		}
 
 		/// <summary>A take (type 1) of a charge reward tier: refused with -1 when there is no tier, it is taken, or the total charged
-		/// is below its needNum; else it is marked taken and its item given. An ask (type 0) is answered 0.</summary>
-		static sbyte TakeTier(Account a, List<int> taken, int type, XmlElement tier)
+		/// is below its needNum; else it is marked taken and its item given: equipment to the equipment, anything else through Give,
+		/// new gold told by 286 (the client asks its skills, equipment and bag again itself). An ask (type 0) is answered 0.</summary>
+		static sbyte TakeTier(Session s, List<int> taken, int type, XmlElement tier)
 		{
+			Account a = s.Account;
 			if (type != 1) return 0;
 			if (tier == null || taken.Contains(Attr(tier, "key")) || a.TotalCharge < Attr(tier, "needNum")) return -1;
 			taken.Add(Attr(tier, "key"));
-			Give(a, Attr(tier, "itemID"), Attr(tier, "itemNum"));
+			long gold = a.Gold;
+			if (EquipIds().Contains(Attr(tier, "itemID"))) GiveEquip(a, Attr(tier, "itemID"));
+			else Give(a, Attr(tier, "itemID"), Attr(tier, "itemNum"));
+			if (a.Gold != gold) SendGold(s, gold);
 			return 0;
 		}
 
@@ -319,7 +329,7 @@ namespace GameServer
 			Account a = s.Account;
 			int type = r.ReadInt(), key = r.ReadInt();
 			List<XmlElement> tiers = Rows("SetChargeRewardData.xml");
-			sbyte result = TakeTier(a, a.ChargeLimitRewardsTaken, type, tiers.Find(x => Attr(x, "key") == key));
+			sbyte result = TakeTier(s, a.ChargeLimitRewardsTaken, type, tiers.Find(x => Attr(x, "key") == key));
 			DateTime today = DateTime.UtcNow.Date;
 			long begin = new DateTimeOffset(today.AddDays(-(((int)today.DayOfWeek + 6) % 7)), TimeSpan.Zero).ToUnixTimeSeconds();
 			s.Send(491, b =>
