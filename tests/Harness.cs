@@ -13,12 +13,14 @@ public sealed class Harness : IDisposable
 	public readonly string dataPath = Directory.CreateTempSubdirectory("game-").FullName;
 	public readonly Dictionary<string, string> env = new Dictionary<string, string>();
 
-	public Harness(Dictionary<string, string> serverEnv = null)
+	/// <summary>Starts the game-server stand-in; a world given is the file it finds kept (the state a test sets itself).</summary>
+	public Harness(Dictionary<string, string> serverEnv = null, string world = null)
 	{
 		var info = Start("GameServer.dll", serverEnv);
 		info.Environment["GAME_SERVER_HTTP_PORT"] = "0";
 		info.Environment["GAME_SERVER_TCP_PORT"] = "0";
 		info.Environment["GAME_SERVER_DATA_PATH"] = Path.Combine(dataPath, "server");
+		if (world != null) File.WriteAllText(Directory.CreateDirectory(info.Environment["GAME_SERVER_DATA_PATH"]).FullName + "/world.json", world);
 		server = Process.Start(info);
 		string[] words = server.StandardOutput.ReadLine().Split(' ');
 		env["GAME_HTTP_REDIRECT"] = "http://127.0.0.1:" + words[2];

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -80,8 +79,8 @@ public class ShopTests
 	[Fact]
 	public void TimeLimitedChargeRewardTiersAreTakenOneAfterTheOtherAndTheCardShowsTheirEquipment()
 	{
-		// Billing answers unpaid; the account starts with 30 charged, which reaches both tiers (6 and 30).
-		using var game = new Harness(new Dictionary<string, string> { ["GAME_TOTAL_CHARGE"] = "30" });
+		// Billing answers unpaid; the test keeps an account of 30 charged for the SDK user, which reaches both tiers (6 and 30).
+		using var game = new Harness(world: "{\"NextAccountId\":2,\"NextRoleId\":10001,\"Accounts\":[{\"Id\":1,\"Name\":\"sdk_uid1001\",\"TotalCharge\":30}]}");
 		string output = game.Play("wait 5", "click uiCharge/ObjBtnChargeReward", "click TabLimitReward", "wait 2", "show",
 			"click rewardByTime/clickListeners/BtnGet", "wait 3", "show", "click rewardByTime/clickListeners/BtnGet", "wait 3", "show");
 		string[] shows = output.Split("> show");

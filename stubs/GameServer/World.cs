@@ -127,9 +127,7 @@ namespace GameServer
 		/// <summary>Stamina; GAME_POWER starts new accounts with another amount.</summary>
 		public short Power = short.TryParse(Environment.GetEnvironmentVariable("GAME_POWER"), out short power) ? power : (short)30, PowerMax = 30;
 		public double PowerRecover = 300, Atk = 100, Hp = 1000, DoubleAtk = 0.05, Morale = 100, Sta = 0;
-		public int VipLevel, VipDays, PvpPoint = 1000, PvpTotal, PvpWin;
-		/// <summary>The total charged (billing adds none); GAME_TOTAL_CHARGE starts new accounts with one.</summary>
-		public int TotalCharge = int.TryParse(Environment.GetEnvironmentVariable("GAME_TOTAL_CHARGE"), out int charge) ? charge : 0;
+		public int VipLevel, VipDays, TotalCharge, PvpPoint = 1000, PvpTotal, PvpWin;
 		public bool VipGoldTaken, SignedToday;
 		public int SignDays;
 		public List<int> FirstCharged = new List<int>();
