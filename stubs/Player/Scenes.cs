@@ -56,9 +56,14 @@ public static class Scenes
 		panel.clickListeners = new[] { "BtnClose", "TabChargeReward", "TabLimitReward" }.Select(n => t.Find(n).GetComponent<UIEventListener>()).ToArray();
 	}
 
-	/// <summary>The newcomer panel's day item is a template that holds the children UiNewHandTask._setSignDayItem looks up by name.</summary>
+	/// <summary>
+	/// The newcomer panel's day item is a template that holds the children UiNewHandTask._setSignDayItem looks up by name; its click
+	/// array holds the buttons ClickEvent names, the panel's own BtnLeft, BtnRight and BtnSignGet among them (whose collider it switches).
+	/// </summary>
 	static void NewHandTask(UiNewHandTask panel)
 	{
+		panel.objClick = new[] { "BtnClose", "BtnLeft", "BtnRight", "BtnSignGet" }.Select(n => panel.transform.Find(n).gameObject).ToArray();
+		(panel.BtnLeft, panel.BtnRight, panel.BtnSignGet) = (panel.objClick[1], panel.objClick[2], panel.objClick[3]);
 		panel.ObjDayItem = panel.transform.Find("ObjDayItem").gameObject;
 		panel.ObjDayItem.SetActive(false);
 		foreach (string n in new[] { "LabDayInfo", "SprFrame", "SprIcon", "SprIsSign", "SprFlag", "SprIsSoul", "ObjScale" }) panel.ObjDayItem.transform.Find(n);
