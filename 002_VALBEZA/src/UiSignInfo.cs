@@ -43,6 +43,7 @@ public class UiSignInfo : BaseUiPanel
         LabGetItemCount.text = getCount.ToString();
         ObjGetItem.SetActive(true);
 
+        signCount = Main.data.sign.GetCurSignCount();
         SetSignCount();
     }
 
