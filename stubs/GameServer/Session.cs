@@ -42,7 +42,7 @@ namespace GameServer
 					Action<Session, OutStream> handler;
 					if (!Handlers.Table.TryGetValue(id, out handler)) Console.Error.WriteLine("tcp: no reply for request " + id);
 					else if (Account == null && !beforeLogin.Contains(id)) Console.Error.WriteLine("tcp: request " + id + " before login");
-					else lock (World) { handler(this, r); World.Changed(); }
+					else lock (World) { handler(this, r); Handlers.SendNewHandChanges(this); World.Changed(); }
 				}
 			}
 			catch (Exception e) { Console.Error.WriteLine("tcp: " + e.Message); }

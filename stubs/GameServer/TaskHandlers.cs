@@ -18,6 +18,8 @@ namespace GameServer
 		public long BountyNext = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 3600;
 		public long PowerTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 		public short GuideStep;
+		/// <summary>What the newcomer rows counted when their list was last sent (kept while the server runs).</summary>
+		internal string NewHandCounts;
 	}
 
 	public static partial class Handlers
@@ -73,6 +75,7 @@ namespace GameServer
 		static void WriteNewHand(InStream b, Account a)
 		{
 			List<XmlElement> rows = Rows("SetNewHandTask.xml");
+			a.NewHandCounts = NewHandCounts(a);
 			int day = (int)((Now() - a.Created) / 86400) + 1;
 			b.WriteShort((short)rows.Count);
 			foreach (XmlElement e in rows)
@@ -95,6 +98,14 @@ namespace GameServer
 				bool over = a.NewHandSigned.Count == count && a.NewHandDone.Count == count;
 				b.WriteSByte((sbyte)(over ? 1 : type)); b.WriteSByte((sbyte)(over ? -1 : 0)); WriteNewHand(b, a);
 			});
+		}
+
+		static string NewHandCounts(Account a) { return string.Join(",", Rows("SetNewHandTask.xml").Select(e => Counter(a, e.GetAttribute("count")))); }
+
+		/// <summary>After a request: when a newcomer row's count changed since the list was last sent, the list goes again (the client's list handler refreshes the lobby).</summary>
+		public static void SendNewHandChanges(Session s)
+		{
+			if (s.Account != null && s.Account.NewHandCounts != null && s.Account.NewHandCounts != NewHandCounts(s.Account)) SendNewHandList(s, 0);
 		}
 
 		// CS_FreshPersonMissionList (514): type → SC_FreshPersonMissionList (515).
