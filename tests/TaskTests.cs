@@ -10,6 +10,7 @@ public class TaskTests
 		using var game = new Harness();
 		string first = game.Play("wait 6", "click pagePvp/objClick/BtnSignIn", "wait 1", "click signItem(Clone)", "wait 1", "show");
 		Assert.Contains("label LabGold: 1010", first);
+		Assert.Contains("label LabSignCount: 本月已签到1天", first);
 		string again = game.Play("wait 6", "click pagePvp/objClick/BtnSignIn", "wait 1", "click signItem(Clone)", "wait 1", "show");
 		Assert.Contains("label LabSignCount: 本月已签到1天", again);
 		Assert.Contains("label LabGold: 1010", again);
@@ -19,26 +20,35 @@ public class TaskTests
 	public void NewcomerDaysShowAndADaysClaimGivesItsRewardWhileLaterRepliesAreStillHandled()
 	{
 		using var game = new Harness(new Dictionary<string, string> { ["GAME_POWER"] = "0" });
-		string output = game.Play("wait 6", "click pagePvp/objClick/BtnNewHandTask", "wait 1", "show", "click uinewhandtask(Clone)/objClick/BtnSignGet", "wait 2",
+		string output = game.Play("wait 6", "click pagePvp/objClick/BtnNewHandTask", "wait 1", "show", "click uinewhandtask(Clone)/BtnSignGet", "wait 2",
+			"click uinewhandtask(Clone)/BtnSignGet", "click uinewhandtask(Clone)/BtnRight", "click uinewhandtask(Clone)/BtnSignGet", "wait 1", "show",
 			"click btnBuyPower", "wait 1", "click uigolddialog(Clone)/objClick/btnConfirm", "wait 1", "show");
 		Assert.Contains("label LabDayInfo: 第7天", output);
 		Assert.Contains("label LabTaskInfo: 通关第一关", output);
-		// Day 1's sign reward (1 gold) is taken; the stamina bought after it (20 gold) is still answered.
+		// Day 1's sign reward (1 gold) is taken; taken, and day 2 not yet due, its button takes no click.
+		Assert.Contains("not clickable uinewhandtask(Clone)/BtnSignGet\n> click uinewhandtask(Clone)/BtnRight\n> click uinewhandtask(Clone)/BtnSignGet\nnot clickable", output);
+		Assert.Contains("label LabGold: 1001", output);
+		// The stamina bought after it (20 gold) is still answered.
 		Assert.Contains("label LabGold: 981", output);
 		Assert.Contains("label LabPowerInfo: [b]30/30[-]", output);
 	}
 
 	[Fact]
-	public void BountyMissionIsTakenAndItsTokenTimerRuns()
+	public void BountyMissionIsTakenAndDoneAndItsTokenTimerRuns()
 	{
 		using var game = new Harness();
 		string output = game.Play("wait 6", "click pagePvp/objClick/BtnOfferReward", "wait 1", "click ObjRewardItem(Clone)/ObjItemClick", "wait 1",
-			"click ObjMissionItem(Clone)#2/ObjItemClick", "wait 1", "click uiofferreward(Clone)/objClick/BtnConfirm", "wait 1", "show");
+			"click ObjMissionItem(Clone)/ObjItemClick", "wait 1", "click uiofferreward(Clone)/objClick/BtnConfirm", "wait 1", "show",
+			"click uiofferreward(Clone)/objClick/BtnClose", "click pagePvp/objClick/BtnSignIn", "wait 1", "click signItem(Clone)", "wait 1");
 		Assert.Contains("label LabTitle: 进行中的任务", output);
-		// The second mission of the list (three PvP wins) is the one taken.
-		Assert.Contains("label LabMissionInfo: 任务内容：赢得3场对战", output);
-		Assert.Contains("label LabMissionProcess: 0/3\n", output);
+		// The first mission of the list (one sign-in) is the one taken, for the first reward (50 gold).
+		Assert.Contains("label LabMissionInfo: 任务内容：签到1次", output);
+		Assert.Contains("label LabMissionProcess: 0/1\n", output);
 		Assert.Matches("label LabCountDown: 59:[0-5][0-9]", output);
+		// Signed in, the mission is done: the next start finds it rewarded (10 gold for the sign, 50 for the mission) and none taken.
+		string again = game.Play("wait 6", "click pagePvp/objClick/BtnOfferReward", "wait 1", "show");
+		Assert.Contains("label LabGold: 1060", again);
+		Assert.Contains("label LabTitle: 悬赏任务", again);
 	}
 
 	[Fact]
