@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -92,16 +93,26 @@ public class ProfileTests
 	}
 
 	[Fact]
-	public void ANameAnotherRoleHoldsIsRefusedWithItsTip()
+	public void ANameAnotherRoleHoldsIsRefusedWithItsTipAndAFreeOneIsTakenInTheSamePanel()
 	{
-		using var game = new Harness();
+		using var game = new Harness(new Dictionary<string, string> { ["GAME_PVP_SEED"] = "1" });
 		string[] hero = firstPvp.Concat(new[] { "type uirename(Clone)/InputName Hero", "click uirename(Clone)/clickListeners/BtnConfirm", "wait 1", "show" }).ToArray();
 		game.env["GAME_SDK_UID"] = "first";
 		game.Play(hero);
 		game.env["GAME_SDK_UID"] = "second";
-		string output = game.Play(hero);
-		Assert.Contains("label labMsg: 名字已存在", output);
+		// The second takes Bob and wins its first PvP (the seed's moves and a skill, as PvpTests); then the personal panel's rename
+		// (first paid rename: 0 gold) refuses Hero and takes Zed in the same panel.
+		const string panel = "uialternamepanel(Clone)/";
+		string output = game.Play(hero.Concat(new[] { "type uirename(Clone)/InputName Bob", "click uirename(Clone)/clickListeners/BtnConfirm", "wait 1",
+			"click skillcarrytip(Clone)/clickListeners/BtnEnter", "wait 20", "swap 1 0 2 0", "wait 2", "swap 2 0 3 0", "wait 10", "skill 1", "wait 15", "click btnClose", "wait 10",
+			"click topBar/objClick/BtnPlayer", "wait 1", "click SprAlterName", "wait 1", "type " + panel + "InputName Hero", "click " + panel + "BtnAlterConfirm",
+			"click " + panel + "ObjReNameConfirm/BtnConfirm", "wait 0.2", "show", "type " + panel + "InputName Zed", "click " + panel + "BtnAlterConfirm",
+			"click " + panel + "ObjReNameConfirm/BtnConfirm", "wait 1", "show" }).ToArray());
+		string[] shows = output.Split("> show");
+		Assert.Contains("label labMsg: 名字已存在", shows[1]);
 		Assert.DoesNotContain("label LabPlayerName: Hero", output);
+		Assert.Contains("label LabErrorStr: [b]名字已存在[-]", shows[2]);
+		Assert.Contains("label LabPlayerName: Zed", shows[3]);
 	}
 
 	[Fact]

@@ -18,6 +18,7 @@ public static class Scenes
 		SkillPage(c);
 		if (c is UiMail mail) Mail(mail);
 		if (c is UiAlterHead head) AlterHead(head);
+		if (c is UiAlterName alterName) AlterName(alterName);
 		if (c is UiPageShop shop) Shop(shop);
 		if (c is UiPlayerInfo popup) PlayerPopup(popup);
 		if (c is SceneFight fight) GemLayer(fight);
@@ -132,6 +133,21 @@ public static class Scenes
 		icon.GetChild(1).GetComponent<UITexture>();
 		head.ObjIcon = icon.gameObject;
 		head.ObjIcon.SetActive(false);
+	}
+
+	/// <summary>
+	/// The rename panel's buttons are the ones UiAlterName._objClick names. The confirm button, whose collider _objClick switches
+	/// off, is the sprite _inputNameChanged switches and the parent of the gold count, which ShowError switches back on; the second
+	/// confirmation (ObjReNameConfirm, which _alterConfirm shows and BtnConfirm hides) holds BtnConfirm and starts hidden.
+	/// </summary>
+	static void AlterName(UiAlterName panel)
+	{
+		Transform t = panel.transform;
+		panel.SprBtnConfirm = t.Find("BtnAlterConfirm").GetComponent<UISprite>();
+		panel.LabNeedGoldCount = t.Find("BtnAlterConfirm/LabNeedGoldCount").GetComponent<UILabel>();
+		panel.ObjReNameConfirm = t.Find("ObjReNameConfirm").gameObject;
+		panel.ObjReNameConfirm.SetActive(false);
+		panel.clickListeners = new[] { "BtnClose", "BtnAlterConfirm", "BtnCancel", "ObjReNameConfirm/BtnConfirm" }.Select(p => t.Find(p).GetComponent<UIEventListener>()).ToArray();
 	}
 
 	/// <summary>The shop page's lottery boxes: one per box of the lottery info's six (ids 1-6) that SetShopData has a row for, each carrying its id.</summary>
