@@ -77,11 +77,16 @@ public class SocialTests
 	public void WorldChatLineReachesAnotherPlayer()
 	{
 		using var game = new Harness();
+		// The reader closes the chat (the friends tab) before the writer's third line and sees it when reopening.
 		string[] outputs = game.PlayTogether(
-			("reader", new[] { "wait 2" }.Concat(openWorldChat).Concat(new[] { "wait 10", "show" }).ToArray()),
+			("reader", new[] { "wait 2" }.Concat(openWorldChat).Concat(new[] { "wait 10", "show", friendsTab, "wait 30", "click pageFriends/objClickListeners/BtnWorldChat", "wait 2", "show" }).ToArray()),
 			("writer", openWorldChat.Concat(new[] { "wait 2", "type worldChat/InputMsg hello all", "click worldChat/clickListeners/BtnSend", "wait 1",
-				"type worldChat/InputMsg bye all", "click worldChat/clickListeners/BtnSend", "wait 1" }).ToArray()));
-		Assert.Contains("label LabInfo: hello all", outputs[0]);
+				"type worldChat/InputMsg bye all", "click worldChat/clickListeners/BtnSend", "wait 20",
+				"type worldChat/InputMsg while away", "click worldChat/clickListeners/BtnSend", "wait 1" }).ToArray()));
+		string[] shows = outputs[0].Split("> show");
+		Assert.Contains("label LabInfo: hello all", shows[1]);
+		Assert.DoesNotContain("label LabInfo: while away", shows[1]);
+		Assert.Contains("label LabInfo: while away", shows[2]);
 		// One who opens the world chat for the first time after them sees the lines said before, not the newest alone.
 		game.env["GAME_SDK_UID"] = "late";
 		string late = game.Play(openWorldChat.Concat(new[] { "wait 2", "show" }).ToArray());

@@ -26,7 +26,7 @@ namespace GameServer
 	public static partial class Handlers
 	{
 		static readonly List<WorldChatLine> worldChat = new List<WorldChatLine>();
-		/// <summary>The sessions with the world chat open (CS_WeChatLink 3 until 2).</summary>
+		/// <summary>The sessions that opened the world chat (CS_WeChatLink 3), kept after a close (2) until the connection closes.</summary>
 		static readonly HashSet<Session> worldChatRoom = new HashSet<Session>();
 		const int ChatPage = 20;
 
@@ -172,7 +172,8 @@ namespace GameServer
 		}
 
 		// CS_WeChatLink (483): type, count, index, content → SC_WeChatLink (484). 3 opens the world chat (the last
-		// lines), 1 the lines before index, 2 closes it, 0 says a line: everyone with the chat open gets it as type 10.
+		// lines), 1 the lines before index, 2 closes it, 0 says a line: everyone who opened the chat gets it as type 10, a closed
+		// chat too (the client rebuilds its lines on the next open when one came while closed).
 		[Request(483)]
 		static void WeChatLink(Session s, OutStream r)
 		{
@@ -192,7 +193,6 @@ namespace GameServer
 					s.Send(484, WorldChatBody(s, 1, before.Skip(Math.Max(0, before.Count - ChatPage)).ToList()));
 					break;
 				case 2:
-					worldChatRoom.Remove(s);
 					s.Send(484, WorldChatBody(s, 2, new WorldChatLine[0]));
 					break;
 				case 3:
