@@ -55,17 +55,16 @@ public class SkillTests
 	}
 
 	[Fact]
-	public void UpgradingTheFittedEquipmentTwiceRaisesItsLevel()
+	public void UpgradingTheFittedEquipmentAndTwoSkillsSpendsTheSoulsToTheLastTen()
 	{
 		using var game = new Harness();
-		game.Play("wait 6", "click equipGrid/gridArray/gridListener",
-			"click equipinfo(Clone)/objClick/BtnUpgrade", 
-			"click uidialog(Clone)/objClick/btnConfirm", "wait 2", "click equipGrid/gridArray/gridListener",
-			"click equipinfo(Clone)/objClick/BtnUpgrade", "click uidialog(Clone)/objClick/btnConfirm", "wait 2");
+		game.Play("wait 6", "click equipGrid/gridArray/gridListener", "click equipinfo(Clone)/objClick/BtnUpgrade", "click uidialog(Clone)/objClick/btnConfirm", "wait 2",
+			"click SkillIco1001", "click skillinfotip(Clone)/objClick/BtnUpgrade", "click uidialog(Clone)/objClick/btnConfirm", "wait 2",
+			"click SkillIco1002", "click skillinfotip(Clone)/objClick/BtnUpgrade", "click uidialog(Clone)/objClick/btnConfirm", "wait 2");
 		string output = game.Play("wait 6", "click equipGrid/gridArray/gridListener", "show");
-		Assert.Contains("label LabRank: [b]3[-]", output);
-		// The upgrades to levels 2 and 3 took 10 and 15 of the 30 souls.
-		Assert.Contains("label LabAllCount: 5", output);
+		Assert.Contains("label LabRank: [b]2[-]", output);
+		// Each upgrade to level 2 took 10 of the 30 souls, the last the 10 left.
+		Assert.Contains("label LabAllCount: 0", output);
 	}
 
 	[Fact]
@@ -81,11 +80,14 @@ public class SkillTests
 	}
 
 	[Fact]
-	public void ComposingWithTooFewPiecesShowsWhereToGetThem()
+	public void UpgradingWithTooFewSoulsIsRefusedWithTheShortfall()
 	{
 		using var game = new Harness();
-		string output = game.Play("wait 6", "click tabEquip", "click EquipIco2003", "click equipinfo(Clone)/objClick/BtnCompose", "wait 1", "show");
-		Assert.Contains("label LabInfo: 装备碎片可在关卡中获得", output);
-		Assert.Contains("label LabEquipSegment: 5", game.Play("wait 6", "show"));
+		// The equipment's upgrades to levels 2 and 3 take 10 and 15 of the 30 souls; 火球术's to level 2 needs 10 of the 5 left.
+		string output = game.Play("wait 6", "click equipGrid/gridArray/gridListener", "click equipinfo(Clone)/objClick/BtnUpgrade", "click uidialog(Clone)/objClick/btnConfirm", "wait 2",
+			"click equipGrid/gridArray/gridListener", "click equipinfo(Clone)/objClick/BtnUpgrade", "click uidialog(Clone)/objClick/btnConfirm", "wait 2",
+			"click SkillIco1001", "click skillinfotip(Clone)/objClick/BtnUpgrade", "wait 1", "show");
+		Assert.Contains("label labMsg: 还差5个碎片", output);
+		Assert.Contains("label LabAllCount: 5", output);
 	}
 }

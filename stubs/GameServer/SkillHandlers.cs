@@ -101,8 +101,8 @@ namespace GameServer
 
 		// CS_StrengthenLevel (502): type (1 equipment by pId, 2 skill by id), useReplace, itemId → SC_StrengthenLevel (503):
 		// type, result, the raised item. Costs the silver of SetStrengthenSpendData (stencil = type, update = the current
-		// level) and the souls of SetUpgrade for the next level, taken as the client takes them (its point item first,
-		// the rest from the all-purpose soul). -1: not enough silver or souls; -2: no such item or already level 5.
+		// level) and the souls of SetUpgrade for the next level, counted and taken as the client does (its point item beside
+		// the all-purpose soul; the point item first). -1: not enough silver or souls; -2: no such item or already level 5.
 		[Request(502)]
 		static void StrengthenLevel(Session s, OutStream r)
 		{
@@ -116,7 +116,7 @@ namespace GameServer
 			XmlElement spend = Row("SetStrengthenSpendData", x => Int(x, "stencilID") == type && Int(x, "update") == level);
 			XmlElement upgrade = Row("SetUpgrade", x => Int(x, "ID") == id && Int(x, "level") == level + 1);
 			int silver = Int(spend, "silver"), souls = Int(upgrade, "num"), point = Int(upgrade, "pointItemID");
-			sbyte result = (sbyte)(id == 0 || level >= 5 ? -2 : a.Silver < silver || a.Count(point) + (point == Soul ? 0 : a.Count(Soul)) < souls ? -1 : 0);
+			sbyte result = (sbyte)(id == 0 || level >= 5 ? -2 : a.Silver < silver || a.Count(point) + a.Count(Soul) < souls ? -1 : 0);
 			if (result == 0)
 			{
 				a.Silver -= silver;
