@@ -159,11 +159,11 @@ public static class Scenes
 		info.isPvp = info.transform.root.GetComponents<SceneFight>().Length > 0;
 	}
 
-	/// <summary>The PvE skill bar's buttons: each one's index is its position in btnArray (PVEUiSkillBar.InitUi matches it to the skill's slot).</summary>
+	/// <summary>The PvE skill bar's buttons: each one's index is its position in btnArray (PVEUiSkillBar.InitUi matches it to the skill's slot); they start hidden, InitUi shows those of filled slots.</summary>
 	static void PveSkillBar(SceneFightPVEUiRes res)
 	{
 		res.skillBar = res.transform.Find("skillBar").GetComponent<PVEUiSkillBar>();
-		for (int i = 0; i < res.skillBar.btnArray.Length; i++) res.skillBar.btnArray[i].index = i;
+		for (int i = 0; i < res.skillBar.btnArray.Length; i++) { res.skillBar.btnArray[i].index = i; res.skillBar.btnArray[i].gameObject.SetActive(false); }
 	}
 
 	/// <summary>
