@@ -32,6 +32,9 @@ namespace GameServer
 		/// <summary>The guide's first step outside the first battle (its rows of pages 5 and 6, the board and the game over, come first).</summary>
 		internal static short GuideAfterTheFirstBattle() { return (short)Rows("SetGuideData.xml").Where(e => Attr(e, "page") < 5).Min(e => Attr(e, "ID")); }
 
+		/// <summary>A stage's tries (its SetBattleData fightCount).</summary>
+		internal static sbyte FightCount(int stage) { return (sbyte)Int(Row("SetBattleData", e => Int(e, "ID") == stage), "fightCount"); }
+
 		/// <summary>A text of the account's language table (language_configN, as the client reads its des indexes).</summary>
 		static string PveWords(Account a, int index)
 		{
@@ -39,7 +42,7 @@ namespace GameServer
 			return row == null ? "" : row.GetAttribute("words");
 		}
 
-		// CS_PlayStage (319): stageId → SC_PlayStage (320): result (-2 not enough stamina, -3 not open, -4 no tries left),
+		// CS_PlayStage (319): stageId → SC_PlayStage (320): result (-2 not open, -3 not enough stamina, -4 no tries left),
 		// stageId, instanceId, the monster of the stage's boss row with its AI factors (SetAiData row of the monster's "ai").
 		[Request(319)]
 		static void PlayStage(Session s, OutStream r)
@@ -49,7 +52,7 @@ namespace GameServer
 			XmlElement battle = Row("SetBattleData", e => Int(e, "ID") == id);
 			Stage stage = a.Stages.Find(x => x.Id == id);
 			int power = Int(battle, "power");
-			sbyte result = (sbyte)(battle == null || stage == null || !stage.Open ? -3 : stage.RemainTimes <= 0 ? -4 : a.Power < power ? -2 : 0);
+			sbyte result = (sbyte)(battle == null || stage == null || !stage.Open ? -2 : stage.RemainTimes <= 0 ? -4 : a.Power < power ? -3 : 0);
 			XmlElement monster = result == 0 ? Row("SetMonsterData", e => Int(e, "id") == Int(battle, "bossID")) : null;
 			XmlElement ai = monster == null ? null : Row("SetAiData", e => Int(e, "ID") == Int(monster, "ai"));
 			if (result == 0)

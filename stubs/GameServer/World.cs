@@ -169,8 +169,8 @@ namespace GameServer
 			m.Items.Add(new MailItem { ItemId = 9000000, Count = 10, ItemType = 1 });
 			Mails.Add(m);
 			// Battle 101 (the first battle) is done and 102 is open, so loading ends in the lobby.
-			Stages.Add(new Stage { Id = 101, Chapter = 1, Name = "1-1", Finished = true, Open = true, RemainTimes = 10, Star = 3 });
-			Stages.Add(new Stage { Id = 102, Chapter = 1, Name = "1-2", Finished = false, Open = true, RemainTimes = 10, Star = 0 });
+			Stages.Add(new Stage { Id = 101, Chapter = 1, Name = "1-1", Finished = true, Open = true, RemainTimes = Handlers.FightCount(101), Star = 3 });
+			Stages.Add(new Stage { Id = 102, Chapter = 1, Name = "1-2", Finished = false, Open = true, RemainTimes = Handlers.FightCount(102), Star = 0 });
 			SavedStage = 101;
 			GuideStep = Handlers.GuideAfterTheFirstBattle();
 			if (Environment.GetEnvironmentVariable("GAME_FIRST_BATTLE") == "1") BeforeTheFirstBattle();
