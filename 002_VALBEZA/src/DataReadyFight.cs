@@ -95,7 +95,7 @@ public class DataReadyFight
 	public List<DefChapter.BattlePathData> GetBattlePathData()
 	{
 		string name = isPVP ? (pvpInstance != null ? pvpInstance.mapName : null) : GetBattleData().path;
-		return Main.config.chapter.GetBattlePathData(name ?? string.Empty);
+		return Main.config.chapter.GetBattlePathData(name);
 	}
 
 	/// <summary>

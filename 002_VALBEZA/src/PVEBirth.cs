@@ -20,7 +20,7 @@ public class PVEBirth
 	public void InitBirth()
 	{
 		Destroy();
-		List<DefChapter.BattleBirthData> dataList = Main.config.chapter.GetBattleBirthData(Main.data.readyFight.GetBattleData().path ?? string.Empty);
+		List<DefChapter.BattleBirthData> dataList = Main.config.chapter.GetBattleBirthData(Main.data.readyFight.GetBattleData().path);
 		if (dataList != null)
 		{
 			for (int i = 0; i < dataList.Count; i++)

@@ -94,11 +94,6 @@ public class PVEGemCasting
 		AddEnergy(_gem, _praList, _par, 3);
 	}
 
-	public void AddPurpleEnergy(PVEDef.DeleteGemData _gem, List<int> _praList, int _par)
-	{
-		AddEnergy(_gem, _praList, _par, 9);
-	}
-
 	private void AddEnergy(PVEDef.DeleteGemData _gem, List<int> _praList, int _par, int _magicType)
 	{
 		if (_praList != null && _praList.Count >= 1)
@@ -121,90 +116,6 @@ public class PVEGemCasting
 			for (int i = 0; i < targets.Count; i++)
 			{
 				Main.scene.fightPVE.dataController.GemDamage(targets[i], value, _gem.type, _gem.ID);
-			}
-		}
-	}
-
-	/// <summary>
-	/// Each target loses _praList[1] percent of its own totalHp, truncated.
-	/// </summary>
-	public void DamagePercent(PVEDef.DeleteGemData _gem, List<int> _praList, int _par)
-	{
-		if (_praList != null && _praList.Count >= 2)
-		{
-			List<PVEDef.Controller> targets = GetTargets(_praList[0]);
-			for (int i = 0; i < targets.Count; i++)
-			{
-				int value = (int)(Main.scene.fightPVE.data.GetPlayerData(targets[i]).totalHp * (_praList[1] / 100f));
-				Main.scene.fightPVE.dataController.GemDamage(targets[i], value, _gem.type, _gem.ID);
-			}
-		}
-	}
-
-	/// <summary>
-	/// Heals _praList[1] times the caster's attack, targets as in Damage.
-	/// </summary>
-	public void Recovery(PVEDef.DeleteGemData _gem, List<int> _praList, int _par)
-	{
-		if (_praList != null && _praList.Count >= 2)
-		{
-			int value = _praList[1] * Main.scene.fightPVE.data.GetPlayerData(player).attack;
-			List<PVEDef.Controller> targets = GetTargets(_praList[0]);
-			for (int i = 0; i < targets.Count; i++)
-			{
-				Main.scene.fightPVE.dataController.GemRecovery(targets[i], value, _gem.type, _gem.ID);
-			}
-		}
-	}
-
-	/// <summary>
-	/// Every target heals the same amount, _praList[1] percent of the caster's attack.
-	/// </summary>
-	public void RecoveryPercentAtk(PVEDef.DeleteGemData _gem, List<int> _praList, int _par)
-	{
-		if (_praList != null && _praList.Count >= 2)
-		{
-			int value = (int)(Main.scene.fightPVE.data.GetPlayerData(player).attack * (_praList[1] / 100f));
-			List<PVEDef.Controller> targets = GetTargets(_praList[0]);
-			for (int i = 0; i < targets.Count; i++)
-			{
-				Main.scene.fightPVE.dataController.GemRecovery(targets[i], value, _gem.type, _gem.ID);
-			}
-		}
-	}
-
-	/// <summary>
-	/// Each target heals _praList[1] percent of its own totalHp.
-	/// </summary>
-	public void RecoveryPercent(PVEDef.DeleteGemData _gem, List<int> _praList, int _par)
-	{
-		if (_praList != null && _praList.Count >= 2)
-		{
-			List<PVEDef.Controller> targets = GetTargets(_praList[0]);
-			for (int i = 0; i < targets.Count; i++)
-			{
-				int value = (int)(Main.scene.fightPVE.data.GetPlayerData(targets[i]).totalHp * (_praList[1] / 100f));
-				Main.scene.fightPVE.dataController.GemRecovery(targets[i], value, _gem.type, _gem.ID);
-			}
-		}
-	}
-
-	/// <summary>
-	/// Queues the gems around the deleted one for deletion as single gems; PVEGem.DeleteGem keeps
-	/// casting until no pass adds more. The gem itself is left out.
-	/// </summary>
-	public virtual void DelAround(PVEDef.DeleteGemData _gem, List<int> _praList, int _par)
-	{
-		List<PVEDef.GemSimpleData> list = Main.scene.fightPVE.gem.GetGemSimpleDataListNear(_gem.col, _gem.row);
-		if (list != null)
-		{
-			for (int i = 0; i < list.Count; i++)
-			{
-				if (list[i].col == _gem.col && list[i].row == _gem.row)
-				{
-					continue;
-				}
-				Main.scene.fightPVE.delete.SaveDeleteOneInfo(list[i]);
 			}
 		}
 	}

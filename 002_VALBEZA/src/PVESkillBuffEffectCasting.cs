@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Reflection;
-using static DefEffect;
 
 /// <summary>
 /// Plays the visual effects of PVE skills and buffs (the PVE port of PVPSkillBuffEffectCasting).
@@ -10,9 +9,6 @@ using static DefEffect;
 /// </summary>
 public class PVESkillBuffEffectCasting
 {
-	private const float DEL_COL_Y = 38f;
-	private const float DEL_ROW_X = 0f;
-
 	private List<GameObject> effectList = new List<GameObject>();
 
 	/// <summary>
@@ -79,125 +75,6 @@ public class PVESkillBuffEffectCasting
 	}
 
 	/// <summary>
-	/// "My" is the caster's side: an NPC cast shows the enemy start effect.
-	/// </summary>
-	public void SkillStartMyIco(DefEffect.EffectData _config, DefEffect.SkillBuffEffectData _effectData, List<float> _praList)
-	{
-		if (_effectData.player == TARGET.PLAYER)
-		{
-			Spawn(_config.myStartEffect, Vector3.zero, _praList);
-		}
-		else if (_effectData.player == TARGET.NPC)
-		{
-			Spawn(_config.enemyStartEffect, Vector3.zero, _praList);
-		}
-	}
-
-	public void SkillStartEnemyIco(DefEffect.EffectData _config, DefEffect.SkillBuffEffectData _effectData, List<float> _praList)
-	{
-		if (_effectData.player == TARGET.PLAYER)
-		{
-			Spawn(_config.enemyStartEffect, Vector3.zero, _praList);
-		}
-		else if (_effectData.player == TARGET.NPC)
-		{
-			Spawn(_config.myStartEffect, Vector3.zero, _praList);
-		}
-	}
-
-	/// <summary>
-	/// One effect per listed column, at the column's x and a fixed height.
-	/// </summary>
-	public void DelCol(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _praList)
-	{
-		if (_effectData.colList == null)
-		{
-			return;
-		}
-		for (int i = 0; i < _effectData.colList.Count; i++)
-		{
-			PVEGridItem grid = Main.scene.fightPVE.grid.GetGrid(_effectData.colList[i], 0);
-			if (grid != null)
-			{
-				Spawn(_effectName, new Vector3(grid.transform.localPosition.x, DEL_COL_Y, 0f), _praList);
-			}
-		}
-	}
-
-	/// <summary>
-	/// One effect per listed row, at the row's y and a fixed x.
-	/// </summary>
-	public void DelRow(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _praList)
-	{
-		if (_effectData.rowList == null)
-		{
-			return;
-		}
-		for (int i = 0; i < _effectData.rowList.Count; i++)
-		{
-			PVEGridItem grid = Main.scene.fightPVE.grid.GetGrid(0, _effectData.rowList[i]);
-			if (grid != null)
-			{
-				Spawn(_effectName, new Vector3(DEL_ROW_X, grid.transform.localPosition.y, 0f), _praList);
-			}
-		}
-	}
-
-	public void DelGem(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _praList)
-	{
-		SpawnOnGems(_effectData, _effectName, _praList);
-	}
-
-	public void ChangeGem(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _praList)
-	{
-		SpawnOnGems(_effectData, _effectName, _praList);
-	}
-
-	public void MyIco(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _praList)
-	{
-		Spawn(_effectName, IcoLocalPos(GetIco(_effectData.player, true)), _praList);
-	}
-
-	public void EnemyIco(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _praList)
-	{
-		Spawn(_effectName, IcoLocalPos(GetIco(_effectData.player, false)), _praList);
-	}
-
-	/// <summary>
-	/// On the gem the skill was aimed at; (-1, -1) means none was chosen and nothing shows.
-	/// </summary>
-	public void SelectGem(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _praList)
-	{
-		Vector2 gemPos = Main.scene.fightPVE.skill.GetSelectGemPos();
-		int col = (int)gemPos.x;
-		int row = (int)gemPos.y;
-		if (col != -1 && row != -1)
-		{
-			PVEGridItem grid = Main.scene.fightPVE.grid.GetGrid(col, row);
-			if (grid != null)
-			{
-				Spawn(_effectName, new Vector3(grid.transform.localPosition.x, grid.transform.localPosition.y, 0f), _praList);
-			}
-		}
-	}
-
-	private void SpawnOnGems(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _praList)
-	{
-		if (_effectData.gemList == null)
-		{
-			return;
-		}
-		for (int i = 0; i < _effectData.gemList.Count; i++)
-		{
-			PVEGridItem grid = Main.scene.fightPVE.grid.GetGrid(_effectData.gemList[i].col, _effectData.gemList[i].row);
-			if (grid != null)
-			{
-				Spawn(_effectName, new Vector3(grid.transform.localPosition.x, grid.transform.localPosition.y, 0f), _praList);
-			}
-		}
-	}
-
-	/// <summary>
 	/// The first parameter is the lifetime, so an empty parameter list shows nothing.
 	/// </summary>
 	private void Spawn(string _effectName, Vector3 _localPos, List<float> _praList)
@@ -220,34 +97,5 @@ public class PVESkillBuffEffectCasting
 				selfDestory.LifeTime = _praList[0];
 			}
 		}
-	}
-
-	/// <summary>
-	/// The caster's own head (_isMy) or the other side's; null for a side that is neither.
-	/// </summary>
-	private Transform GetIco(TARGET _target, bool _isMy)
-	{
-		PVEUiHead head = Main.scene.fightPVE.res.head;
-		if (_target == TARGET.PLAYER)
-		{
-			return _isMy ? head.playerHead.transform : head.npcHead.transform;
-		}
-		else if (_target == TARGET.NPC)
-		{
-			return _isMy ? head.npcHead.transform : head.playerHead.transform;
-		}
-		return null;
-	}
-
-	/// <summary>
-	/// A head's world position brought into the UI root's local space.
-	/// </summary>
-	private Vector3 IcoLocalPos(Transform _ico)
-	{
-		if (_ico == null)
-		{
-			return Vector3.zero;
-		}
-		return NGUIMath.WorldToLocalPoint(_ico.position, UICamera.mainCamera, Camera.main, Main.scene.fightPVE.res.uiRoot);
 	}
 }

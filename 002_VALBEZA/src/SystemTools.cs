@@ -88,14 +88,12 @@ public static class SystemTools
     /// <summary>Hours, minutes and seconds of a span.</summary>
     public static int[] GetTimeArray(int seconds)
     {
-        if (seconds < 0) seconds = 0;
         return new int[] { seconds / 3600, seconds % 3600 / 60, seconds % 60 };
     }
 
     /// <summary>mm:ss, minutes not wrapped.</summary>
     public static string FormatTime(int seconds)
     {
-        if (seconds < 0) seconds = 0;
         return string.Format("{0:D2}:{1:D2}", seconds / 60, seconds % 60);
     }
 
