@@ -38,22 +38,24 @@ public class PveTests
 	/// <summary>
 	/// Stage 102 with the composed burn skill in the bar's third slot: a 4-match (another move), the burn on the NPC, a green
 	/// 3-match (the NPC's turn), the heal (the second skill) and the fire skill that ends it; its rewards and the next stage;
-	/// then 103 lost after a revive, back in the lobby.
+	/// then 103 lost after four gold revives, back in the lobby. The bar's empty fourth slot takes no press.
 	/// </summary>
 	[Fact]
-	public void SwapsSkillsAndTheBurnWinTheStageWhichOpensTheNextAndLosingItAfterARevivePaysGoldAndEndsInTheLobby()
+	public void SwapsSkillsAndTheBurnWinTheStageWhichOpensTheNextAndLosingItAfterFourRevivesPaysGoldAndEndsInTheLobby()
 	{
 		using var game = new Harness();
 		game.env["GAME_LOG"] = "1";
 		string[] burn = { "wait 6", "click SkillIco1004", "click skillinfotip(Clone)/objClick/BtnCompose", "wait 2", "click SkillIco1004", "click useListener", "click skillGrid/gridArray2/gridListener", "wait 1" };
 		string[] after = { "click okEvent", "wait 6", "show", "click okEvent", "wait 6", "click okEvent", "wait 6", "show",
-			// 103 (not in noTipsLevel: its info panel comes first): its monster kills at once; one revive for 10 gold, then the end.
+			// 103 (not in noTipsLevel: its info panel comes first): its monster kills at once; four gold revives, then the end.
 			"click pagePve/clickListeners/btn_pve", "wait 1", "click btnEnter", "wait 1", "click skillcarrytip(Clone)/clickListeners/BtnEnter", "wait 20", "show",
+			"click reviveListener", "wait 15", "show", "click reviveListener", "wait 15", "show", "click reviveListener", "wait 15", "show",
 			"click reviveListener", "wait 15", "show", "click reviveTip/quitListener", "wait 8", "show", "click okEvent", "wait 6", "show" };
-		string[] play = { "show", "swap 1 4 1 5", "wait 12", "show", "skill 3", "wait 15", "swap 2 4 3 4", "wait 40", "show", "skill 2", "wait 15", "show", "skill 1", "wait 15", "show" };
+		string[] play = { "show", "skill 4", "swap 1 4 1 5", "wait 12", "show", "skill 3", "wait 15", "swap 2 4 3 4", "wait 40", "show", "skill 2", "wait 15", "show", "skill 1", "wait 15", "show" };
 		string output = game.Play(burn.Concat(enter.Skip(1)).Concat(play).Concat(after).ToArray());
 		string[] shows = Shows(output);
 		Assert.Contains("board 4: 2 0 2 2 3 1 3 0", shows[0]);
+		Assert.Contains("no skill button 4", output);
 		// Row 4's four 2s are gone, the gems above fell and new ones filled the board; the damage shows.
 		Assert.DoesNotContain("board 4: 2 0 2 2 3 1 3 0", shows[1]);
 		Assert.DoesNotContain(" . ", shows[1]);
@@ -72,13 +74,17 @@ public class PveTests
 		Assert.Contains("移动宝石可以杀死玩家", output);
 		Assert.Contains("label hpLabel: 0/1000", shows[7]);
 		Assert.Contains("label labMoney: 10", shows[7]);
-		// Revived at 50 hp and killed again: the next revive costs 20.
+		// Revived at 50 hp and killed again each time: the revives cost 10, 20, 50, 50 (the last price repeats; the fifth 50 again), 130 gold in all.
 		Assert.Contains("label labMoney: 20", shows[8]);
-		Assert.Contains("label labPower: [ff0000]-6[-]", shows[9]);
-		Assert.Contains("label labTip: 本次未获得物品", shows[9]);
-		Assert.Contains("scene SceneUi", shows[10]);
-		Assert.Contains("label labStageName: 3.再接再厉", shows[10]);
-		Assert.Contains("label LabPowerInfo: [b]19/30[-]", shows[10]);
+		Assert.Contains("label labMoney: 50\n", shows[9]);
+		Assert.Contains("label labMoney: 50\n", shows[10]);
+		Assert.Contains("label labMoney: 50\n", shows[11]);
+		Assert.Contains("label labPower: [ff0000]-6[-]", shows[12]);
+		Assert.Contains("label labTip: 本次未获得物品", shows[12]);
+		Assert.Contains("scene SceneUi", shows[13]);
+		Assert.Contains("label labStageName: 3.再接再厉", shows[13]);
+		Assert.Contains("label LabPowerInfo: [b]19/30[-]", shows[13]);
+		Assert.Contains("label LabGold: 870", shows[13]);
 	}
 
 	/// <summary>J2's branch and J31's battle steps: the guide's drag step takes only its own swap, then its tip shows and a click on it moves on.</summary>

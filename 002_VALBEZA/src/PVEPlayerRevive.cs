@@ -44,8 +44,8 @@ public class PVEPlayerRevive {
         int vipfreecount = Main.data.character.vipReamainday; //vip免费次数
         int playPveCount = Main.data.character.playerPveCount; //免费次数
         // Each gold revive moves one step further along reviveGoldList, so the price follows the
-        // list order.
-        int goldCost = Main.config.global.reviveGoldList[reviveCount];
+        // list order; past its end the last price repeats.
+        int goldCost = Main.config.global.reviveGoldList[Mathf.Min(reviveCount, Main.config.global.reviveGoldList.Count - 1)];
 
         ConfigChineseWords words = Main.config.chineseWords;
         PVEUiReviveTip reviveTip = Main.scene.fightPVE.res.reviveTip;
@@ -72,7 +72,7 @@ public class PVEPlayerRevive {
     //复活完毕
     public void ReviveComplate() {
         //复活消耗增加
-        if (reviveCount < Main.config.global.reviveGoldList.Count - 1 && isGoldRevive) {
+        if (reviveCount < Main.config.global.reviveGoldList.Count && isGoldRevive) {
             // Raises the next gold price. Any non-gold revive counts as free.
             reviveCount++;
         } else if (isGoldRevive == false) {
@@ -113,7 +113,7 @@ public class PVEPlayerRevive {
         int vipfreecount = Main.data.character.vipReamainday; //vip免费次数
         int playPveCount = Main.data.character.playerPveCount; //免费次数
         // Uses the same tests as Open, so a true result means Open will show a tip.
-        int goldCost = Main.config.global.reviveGoldList[reviveCount];
+        int goldCost = Main.config.global.reviveGoldList[Mathf.Min(reviveCount, Main.config.global.reviveGoldList.Count - 1)];
 
         //免费次数优先
         if (vipfreecount > 0 && playPveCount > 0) { return true; }
