@@ -36,7 +36,7 @@ public class PvpTests
 		using var game = new Harness(new Dictionary<string, string> { ["GAME_PVP_TURN_SECS"] = "1" });
 		game.env["GAME_LOG"] = "1";
 		string output = game.Play(Join("Hero", "wait 60", "click playerChatListener", "click textItemArray/listener", "show",
-			"click pauseTip/EndBtn", "wait 30", "show", "click btnClose", "wait 10", "show"));
+			"click pauseBtn", "click pauseTip/EndBtn", "wait 30", "show", "click btnClose", "wait 10", "show"));
 		Assert.True(System.Text.RegularExpressions.Regex.Matches(output, "SetNextPlayer TurnResult").Count >= 3, output);
 		Assert.Contains("RtMoving TurnResult", output);
 		Assert.DoesNotContain("Exception", output);
@@ -85,7 +85,7 @@ public class PvpTests
 		string[] outputs = game.PlayTogether(
 			("ua", Join("Hero", "wait 60", "click btnClose", "wait 10", "click pagePvp/objClick/btn_history", "wait 2", "click ObjItem(Clone)/objClick/BtnCopy",
 				"wait 2", "click pagePvp/objClick/BtnPlayerRank", "wait 3", "show", "click freeBoxInfo/objClick/BtnGetBox", "wait 5", "show")),
-			("ub", Join("Bob", "wait 20", "click pauseTip/EndBtn", "wait 30")));
+			("ub", Join("Bob", "wait 20", "click pauseBtn", "click pauseTip/EndBtn", "wait 30")));
 		string lobby = outputs[0].Substring(outputs[0].IndexOf("> click pagePvp/objClick/btn_history")), box = lobby.Substring(lobby.LastIndexOf("> show"));
 		Assert.Contains("label textInfoRight: Bob", lobby);
 		Assert.Contains("label winner: [F62358FF]胜利[-]", lobby);
@@ -98,7 +98,8 @@ public class PvpTests
 
 	/// <summary>
 	/// J39: Bob (a friend of Alice's, Player1) challenges her from the friend list; she sees his name and refuses, which he is
-	/// told; he challenges again, she accepts, both pick their set and are ready, and both open the fight.
+	/// told; he challenges again, she accepts, both pick their set and are ready, and both open the fight. Bob's game closes
+	/// mid-match: Alice's quit from the pause menu still ends her match (the points lost).
 	/// </summary>
 	[Fact]
 	public void ChallengedFriendRefusesThenAcceptsAndBothOpenTheFight()
@@ -110,11 +111,14 @@ public class PvpTests
 		const string invite = "click friendItem(Clone)/clickListeners/BtnInvite", start = "click ObjSelectGroup/clickListeners/BtnStart";
 		string[] o = game.PlayTogether(
 			("alice", new[] { "wait 6", "click pageFriends/objClickListeners/BtnInviteFriend", "wait 0.5", "click inviteItem(Clone)/objClickListeners/BtnAccept", "wait 40", "show",
-				"click ObjInviteConfirm/eventListeners/BtnRefuse", "wait 40", "click ObjInviteConfirm/eventListeners/BtnAccept", "wait 1", start, "wait 40", "show" }),
+				"click ObjInviteConfirm/eventListeners/BtnRefuse", "wait 40", "click ObjInviteConfirm/eventListeners/BtnAccept", "wait 1", start, "wait 40", "show",
+				"wait 40", "click pauseBtn", "click pauseTip/EndBtn", "wait 30", "show" }),
 			("bob", new[] { "wait 26", invite, "wait 40", "show", invite, "wait 40", start, "wait 20", "show" }));
 		Assert.Contains("label LabPlayerName: Player2", o[0]);
 		Assert.Contains("label labMsg: 对方拒绝或取消了挑战", o[1]);
-		Assert.Contains("scene SceneFight", o[0].Substring(o[0].LastIndexOf("> show")));
+		string[] alice = o[0].Split("> show");
+		Assert.Contains("scene SceneFight", alice[^2]);
+		Assert.Contains("label labAddScore: ([ff0000]-10[-])", alice[^1]);
 		Assert.Contains("scene SceneFight", o[1].Substring(o[1].LastIndexOf("> show")));
 	}
 }

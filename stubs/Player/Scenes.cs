@@ -22,6 +22,7 @@ public static class Scenes
 		if (c is UiPlayerInfo popup) PlayerPopup(popup);
 		if (c is SceneFight fight) GemLayer(fight);
 		if (c is UiFightInfo fightInfo) FightInfo(fightInfo);
+		if (c is FightUiObj fightUi) PauseBtn(fightUi);
 		if (c is SceneFightPVEUiRes pveRes) PveSkillBar(pveRes);
 		SceneLogin login = c as SceneLogin;
 		if (login == null) return;
@@ -157,6 +158,15 @@ public static class Scenes
 	static void FightInfo(UiFightInfo info)
 	{
 		info.isPvp = info.transform.root.GetComponents<SceneFight>().Length > 0;
+	}
+
+	/// <summary>The PvP fight UI's pause button carries FightUiPauseBtn, which opens the pause tip (FightUiObj.pauseTip); the tip starts hidden: its Open shows it.</summary>
+	static void PauseBtn(FightUiObj ui)
+	{
+		ui.transform.Find("pauseBtn").GetComponent<FightUiPauseBtn>();
+		GameObject tip = ui.transform.Find("pauseTip").gameObject;
+		tip.SetActive(false);
+		ui.pauseTip = tip.GetComponent<UiPauseTip>();
 	}
 
 	/// <summary>The PvE skill bar's buttons: each one's index is its position in btnArray (PVEUiSkillBar.InitUi matches it to the skill's slot).</summary>
