@@ -46,7 +46,7 @@ namespace GameServer
 				}
 			}
 			catch (Exception e) { Console.Error.WriteLine("tcp: " + e.Message); }
-			finally { if (dropped) client.Client.Close(0); client.Close(); if (Account != null) lock (World) { Handlers.Presence(this, false); World.Changed(); } }
+			finally { if (dropped) client.Client.Close(0); client.Close(); if (Account != null) lock (World) { if (Account.PvpSession == this) Account.PvpSession = null; Handlers.Presence(this, false); World.Changed(); } }
 		}
 
 		/// <summary>Drops the connection after this request as a failing network does: reset, not closed in order.</summary>
