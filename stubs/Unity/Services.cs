@@ -232,13 +232,11 @@ namespace UnityEngine
 
 	public class Texture : Object { public int width = 2, height = 2; }
 	public class Texture2D : Texture { public Texture2D() { } public Texture2D(int w, int h) { width = w; height = h; } }
-	public class Sprite : Object { }
 	public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
 	public class Material : Object { public Texture mainTexture = new Texture2D(); public Color color = Color.white; }
 	public class AudioClip : Object { public float length; }
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public float volume = 1f;
 		public bool mute;
 		public void Stop() { }
@@ -246,7 +244,7 @@ namespace UnityEngine
 	}
 	public class Renderer : Component { public Material material = new Material(); public int sortingOrder; }
 	public class MeshRenderer : Renderer { }
-	public class SpriteRenderer : Renderer { public Color color = Color.white; public Sprite sprite; }
+	public class SpriteRenderer : Renderer { public Color color = Color.white; }
 	public class ParticleSystem : Component { }
 	public class Collider : Component { public bool enabled = true; }
 	public class BoxCollider : Collider { public Vector3 size = Vector3.one; public Vector3 center = Vector3.zero; }
