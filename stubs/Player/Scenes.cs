@@ -23,6 +23,7 @@ public static class Scenes
 		if (c is UiPlayerInfo popup) PlayerPopup(popup);
 		if (c is SceneFight fight) GemLayer(fight);
 		if (c is UiFightInfo fightInfo) FightInfo(fightInfo);
+		if (c is FightUiObj fightUi) PauseBtn(fightUi);
 		if (c is SceneFightPVEUiRes pveRes) PveSkillBar(pveRes);
 		SceneLogin login = c as SceneLogin;
 		if (login == null) return;
@@ -178,6 +179,19 @@ public static class Scenes
 	static void FightInfo(UiFightInfo info)
 	{
 		info.isPvp = info.transform.root.GetComponents<SceneFight>().Length > 0;
+	}
+
+	/// <summary>
+	/// The PvP fight UI's pause button carries FightUiPauseBtn, which opens the pause tip (FightUiObj.pauseTip); the tip starts
+	/// hidden (its Open shows it) and is the PvP one (UiPauseTip.isPVP: its quit hands on to the PvP command).
+	/// </summary>
+	static void PauseBtn(FightUiObj ui)
+	{
+		ui.transform.Find("pauseBtn").GetComponent<FightUiPauseBtn>();
+		GameObject tip = ui.transform.Find("pauseTip").gameObject;
+		tip.SetActive(false);
+		ui.pauseTip = tip.GetComponent<UiPauseTip>();
+		ui.pauseTip.isPVP = true;
 	}
 
 	/// <summary>The PvE skill bar's buttons: each one's index is its position in btnArray (PVEUiSkillBar.InitUi matches it to the skill's slot); they start hidden, InitUi shows those of filled slots.</summary>
