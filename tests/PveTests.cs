@@ -70,6 +70,7 @@ public class PveTests
 		// The stage's drops are shown as the equipment they are.
 		Assert.Contains("label labName: 布靴\nlabel labType: 装备", shows[5]);
 		Assert.Contains("label labStageName: 3.再接再厉", shows[6]);
+		Assert.Contains("label LabGold: 1020", shows[6]);
 		// The AI's choice: the NPC, moving first, takes the swap that kills the player.
 		Assert.Contains("移动宝石可以杀死玩家", output);
 		Assert.Contains("label hpLabel: 0/1000", shows[7]);
@@ -84,7 +85,8 @@ public class PveTests
 		Assert.Contains("scene SceneUi", shows[13]);
 		Assert.Contains("label labStageName: 3.再接再厉", shows[13]);
 		Assert.Contains("label LabPowerInfo: [b]19/30[-]", shows[13]);
-		Assert.Contains("label LabGold: 870", shows[13]);
+		// 1000, and 20 for the newcomer mission that winning the second stage finishes, less the revives' 130.
+		Assert.Contains("label LabGold: 890", shows[13]);
 	}
 
 	/// <summary>J2's branch and J31's battle steps: the guide's drag step takes only its own swap, then its tip shows and a click on it moves on.</summary>

@@ -88,16 +88,19 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>Result -1 with type 1 tells the client the whole set is done (every sign taken and every mission done).</summary>
+		/// <summary>Result -1 with type 1 tells the client the whole set is done (every sign taken and every mission done). Gold
+		/// a mission done gives is told by 286.</summary>
 		static void SendNewHandList(Session s, int type)
 		{
 			Account a = s.Account;
 			int count = Rows("SetNewHandTask.xml").Count;
+			long gold = a.Gold;
 			s.Send(515, b =>
 			{
 				bool over = a.NewHandSigned.Count == count && a.NewHandDone.Count == count;
 				b.WriteSByte((sbyte)(over ? 1 : type)); b.WriteSByte((sbyte)(over ? -1 : 0)); WriteNewHand(b, a);
 			});
+			if (a.Gold != gold) SendGold(s, gold);
 		}
 
 		static string NewHandCounts(Account a) { return string.Join(",", Rows("SetNewHandTask.xml").Select(e => Counter(a, e.GetAttribute("count")))); }
