@@ -94,7 +94,7 @@ public class DataReadyFight
 	/// </summary>
 	public List<DefChapter.BattlePathData> GetBattlePathData()
 	{
-		string name = isPVP ? (pvpInstance != null ? pvpInstance.mapName : null) : GetBattleData().path;
+		string name = isPVP ? pvpInstance.mapName : GetBattleData().path;
 		return Main.config.chapter.GetBattlePathData(name);
 	}
 
