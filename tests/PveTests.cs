@@ -25,6 +25,18 @@ public class PveTests
 		Assert.Contains("label LabPowerInfo: [b]24/30[-]", shows[1]);
 	}
 
+	/// <summary>J32's refusals: a stage not yet open (the stage list's third stage) and one that needs more stamina than is left.</summary>
+	[Fact]
+	public void ALockedStageAndTooLittleStaminaAreRefusedWithTheirTips()
+	{
+		using var game = new Harness(new Dictionary<string, string> { ["GAME_POWER"] = "3" });
+		string[] shows = Shows(game.Play("wait 6", "click pagePve/clickListeners/btnShowStage", "wait 2", "click itemStage(Clone)#2/texStageIcon", "wait 1", "show",
+			"click pagePve/clickListeners/btn_pve", "wait 1", "click skillcarrytip(Clone)/clickListeners/BtnEnter", "wait 3", "show"));
+		Assert.Contains("label labMsg: 进入关卡失败：关卡未开启", shows[0]);
+		Assert.Contains("label labMsg: 进入关卡失败：体力不足", shows[1]);
+		Assert.Contains("scene SceneUi", shows[1]);
+	}
+
 	[Fact]
 	public void PauseRestartStartsTheStageOver()
 	{
