@@ -142,7 +142,7 @@ namespace GameServer
 					star = (sbyte)new[] { "star1", "star2", "star3" }.Count(k => hp >= Int(battle, k));
 					XmlElement drop = Row("SetBattleDropData", e => Int(e, "ID") == Int(battle, "prizeID"));
 					items = Enumerable.Range(0, 5).Select(i => Int(drop, "pID" + i)).Where(x => x != 0).ToList();
-					foreach (int item in items) if (EquipIds().Contains(item)) GiveEquip(a, item); else PveAddGoods(a, item, 1);
+					foreach (int item in items) Give(a, item, 1);
 					stage.Finished = true;
 					stage.Star = Math.Max(stage.Star, star);
 					a.SavedStage = id;
@@ -172,15 +172,6 @@ namespace GameServer
 				b.WriteSByte(star); b.WriteInt(id);
 				b.WriteShort((short)0);
 			});
-		}
-
-		/// <summary>Puts count of an item in the bag, on its stack or in the next free place.</summary>
-		static void PveAddGoods(Account a, int itemId, int count)
-		{
-			Goods g = a.Bag.Find(x => x.ItemId == itemId);
-			if (g == null) a.Bag.Add(g = new Goods { BagIndex = a.Bag.Count == 0 ? 0 : a.Bag.Max(x => x.BagIndex) + 1, ItemId = itemId });
-			g.Count += count;
-			a.BagVersion++;
 		}
 	}
 }

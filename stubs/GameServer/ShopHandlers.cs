@@ -306,8 +306,8 @@ namespace GameServer
 		}
 
 		/// <summary>A take (type 1) of a charge reward tier: refused with -1 when there is no tier, it is taken, or the total charged
-		/// is below its needNum; else it is marked taken and its item given: equipment to the equipment, anything else through Give,
-		/// new gold told by 286 (the client asks its skills, equipment and bag again itself). An ask (type 0) is answered 0.</summary>
+		/// is below its needNum; else it is marked taken and its item given, new gold told by 286 (the client asks its skills,
+		/// equipment and bag again itself). An ask (type 0) is answered 0.</summary>
 		static sbyte TakeTier(Session s, List<int> taken, int type, XmlElement tier)
 		{
 			Account a = s.Account;
@@ -315,8 +315,7 @@ namespace GameServer
 			if (tier == null || taken.Contains(Attr(tier, "key")) || a.TotalCharge < Attr(tier, "needNum")) return -1;
 			taken.Add(Attr(tier, "key"));
 			long gold = a.Gold;
-			if (EquipIds().Contains(Attr(tier, "itemID"))) GiveEquip(a, Attr(tier, "itemID"));
-			else Give(a, Attr(tier, "itemID"), Attr(tier, "itemNum"));
+			Give(a, Attr(tier, "itemID"), Attr(tier, "itemNum"));
 			if (a.Gold != gold) SendGold(s, gold);
 			return 0;
 		}
