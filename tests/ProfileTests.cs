@@ -70,7 +70,8 @@ public class ProfileTests
 		game.env["GAME_SDK_UID"] = "other";
 		game.Play("wait 6");
 		game.env.Remove("GAME_SDK_UID");
-		string output = game.Play("wait 8", "click topBar/objClick/BtnPlayer", "wait 2", "show", "click pagePvp/objClick/BtnPlayerRank", "wait 3", "click rankItemObj(Clone)", "wait 2", "show");
+		string output = game.Play("wait 8", "click topBar/objClick/BtnPlayer", "wait 2", "show", "click pagePvp/objClick/BtnPlayerRank", "wait 3", "click rankItemObj(Clone)", "wait 2", "show",
+			"click playerrank(Clone)/objClick/BtnClose", "wait 1", "show");
 		string[] shows = output.Split("> show");
 		Assert.Contains("label labId: 10002", shows[1]);
 		Assert.DoesNotContain("label labId: 10001", shows[1]);
@@ -79,6 +80,10 @@ public class ProfileTests
 		// The own details stay in the personal panel beside the popup's.
 		Assert.Contains("label labId: 10002", shows[2]);
 		Assert.Contains("label labId: 10001", shows[2]);
+		// The ranking shows only between its button and its close.
+		Assert.DoesNotContain("label labSeasonName", shows[1]);
+		Assert.Contains("label labSeasonName", shows[2]);
+		Assert.DoesNotContain("label labSeasonName", shows[3]);
 	}
 
 	/// <summary>The first PvP asks for a name: the lines that open the rename panel and confirm the typed or random name.</summary>

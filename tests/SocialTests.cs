@@ -67,7 +67,10 @@ public class SocialTests
 				"wait 24", "type chatWithFriend/InputMsg are you there", "click chatWithFriend/objListeners/BtnSend", "wait 0.5", "show" }),
 			("bob", new[] { "wait 16", "click friendItem(Clone)/clickListeners/BtnChat", "wait 0.5", "type chatWithFriend/InputMsg hello friend", "click chatWithFriend/objListeners/BtnSend", "wait 26" }))[0];
 		Assert.Contains("label LabNewMsgCount: 1", alice);
-		Assert.Contains("label LabOtherChatInfo: hello friend", alice);
+		// The row shows the friend's side alone.
+		string chat = alice.Split("> show")[2];
+		Assert.Contains("label LabOtherChatInfo: hello friend", chat);
+		Assert.DoesNotContain("LabOurChatInfo", chat);
 		Assert.Contains("label labMsg: 对方不在线", After(alice, "click chatWithFriend/objListeners/BtnSend"));
 	}
 
@@ -77,21 +80,20 @@ public class SocialTests
 	public void WorldChatLineReachesAnotherPlayer()
 	{
 		using var game = new Harness();
-		// The reader closes the chat (the friends tab) before the writer's third line and sees it when reopening.
+		// The reader closes the chat (the friends tab) before the writer's third line and sees it when reopening; one in the lobby all along who
+		// opens the chat for the first time after them sees every line said before.
 		string[] outputs = game.PlayTogether(
 			("reader", new[] { "wait 2" }.Concat(openWorldChat).Concat(new[] { "wait 10", "show", friendsTab, "wait 30", "click pageFriends/objClickListeners/BtnWorldChat", "wait 2", "show" }).ToArray()),
 			("writer", openWorldChat.Concat(new[] { "wait 2", "type worldChat/InputMsg hello all", "click worldChat/clickListeners/BtnSend", "wait 1",
 				"type worldChat/InputMsg bye all", "click worldChat/clickListeners/BtnSend", "wait 20",
-				"type worldChat/InputMsg while away", "click worldChat/clickListeners/BtnSend", "wait 1" }).ToArray()));
+				"type worldChat/InputMsg while away", "click worldChat/clickListeners/BtnSend", "wait 1" }).ToArray()),
+			("late", new[] { "wait 40" }.Concat(openWorldChat).Concat(new[] { "wait 2", "show" }).ToArray()));
 		string[] shows = outputs[0].Split("> show");
 		Assert.Contains("label LabInfo: hello all", shows[1]);
 		Assert.DoesNotContain("label LabInfo: while away", shows[1]);
 		Assert.Contains("label LabInfo: while away", shows[2]);
-		// One who opens the world chat for the first time after them sees the lines said before, not the newest alone.
-		game.env["GAME_SDK_UID"] = "late";
-		string late = game.Play(openWorldChat.Concat(new[] { "wait 2", "show" }).ToArray());
-		Assert.Contains("label LabInfo: hello all", late);
-		Assert.Contains("label LabInfo: bye all", late);
+		foreach (string line in new[] { "hello all", "bye all", "while away" }) Assert.Contains("label LabInfo: " + line, outputs[2]);
+		Assert.DoesNotContain("[Error]", outputs[2]);
 	}
 
 	static readonly string[] inputCode = { "wait 6", "click uishare(Clone)/objClickListeners/BtnInputCode" };

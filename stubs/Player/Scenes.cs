@@ -13,7 +13,9 @@ public static class Scenes
 		RangeLowEnds(c);
 		if (c is UiChargeReward chargeReward) ChargeReward(chargeReward);
 		if (c is UiNewHandTask newHandTask) NewHandTask(newHandTask);
-		if (c is UiPagePvp pagePvp) NewHandTaskButton(pagePvp);
+		if (c is UiPagePvp pagePvp) { NewHandTaskButton(pagePvp); PlayerRank(pagePvp); }
+		if (c is UIPageFriends pageFriends) WorldChat(pageFriends);
+		if (c is ChatInfoItem chatItem) ChatSides(chatItem);
 		if (c is UiSignItem signItem) SignItem(signItem);
 		SkillPage(c);
 		if (c is UiMail mail) Mail(mail);
@@ -75,6 +77,36 @@ public static class Scenes
 	static void NewHandTaskButton(UiPagePvp page)
 	{
 		page.BtnNewHandTask = new[] { page.transform.Find("BtnNewHandTask/SprFlag").parent.gameObject };
+	}
+
+	/// <summary>
+	/// The PvP page's ranking is not in the scene: BtnPlayerRank makes it from its prefab (UiPagePvp._openPlayerRank), CmdFight shows a
+	/// ranking reply only once it is there, and its BtnClose hides it (UiPlayerRank._objClick). An unassigned field is one that equals null.
+	/// </summary>
+	static void PlayerRank(UiPagePvp page)
+	{
+		GameObject unassigned = Engine.CreateAsset("playerRank");
+		page.playerRank = unassigned.GetComponent<UiPlayerRank>();
+		UnityEngine.Object.DestroyImmediate(unassigned);
+	}
+
+	/// <summary>
+	/// The friends page's world chat starts hidden (before its component wakes): the page shows it on its tab (UIPageFriends._showUIByType),
+	/// and the chat joins the room on its enable (UiWorldChat.OnEnable).
+	/// </summary>
+	static void WorldChat(UIPageFriends page)
+	{
+		GameObject chat = page.transform.Find("worldChat").gameObject;
+		chat.SetActive(false);
+		page.worldChat = chat.GetComponent<UiWorldChat>();
+	}
+
+	/// <summary>A chat row shows one side at a time (ChatInfoItem.SetInfo switches ObjOurSide and ObjOtherSide): each side holds its own bubble and labels.</summary>
+	static void ChatSides(ChatInfoItem item)
+	{
+		Transform our = item.transform.Find("ObjOurSide"), other = item.transform.Find("ObjOtherSide");
+		(item.ObjOurSide, item.SprOurBg, item.LabOurPlayerName, item.LabOurChatInfo) = (our.gameObject, our.Find("SprOurBg").GetComponent<UISprite>(), our.Find("LabOurPlayerName").GetComponent<UILabel>(), our.Find("LabOurChatInfo").GetComponent<UILabel>());
+		(item.ObjOtherSide, item.SprOtherBg, item.LabOtherPlayerName, item.LabOtherChatInfo) = (other.gameObject, other.Find("SprOtherBg").GetComponent<UISprite>(), other.Find("LabOtherPlayerName").GetComponent<UILabel>(), other.Find("LabOtherChatInfo").GetComponent<UILabel>());
 	}
 
 	/// <summary>A number field with a [Range] starts at the range's low end (GetGoldEffect.objGoldCount: the coins that fly).</summary>
