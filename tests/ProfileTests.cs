@@ -15,14 +15,15 @@ public class ProfileTests
 	{
 		using var game = new Harness();
 		// The welcome mail is read, its attachment (10 equipment segments; the new role holds 5) taken alone and the mail deleted;
-		// then a code's mail (100 gold) arrives, is read and its attachment taken alone.
-		string output = game.Play(Open("tabMail", "click listeners/SprIsRead", "wait 1", "show", "click uiMail/clickListeners/btnGetAttachment", "wait 3",
-			"click uiMail/clickListeners/btnBack", "click listeners/SprFlag", "click uiMail/clickListeners/btnDel", "wait 1", "show",
+		// then a code's mail (100 gold) arrives, is read and its attachment taken alone. A second take press finds the button greyed.
+		string output = game.Play(Open("tabMail", "click listeners/SprIsRead", "wait 1", "show", "click uiMail/btnGetAttachment", "wait 3",
+			"click uiMail/btnGetAttachment", "click uiMail/clickListeners/btnBack", "click listeners/SprFlag", "click uiMail/clickListeners/btnDel", "wait 1", "show",
 			"click togListeners/tabSetting", "click uiSetting/objClick/Expiry", "type inputValue MAILGOLD", "click uiSetting/objClick/btnGet", "wait 1",
-			"click togListeners/tabMail", "wait 1", "click listeners/SprIsRead", "wait 1", "click uiMail/clickListeners/btnGetAttachment", "wait 3", "show"));
+			"click togListeners/tabMail", "wait 1", "click listeners/SprIsRead", "wait 1", "click uiMail/btnGetAttachment", "wait 3", "show"));
 		string next = game.Play(Open("tabMail", "show"));
 		string[] shows = output.Split("> show");
 		Assert.Contains("label labContent: Welcome! Take the attachment.", shows[1]);
+		Assert.Contains("not clickable uiMail/btnGetAttachment", shows[1]);
 		Assert.Contains("label LabEquipSegment: 15", shows[2]);
 		Assert.DoesNotContain("label labSendName: System", shows[2]);
 		Assert.Contains("label LabGold: 1100", shows[3]);

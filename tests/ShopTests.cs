@@ -82,15 +82,18 @@ public class ShopTests
 		// Billing answers unpaid; the test keeps an account of 30 charged for the SDK user, which reaches both tiers (6 and 30).
 		using var game = new Harness(world: "{\"NextAccountId\":2,\"NextRoleId\":10001,\"Accounts\":[{\"Id\":1,\"Name\":\"sdk_uid1001\",\"TotalCharge\":30}]}");
 		string output = game.Play("wait 5", "click uiCharge/ObjBtnChargeReward", "click TabLimitReward", "wait 2", "show",
-			"click rewardByTime/clickListeners/BtnGet", "wait 3", "show", "click rewardByTime/clickListeners/BtnGet", "wait 3", "show");
+			"click rewardByTime/ObjClickToGet/BtnGet", "wait 3", "show", "click rewardByTime/ObjClickToGet/BtnGet", "wait 3", "show",
+			"click rewardByTime/ObjClickToGet/BtnGet", "wait 1");
 		string[] shows = output.Split("> show");
 		// The week's time-limited event counts down on its own page; each take shows its tier's equipment as new, and the
-		// second take is the second tier's, which the server gives too. Neither gives gold.
+		// second take is the second tier's, which the server gives too. Neither gives gold. With no tier left due the take
+		// button is hidden with the claimable reward, so a third press finds nothing.
 		Assert.Matches(@"label LabCountDown: \d天", shows[1]);
 		Assert.Contains("label labGetSkill: 获得新装备", shows[2]);
 		Assert.Contains("label LabName: 布靴", shows[2]);
 		Assert.Contains("label LabName: 皮甲", shows[3]);
 		Assert.Contains("label LabGold: 1000", shows[3]);
+		Assert.Contains("no active object rewardByTime/ObjClickToGet/BtnGet", shows[3]);
 		Assert.DoesNotContain("Exception", output);
 		Assert.Contains("\"ChargeLimitRewardsTaken\":[1,2]", File.ReadAllText(Path.Combine(game.dataPath, "server", "world.json")));
 	}

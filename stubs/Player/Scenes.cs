@@ -12,6 +12,7 @@ public static class Scenes
 	{
 		RangeLowEnds(c);
 		if (c is UiChargeReward chargeReward) ChargeReward(chargeReward);
+		if (c is BaseChargeReward rewardPage) ChargeRewardPage(rewardPage);
 		if (c is UiNewHandTask newHandTask) NewHandTask(newHandTask);
 		if (c is UiPagePvp pagePvp) NewHandTaskButton(pagePvp);
 		if (c is UiSignItem signItem) SignItem(signItem);
@@ -56,6 +57,16 @@ public static class Scenes
 		panel.rewardByTime = byTime.GetComponent<ChargeRewardByTime>();
 		panel.toggleArray = new[] { "TabChargeReward", "TabLimitReward" }.Select(n => t.Find(n).gameObject).ToArray();
 		panel.clickListeners = new[] { "BtnClose", "TabChargeReward", "TabLimitReward" }.Select(n => t.Find(n).GetComponent<UIEventListener>()).ToArray();
+	}
+
+	/// <summary>
+	/// A charge reward page (the regular one and the time-limited one): its take button, BtnGet (the name BaseChargeReward's objClick
+	/// reads), sits in ObjClickToGet, the claimable reward that refreshByStatus shows only while a tier is due (ChargeReward.cs:117-158).
+	/// </summary>
+	static void ChargeRewardPage(BaseChargeReward page)
+	{
+		page.ObjClickToGet = page.transform.Find("ObjClickToGet").gameObject;
+		page.clickListeners = new[] { page.ObjClickToGet.transform.Find("BtnGet").GetComponent<UIEventListener>() };
 	}
 
 	/// <summary>
@@ -115,7 +126,9 @@ public static class Scenes
 	/// <summary>
 	/// The mail panel: the row template sits in the scroll view (_addItems makes the rows beside it, ReloadMailItems clears the
 	/// scroll view's rows); the attachment template holds the icons _setAttachmentIcon looks up by name and its count label as the
-	/// second child (_setAttachmentInfo). Both templates start hidden: the code shows each copy it makes.
+	/// second child (_setAttachmentInfo). Both templates start hidden: the code shows each copy it makes. The take button
+	/// objGetAttachment, whose collider _attachmentIsGet switches off once taken (UiMail.cs:341-352), is the click array's
+	/// btnGetAttachment (the name _btnClick reads); the array's other buttons stay under the placeholder named after the field.
 	/// </summary>
 	static void Mail(UiMail mail)
 	{
@@ -127,6 +140,8 @@ public static class Scenes
 		attachment.Find("SprSoulFrame/SprSoul");
 		mail.ObjMailAttachment = attachment.gameObject;
 		foreach (GameObject template in new[] { mail.mailItem, mail.ObjMailAttachment }) template.SetActive(false);
+		mail.objGetAttachment = mail.transform.Find("btnGetAttachment").gameObject;
+		mail.clickListeners = new[] { "clickListeners", "btnGetAttachment" }.Select(n => mail.transform.Find(n).GetComponent<UIEventListener>()).ToArray();
 	}
 
 	/// <summary>
