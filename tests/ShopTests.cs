@@ -31,18 +31,24 @@ public class ShopTests
 	public void SoulBoxOpensOnceEnoughIsOwnedAndDrawsItsMainDrop()
 	{
 		using var game = new Harness();
-		string output = game.Play(new[] { "wait 5", "show" }.Concat(Buy("Boxes1")).Concat(Buy("Boxes1")).Concat(new[] {
-			"click specialLottery/listeners/BtnLottery", "wait 1", "click openshopitem(Clone)/objClick/btnBuy", "wait 3", "show",
-			"click SpecialLottery/backListener", "wait 2", "show" }).ToArray());
+		string output = game.Play(new[] { "wait 5", "click specialLottery/listeners/BtnLottery", "show" }.Concat(Buy("Boxes")).Concat(Buy("Boxes1")).Concat(Buy("Boxes1")).Concat(new[] {
+			"click uiopenspeciallottery(Clone)/btnSeeDetail", "wait 2", "click specialLottery/listeners/BtnLottery", "wait 1", "show",
+			"click openshopitem(Clone)/objClick/btnBuy", "wait 3", "show", "click SpecialLottery/backListener", "wait 2", "show" }).ToArray());
 		string[] shows = output.Split("> show");
-		Assert.Contains("label labBornName: 0", shows[1]);
-		// Five things owned at the start, thirteen after two boxes of four: the soul box opens showing its five main drops (the
-		// born name is the last one's), and a draw of 200 gold gives one of them: its card and the five drops name equipment.
-		Assert.Contains("label labBornName: [ffffff]铁剑[-]", shows[2]);
-		Assert.Contains("label labPrice: 200", shows[2]);
-		Assert.Matches(@"label labRefreshTime: \d+小时\d+分后刷新\n", shows[2]);
-		Assert.Equal(6, Regex.Matches(shows[2], @"label labName: \[ffffff\](铁剑|皮盔|布靴|皮甲)\[-\]").Count);
-		Assert.Contains("label LabGold: 200", shows[3]);
+		// Five things owned at the start: the locked box (459 answers -4) is hidden with ObjLotteryAndMark and takes no click.
+		Assert.Contains("no active object specialLottery/listeners/BtnLottery", shows[0]);
+		Assert.DoesNotContain("labBornName", shows[1]);
+		// A box's close checks the bag as it was before that box (5, 6, 10): the third shows the unlock pop-up, whose
+		// btnSeeDetail asks the box info again, so the draw's confirm shows the box's price.
+		Assert.DoesNotContain("no active object uiopenspeciallottery", output);
+		Assert.Contains("label labMoneyNum: 200", shows[2]);
+		// The soul box shows its five main drops (the born name is the last one's), and a draw of 200 gold gives one of
+		// them: its card and the five drops name equipment.
+		Assert.Contains("label labBornName: [ffffff]铁剑[-]", shows[3]);
+		Assert.Contains("label labPrice: 200", shows[3]);
+		Assert.Matches(@"label labRefreshTime: \d+小时\d+分后刷新\n", shows[3]);
+		Assert.Equal(6, Regex.Matches(shows[3], @"label labName: \[ffffff\](铁剑|皮盔|布靴|皮甲)\[-\]").Count);
+		Assert.Contains("label LabGold: 100", shows[4]);
 	}
 
 	[Fact]

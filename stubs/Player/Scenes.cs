@@ -20,6 +20,7 @@ public static class Scenes
 		if (c is UiAlterHead head) AlterHead(head);
 		if (c is UiAlterName alterName) AlterName(alterName);
 		if (c is UiPageShop shop) Shop(shop);
+		if (c is UiOpenSpecialLottery openSpecialLottery) OpenSpecialLottery(openSpecialLottery);
 		if (c is UiPlayerInfo popup) PlayerPopup(popup);
 		if (c is SceneFight fight) GemLayer(fight);
 		if (c is UiFightInfo fightInfo) FightInfo(fightInfo);
@@ -156,11 +157,24 @@ public static class Scenes
 		panel.clickListeners = new[] { "BtnClose", "BtnAlterConfirm", "BtnCancel", "ObjReNameConfirm/BtnConfirm" }.Select(p => t.Find(p).GetComponent<UIEventListener>()).ToArray();
 	}
 
-	/// <summary>The shop page's lottery boxes: one per box of the lottery info's six (ids 1-6) that SetShopData has a row for, each carrying its id.</summary>
+	/// <summary>
+	/// The shop page's lottery boxes: one per box of the lottery info's six (ids 1-6) that SetShopData has a row for, each carrying its id.
+	/// The page's items are the four itemPosition lays out (UiPageShop.cs:145-152), the first the soul box itself (_unlockSpecialLottery,
+	/// :215-234), which ObjLotteryAndMark holds: OpenSpecialLottery(false) hides it along with ObjLotteryAndMark (:249-252).
+	/// </summary>
 	static void Shop(UiPageShop shop)
 	{
 		int[] ids = Enumerable.Range(1, 6).Where(id => Main.config.shop.GetDataById(id).boxId == id).ToArray();
 		shop.Boxes = Cells<UiShopBox>(shop, "Boxes", ids.Length, (b, i) => b.boxId = ids[i]).Select(b => b.gameObject).ToArray();
+		shop.ObjLotteryAndMark = shop.transform.Find("ObjLotteryAndMark").gameObject;
+		shop.specialLottery = shop.ObjLotteryAndMark.transform.Find("specialLottery").GetComponent<UiSpecialLottery>();
+		shop.shopItems = new[] { shop.specialLottery.gameObject }.Concat(Enumerable.Range(1, 3).Select(i => shop.transform.Find("shopItems" + i).gameObject)).ToArray();
+	}
+
+	/// <summary>The soul box's unlock pop-up: its buttons are the two UiOpenSpecialLottery.ClickEvent names (UiOpenSpecialLottery.cs:12-19).</summary>
+	static void OpenSpecialLottery(UiOpenSpecialLottery popup)
+	{
+		popup.objClick = new[] { "btnSeeDetail", "btnClose" }.Select(n => popup.transform.Find(n).gameObject).ToArray();
 	}
 
 	/// <summary>The other-player popup (the PlayerInfo prefab; the personal panel holds a UiPlayerInfo of its own) starts hidden: every caller shows it before asking for the details.</summary>
@@ -203,7 +217,8 @@ public static class Scenes
 
 	/// <summary>
 	/// The bundles' prefabs: the ui bundle holds one blank gem prefab a gem type (DefGem.TYPE_*), named so that FightCreate's
-	/// "GemPrefab" search finds it, its FightGemObj of that type.
+	/// "GemPrefab" search finds it, its FightGemObj of that type; and the unlock pop-ups GetPrefab names (lower-cased, as it looks
+	/// them up), each carrying the component of its name: the soul box's (UiSpecialLottery.cs:171) and the PvP free box's (UiPagePvp.cs:407).
 	/// </summary>
 	public static IEnumerable<GameObject> Bundle(string name)
 	{
@@ -214,5 +229,11 @@ public static class Scenes
 			gem.GetComponent<FightGemObj>().type = (int)f.GetValue(null);
 			yield return gem;
 		}
+		GameObject openSpecialLottery = Engine.CreateAsset("uiopenspeciallottery");
+		openSpecialLottery.GetComponent<UiOpenSpecialLottery>();
+		yield return openSpecialLottery;
+		GameObject openPvp = Engine.CreateAsset("uiopenpvp");
+		openPvp.GetComponent<UiOpenPvp>();
+		yield return openPvp;
 	}
 }

@@ -192,7 +192,7 @@ namespace UnityEngine
 		static readonly List<Type> filling = new List<Type>();
 		/// <summary>An array of the missing art holds five, as the code indexes them (five energy colours, five buttons ...); one the code says holds fewer holds that many.</summary>
 		const int ArtArray = 5;
-		static readonly Dictionary<string, int> ArtArrayStated = new Dictionary<string, int> { { "UiPageShop.shopItems", 4 }, { "PVEUiHead.hpStarArray", 3 }, { "UiPagePvpHistoryItem.skillIconLeft", 4 }, { "UiPagePvpHistoryItem.skillIconRight", 4 } };
+		static readonly Dictionary<string, int> ArtArrayStated = new Dictionary<string, int> { { "PVEUiHead.hpStarArray", 3 }, { "UiPagePvpHistoryItem.skillIconLeft", 4 }, { "UiPagePvpHistoryItem.skillIconRight", 4 } };
 		static readonly List<Component> owners = new List<Component>();
 
 		/// <summary>
