@@ -83,11 +83,11 @@ public class SocialTests
 		// The reader closes the chat (the friends tab) before the writer's third line and sees it when reopening; one in the lobby all along who
 		// opens the chat for the first time after them sees every line said before.
 		string[] outputs = game.PlayTogether(
-			("reader", new[] { "wait 2" }.Concat(openWorldChat).Concat(new[] { "wait 10", "show", friendsTab, "wait 30", "click pageFriends/objClickListeners/BtnWorldChat", "wait 2", "show" }).ToArray()),
-			("writer", openWorldChat.Concat(new[] { "wait 2", "type worldChat/InputMsg hello all", "click worldChat/clickListeners/BtnSend", "wait 1",
-				"type worldChat/InputMsg bye all", "click worldChat/clickListeners/BtnSend", "wait 20",
+			("reader", new[] { "wait 4" }.Concat(openWorldChat).Concat(new[] { "wait 30", "show", friendsTab, "wait 70", "click pageFriends/objClickListeners/BtnWorldChat", "wait 2", "show" }).ToArray()),
+			("writer", new[] { "wait 4" }.Concat(openWorldChat).Concat(new[] { "wait 2", "type worldChat/InputMsg hello all", "click worldChat/clickListeners/BtnSend", "wait 1",
+				"type worldChat/InputMsg bye all", "click worldChat/clickListeners/BtnSend", "wait 60",
 				"type worldChat/InputMsg while away", "click worldChat/clickListeners/BtnSend", "wait 1" }).ToArray()),
-			("late", new[] { "wait 40" }.Concat(openWorldChat).Concat(new[] { "wait 2", "show" }).ToArray()));
+			("late", new[] { "wait 100" }.Concat(openWorldChat).Concat(new[] { "wait 2", "show" }).ToArray()));
 		string[] shows = outputs[0].Split("> show");
 		Assert.Contains("label LabInfo: hello all", shows[1]);
 		Assert.DoesNotContain("label LabInfo: while away", shows[1]);
