@@ -50,7 +50,9 @@ public class PveTests
 	/// <summary>
 	/// Stage 102 with the composed burn skill in the bar's third slot: a 4-match (another move), the burn on the NPC, a green
 	/// 3-match (the NPC's turn), the heal (the second skill) and the fire skill that ends it; its rewards and the next stage;
-	/// then 103 lost after four gold revives, back in the lobby. The bar's empty fourth slot takes no press.
+	/// then 103, where the player moves first: four 4-matches, a 5-match whose wildcard 8 then joins a line and goes, a
+	/// 3-match that hands the NPC the turn it kills in; lost after four gold revives, back in the lobby. The bar's empty
+	/// fourth slot takes no press.
 	/// </summary>
 	[Fact]
 	public void SwapsSkillsAndTheBurnWinTheStageWhichOpensTheNextAndLosingItAfterFourRevivesPaysGoldAndEndsInTheLobby()
@@ -59,8 +61,10 @@ public class PveTests
 		game.env["GAME_LOG"] = "1";
 		string[] burn = { "wait 6", "click SkillIco1004", "click skillinfotip(Clone)/objClick/BtnCompose", "wait 2", "click SkillIco1004", "click useListener", "click skillGrid/gridArray2/gridListener", "wait 1" };
 		string[] after = { "click okEvent", "wait 6", "show", "click okEvent", "wait 6", "click okEvent", "wait 6", "show",
-			// 103 (not in noTipsLevel: its info panel comes first): its monster kills at once; four gold revives, then the end.
+			// 103 (not in noTipsLevel: its info panel comes first): the player's moves, then four gold revives and the end.
 			"click pagePve/clickListeners/btn_pve", "wait 1", "click btnEnter", "wait 1", "click skillcarrytip(Clone)/clickListeners/BtnEnter", "wait 20", "show",
+			"swap 1 2 2 2", "wait 12", "show", "swap 4 0 4 1", "wait 12", "show", "swap 0 4 1 4", "wait 12", "show", "swap 4 1 4 2", "wait 12", "show",
+			"swap 3 3 4 3", "wait 1", "show", "wait 11", "show", "swap 0 2 0 3", "wait 25", "show",
 			"click reviveListener", "wait 15", "show", "click reviveListener", "wait 15", "show", "click reviveListener", "wait 15", "show",
 			"click reviveListener", "wait 15", "show", "click reviveTip/quitListener", "wait 8", "show", "click okEvent", "wait 6", "show" };
 		string[] play = { "show", "skill 4", "swap 1 4 1 5", "wait 12", "show", "skill 3", "wait 15", "swap 2 4 3 4", "wait 40", "show", "skill 2", "wait 15", "show", "skill 1", "wait 15", "show" };
@@ -83,22 +87,30 @@ public class PveTests
 		Assert.Contains("label labName: 布靴\nlabel labType: 装备", shows[5]);
 		Assert.Contains("label labStageName: 3.再接再厉", shows[6]);
 		Assert.Contains("label LabGold: 1020", shows[6]);
-		// The AI's choice: the NPC, moving first, takes the swap that kills the player.
+		// 103's monster is slower than the player: the player moves first, at full hp, and its 4-matches keep the turn.
+		Assert.Contains("label hpLabel: 1000/1000\nlabel hpLabel: 5000/5000", shows[7]);
+		Assert.Contains("label hpLabel: 1000/1000\nlabel hpLabel: 3400/5000", shows[11]);
+		// The 5-match leaves the wildcard 8, which lands beside two blue gems: a line of 1 1 8 that goes, 8 and all.
+		Assert.Contains("board 1: 2 3 1 1 8 0 3 0", shows[12]);
+		Assert.Contains("board 1: 2 0 3 2 1 0 3 0", shows[13]);
+		Assert.DoesNotMatch("board \\d: [^\n]*8", shows[13]);
+		Assert.Contains("label hpLabel: 1000/1000\nlabel hpLabel: 2400/5000", shows[13]);
+		// The AI's choice: the NPC, on its turn, takes the swap that kills the player.
 		Assert.Contains("移动宝石可以杀死玩家", output);
-		Assert.Contains("label hpLabel: 0/1000", shows[7]);
-		Assert.Contains("label labMoney: 10", shows[7]);
+		Assert.Contains("label hpLabel: 0/1000", shows[14]);
+		Assert.Contains("label labMoney: 10", shows[14]);
 		// Revived at 50 hp and killed again each time: the revives cost 10, 20, 50, 50 (the last price repeats; the fifth 50 again), 130 gold in all.
-		Assert.Contains("label labMoney: 20", shows[8]);
-		Assert.Contains("label labMoney: 50\n", shows[9]);
-		Assert.Contains("label labMoney: 50\n", shows[10]);
-		Assert.Contains("label labMoney: 50\n", shows[11]);
-		Assert.Contains("label labPower: [ff0000]-6[-]", shows[12]);
-		Assert.Contains("label labTip: 本次未获得物品", shows[12]);
-		Assert.Contains("scene SceneUi", shows[13]);
-		Assert.Contains("label labStageName: 3.再接再厉", shows[13]);
-		Assert.Contains("label LabPowerInfo: [b]19/30[-]", shows[13]);
+		Assert.Contains("label labMoney: 20", shows[15]);
+		Assert.Contains("label labMoney: 50\n", shows[16]);
+		Assert.Contains("label labMoney: 50\n", shows[17]);
+		Assert.Contains("label labMoney: 50\n", shows[18]);
+		Assert.Contains("label labPower: [ff0000]-6[-]", shows[19]);
+		Assert.Contains("label labTip: 本次未获得物品", shows[19]);
+		Assert.Contains("scene SceneUi", shows[20]);
+		Assert.Contains("label labStageName: 3.再接再厉", shows[20]);
+		Assert.Contains("label LabPowerInfo: [b]19/30[-]", shows[20]);
 		// 1000, and 20 for the newcomer mission that winning the second stage finishes, less the revives' 130.
-		Assert.Contains("label LabGold: 890", shows[13]);
+		Assert.Contains("label LabGold: 890", shows[20]);
 	}
 
 	/// <summary>J2's branch and J31's battle steps: the guide's drag step takes only its own swap, then its tip shows and a click on it moves on.</summary>
