@@ -276,11 +276,11 @@ public static class Scenes
 			gem.GetComponent<FightGemObj>().type = (int)f.GetValue(null);
 			yield return gem;
 		}
-		GameObject openSpecialLottery = Engine.CreateAsset("uiopenspeciallottery");
-		openSpecialLottery.GetComponent<UiOpenSpecialLottery>();
-		yield return openSpecialLottery;
-		GameObject openPvp = Engine.CreateAsset("uiopenpvp");
-		openPvp.GetComponent<UiOpenPvp>();
-		yield return openPvp;
+		foreach (Type component in new[] { typeof(UiOpenSpecialLottery), typeof(UiOpenPvp) })
+		{
+			GameObject popup = Engine.CreateAsset(component.Name.ToLower());
+			popup.GetComponent(component);
+			yield return popup;
+		}
 	}
 }
