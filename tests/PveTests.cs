@@ -12,17 +12,31 @@ public class PveTests
 	/// <summary>What each show printed (the client's log comes after them all, from its error stream).</summary>
 	static string[] Shows(string output) { return output.Split("> show").Skip(1).ToArray(); }
 
+	/// <summary>
+	/// J32 and J35 for a role strong enough (atk 2000) that a 4-match kills: 102, quit, then won, which opens 103 during the same
+	/// start; 103, the last stage, won as well with no exception, its stars counted and itself still the lobby's stage.
+	/// </summary>
 	[Fact]
-	public void PickingTheStageSpendsStaminaAndOpensItsFight()
+	public void PickingTheStageSpendsStaminaAndOpensItsFightAndTheStageItsWinOpensIsWonInTheSameStart()
 	{
-		using var game = new Harness();
-		string output = game.Play(enter.Concat(new[] { "show", "click pauseBtn", "click pauseTip/quitListener", "wait 6", "show" }).ToArray());
+		using var game = new Harness(world: "{\"NextAccountId\":2,\"NextRoleId\":10001,\"Accounts\":[{\"Id\":1,\"Name\":\"sdk_uid1001\",\"Atk\":2000}]}");
+		string[] won = { "wait 12", "click okEvent", "wait 6", "click okEvent", "wait 6", "click okEvent", "wait 6", "show" };
+		string output = game.Play(enter.Concat(new[] { "show", "click pauseBtn", "click pauseTip/quitListener", "wait 6", "show" })
+			.Concat(enter.Skip(1)).Append("swap 1 4 1 5").Concat(won)
+			.Concat(new[] { "click pagePve/clickListeners/btn_pve", "wait 1", "click btnEnter", "wait 1", "click skillcarrytip(Clone)/clickListeners/BtnEnter", "wait 20", "swap 1 3 1 4" })
+			.Concat(won).ToArray());
 		string[] shows = Shows(output);
 		Assert.Contains("scene SceneFightPVE", shows[0]);
 		Assert.Contains("label npcNameLabel: 山贼头目", shows[0]);
 		Assert.Contains("label hpLabel: 420/420", shows[0]);
 		// 5 for the stage and 1 more for losing it by quitting.
 		Assert.Contains("label LabPowerInfo: [b]24/30[-]", shows[1]);
+		Assert.Contains("label LabStarInfo: 6/3", shows[2]);
+		Assert.Contains("label labStageName: 3.再接再厉", shows[2]);
+		// 103 was not in the stage list loading read: the list that follows 102's win holds it.
+		Assert.DoesNotContain("[Exception]", output);
+		Assert.Contains("label LabStarInfo: 9/3", shows[3]);
+		Assert.Contains("label labStageName: 3.再接再厉", shows[3]);
 	}
 
 	/// <summary>J32's refusals: a stage not yet open (the stage list's third stage) and one that needs more stamina than is left.</summary>
@@ -50,7 +64,7 @@ public class PveTests
 	/// <summary>
 	/// Stage 102 with the composed burn skill in the bar's third slot: a 4-match (another move), the burn on the NPC, a green
 	/// 3-match (the NPC's turn), the heal (the second skill) and the fire skill that ends it; its rewards and the next stage;
-	/// then 103, where the player moves first: four 4-matches, a 5-match whose wildcard 8 then joins a line and goes, a
+	/// then 103, where the player moves first: a 4-match, a 5-match whose wildcard 8 then joins a line and goes, two 4-matches, a
 	/// 3-match that hands the NPC the turn it kills in; lost after four gold revives, back in the lobby. The bar's empty
 	/// fourth slot takes no press.
 	/// </summary>
@@ -63,8 +77,8 @@ public class PveTests
 		string[] after = { "click okEvent", "wait 6", "show", "click okEvent", "wait 6", "click okEvent", "wait 6", "show",
 			// 103 (not in noTipsLevel: its info panel comes first): the player's moves, then four gold revives and the end.
 			"click pagePve/clickListeners/btn_pve", "wait 1", "click btnEnter", "wait 1", "click skillcarrytip(Clone)/clickListeners/BtnEnter", "wait 20", "show",
-			"swap 1 2 2 2", "wait 12", "show", "swap 4 0 4 1", "wait 12", "show", "swap 0 4 1 4", "wait 12", "show", "swap 4 1 4 2", "wait 12", "show",
-			"swap 3 3 4 3", "wait 1", "show", "wait 11", "show", "swap 0 2 0 3", "wait 25", "show",
+			"swap 4 2 4 3", "wait 12", "show", "swap 5 6 5 7", "wait 1", "show", "wait 11", "show",
+			"swap 5 3 5 4", "wait 12", "show", "swap 0 6 1 6", "wait 12", "show", "swap 3 3 4 3", "wait 25", "show",
 			"click reviveListener", "wait 15", "show", "click reviveListener", "wait 15", "show", "click reviveListener", "wait 15", "show",
 			"click reviveListener", "wait 15", "show", "click reviveTip/quitListener", "wait 8", "show", "click okEvent", "wait 6", "show" };
 		string[] play = { "show", "skill 4", "swap 1 4 1 5", "wait 12", "show", "skill 3", "wait 15", "swap 2 4 3 4", "wait 40", "show", "skill 2", "wait 15", "show", "skill 1", "wait 15", "show" };
@@ -89,28 +103,29 @@ public class PveTests
 		Assert.Contains("label LabGold: 1020", shows[6]);
 		// 103's monster is slower than the player: the player moves first, at full hp, and its 4-matches keep the turn.
 		Assert.Contains("label hpLabel: 1000/1000\nlabel hpLabel: 5000/5000", shows[7]);
-		Assert.Contains("label hpLabel: 1000/1000\nlabel hpLabel: 3400/5000", shows[11]);
-		// The 5-match leaves the wildcard 8, which lands beside two blue gems: a line of 1 1 8 that goes, 8 and all.
-		Assert.Contains("board 1: 2 3 1 1 8 0 3 0", shows[12]);
-		Assert.Contains("board 1: 2 0 3 2 1 0 3 0", shows[13]);
-		Assert.DoesNotMatch("board \\d: [^\n]*8", shows[13]);
-		Assert.Contains("label hpLabel: 1000/1000\nlabel hpLabel: 2400/5000", shows[13]);
+		Assert.Contains("label hpLabel: 1000/1000\nlabel hpLabel: 4600/5000", shows[8]);
+		// The 5-match leaves the wildcard 8 between two green gems: a line of 3 8 3 that goes, 8 and all (the 3 below it too).
+		Assert.Contains("board 6: 3 1 1 3 1 8 0 1\nboard 7: 1 0 0 1 2 3 2 0", shows[9]);
+		Assert.Contains("board 7: 1 0 0 1 2 0 2 0", shows[10]);
+		Assert.DoesNotMatch("board \\d: [^\n]*8", shows[10]);
+		Assert.Contains("label hpLabel: 1000/1000\nlabel hpLabel: 3600/5000", shows[10]);
+		Assert.Contains("label hpLabel: 1000/1000\nlabel hpLabel: 2800/5000", shows[12]);
 		// The AI's choice: the NPC, on its turn, takes the swap that kills the player.
 		Assert.Contains("移动宝石可以杀死玩家", output);
-		Assert.Contains("label hpLabel: 0/1000", shows[14]);
-		Assert.Contains("label labMoney: 10", shows[14]);
+		Assert.Contains("label hpLabel: 0/1000", shows[13]);
+		Assert.Contains("label labMoney: 10", shows[13]);
 		// Revived at 50 hp and killed again each time: the revives cost 10, 20, 50, 50 (the last price repeats; the fifth 50 again), 130 gold in all.
-		Assert.Contains("label labMoney: 20", shows[15]);
+		Assert.Contains("label labMoney: 20", shows[14]);
+		Assert.Contains("label labMoney: 50\n", shows[15]);
 		Assert.Contains("label labMoney: 50\n", shows[16]);
 		Assert.Contains("label labMoney: 50\n", shows[17]);
-		Assert.Contains("label labMoney: 50\n", shows[18]);
-		Assert.Contains("label labPower: [ff0000]-6[-]", shows[19]);
-		Assert.Contains("label labTip: 本次未获得物品", shows[19]);
-		Assert.Contains("scene SceneUi", shows[20]);
-		Assert.Contains("label labStageName: 3.再接再厉", shows[20]);
-		Assert.Contains("label LabPowerInfo: [b]19/30[-]", shows[20]);
+		Assert.Contains("label labPower: [ff0000]-6[-]", shows[18]);
+		Assert.Contains("label labTip: 本次未获得物品", shows[18]);
+		Assert.Contains("scene SceneUi", shows[19]);
+		Assert.Contains("label labStageName: 3.再接再厉", shows[19]);
+		Assert.Contains("label LabPowerInfo: [b]19/30[-]", shows[19]);
 		// 1000, and 20 for the newcomer mission that winning the second stage finishes, less the revives' 130.
-		Assert.Contains("label LabGold: 890", shows[20]);
+		Assert.Contains("label LabGold: 890", shows[19]);
 	}
 
 	/// <summary>J2's branch and J31's battle steps: the guide's drag step takes only its own swap, then its tip shows and a click on it moves on.</summary>

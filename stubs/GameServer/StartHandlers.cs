@@ -126,9 +126,11 @@ namespace GameServer
 		}
 
 		// CS_ListStageByChapter (317): chapaterId → SC_ListStageByChapter (318): result, chapterId, its stages.
-		static void StagesByChapter(Session s, OutStream r)
+		static void StagesByChapter(Session s, OutStream r) { SendStages(s, r.ReadInt()); }
+
+		/// <summary>SC_ListStageByChapter (318): a chapter's stages, asked for or pushed after a finished stage.</summary>
+		static void SendStages(Session s, int chapter)
 		{
-			int chapter = r.ReadInt();
 			List<Stage> list = s.Account.Stages.FindAll(x => x.Chapter == chapter);
 			s.Send(318, b =>
 			{
