@@ -35,7 +35,7 @@ public class PvpTests
 	{
 		using var game = new Harness(new Dictionary<string, string> { ["GAME_PVP_TURN_SECS"] = "1" });
 		game.env["GAME_LOG"] = "1";
-		string output = game.Play(Join("Hero", "wait 60", "click playerChatListener", "click textItemArray/listener", "show",
+		string output = game.Play(Join("Hero", "wait 60", "click playerChatListener", "click textItemArray/listener", "wait 2", "show",
 			"click pauseBtn", "click pauseTip/EndBtn", "wait 30", "show", "click btnClose", "wait 10", "show"));
 		Assert.True(System.Text.RegularExpressions.Regex.Matches(output, "SetNextPlayer TurnResult").Count >= 3, output);
 		Assert.Contains("RtMoving TurnResult", output);
