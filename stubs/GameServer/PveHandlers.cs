@@ -117,8 +117,8 @@ namespace GameServer
 
 		// CS_FinishStage (358): instanceId, result (0 won, 1 lost), playerHp, detail → SC_FinishStage (359). A win earns a
 		// star for each of the battle's star1..3 hp marks the player's hp reaches, the items of its prizeID drop row (equipment or goods), saves
-		// the stage and opens its next; a loss costs losePower on top of the stamina spent at the start. The stage's chapter list
-		// (318) follows, so the client knows a stage opened during this start.
+		// the stage and opens its next; a loss costs losePower on top of the stamina spent at the start. After a win the stage's chapter
+		// list (318) follows, so the client knows a stage opened during this start.
 		[Request(358)]
 		static void FinishStage(Session s, OutStream r)
 		{
