@@ -104,6 +104,7 @@ public class ChargeRewardItem : MonoBehaviour
         // to it.
         ObjGet.SetActive(false);
         ObjNotGet.SetActive(true);
+        ObjClickGetEffect.SetActive(false);
         if (status == 0)            // 已经领取过
         {
             ObjFinished.SetActive(true);
