@@ -360,7 +360,7 @@ public class CmdCharacter : CmdBase
                 Main.data.skillData.SaveHaveSkillList(_buff);
             }
                
-            if (Main.scene.ui != null)
+            if (Main.scene.ui != null && Main.scene.ui.pageSkill != null)
             {
                 Main.scene.ui.pageSkill.UpdateUi();
             }
