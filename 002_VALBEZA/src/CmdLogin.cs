@@ -1,3 +1,4 @@
+using System.Collections;
 using ProtocolClient;
 using UnityEngine;
 using VALBEZA;
@@ -292,7 +293,10 @@ public class CmdLogin : CmdBase
         Debug.Log(url);
         LoadingWebRequest webRequest = new LoadingWebRequest();
         webRequest.Request(url, string.Empty);
+        Main.monoTool.StartCoroutine(_waitServerInfo(webRequest));
+    }
 
+    private IEnumerator _waitServerInfo(LoadingWebRequest webRequest) {
         while (true)
         {
             if (webRequest.IsRequestComplete())
@@ -317,6 +321,7 @@ public class CmdLogin : CmdBase
                 }
                 break;
             }
+            yield return null;
         }
     }
 
