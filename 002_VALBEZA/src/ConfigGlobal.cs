@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using System.Xml;
 
@@ -72,13 +73,13 @@ public class ConfigGlobal
 			foreach (XmlElement xmlElement in xmlNodeList)
 			{
 				string text = string.Empty;
-				this.fightSkillTipTime = float.Parse(xmlElement.GetAttribute("skillDelay"));
+				this.fightSkillTipTime = float.Parse(xmlElement.GetAttribute("skillDelay"), CultureInfo.InvariantCulture);
 				this.firstBattleID = int.Parse(xmlElement.GetAttribute("firstLevel"));
 				this.reviveHp = int.Parse(xmlElement.GetAttribute("reliveHP"));
 				this.powerGold = int.Parse(xmlElement.GetAttribute("energyMaxCost"));
 				// Each item adds two entries: the one-star value first, then the two-star value.
-				this.hpStarList.Add(float.Parse(xmlElement.GetAttribute("oneStarAllow")));
-				this.hpStarList.Add(float.Parse(xmlElement.GetAttribute("twoStarsAllow")));
+				this.hpStarList.Add(float.Parse(xmlElement.GetAttribute("oneStarAllow"), CultureInfo.InvariantCulture));
+				this.hpStarList.Add(float.Parse(xmlElement.GetAttribute("twoStarsAllow"), CultureInfo.InvariantCulture));
 				this.skillCarryTipBattleID = int.Parse(xmlElement.GetAttribute("skillLostTips"));
 				text = xmlElement.GetAttribute("reliveCost");
 				this.reviveGoldList = Main.monoTool.CutStringToInt(text, ',');
