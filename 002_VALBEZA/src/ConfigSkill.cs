@@ -26,9 +26,9 @@ public class ConfigSkill {
 
     public void SetSkillData(XmlDocument _xmlDoc)
     {
-        // Only the full list is cleared on reload. The player list keeps growing, so a second load
-        // leaves duplicate entries in it.
+        // Both the full list and the player list are cleared on reload.
         this.skillDataList.Clear();
+        this.playerSkillDataList.Clear();
         if (_xmlDoc != null)
         {
             var index = 0;
