@@ -120,10 +120,11 @@ public class DataChapter
 	/// <param name="_data">Data.</param>
 	public void SaveBattleData(int _data, int _star)
 	{
-		if(((DefChapter.BattleData)battleDataList[_data]).star<=_star)
+		if(!battleDataList.ContainsKey(_data) || ((DefChapter.BattleData)battleDataList[_data]).star<=_star)
 		{
 			DefChapter.BattleData _bdata = new DefChapter.BattleData();
 			_bdata.ID = _data;
+			_bdata.remainFightCount = GetBattleData(_data).remainFightCount;
 			_bdata.isOpen = true;
 			_bdata.isFinish = true;
 			_bdata.star = _star;
