@@ -241,18 +241,18 @@ public class DataCharacter {
 	
 	void _saveSkillSlotSet (SkillSlot[] skillSlotArray, int current)
 	{
-		// Only server slots that carry a skill become entries, so a page with empty slots yields
-		// fewer than one entry per slot.
+		// Every server slot becomes an entry, empty or not, so a page yields one entry per slot
+		// with its lock state.
 		for (int i = 0, j = skillSlotArray.Length; i < j; i++) {
 			DefCharacter.SkillSlot slot;
-			if (skillSlotArray[i].skill != null)
+			if (skillSlotArray[i] != null)
 			{
 				slot = new DefCharacter.SkillSlot();
 				slot.current = (sbyte)current;
 				slot.isLocked = skillSlotArray[i].locked;
 				slot.slotIndex = skillSlotArray[i].slotIndex;
 				slot.unlockLevel = skillSlotArray[i].unlockLevel;
-				// Redundant with the outer check; the inner test always passes here.
+				// Empty slots keep a default skill whose id is 0.
 				slot.skill = default(DefSkill.SkillData);
 				if (skillSlotArray[i].skill != null)
 				{
@@ -410,7 +410,7 @@ public class DataCharacter {
 				}
 			}
 		}
-		// Default struct with skill id 0 marks "no slot here"; AlterSkillGroup depends on that.
+		// Default struct with skill id 0 is returned when there is no slot here.
 		return default(DefCharacter.SkillSlot);
 	}
 
@@ -451,9 +451,9 @@ public class DataCharacter {
 	{
 		DefSkill.SkillData skillData = Main.data.skillData.GetSkillData(skillId);
 		DefCharacter.SkillSlot curSlot = GetCurSkillSlotByIndex(slotIndex);
-		// A non-zero skill id means an entry already exists for this slot, so it is replaced in
+		// An entry that already exists for this slot on the current page is replaced in
 		// place; otherwise a new unlocked entry for the current page is appended.
-		if (curSlot.skill.skillID != 0)
+		if (GetCurSkillSlotIndex(slotIndex) != -1)
 		{
 			int index = GetCurSkillSlotIndex(slotIndex);
 			curSlot.skill = skillData;
