@@ -124,13 +124,16 @@ public class DataEquipBag
 			if (equipDataList[i].ID == equipId) 
 			{
 				DefEquip.EquipData equipData = equipDataList[i];
-				// Level is raised first, then the whole record is reloaded from config for that
-				// level, so bagIndex and pID from the bag record are not kept unless config sets
-				// them; default struct if the id is not owned.
+				// Level is raised first, then the record is reloaded from config for that
+				// level, keeping bagIndex, pID and level from the bag record; default struct
+				// if the id is not owned.
 				equipData.level+= level;
-				equipData = Main.config.equip.GetEquipData(equipId,equipData.level);
-				equipDataList[i] = equipData;
-				return equipData;
+				DefEquip.EquipData upgraded = Main.config.equip.GetEquipData(equipId,equipData.level);
+				upgraded.bagIndex = equipData.bagIndex;
+				upgraded.pID = equipData.pID;
+				upgraded.level = equipData.level;
+				equipDataList[i] = upgraded;
+				return upgraded;
 			}
 		}
 		return default(DefEquip.EquipData);
