@@ -18,9 +18,8 @@ public class DataSign
 	{
 		signMonth = month;
 		signDay = day;
-		// isSignToday is never reset here, so a later signType other than 1 leaves it true.
-		if (signType == 1)
-			isSignToday = true;
+		// isSignToday is set from signType each time: true only when signType is 1.
+		isSignToday = (signType == 1);
 	}
 
 	public int GetCurSignMonth ()
