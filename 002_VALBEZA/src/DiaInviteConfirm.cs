@@ -50,7 +50,10 @@ public class DiaInviteConfirm : MonoBehaviour
                     dia.SetInfo(4);
                     break;
                 case "PlayerIcon":
-                    // Needs Main.scene.ui, which is not checked here.
+                    // The info panel lives on Main.scene.ui, which the fight scene lacks, so there
+                    // the icon does nothing.
+                    if (Main.scene.ui == null)
+                        break;
                     Main.scene.ui.PlayerInfo.gameObject.SetActive(true);
                     Main.data.friends.isShowControlFriend = false;
                     Main.cmd.character.PlayerDetailInfo(playerId);
