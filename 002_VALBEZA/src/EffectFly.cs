@@ -237,7 +237,7 @@ public class EffectFly : EffectBase
             this.tp = this.gameObject.AddComponent<TweenPosition>();
             this.tp.from = this.transform.localPosition;
             this.tp.to = this._list[this._index];
-            this.tp.duration = _duration;
+            this.tp.duration = _duration / _list.Count;
             EventDelegate ev = new EventDelegate();
             ev.target = this;
             ev.methodName = "_endMove";
