@@ -481,6 +481,7 @@ public class FightAi{
 			}
 		}
 						
+		delDataList.Sort((_gem0,_gem1) => {return _gem1.row.CompareTo(_gem0.row);});
 		for (int i = 0; i < delDataList.Count; i++) {
 			for (int j = checkDataList.Count - 1; j >= 0; j--) {
 				if(checkDataList[j].row > delDataList[i].row && checkDataList[j].col == delDataList[i].col)
@@ -538,9 +539,9 @@ public class FightAi{
 					
 					delDataList.AddRange(dataList);					
 					
-					// The loop also adds 1 at the end, so the next start is one gem past the end
-					// of the run.
-					i = i+5;
+					// The loop also adds 1 at the end, so the next start is the gem right after
+					// the run.
+					i = i+4;
 					
 					isHaveSwap = true;
 				}else{
@@ -558,7 +559,7 @@ public class FightAi{
 						CheckMax(list[0],list.Count);
 						delDataList.AddRange(dataList);					
 						
-						i = i+4;						
+						i = i+3;						
 						
 						isHaveSwap = true;
 					}else{
@@ -576,7 +577,7 @@ public class FightAi{
 							CheckMax(list[0],list.Count);
 							delDataList.AddRange(dataList);					
 							
-							i = i+3;							
+							i = i+2;							
 							
 							isHaveSwap = true;
 						}
@@ -824,9 +825,10 @@ public class FightAi{
 			int score = 0;
 			
 			for (int i = 0; i < dataList.Count; i++) {
-				// score is never raised, so every aiScore above 0 replaces the list. The last
-				// candidate that scored above 0 wins, unless later ones scored exactly 0.
+				// score holds the highest aiScore so far; candidates that equal it are
+				// collected for a random pick.
 				if(dataList[i].aiScore > score){
+					score = dataList[i].aiScore;
 					idList.Clear();
 					idList.Add(dataList[i].skillID);
 				}else if(dataList[i].aiScore == score){					
