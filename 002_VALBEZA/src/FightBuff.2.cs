@@ -649,11 +649,11 @@ public class FightBuffCheckRound
         {
             return;
         }
-        // This reads the other side's recent round data. The condition BeDamageMy reads the
+        // This reads the owner's recent round data. The condition BeDamageMy reads the
         // owner's own data for the same field.
         float per = _praList[0] / 100.0f;
 
-        DefFight.FightPlayerData fightData = Main.scene.fight.data.GetRoundData(anotherController);
+        DefFight.FightPlayerData fightData = Main.scene.fight.data.GetRoundData(myController);
         selectRound = (int)(fightData.damage / per);
     }
 
@@ -669,9 +669,8 @@ public class FightBuffCheckRound
         }
         float per = _praList[0] / 100.0f;
 
-        // This reads the owner's recent round data, which is the opposite side from
-        // SelectNumByMyBeDamage.
-        DefFight.FightPlayerData fightData = Main.scene.fight.data.GetRoundData(myController);
+        // This reads the other side's recent round data.
+        DefFight.FightPlayerData fightData = Main.scene.fight.data.GetRoundData(anotherController);
         selectRound = (int)(fightData.damage / per);
     }
 
