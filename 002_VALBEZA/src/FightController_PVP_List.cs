@@ -862,6 +862,11 @@ public class FightController_PVP_List
 			{
 				TimeOutSwapBackFinish();
 			}
+			else if(isRunCMD)
+			{
+				// apply next cmd
+				RunCMD();
+			}
 		}
 	}
 
