@@ -204,6 +204,13 @@ public class FightCreate
 					camsterGem.reset = castingData.reset;
 					camsterGem.isSpread = castingData.isSpread;
 					camsterGem.state = castingData.state;
+					if(castingData.state > 0){
+						GameObject obj = Main.monoTool.InstantiateObj(gemStateResArray[castingData.state - 1]);
+						obj.transform.parent = camsterGem.transform;
+						obj.transform.localPosition = Vector3.zero;
+						obj.transform.localScale = Vector3.one;
+						camsterGem.stateIcon = obj;
+					}
 					camsterGem.delType = castingData.delType;
 					camsterGem.delValue = castingData.delValue;
 					camsterGem.downType = castingData.downType;
