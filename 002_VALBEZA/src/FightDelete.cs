@@ -208,6 +208,10 @@ public class FightDelete{
 						
 						if (tempStartIndex != -1){
 							i = tempStartIndex;
+							tempGemData = _gemDataList[i];
+							tempRecordType = tempGemData.type;
+							recordList.Clear();
+							recordList.Add(_gemDataList[i]);
 						}
 						tempStartIndex = -1;
 					}
@@ -440,8 +444,12 @@ public class FightDelete{
 						tempRecordType = tempGemData.type;
 						recordList.Add(_gemDataList[i]);
 						
-						if (tempStartIndex != -1){
+						if (tempStartIndex == i - 1){
 							i = tempStartIndex;
+							tempGemData = _gemDataList[i];
+							tempRecordType = tempGemData.type;
+							recordList.Clear();
+							recordList.Add(_gemDataList[i]);
 						}
 						tempStartIndex = -1;
 					}
