@@ -228,7 +228,7 @@ public class FightDeleteNew
 			// gem is left out so that cell holds only the swapped-in copy.
 			for (int m = 0; m < list.Count; m++)
 			{
-				if (list[m].col == _gemData.col)
+				if (list[m].col == _gemData.col && list[m].row != _gemData.row)
 				{
 					DefGem.SimpleGemData simpleGemData4 = new DefGem.SimpleGemData();
 					simpleGemData4.col = list[m].col;
@@ -766,7 +766,7 @@ public class FightDeleteNew
 				if (typeList.Count == 5 && Main.config.gem.CheckDeleteData(destroy, typeList))
 				{
 					SaveDelGemData(_gemDataList, i, 5);
-					i += 5;
+					i += 4;
 					if (_isAddDelCount)
 					{
 						Main.scene.fight.data.AddDelFiveCount(controller);
@@ -778,7 +778,7 @@ public class FightDeleteNew
 					if (typeList.Count == 4 && Main.config.gem.CheckDeleteData(destroy, typeList))
 					{
 						SaveDelGemData(_gemDataList, i, 4);
-						i += 4;
+						i += 3;
 						if (_isAddDelCount)
 						{
 							Main.scene.fight.data.AddDelFourCount(controller);
@@ -790,7 +790,7 @@ public class FightDeleteNew
 						if (typeList.Count == 3 && Main.config.gem.CheckDeleteData(destroy, typeList))
 						{
 							SaveDelGemData(_gemDataList, i, 3);
-							i += 3;
+							i += 2;
 							if (_isAddDelCount)
 							{
 								Main.scene.fight.data.AddDelThreeCount(controller);
