@@ -779,6 +779,7 @@ public class FightGem
 				if( gemList[i].col == _col && gemList[i].row == _row )
 				{
 					DefGem.SimpleGemData data = new DefGem.SimpleGemData();
+					data.delValue = gemList[i].delValue;
 					data.col = gemList[i].col;
 					data.row = gemList[i].row;
 					data.pos = gemList[i].transform.localPosition;
@@ -819,6 +820,7 @@ public class FightGem
 				if( gemList[i].type == _fromType )
 				{
 					DefGem.SimpleGemData data = new DefGem.SimpleGemData();
+					data.delValue = gemList[i].delValue;
 					data.col = gemList[i].col;
 					data.row = gemList[i].row;
 					data.pos = gemList[i].transform.localPosition;
