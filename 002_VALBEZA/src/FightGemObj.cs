@@ -64,6 +64,7 @@ public class FightGemObj : MonoBehaviour {
 	/// </summary>
 	void Awake () {
 		oldScale = transform.localScale;
+		swapFromScale = transform.localScale;
 		eventListener. onPress = MouseDown;
 	}
 
@@ -218,7 +219,8 @@ public class FightGemObj : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Shrinks from swapFromScale to 20% over 0.25s. swapFromScale is set only by CreateSwapTipAni.
+	/// Shrinks from swapFromScale to 20% over 0.25s. swapFromScale starts at the Awake scale and is
+	/// set again by CreateSwapTipAni.
 	/// DeleteAniFinish is called by name, so renaming it breaks the callback.
 	/// </summary>
 	public void CreateDeleteAni() {
