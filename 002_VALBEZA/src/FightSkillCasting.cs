@@ -83,6 +83,7 @@ public class FightSkillCasting
 		}
 		
         allowSelectTypeList.Clear ();
+        delDataList = new List<DefGem.SimpleGemData> ();
 		if (currentController == DefFight.Controller.PLAYER) {
 			// Only the player's skill starts a cooldown display here.
 			Main.scene.fight.ui.StartCd (currentController, _skillData.skillID);
@@ -271,7 +272,7 @@ public class FightSkillCasting
 		if (_praList != null && _praList.Count >= 1) {
 			DefFight.FightPlayerData playerData = Main.scene.fight.data.GetPlayerData (currentController);
 			
-			float loselHp = playerData.hp - playerData.totalHp;
+			float loselHp = playerData.totalHp - playerData.hp;
 
 			selectGemNum = (int)(loselHp / playerData.totalHp * 100 / (float)_praList [0]);
 		}
@@ -282,7 +283,7 @@ public class FightSkillCasting
 		if (_praList != null && _praList.Count >= 1) {
 			DefFight.FightPlayerData playerData = Main.scene.fight.data.GetPlayerData (anotherController);
 			
-			float loselHp = playerData.hp - playerData.totalHp;
+			float loselHp = playerData.totalHp - playerData.hp;
 			
 			selectGemNum = (int)(loselHp / playerData.totalHp * 100 / (float)_praList [0]);
 		}
@@ -2089,6 +2090,10 @@ public class FightSkillCasting
 	// 改变宝石状态值 火势 水势
 	public void ChangeStateOfTheSameType (DefSkill.SkillData _skillData, List<int> _praList, FightGemObj _gem)
 	{
+		if (!isCastingComplete) {
+			return;
+		}
+		
 		if(_praList != null && _praList.Count >= 2)
 		{
 			int getGemCount = _praList[0];
@@ -2118,6 +2123,10 @@ public class FightSkillCasting
 	/// </summary>
 	public void ChangeStateAToStateBOfTheSameType (DefSkill.SkillData _skillData, List<int> _praList, FightGemObj _gem)
 	{
+		if (!isCastingComplete) {
+			return;
+		}
+		
 		if(_praList != null && _praList.Count >= 2)
 		{
 			int fromState = _praList[0];
@@ -2180,6 +2189,10 @@ public class FightSkillCasting
 	/// </summary>
 	public void ChangeGemStateAAndTypeAToStateBAndTypeB (DefSkill.SkillData _skillData, List<int> _praList, FightGemObj _gem)
 	{
+		if (!isCastingComplete) {
+			return;
+		}
+		
 		if (_praList != null && _praList.Count == 4) {
 			int fromState = _praList[0];
 			int fromType = _praList[1];
