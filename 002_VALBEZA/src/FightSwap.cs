@@ -108,6 +108,8 @@ public class FightSwap
 					return;
 				}
 
+				swapGem = null;
+
 				if(_gem.col != selectGem.col && _gem.row != selectGem.row)
 				{
 					selectGem = _gem;
