@@ -82,12 +82,12 @@ public class FightSwapCheck {
                     DefFight.HaveDeleteData data = CheckUp(gemData);
                     if (data.isHaveDelete) {
                         selectGem = gemData;
-                        // swapGem starts as a copy of the selected gem's data and only its row or
-                        // column is shifted. It therefore holds the neighbour's position but the
-                        // selected gem's type, so the type checks in CheckTipGem see the same type
-                        // on both gems.
+                        // swapGem starts as a copy of the selected gem's data, its row or column is
+                        // shifted, and its type is taken from the neighbour at that position, so the
+                        // type checks in CheckTipGem see each gem's own type.
                         swapGem = gemData;
                         swapGem.row = swapGem.row + 1;
+                        swapGem.type = GetGemType(simpleData, swapGem.row, swapGem.col);
                         CheckTipGem(data);
                         return true;
                     }
@@ -96,6 +96,7 @@ public class FightSwapCheck {
                         selectGem = gemData;
                         swapGem = gemData;
                         swapGem.row = swapGem.row - 1;
+                        swapGem.type = GetGemType(simpleData, swapGem.row, swapGem.col);
                         CheckTipGem(data);
                         return true;
                     }
@@ -104,6 +105,7 @@ public class FightSwapCheck {
                         selectGem = gemData;
                         swapGem = gemData;
                         swapGem.col = swapGem.col - 1;
+                        swapGem.type = GetGemType(simpleData, swapGem.row, swapGem.col);
                         CheckTipGem(data);
                         return true;
                     }
@@ -113,6 +115,7 @@ public class FightSwapCheck {
                         selectGem = gemData;
                         swapGem = gemData;
                         swapGem.col = swapGem.col + 1;
+                        swapGem.type = GetGemType(simpleData, swapGem.row, swapGem.col);
                         CheckTipGem(data);
                         return true;
                     }
@@ -120,6 +123,14 @@ public class FightSwapCheck {
             }
         }
         return false;
+    }
+    private int GetGemType(List<DefGem.SimpleGemData> _list, int _row, int _col) {
+        foreach (DefGem.SimpleGemData gem in _list) {
+            if (gem.row == _row && gem.col == _col) {
+                return gem.type;
+            }
+        }
+        return -1;
     }
     private void CheckTipGem(DefFight.HaveDeleteData _haveDeleteData) {
         // Deletes of type 4 or 5 are decided first. The hint goes to whichever gem of the pair has
