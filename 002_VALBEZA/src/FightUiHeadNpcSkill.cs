@@ -40,8 +40,15 @@ public class FightUiHeadNpcSkill : MonoBehaviour
             DefSkill.SkillData skillData = Main.config.skill.GetSkillData(otherPlayerData.skillDataList[index].skillID);
             if (skillData.skillID == 0)//如果技能ID =0 说明没学
             {
-                // icospr is used here without a null check, unlike the checks below.
-                icospr.transform.parent.gameObject.SetActive(false);
+                // The slot is hidden through whichever icon is configured.
+                if (icospr != null)
+                {
+                    icospr.transform.parent.gameObject.SetActive(false);
+                }
+                else if (ico != null)
+                {
+                    ico.transform.parent.gameObject.SetActive(false);
+                }
                 return;
             }
             if (ico != null)
