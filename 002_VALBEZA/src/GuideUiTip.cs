@@ -11,6 +11,7 @@ public class GuideUiTip : MonoBehaviour {
 
     float targetX = 0;
     float moveSpeed = 15.0f;
+    bool isMoving = false;
 
     void Awake() {
 
@@ -34,11 +35,12 @@ public class GuideUiTip : MonoBehaviour {
         // tip where it is and idle.
         if (_location == 1 || _location == 2) {
             _pos.y = 797;
+            isMoving = true;
             if (_location == 1) {
                 _pos.x = 530;
                 targetX = 0;
                 // The sign is flipped on each call, so calling SetInfo twice on one tip with
-                // location 1 or 3 makes it slide the wrong way.
+                // location 1 or 3 makes it jump straight to targetX instead of sliding.
                 moveSpeed = -moveSpeed;
             } else if (_location == 2) {
                 _pos.x = -785;
@@ -46,6 +48,7 @@ public class GuideUiTip : MonoBehaviour {
             }
         } else if (_location == 3 || _location == 4) {
             _pos.y = -8;
+            isMoving = true;
             if (_location == 3) {
                 _pos.x = 530;
                 targetX = 0;
@@ -71,23 +74,22 @@ public class GuideUiTip : MonoBehaviour {
     }
 
     void Moving() {
-        // A targetX of 0 means stopped, so a move toward x 0 ends as soon as it arrives; a target
-        // of exactly 0 can never be used to start a move.
-        if (targetX != 0 && tip != null) {
+        // The tip moves only while isMoving is set, and stops once it reaches targetX.
+        if (isMoving && tip != null) {
             Vector3 v3 = tip.transform.localPosition;
             if (moveSpeed > 0) {
                 // Each frame moves 15 units, and the last step snaps to the target so it never
                 // overshoots.
                 if (v3.x + moveSpeed >= targetX) {
                     v3.x = targetX;
-                    targetX = 0;
+                    isMoving = false;
                 } else {
                     v3.x += moveSpeed;
                 }
             } else {
                 if (v3.x + moveSpeed <= targetX) {
                     v3.x = targetX;
-                    targetX = 0;
+                    isMoving = false;
                 } else {
                     v3.x += moveSpeed;
                 }
