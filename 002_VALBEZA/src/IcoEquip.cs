@@ -31,6 +31,11 @@ public class IcoEquip : IcoInfo
         else
         {
             // An empty slot hides the icon, the name background and the quality frame.
+            equipData = _data;
+            if (LabName != null)
+            {
+                LabName.text = "";
+            }
             iconspr.enabled = false;
             nameBg.enabled = false;
             spr.gameObject.SetActive(false);
