@@ -220,13 +220,15 @@ internal class LDCasting
             int count = _praList[0];
             int typeTo = _praList[1];
             int index = 0;
-            // The loop ends only after count changes have been applied. There must be at least
-            // count enabled gems of another type whose change forms no match, or it never returns.
-            while (index < count)
+            HashSet<int> triedCells = new HashSet<int>();
+            // The loop ends after count changes have been applied, or once every cell has been
+            // tried since the last change without any of them being changeable.
+            while (index < count && triedCells.Count < PVEDef.COL * PVEDef.ROW)
             {
                 // The int Random.Range excludes its maximum, so col and row fall in 0–7.
                 int col = Random.Range(0, 8);
                 int row = Random.Range(0, 8);
+                triedCells.Add(col * PVEDef.ROW + row);
                 PVEGemItem gem = Main.scene.fightPVE.gem.GetGem(col, row);
                 if (gem != null && gem.isEnabled && gem.type != typeTo)
                 {
@@ -275,6 +277,7 @@ internal class LDCasting
                     {
                         Main.scene.fightPVE.gem.ChangeType(col, row, typeTo);
                         index++;
+                        triedCells.Clear();
                     }
                 }
             }
