@@ -37,6 +37,7 @@ public class Lab_WebRequest{
             Stream stream = webReq.GetRequestStream();
 
             stream.Write(data, 0, data.Length);
+            stream.Close();
         }else{
             webReq.Method = "GET";
         }
