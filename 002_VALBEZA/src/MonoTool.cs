@@ -759,6 +759,10 @@ public class MonoTool : MonoBehaviour
         {
             Debug.Log("web text : " + web.text);
             JSONObject json = JSONObject.Parse(web.text);
+            if (json == null || !json.ContainsKey("headimgurl") || !json.ContainsKey("nickname") || !json.ContainsKey("unionid"))
+            {
+                yield break;
+            }
             string _tmp = json["headimgurl"].Str.Replace("\\", string.Empty);
             Debug.Log("welcome wx user : " + json["nickname"].Str);
             if (isWXLogin)
