@@ -100,9 +100,9 @@ public class NetworkResources : MonoBehaviour
         _setLoadProgress(www, curDownLoadCount, true);
         yield return www;
 
-        // The count is increased only on completion, so it also serves as the index of the next
-        // key to fetch.
-        if (www.isDone)
+        // The count is increased only when a download succeeds, so it also serves as the index of
+        // the next key to fetch.
+        if (www.isDone && string.IsNullOrEmpty(www.error))
         {
             string[] fileNameArray = url.Split('/');
             string fileName = fileNameArray[fileNameArray.Length - 1];
@@ -233,8 +233,11 @@ public class NetworkResources : MonoBehaviour
     {
         texParent = texParent.ToLower();
         List<Texture> texList = new List<Texture>();
-        // Unlike GetImageFromAB, this does not open the bundle from disk, so it needs the bundle
-        // already loaded.
+        // Like GetImageFromAB, this opens the bundle from disk if the slot is still empty.
+        if (resDataDic["img.assetbundle"] == null)
+        {
+            resDataDic["img.assetbundle"] = AssetBundle.CreateFromFile(localAssetPath + "/img.assetbundle");
+        }
         string[] texNames = resDataDic["img.assetbundle"].GetAllAssetNames();
 
         for (int i = 0, length = texNames.Length; i < length; i++)
@@ -269,7 +272,11 @@ public class NetworkResources : MonoBehaviour
 	{
         objParent = objParent.ToLower();
         List<GameObject> goList = new List<GameObject>();
-		// Like GetImageList, this needs the ui bundle already loaded.
+		// Like GetImageList, this opens the ui bundle from disk if the slot is still empty.
+		if (resDataDic["ui.assetbundle"] == null)
+		{
+			resDataDic["ui.assetbundle"] = AssetBundle.CreateFromFile(localAssetPath + "/ui.assetbundle");
+		}
 		string [] goNames = resDataDic["ui.assetbundle"].GetAllAssetNames ();
 
 		for ( int i = 0 , length = goNames.Length ; i < length ; i++) {
