@@ -828,7 +828,7 @@ public class PVEBuffCasting
                 for (int i = 0; i < dataList.Count; i++)
                 {
                     // Each deleted gem of the given type adds one step. The damage is attack *
-                    // count * percent, and it goes to player, not to otherPlayer.
+                    // count * percent, and it goes to otherPlayer.
                     if (dataList[i].type == type)
                     {
                         count += 1; ;
@@ -838,7 +838,7 @@ public class PVEBuffCasting
             
             PVEDef.PlayerData player1Data = Main.scene.fightPVE.data.GetPlayerData(player);
             int value = (int)(player1Data.attack * (count * baseValue));
-            Main.scene.fightPVE.dataController.BuffDamage(player, value, buffID);
+            Main.scene.fightPVE.dataController.BuffDamage(otherPlayer, value, buffID);
         }
 	}
 	
@@ -898,11 +898,15 @@ public class PVEBuffCasting
 			List<int> colorList = _praList.GetRange(2,_praList.Count - 2);
 			
 			// The loop gathers distinct gems by column and row until it holds exactly count of
-			// them. It only ends then, so if there are fewer gems of the chosen colors than count,
-			// or none at all, it never ends.
+			// them. The count is first capped at the number of gems of the listed colors.
 			List<PVEDef.GemSimpleData> gemSimpleData = new List<PVEDef.GemSimpleData>();
+			int availableCount = Main.scene.fightPVE.gem.GetGemSimpleDataListByTypeList(colorList).Count;
+			if(count > availableCount)
+			{
+				count = availableCount;
+			}
 
-			while(true)
+			while(gemSimpleData.Count < count)
 			{
 				bool isRepeat = false;
 				// A color is picked again on every try, so the chosen gems can be a mix of the
