@@ -96,9 +96,13 @@ public class PVEData
 	private void InitDemoData(string _demoData)
 	{
 		// Demo string fields, split on '-': 0 head icon, 1 name, 2-5 skill IDs, 6-9 equip IDs, 10
-		// morale, 11 hp, 12 attack. With fewer than 13 fields no player data is built, though the
-		// NPC still is.
+		// morale, 11 hp, 12 attack. With fewer than 13 fields only an empty player record is built,
+		// though the NPC still is.
 		List<string> strList = Main.monoTool.CutString(_demoData, '-');
+		myData = new PVEDef.PlayerData();
+		myData.controller = PVEDef.Controller.PLAYER;
+		myData.skillDataList = new List<PVEDef.PlayerSkillData>();
+		myData.equipDataList = new List<PVEDef.PlayerEquipData>();
 		if(strList.Count >= 13)
 		{
 			myData = new PVEDef.PlayerData();
