@@ -244,7 +244,7 @@ public class PVEGemItemMove
             pos.y += speedY;
 
             float dis = Mathf.Abs(Vector3.Distance(gem.transform.localPosition, pos));
-            if (moveDistance + dis < distance)
+            if (dis > 0 && moveDistance + dis < distance)
             {
                 gem.transform.localPosition = pos;
                 moveDistance += dis;
