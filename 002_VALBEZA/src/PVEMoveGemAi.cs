@@ -529,10 +529,11 @@ public class PVEMoveGemAi
     {
         for (int i = 0; i < clearGemList.Count; i++)
         {
-            // Removal compares whole entries. The entry must therefore match the list entry
-            // exactly, including any type rewritten in _getClearGem.
-            if (gemList.Contains(clearGemList[i]))
-                gemList.Remove(clearGemList[i]);
+            // Removal matches entries by board position, so a type restored in _getClearGem
+            // still finds the rewritten entry on the board.
+            int index = PVEAiTools.GetGemIndexByPos(gemList, clearGemList[i].col, clearGemList[i].row);
+            if (index != -1)
+                gemList.RemoveAt(index);
 
         }
     }
