@@ -95,8 +95,8 @@ internal class LDCondition
     // 触发处理
     public void Casting(DefPVEPlayModel.LDInfo _info, PVEDef.PlayerData _playerData, int _round)
     {
-        // isCondition is not reset between conditions: a method whose test is unmet leaves the
-        // previous value in place. The loop stops at the first condition after which it is still
+        // isCondition is reset before each found condition method runs, so a method whose test is
+        // unmet leaves it false. The loop stops at the first condition after which it is still
         // false.
         isCondition = false;
         isAddNewData = false;
@@ -113,6 +113,7 @@ internal class LDCondition
                     // The argument order must match the condition method signature, or Invoke
                     // throws.
                     object[] args = { _info.conditionList[i].parList, _playerData, _round, _info };
+                    isCondition = false;
                     info.Invoke(this, args);
                 }
 
