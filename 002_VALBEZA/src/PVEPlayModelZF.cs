@@ -204,7 +204,7 @@ public class PVEPlayModelZF : PVEPlayModelBase
                         {
                             // Hits count only while the group has casts left, so finished groups
                             // ignore deletions.
-                            if (infoList[i].castingCount < infoList[i].count)
+                            if (infoList[i].count == 0 || infoList[i].castingCount < infoList[i].count)
                             {
                                 save = infoList[i].posList[j];
                                 save.count++;
