@@ -1054,7 +1054,11 @@ public class PVESkillCasting {
 			int type = _praList[1];
 			List<int> typeList = _praList.GetRange(2, _praList.Count - 2);
 			List<PVEDef.GemSimpleData> allType = new List<PVEDef.GemSimpleData>();
-			while (true) {
+			int available = Main.scene.fightPVE.gem.GetGemSimpleDataListByTypeList(typeList).Count;
+			if (num > available) {
+				num = available;
+			}
+			while (num > 0) {
 				bool isSame = false;
 				PVEGemItem gemItem = Main.scene.fightPVE.gem.GetRandomGemByType(GetRandomGemType(typeList));
 				if (gemItem != null) {
@@ -1596,7 +1600,9 @@ public class PVESkillCasting {
 			int target = _praList[0];
 			int probability = _praList[1];
 			int buffID = _praList[2];
-			Main.monoTool.IsProbability(probability, 100);
+			if (!Main.monoTool.IsProbability(probability, 100)) {
+				return;
+			}
 			if (target == 0) {
 				Main.scene.fightPVE.buff.Add(PVEDef.Controller.NPC, buffID);
 				Main.scene.fightPVE.buff.Add(PVEDef.Controller.PLAYER, buffID);
