@@ -28,13 +28,14 @@ public class PVPSkillBuffEffectData
 
     public void CreateData(sbyte _type, int _ID, DefEffect.TARGET _player)
     {
-        // An earlier saved entry with the same ID, type and target is reused. It is taken out of
-        // the list, and SaveData puts it back at the end with the new positions added.
+        // An earlier saved entry with the same ID, type and target is reused; the skill constant
+        // is matched against the stored skill type 1. It is taken out of the list, and SaveData
+        // puts it back at the end with the new positions added.
         for (int i = 0; i < dataList.Count; i++)
         {
             if (dataList[i].ID == _ID)
             {
-                if (dataList[i].type == _type)
+                if (dataList[i].type == (_type == TYPE_SKILL ? 1 : _type))
                 {
                     if (dataList[i].target == _player)
                     {
