@@ -302,7 +302,7 @@ public class SceneLoading : SceneBase
 				WWW www = new WWW(downUrl);
 				yield return www;
 
-				if (www.isDone)
+				if (www.isDone && string.IsNullOrEmpty(www.error))
 				{
 					File.WriteAllBytes(filePath, www.bytes);
 				}
