@@ -197,9 +197,21 @@ public class SceneLogin : SceneBase
 		
 		yield return web;
 		
+		if (!string.IsNullOrEmpty(web.error))
+		{
+			Debug.Log(web.error);
+			Main.tips.AlertTip (ChineseConfig.Tips[(int)MonoTool.languageType][0], null, "提示");
+			yield break;
+		}
+		
 		if (web.isDone) {
 			string json_str = web.text;
 			JSONObject json = JSONObject.Parse(json_str);
+			if (json == null)
+			{
+				Main.tips.AlertTip (ChineseConfig.Tips[(int)MonoTool.languageType][0], null, "提示");
+				yield break;
+			}
 			Debug.Log(json);
 
 			if (string.IsNullOrEmpty(json["host"].Str))
