@@ -200,8 +200,8 @@ public class UiCharge : MonoBehaviour
         // everything else is gold.
         if (chargeData.type == 3)
         {
-            // This reads the field directly, so it assumes the VIP panel has already been created.
-            uiPageShop.uiCharge.vipInfo.gameObject.SetActive(false);
+            // This reads the field directly, so the VIP panel is only hidden if it has already been created.
+            if (uiPageShop.uiCharge.vipInfo != null) uiPageShop.uiCharge.vipInfo.gameObject.SetActive(false);
             Main.cmd.character.GetVipInfo();
             Main.cmd.character.PlayerPower(Main.data.character.ID);
         }
