@@ -136,8 +136,8 @@ public class UiFightPlot : MonoBehaviour {
 				// A gem plot of null, empty or "0" means no gem reveal, and the start plot ends
 				// directly.
 				if(gemPlotData != null && gemPlotData != string.Empty && gemPlotData != "0"){
-					// The dialogue layer is hidden but EndPlot waits until the gem panel is
-					// dismissed in HideGemPlot.
+					// The dialogue layer is hidden; EndPlot waits until the gem panel is
+					// dismissed in HideGemPlot, or comes at once if it cannot be shown.
 					HidePlot();
 					ShowGemPlot();
 				}else{
@@ -273,8 +273,10 @@ public class UiFightPlot : MonoBehaviour {
 						pRen.sortingOrder = 15+10;
 					}
 				}
+				return;
 			}
 		}
+		EndPlot();
 	}
 
 	void HideGemPlot(GameObject obj){
