@@ -31,6 +31,15 @@ public class UiLastSeasonInfo : MonoBehaviour
     /// background sprite.
     /// </summary>
     private int heightTemp = 865;
+    private List<SC_PlayerFCRanking> pendingPages = new List<SC_PlayerFCRanking>();
+
+    void OnEnable()
+    {
+        for (int i = 0; i < pendingPages.Count; i++)
+        {
+            StartCoroutine(_loadOtherPage(pendingPages[i]));
+        }
+    }
 
     void Start()
     {
@@ -177,6 +186,7 @@ public class UiLastSeasonInfo : MonoBehaviour
         else
         {
             // currentLoadCount is raised at once, before the coroutine adds the rows.
+            pendingPages.Add(buff);
             StartCoroutine(_loadOtherPage(buff));
         }
         currentLoadCount += buff.list.Length;
@@ -185,6 +195,7 @@ public class UiLastSeasonInfo : MonoBehaviour
     private System.Collections.IEnumerator _loadOtherPage(SC_PlayerFCRanking buff)
     {
         yield return new WaitForSeconds(0.5f);
+        pendingPages.Remove(buff);
         objLoading.SetActive(false);
 
         for (int i = 0; i < buff.list.Length; i++)
