@@ -33,6 +33,9 @@ public class UiPageItemDragDirection : MonoBehaviour
 						isMoving = true;
 						if(Mathf.Abs(delta.x) > Mathf.Abs(delta.y)) {
 								if(self.scrollView != parentScroll) {
+										if(self.scrollView != null) {
+												self.scrollView.Press(false);
+										}
 										self.scrollView = parentScroll;
 										if(self.scrollView != null) {
 												self.scrollView.Press(true);
@@ -40,6 +43,9 @@ public class UiPageItemDragDirection : MonoBehaviour
 								}
 						}else {
 								if(self.scrollView != defaultScroll) {
+										if(self.scrollView != null) {
+												self.scrollView.Press(false);
+										}
 										self.scrollView = defaultScroll;
 										if(self.scrollView != null) {
 												self.scrollView.Press(true);
@@ -59,7 +65,7 @@ public class UiPageItemDragDirection : MonoBehaviour
 						if(sp == null) {
 								sp = parentScroll.gameObject.AddComponent<SpringPanel>();
 						}
-						Vector3 tempTarget = sp.target;
+						Vector3 tempTarget = parentScroll.transform.localPosition;
 						sp.target = new Vector3(_getSpringPanelX(tempTarget.x),tempTarget.y,tempTarget.z);
 						sp.enabled = true;
 				}
