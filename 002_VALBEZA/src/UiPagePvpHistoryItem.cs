@@ -47,6 +47,9 @@ public class UiPagePvpHistoryItem : BaseUiPanel
 
             winnerPoint.text = _data.paddpoint.ToString();
 
+            targetSkillIdList.Clear();
+            targetEquipIdList.Clear();
+
             _setSkillInfo(_data.pskills, skillIconLeft, true);
             _setEquipInfo(_data.pitems, equipIconLeft, true);
             _setSkillInfo(_data.tskills, skillIconRight, false);
@@ -98,8 +101,8 @@ public class UiPagePvpHistoryItem : BaseUiPanel
             {
                 if (!isPlayer)
                 {
-                    // Only the rival's ids are kept for copying. The list is never cleared here,
-                    // so each call adds to it.
+                    // Only the rival's ids are kept for copying. SetInfo clears the list before
+                    // the rival's skills are read.
                     targetSkillIdList.Add(id);
                 }
                 skillArray[i].SetInfo(Main.config.skill.GetSkillData(id, lv));
