@@ -24,10 +24,10 @@ public class UiPersonalInfo : MonoBehaviour
 
 	void OnEnable()
 	{
-		// The rename button is only hidden here, never shown again in this class, so it relies on
-		// its scene default being active.
+		// The rename button is shown or hidden here on each enable, depending on the PVP total.
 		if (Main.data.character.pvpTotal >= 1)
 		{
+			SprAlterName.gameObject.SetActive(true);
 			// Checked once per enable, so gold gained while the panel stays open does not unlock
 			// renaming until it is re-enabled.
 			isCanAlterName = _isAlterName();
