@@ -169,19 +169,23 @@ public class UiPlayerInfo : BaseUiPanel
 		string[] items1 = items[1].Split(',');
 		int iTemp = 0;
 		int quality = 1;
+		for (int i = 0; i < icoSkillArray.Length; i++)
+		{
+			icoSkillArray[i].clickFun = null;
+			icoSkillArray[i].SetInfo(Main.config.skill.GetSkillData(0,1));
+		}
 		//技能
 		for (int i = 0; i < items0.Length; i++)
 		{
-			// Empty or non-numeric IDs are skipped, and that icon slot keeps whatever it showed
-			// before.
+			// Empty or non-numeric IDs are skipped, and that icon slot stays cleared.
 			if (items0[i] != string.Empty && SystemTools.IsInteger(items0[i]))
 			{
 				iTemp = int.Parse(items0[i]);
 				quality = int.Parse(items1[i]);
 				DefSkill.SkillData skillData = Main.config.skill.GetSkillData(iTemp,quality);
 				icoSkillArray[i].SetInfo(skillData);
-				// ID 0 fills the slot but gets no click handler. Handlers are not cleared on
-				// reuse, so a slot that was filled earlier stays clickable.
+				// ID 0 fills the slot but gets no click handler. Handlers are cleared before
+				// the slots are filled.
 				if (iTemp != 0)
 				{
 					icoSkillArray[i].clickFun = _itemCellClick;
@@ -192,6 +196,11 @@ public class UiPlayerInfo : BaseUiPanel
 		items = playerInfo.items.Split('|');
 		items0 = items[0].Split(',');
 		items1 = items[1].Split(',');
+		for (int i = 0; i < icoEquipArray.Length; i++)
+		{
+			icoEquipArray[i].clickFun = null;
+			icoEquipArray[i].SetInfo(Main.config.equip.GetEquipData(0,1));
+		}
 		//装备
 		for (int i = 0; i < items0.Length; i++)
 		{
