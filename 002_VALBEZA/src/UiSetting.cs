@@ -96,6 +96,7 @@ public class UiSetting : BaseUiPanel
 					else
 					{
 						Main.cmd.character.AppleKey(inputValue.value);
+						_uiMask.HideMaskPanel();
 						objDiaInput.SetActive(false);
 					}
 					break;
