@@ -7,6 +7,7 @@ using UnityEngine;
 public class UiTips : MonoBehaviour
 {
 	private GameObject AlertObj;
+	private GameObject WarningObj;
 	private UiDialog uiDialog;
 	public void AlertTip(string _desc, UiDialog.DialogDelegate dealMethod = null, string titleStr = "提示")
 	{
@@ -133,19 +134,19 @@ public class UiTips : MonoBehaviour
 	
 	public void AlertWarning(Vector3 _pos)
 	{
-		// Shares AlertObj with the network error panel, so either one being present suppresses the
-		// other.
-		if (AlertObj != null)
+		// Uses its own field, kept apart from the network error panel, so only one warning
+		// exists at a time.
+		if (WarningObj != null)
 		{
 			return;
 		}
 		_pos = UICamera.mainCamera.ScreenToWorldPoint(_pos);
-		AlertObj = NGUITools.AddChild(GameObject.FindWithTag("UIRoot"),Main.netResource.GetPrefab("DontMovePanel"));
+		WarningObj = NGUITools.AddChild(GameObject.FindWithTag("UIRoot"),Main.netResource.GetPrefab("DontMovePanel"));
 		 // A world position taken from the screen y point is set first, then 100 local units are
 		 // added.
-		 AlertObj.transform.position = new Vector3(0, _pos.y, 0);
-		AlertObj.transform.localPosition = new Vector3(0,AlertObj.transform.localPosition.y + 100,0);
-		UiAlert tmpalert = AlertObj.GetComponent<UiAlert>();
+		 WarningObj.transform.position = new Vector3(0, _pos.y, 0);
+		WarningObj.transform.localPosition = new Vector3(0,WarningObj.transform.localPosition.y + 100,0);
+		UiAlert tmpalert = WarningObj.GetComponent<UiAlert>();
 		tmpalert.DescLabel.text = Main.config.chineseWords.GetInfoByIndex(8).info;
 	}
 
