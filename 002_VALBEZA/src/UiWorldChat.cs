@@ -21,7 +21,7 @@ public class UiWorldChat : MonoBehaviour {
     public GameObject ObjBtnSend;
     public UIScrollView sv;
     List<WorldChatItem> chatItemList = new List<WorldChatItem>();
-    int lastItemIndex;
+    Dictionary<WorldChatItem, GameObject> itemTemplates = new Dictionary<WorldChatItem, GameObject>();
     void OnEnable() {
         //每次打开，从第一条(0)加载数据
         Main.cmd.friendChat.WorldChat(3, string.Empty, 0);
@@ -133,10 +133,10 @@ public class UiWorldChat : MonoBehaviour {
     /// <param name="chatInfo"></param>
     public void AddWorldMsg(WeChatLink[] chatInfoList, int infoType) {
         if (infoType == 3) {
-            // Items are only rebuilt when the last visible index differs from the last one added,
-            // so reopening with no new messages keeps the layout.
-            int infoIndex = _getLastIndexInfo();
-            if (lastItemIndex != infoIndex) {
+            // Items are only rebuilt when the last visible index differs from the last index in the
+            // received list, so reopening with no new messages keeps the layout.
+            int infoIndex = chatInfoList.Length > 0 ? chatInfoList[chatInfoList.Length - 1].index : -1;
+            if (_getLastIndexInfo() != infoIndex) {
                 for (int i = 0, iMax = chatItemList.Count; i < iMax; i++) {
                     // All items are hidden, not destroyed; AddNewMsg refills the hidden ones in
                     // order.
@@ -195,12 +195,17 @@ public class UiWorldChat : MonoBehaviour {
     /// </summary>
     /// <param name="chatInfo"></param>
     public void AddNewMsg(WeChatLink chatInfo) {
-        lastItemIndex = chatInfo.index;
         //注意布局问题
         for (int i = 0, iMax = chatItemList.Count; i < iMax; i++) {
-            // The first hidden item is reused. Items are placed top-down, each one below the
-            // previous item's bottom plus a 20-unit gap.
+            // The first hidden item is reused, or replaced when it was made from another template.
+            // Items are placed top-down, each one below the previous item's bottom plus a 20-unit gap.
             if (!chatItemList[i].gameObject.activeInHierarchy) {
+                GameObject template;
+                if (!itemTemplates.TryGetValue(chatItemList[i], out template) || template != _getTemplate(chatInfo.type, chatInfo.playerId)) {
+                    itemTemplates.Remove(chatItemList[i]);
+                    NGUITools.Destroy(chatItemList[i].gameObject);
+                    chatItemList[i] = AddInfoItem(chatInfo.type, chatInfo.playerId);
+                }
                 chatItemList[i].SetInfo(chatInfo);
                 chatItemList[i].gameObject.SetActive(true);
                 if (i == 0) {
@@ -232,6 +237,7 @@ public class UiWorldChat : MonoBehaviour {
         // the top stays at FIRST_ITEM_Y.
         if (chatItemList.Count > MAX_ITEM_COUNT) {
             float removeItemHeight = chatItemList[0].GetBgHeight();
+            itemTemplates.Remove(chatItemList[0]);
             NGUITools.Destroy(chatItemList[0].gameObject);
             chatItemList.RemoveAt(0);
             for (int i = 0, iMax = chatItemList.Count; i < iMax; i++) {
@@ -256,8 +262,18 @@ public class UiWorldChat : MonoBehaviour {
             tempItemObj = NGUITools.AddChild(ObjWorldChatOther.transform.parent.gameObject, ObjWorldChatOther);
         }
         WorldChatItem chatItem = tempItemObj.GetComponent<WorldChatItem>();
+        itemTemplates[chatItem] = _getTemplate(itemType, playerId);
         tempItemObj.SetActive(true);
         return chatItem;
+    }
+    GameObject _getTemplate(int itemType, int playerId) {
+        if (itemType == 0) {
+            return ObjWorldChatOffcial;
+        }
+        if (playerId == Main.data.character.ID) {
+            return ObjWorldChatMe;
+        }
+        return ObjWorldChatOther;
     }
     IEnumerator _setScrollBar(WorldChatItem chatItem) {
         // Waits 0.1 s so layout and size settle before the scroll bar is set.
