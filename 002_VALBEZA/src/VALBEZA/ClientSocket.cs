@@ -205,6 +205,11 @@ namespace VALBEZA
                     {
                         receiveBufferPool.Write(tmpBuffer, numBytes);
                     }
+                    else
+                    {
+                        this.Stop = true;
+                        return;
+                    }
                 } while (stream.DataAvailable);
             }
         }
