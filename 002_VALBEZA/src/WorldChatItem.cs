@@ -12,14 +12,16 @@ public class WorldChatItem : MonoBehaviour {
     void Start() {
         UIEventListener.Get(SprBg.gameObject).onClick = _showPeopleInfo;
         Main.monoTool.AddBtnSound(SprBg.gameObject, "Sound/ButtonDown");
-        UIEventListener.Get(SprHeadFrame.gameObject).onClick = _showPeopleInfo;
-        Main.monoTool.AddBtnSound(SprHeadFrame.gameObject, "Sound/ButtonDown");
+        if (SprHeadFrame != null) {
+            UIEventListener.Get(SprHeadFrame.gameObject).onClick = _showPeopleInfo;
+            Main.monoTool.AddBtnSound(SprHeadFrame.gameObject, "Sound/ButtonDown");
+        }
     }
     void _showPeopleInfo(GameObject obj) {
         if (Input.touchCount < 2) {
             Main.sound.PlayBtnAudio();
-            // Tapping your own message does nothing; official messages carry playerId 0.
-            if (Main.data.character.ID != playerId) {
+            // Tapping your own message or an official one (playerId 0) does nothing.
+            if (playerId != 0 && Main.data.character.ID != playerId) {
                 Main.scene.ui.PlayerInfo.gameObject.SetActive(true);
                 Main.data.friends.isShowControlFriend = true;
                 Main.cmd.character.PlayerDetailInfo(playerId);
@@ -34,9 +36,13 @@ public class WorldChatItem : MonoBehaviour {
         // Type 0 is an official message: it gets a fixed name and colour and no head frame.
         if (chatInfo.type == 0) {
             playerId = 0;
-            LabName.text = string.Format("[FF0000]{0}[-]", Main.config.language.GetInfoByIndex(39021));
+            if (LabName != null) {
+                LabName.text = string.Format("[FF0000]{0}[-]", Main.config.language.GetInfoByIndex(39021));
+            }
             SprBg.color = new Color(0.745f, 0.557f, 0.494f);
-            SprHeadFrame.gameObject.SetActive(false);
+            if (SprHeadFrame != null) {
+                SprHeadFrame.gameObject.SetActive(false);
+            }
         } else {
             playerId = chatInfo.playerId;
             if (chatInfo.playerId == Main.data.character.ID) {
