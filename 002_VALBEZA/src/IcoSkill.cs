@@ -40,6 +40,10 @@ public class IcoSkill : IcoInfo
             // In the empty-slot branch, nameLabel and cdLabel are used without null checks, so
             // both must be assigned.
             iconspr.enabled = false;
+            if (LabName != null)
+            {
+                LabName.text = string.Empty;
+            }
             nameLabel.text = string.Empty;
             cdLabel.text = string.Empty;
             nameBg.enabled = false;
