@@ -1222,8 +1222,8 @@ public class FightSkillCasting
 	
 	/// <summary>
 	/// Unlike ChangeNumRandomTypeToB, a new source type is drawn for every pick, and duplicates are
-	/// filtered by board position. The loop ends only once count distinct gems are collected, so
-	/// the board must hold at least that many gems of the listed types.
+	/// filtered by board position. The count is first capped at the number of gems of the listed
+	/// types, and the loop ends once that many distinct gems are collected.
 	/// </summary>
 	public void ChangeNumRandomGemToB (DefSkill.SkillData _skillData, List<int> _praList, FightGemObj _gem)
 	{
@@ -1235,6 +1235,13 @@ public class FightSkillCasting
 			int num = _praList [0];
 			List<int> changeGemType = _praList.GetRange (2, _praList.Count - 2);
 			List<DefGem.SimpleGemData> changeNumList = new List<DefGem.SimpleGemData> ();
+			int available = 0;
+			foreach (int type in new HashSet<int> (changeGemType)) {
+				available += Main.scene.fight.gem.GetGemListDataType (type).Count;
+			}
+			if (num > available) {
+				num = available;
+			}
 			
 			if(num <= 0)
 				return;
