@@ -1,5 +1,6 @@
 using System.Xml;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 
 using UnityEngine;
@@ -326,8 +327,8 @@ public class ConfigChapter
 		XmlNodeList items = _xmlDoc.GetElementsByTagName ("item");	
 		foreach(XmlElement item in items) {
 			DefChapter.BattlePosData _BornData=new DefChapter.BattlePosData();
-			_BornData.x = float.Parse(item.GetAttribute("x"));
-			_BornData.y = float.Parse(item.GetAttribute("y"));
+			_BornData.x = float.Parse(item.GetAttribute("x"), CultureInfo.InvariantCulture);
+			_BornData.y = float.Parse(item.GetAttribute("y"), CultureInfo.InvariantCulture);
 			_onePositionDataList.Add(_BornData);
 		}
 		// One document fills one key; loading another file with the same id replaces the earlier

@@ -1,5 +1,6 @@
 using System.Xml;
 using System.Collections.Generic;
+using System.Globalization;
 using static DefEffect;
 using System.Reflection;
 
@@ -49,7 +50,7 @@ public class ConfigEffect {
                 tmpData = new EffectData ();
                 tmpData.ID = int.Parse (tmpNode.GetAttribute ("ID"));
                 tmpData.type = int.Parse (tmpNode.GetAttribute ("type"));
-                tmpData.skillStartTime = float.Parse (tmpNode.GetAttribute ("time1"));
+                tmpData.skillStartTime = float.Parse (tmpNode.GetAttribute ("time1"), CultureInfo.InvariantCulture);
 
                 //自己跟对方攻击开始特效
                 tmpData.myStartEffect = tmpNode.GetAttribute ("myEffect");
@@ -116,15 +117,15 @@ public class ConfigEffect {
                     if (tmpList != null) {
                         for (int i = 0; i < tmpList.Count; i++) {
                             // Each sound entry is name,time, e.g. "hit,0.3" gives the sound "hit"
-                            // at 0.3. The time is read with float.Parse, which follows the current
-                            // culture's decimal separator.
+                            // at 0.3. The time is read with a dot as the decimal separator, whatever
+                            // the culture.
                             int leftIndex = tmpList [i].IndexOf (',');
                             string soundName = tmpList [i].Substring (0, leftIndex);
                             string time = tmpList [i].Substring (leftIndex + 1, tmpList [i].Length - 1 - leftIndex);
                             EffectSoundData tmpSoundData;
                             tmpSoundData = new EffectSoundData ();
                             tmpSoundData.soundName = soundName;
-                            tmpSoundData.time = float.Parse (time);
+                            tmpSoundData.time = float.Parse (time, CultureInfo.InvariantCulture);
                             tmpData.soundList.Add (tmpSoundData);
                         }
                     }

@@ -1,5 +1,6 @@
 using System.Xml;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Collections;
 using System.Reflection;
 using static DefEquip;
@@ -163,10 +164,10 @@ public class ConfigEquip {
                 tmpData.silver = int.Parse (tmpNode.GetAttribute ("silver"));
                 tmpData.gold = int.Parse (tmpNode.GetAttribute ("gold"));
                 tmpData.count = int.Parse (tmpNode.GetAttribute ("count"));
-                tmpData.atk = float.Parse (tmpNode.GetAttribute ("atk"));
-                tmpData.hp = float.Parse (tmpNode.GetAttribute ("hp"));
-                tmpData.morale = float.Parse (tmpNode.GetAttribute ("morale"));
-                tmpData.doubleHit = float.Parse (tmpNode.GetAttribute ("doubleHit"));
+                tmpData.atk = float.Parse (tmpNode.GetAttribute ("atk"), CultureInfo.InvariantCulture);
+                tmpData.hp = float.Parse (tmpNode.GetAttribute ("hp"), CultureInfo.InvariantCulture);
+                tmpData.morale = float.Parse (tmpNode.GetAttribute ("morale"), CultureInfo.InvariantCulture);
+                tmpData.doubleHit = float.Parse (tmpNode.GetAttribute ("doubleHit"), CultureInfo.InvariantCulture);
                 strengthenDataList.Add (tmpData);
             }
         }

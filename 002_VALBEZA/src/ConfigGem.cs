@@ -1,6 +1,7 @@
 using System.Xml;
 using static DefGem;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using System.Collections;
 
@@ -155,9 +156,9 @@ public class ConfigGem {
                 tmpData.destroy = int.Parse(tmpNode.GetAttribute("destroy"));
                 tmpData.gemList = Main.monoTool.CutStringToInt(tmpNode.GetAttribute("gem"), '-');
                 tmpData.dropList = Main.monoTool.CutStringToFloat(tmpNode.GetAttribute("drop"), '-');
-                tmpData.param1 = float.Parse(tmpNode.GetAttribute("param1"));
-                tmpData.param2 = float.Parse(tmpNode.GetAttribute("param2"));
-                tmpData.param3 = float.Parse(tmpNode.GetAttribute("param3"));
+                tmpData.param1 = float.Parse(tmpNode.GetAttribute("param1"), CultureInfo.InvariantCulture);
+                tmpData.param2 = float.Parse(tmpNode.GetAttribute("param2"), CultureInfo.InvariantCulture);
+                tmpData.param3 = float.Parse(tmpNode.GetAttribute("param3"), CultureInfo.InvariantCulture);
                 // The drop weights are normalised to shares, e.g. weights 1 and 3 give 0.25 and
                 // 0.75. If the weights sum to 0, each share becomes NaN, because float division by
                 // zero does not throw.

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using Boomlagoon.JSON;
 using System.Xml;
 using System.IO;
@@ -204,12 +205,12 @@ public class MonoTool : MonoBehaviour
                 int index = _str.IndexOf(_cutFlay);
                 if (index == -1)
                 {
-                    list.Add(float.Parse(_str));
+                    list.Add(float.Parse(_str, CultureInfo.InvariantCulture));
                     break;
                 }
                 else
                 {
-                    list.Add(float.Parse(_str.Substring(0, index)));
+                    list.Add(float.Parse(_str.Substring(0, index), CultureInfo.InvariantCulture));
                     _str = _str.Substring(index + 1, _str.Length - index - 1);
                 }
             }
