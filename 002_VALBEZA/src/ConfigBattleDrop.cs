@@ -42,6 +42,7 @@ public class ConfigBattleDrop
     #region//BattleDrop.xml
     public void SetBattleDropData(XmlDocument _xmlDoc)
     {
+        battleDropDataList.Clear();
         if (_xmlDoc != null)
         {
             XmlNodeList xmlElements = _xmlDoc.GetElementsByTagName("item");

@@ -42,6 +42,7 @@ public class ConfigBuff
     }
     public void SetBuffData(XmlDocument _xmlDoc)
     {
+        buffDataList.Clear();
         if (_xmlDoc != null)
         {
             ConfigLanguage language = Main.config.language;
@@ -105,6 +106,7 @@ public class ConfigBuff
     }
     public void SetBuffCastingData(XmlDocument _xmlDoc)
     { 
+        this.buffCastingList.Clear();
         if (_xmlDoc != null)
         { 
             XmlNodeList list = _xmlDoc.GetElementsByTagName("item");

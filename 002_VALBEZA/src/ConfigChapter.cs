@@ -62,6 +62,7 @@ public class ConfigChapter
 	/// 设置章节数据
 	public void SetChapterData (XmlDocument _xmlDoc)
 	{
+		chapterDataList.Clear();
 		if(_xmlDoc == null) {
 			return ;
 		}
@@ -83,6 +84,7 @@ public class ConfigChapter
 	/// 设置战斗数据
 	public void SetBattleData (XmlDocument _xmlDoc)
 	{
+		battleDataList.Clear();
 		if(_xmlDoc == null) {
 			return ;
 		}
@@ -272,6 +274,7 @@ public class ConfigChapter
 	/// <param name="_xmlDoc">_xml document.</param>
 	public void SetMonsterData (XmlDocument _xmlDoc)
 	{
+		monsterDataList.Clear();
 		if(_xmlDoc == null) {
 			return ;
 		}

@@ -47,6 +47,7 @@ public class ConfigChat
 	/// <param name="_xmlDoc">_xml document.</param>
 	public void SaveChatData (XmlDocument _xmlDoc)
 	{
+		chatDataList.Clear();
 		if(_xmlDoc == null) {
 			return ;
 		}

@@ -45,6 +45,7 @@ public class ConfigChineseWords
 	/// <param name="xmlDoc">Xml document.</param>
 	public void SetChineseWordsData (XmlDocument xmlDoc)
 	{
+		infoList.Clear();
 		// A null document is skipped, but the language table is still read first, so it must
 		// already exist.
 		int index = 0;

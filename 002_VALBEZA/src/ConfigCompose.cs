@@ -42,6 +42,7 @@ public class ConfigCompose
 	/// 设置合成信息
 	public void SetComposeData(XmlDocument _xmlDoc)
 	{
+		composeDataList.Clear();
 		if(_xmlDoc == null) {
 			return ;
 		}

@@ -36,11 +36,11 @@ public class ConfigEffect {
     }
 
     /// <summary>
-    /// Appends to the list without clearing it first, so loading the same document twice duplicates
-    /// every entry. A missing or non-numeric ID, type or time1 attribute makes Parse throw and
-    /// stops the load partway.
+    /// Clears the list first, so loading the same document again replaces every entry. A missing
+    /// or non-numeric ID, type or time1 attribute makes Parse throw and stops the load partway.
     /// </summary>
     public void SetEffectData (XmlDocument _xmlDoc) {
+        effectDataList.Clear ();
         if (_xmlDoc != null) {
             XmlNodeList tmpNodeList = _xmlDoc.GetElementsByTagName ("item");
             foreach (XmlElement tmpNode in tmpNodeList) {

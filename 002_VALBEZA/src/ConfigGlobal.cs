@@ -59,12 +59,13 @@ public class ConfigGlobal
 	}
 
 	/// <summary>
-	/// Every "item" element overwrites the scalar fields, so the last element wins. ruleDesList and
-	/// noTipsLevel are rebuilt on each call. The language table must already be loaded, because
-	/// ruleDes indexes are resolved through it here.
+	/// Every "item" element overwrites the scalar fields, so the last element wins. ruleDesList,
+	/// noTipsLevel and hpStarList are rebuilt on each call. The language table must already be
+	/// loaded, because ruleDes indexes are resolved through it here.
 	/// </summary>
 	public void SaveGlobelData(XmlDocument _xmlDoc)
 	{
+		this.hpStarList.Clear();
 		this.ruleDesList = new List<string>();
 		this.noTipsLevel = new List<int>();
 		if (_xmlDoc != null)

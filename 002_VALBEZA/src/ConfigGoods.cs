@@ -42,6 +42,7 @@ public class ConfigGoods
 	/// </summary>
 	public void SetGoodsData(XmlDocument _xmlDoc)
 	{
+		this.goodsDataList.Clear();
 		if (_xmlDoc != null)
 		{
 			ConfigLanguage language = Main.config.language;

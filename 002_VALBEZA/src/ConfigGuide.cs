@@ -118,10 +118,11 @@ public class ConfigGuide
 	}
 
 	/// <summary>
-	/// Appends to tipsDataList on each call. The tip ID comes from the "num" attribute.
+	/// Replaces tipsDataList on each call. The tip ID comes from the "num" attribute.
 	/// </summary>
 	public void SetTipsData(XmlDocument _xmlDoc)
 	{
+		this.tipsDataList.Clear();
 		if (_xmlDoc != null)
 		{
 			ConfigLanguage language = Main.config.language;

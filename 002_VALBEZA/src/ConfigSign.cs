@@ -21,10 +21,11 @@ public class ConfigSign {
     }
 
     /// <summary>
-    /// Rows are appended, so loading this twice without calling Destroy leaves every row in the
-    /// list twice. A null document loads nothing.
+    /// The list is cleared first, so loading this again replaces the rows. A null document leaves
+    /// it empty.
     /// </summary>
     public void SetSignData(XmlDocument xmlDoc) {
+        signDataList.Clear();
         if (xmlDoc != null) {
             XmlNodeList xmlNodeList = xmlDoc.GetElementsByTagName("item");
             foreach (XmlElement element in xmlNodeList) {

@@ -32,6 +32,7 @@ public class ConfigWords
 
 	public void SetWordsData(XmlDocument _xmlDoc)
 	{
+		wordDataList.Clear();
 		if(_xmlDoc != null)
 		{
 			XmlNodeList nodeList=_xmlDoc.GetElementsByTagName("item");
