@@ -47,6 +47,16 @@ public class UiPlayerRank : BaseUiPanel
     private GameObject itemObj;
     public UiPlayerInfo playerInfo;
     private int tempHeight;
+    private List<SC_PlayerFCRanking> pendingPages = new List<SC_PlayerFCRanking>();
+
+    void OnEnable()
+    {
+        base.OnEnable();
+        for (int i = 0; i < pendingPages.Count; i++)
+        {
+            StartCoroutine(_loadOtherPage(pendingPages[i]));
+        }
+    }
 	
     void Awake()
     {
@@ -406,6 +416,7 @@ public class UiPlayerRank : BaseUiPanel
             }
             else
             {
+                pendingPages.Add(buff);
                 StartCoroutine(_loadOtherPage(buff));
             }
             currentLoadCount += buff.list.Length;
@@ -415,6 +426,7 @@ public class UiPlayerRank : BaseUiPanel
     private System.Collections.IEnumerator _loadOtherPage(SC_PlayerFCRanking buff)
     {
         yield return new WaitForSeconds(0.5f);
+        pendingPages.Remove(buff);
         loadObj.SetActive(false);
 
         for (int i = 0; i < buff.list.Length; i++)
