@@ -37,6 +37,17 @@ public class BootTests
 		Assert.Contains("scene SceneLogin", output);
 	}
 
+	/// <summary>A server info that cannot be fetched (nothing answers at the address) shows the connection tip.</summary>
+	[Fact]
+	public void UnreachableServerInfoShowsTheConnectionTip()
+	{
+		using var game = new Harness();
+		game.env["GAME_HTTP_REDIRECT"] = "http://127.0.0.1:1";
+		string output = game.Play("wait 3", "show");
+		Assert.Contains("label labMsg: " + ChineseConfig.Tips[0][0], output);
+		Assert.Contains("scene SceneLogin", output);
+	}
+
 	[Fact]
 	public void WrongProtocolVersionShowsTheUpdatePanel()
 	{

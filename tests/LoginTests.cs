@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>J4-J10: the login variants, heartbeat, reconnect and logout, from the Player's start.</summary>
@@ -108,18 +109,20 @@ public class LoginTests
 	}
 
 	[Fact]
-	public void HeartbeatsAreAnsweredAndADroppedSocketGoesBackToLoginAndIn()
+	public void HeartbeatsAreAnsweredAndADroppedSocketGoesBackToLoginAndInWithEachStageListedOnce()
 	{
 		// The third heartbeat (16 s after entering) is not answered: the stand-in drops the connection.
 		using var game = new Harness(new Dictionary<string, string> { ["GAME_SERVER_DROP_HB"] = "3" });
 		game.env["GAME_LOG"] = "1";
-		string output = game.Play("wait 5", "wait 20", "show");
+		string output = game.Play("wait 5", "wait 20", "click pagePve/clickListeners/btnShowStage", "wait 2", "show");
 		int drop = output.IndexOf("NetReconnect"), login = output.IndexOf("Start SceneLogin !", drop), loading = output.IndexOf("Start SceneLoading !", login);
 		Assert.True(drop > 0 && login > drop && loading > login, output);
 		// Two answered heartbeats: no reconnect for a missing answer before the drop.
 		Assert.DoesNotContain("[Log] reconnect\n", output.Substring(0, drop));
 		// The one show is at the end, after the drop: the second login reached the lobby.
 		Assert.Contains("scene SceneUi", output);
+		// The second loading's configs replace the first's: the stage list holds each stage once.
+		Assert.Single(Regex.Matches(output, "label labStageName: 1.初出茅庐"));
 	}
 
 	[Fact]

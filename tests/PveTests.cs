@@ -145,6 +145,16 @@ public class PveTests
 		Assert.DoesNotContain("label topDesLabel: 连成四个会有额外伤害", shows[2]);
 	}
 
+	/// <summary>A device whose culture writes decimals with a comma reads the configs' dotted ones all the same: the README's stage, whose skill ends it.</summary>
+	[Fact]
+	public void OnACommaDecimalCultureTheSkillStillEndsTheStage()
+	{
+		using var game = new Harness();
+		game.env["LC_ALL"] = "de_DE.UTF-8";
+		string output = game.Play(enter.Concat(new[] { "swap 1 4 1 5", "wait 12", "swap 4 5 4 6", "wait 40", "skill 1", "wait 15", "show" }).ToArray());
+		Assert.Contains("label hpLabel: 0/420", output);
+	}
+
 	/// <summary>Match finding: a swap that makes no line of three is swapped back and the turn stays.</summary>
 	[Fact]
 	public void SwapWithoutAMatchIsSwappedBack()

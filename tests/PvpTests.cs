@@ -96,6 +96,17 @@ public class PvpTests
 		Assert.Contains("label LabTimeInfo: 0/1", box);
 	}
 
+	/// <summary>Bob makes Alice (Player1) his friend; the lines she then begins with take his request.</summary>
+	static void Befriend(Harness game)
+	{
+		game.PlayTogether(("alice", new[] { "wait 4" }));
+		game.PlayTogether(("bob", new[] { "wait 6", "click friendList/clickListeners/BtnAddFriend", "wait 0.5", "type friendManage/InputPlayerName Player1",
+			"click friendManage/eventListeners/BtnAddFriend", "wait 0.5", "click friendManage/eventListeners/BtnAddFriendConfirm", "wait 1" }));
+	}
+
+	static readonly string[] accept = { "wait 6", "click pageFriends/objClickListeners/BtnInviteFriend", "wait 0.5", "click inviteItem(Clone)/objClickListeners/BtnAccept" };
+	const string invite = "click friendItem(Clone)/clickListeners/BtnInvite";
+
 	/// <summary>
 	/// J39: Bob (a friend of Alice's, Player1) challenges her from the friend list; she sees his name and refuses, which he is
 	/// told; he challenges again, she accepts, both pick their set and are ready, and both open the fight. Bob's game closes
@@ -105,14 +116,12 @@ public class PvpTests
 	public void ChallengedFriendRefusesThenAcceptsAndBothOpenTheFight()
 	{
 		using var game = new Harness();
-		game.PlayTogether(("alice", new[] { "wait 4" }));
-		game.PlayTogether(("bob", new[] { "wait 6", "click friendList/clickListeners/BtnAddFriend", "wait 0.5", "type friendManage/InputPlayerName Player1",
-			"click friendManage/eventListeners/BtnAddFriend", "wait 0.5", "click friendManage/eventListeners/BtnAddFriendConfirm", "wait 1" }));
-		const string invite = "click friendItem(Clone)/clickListeners/BtnInvite", start = "click ObjSelectGroup/clickListeners/BtnStart";
+		Befriend(game);
+		const string start = "click ObjSelectGroup/clickListeners/BtnStart";
 		string[] o = game.PlayTogether(
-			("alice", new[] { "wait 6", "click pageFriends/objClickListeners/BtnInviteFriend", "wait 0.5", "click inviteItem(Clone)/objClickListeners/BtnAccept", "wait 40", "show",
+			("alice", accept.Concat(new[] { "wait 40", "show",
 				"click ObjInviteConfirm/eventListeners/BtnRefuse", "wait 40", "click ObjInviteConfirm/eventListeners/BtnAccept", "wait 1", start, "wait 40", "show",
-				"wait 40", "click pauseBtn", "click pauseTip/EndBtn", "wait 30", "show" }),
+				"wait 40", "click pauseBtn", "click pauseTip/EndBtn", "wait 30", "show" }).ToArray()),
 			("bob", new[] { "wait 26", invite, "wait 40", "show", invite, "wait 40", start, "wait 20", "show" }));
 		Assert.Contains("label LabPlayerName: Player2", o[0]);
 		Assert.Contains("label labMsg: 对方拒绝或取消了挑战", o[1]);
@@ -120,5 +129,24 @@ public class PvpTests
 		Assert.Contains("scene SceneFight", alice[^2]);
 		Assert.Contains("label labAddScore: ([ff0000]-10[-])", alice[^1]);
 		Assert.Contains("scene SceneFight", o[1].Substring(o[1].LastIndexOf("> show")));
+	}
+
+	/// <summary>
+	/// A challenge reaches Alice in a PvE stage: Bob's icon there does nothing (the info panel is the lobby's), she refuses, and
+	/// quitting the stage still takes her back to the lobby.
+	/// </summary>
+	[Fact]
+	public void AChallengeInAPveStageLetsTheChallengersIconBeTappedAndTheStageBeLeft()
+	{
+		using var game = new Harness();
+		Befriend(game);
+		string[] o = game.PlayTogether(
+			("alice", accept.Concat(new[] { "wait 1", "click pagePve/clickListeners/btn_pve", "wait 1", "click skillcarrytip(Clone)/clickListeners/BtnEnter", "wait 40",
+				"click ObjInviteConfirm/eventListeners/PlayerIcon", "wait 2", "click ObjInviteConfirm/eventListeners/BtnRefuse", "wait 2",
+				"click pauseBtn", "click pauseTip/quitListener", "wait 6", "show" }).ToArray()),
+			("bob", new[] { "wait 40", invite, "wait 30" }));
+		Assert.DoesNotContain("no active object ObjInviteConfirm", o[0]);
+		Assert.DoesNotContain("[Exception]", o[0]);
+		Assert.Contains("scene SceneUi", o[0].Substring(o[0].LastIndexOf("> show")));
 	}
 }
