@@ -1,5 +1,6 @@
 using System.Xml;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 
 using UnityEngine;
@@ -61,6 +62,7 @@ public class ConfigChapter
 	/// 设置章节数据
 	public void SetChapterData (XmlDocument _xmlDoc)
 	{
+		chapterDataList.Clear();
 		if(_xmlDoc == null) {
 			return ;
 		}
@@ -82,6 +84,7 @@ public class ConfigChapter
 	/// 设置战斗数据
 	public void SetBattleData (XmlDocument _xmlDoc)
 	{
+		battleDataList.Clear();
 		if(_xmlDoc == null) {
 			return ;
 		}
@@ -271,6 +274,7 @@ public class ConfigChapter
 	/// <param name="_xmlDoc">_xml document.</param>
 	public void SetMonsterData (XmlDocument _xmlDoc)
 	{
+		monsterDataList.Clear();
 		if(_xmlDoc == null) {
 			return ;
 		}
@@ -326,8 +330,8 @@ public class ConfigChapter
 		XmlNodeList items = _xmlDoc.GetElementsByTagName ("item");	
 		foreach(XmlElement item in items) {
 			DefChapter.BattlePosData _BornData=new DefChapter.BattlePosData();
-			_BornData.x = float.Parse(item.GetAttribute("x"));
-			_BornData.y = float.Parse(item.GetAttribute("y"));
+			_BornData.x = float.Parse(item.GetAttribute("x"), CultureInfo.InvariantCulture);
+			_BornData.y = float.Parse(item.GetAttribute("y"), CultureInfo.InvariantCulture);
 			_onePositionDataList.Add(_BornData);
 		}
 		// One document fills one key; loading another file with the same id replaces the earlier

@@ -83,6 +83,7 @@ public class FightSkillCasting
 		}
 		
         allowSelectTypeList.Clear ();
+        delDataList = new List<DefGem.SimpleGemData> ();
 		if (currentController == DefFight.Controller.PLAYER) {
 			// Only the player's skill starts a cooldown display here.
 			Main.scene.fight.ui.StartCd (currentController, _skillData.skillID);
@@ -271,7 +272,7 @@ public class FightSkillCasting
 		if (_praList != null && _praList.Count >= 1) {
 			DefFight.FightPlayerData playerData = Main.scene.fight.data.GetPlayerData (currentController);
 			
-			float loselHp = playerData.hp - playerData.totalHp;
+			float loselHp = playerData.totalHp - playerData.hp;
 
 			selectGemNum = (int)(loselHp / playerData.totalHp * 100 / (float)_praList [0]);
 		}
@@ -282,7 +283,7 @@ public class FightSkillCasting
 		if (_praList != null && _praList.Count >= 1) {
 			DefFight.FightPlayerData playerData = Main.scene.fight.data.GetPlayerData (anotherController);
 			
-			float loselHp = playerData.hp - playerData.totalHp;
+			float loselHp = playerData.totalHp - playerData.hp;
 			
 			selectGemNum = (int)(loselHp / playerData.totalHp * 100 / (float)_praList [0]);
 		}
@@ -1221,8 +1222,8 @@ public class FightSkillCasting
 	
 	/// <summary>
 	/// Unlike ChangeNumRandomTypeToB, a new source type is drawn for every pick, and duplicates are
-	/// filtered by board position. The loop ends only once count distinct gems are collected, so
-	/// the board must hold at least that many gems of the listed types.
+	/// filtered by board position. The count is first capped at the number of gems of the listed
+	/// types, and the loop ends once that many distinct gems are collected.
 	/// </summary>
 	public void ChangeNumRandomGemToB (DefSkill.SkillData _skillData, List<int> _praList, FightGemObj _gem)
 	{
@@ -1234,6 +1235,13 @@ public class FightSkillCasting
 			int num = _praList [0];
 			List<int> changeGemType = _praList.GetRange (2, _praList.Count - 2);
 			List<DefGem.SimpleGemData> changeNumList = new List<DefGem.SimpleGemData> ();
+			int available = 0;
+			foreach (int type in new HashSet<int> (changeGemType)) {
+				available += Main.scene.fight.gem.GetGemListDataType (type).Count;
+			}
+			if (num > available) {
+				num = available;
+			}
 			
 			if(num <= 0)
 				return;
@@ -2089,6 +2097,10 @@ public class FightSkillCasting
 	// 改变宝石状态值 火势 水势
 	public void ChangeStateOfTheSameType (DefSkill.SkillData _skillData, List<int> _praList, FightGemObj _gem)
 	{
+		if (!isCastingComplete) {
+			return;
+		}
+		
 		if(_praList != null && _praList.Count >= 2)
 		{
 			int getGemCount = _praList[0];
@@ -2118,6 +2130,10 @@ public class FightSkillCasting
 	/// </summary>
 	public void ChangeStateAToStateBOfTheSameType (DefSkill.SkillData _skillData, List<int> _praList, FightGemObj _gem)
 	{
+		if (!isCastingComplete) {
+			return;
+		}
+		
 		if(_praList != null && _praList.Count >= 2)
 		{
 			int fromState = _praList[0];
@@ -2180,6 +2196,10 @@ public class FightSkillCasting
 	/// </summary>
 	public void ChangeGemStateAAndTypeAToStateBAndTypeB (DefSkill.SkillData _skillData, List<int> _praList, FightGemObj _gem)
 	{
+		if (!isCastingComplete) {
+			return;
+		}
+		
 		if (_praList != null && _praList.Count == 4) {
 			int fromState = _praList[0];
 			int fromType = _praList[1];
