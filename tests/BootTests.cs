@@ -17,7 +17,7 @@ public class BootTests
 		Assert.True(init >= 0 && init < login && login < loading, output);
 		Assert.Contains("创建角色成功", output);
 		// Every config file but the other language's.
-		Assert.Equal(Directory.GetFiles(Path.Combine(Harness.Root, "002_VALBEZA", "Xml")).Length - 1, Directory.GetFiles(Path.Combine(game.dataPath, "XMLConfig")).Length);
+		Assert.Equal(Directory.GetFiles(Path.Combine(Harness.Root, "Game", "Xml")).Length - 1, Directory.GetFiles(Path.Combine(game.dataPath, "XMLConfig")).Length);
 		Assert.Contains("scene SceneUi", output);
 		Assert.Contains("label LabPlayerName: Player1", output);
 		Assert.Contains("label LabGold: 1000", output);

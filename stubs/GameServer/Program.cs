@@ -58,13 +58,13 @@ namespace GameServer
 			return string.IsNullOrEmpty(v) ? fallback : v;
 		}
 
-		/// <summary>Walks up from the program until a folder holding 002_VALBEZA is found; the config XML is its Xml folder.</summary>
+		/// <summary>Walks up from the program until a folder holding Game/Xml, the config XML, is found.</summary>
 		static string FindXmlDir()
 		{
 			for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-				if (Directory.Exists(Path.Combine(d.FullName, "002_VALBEZA")))
-					return Path.Combine(d.FullName, "002_VALBEZA", "Xml");
-			return Path.Combine(Directory.GetCurrentDirectory(), "002_VALBEZA", "Xml");
+				if (Directory.Exists(Path.Combine(d.FullName, "Game", "Xml")))
+					return Path.Combine(d.FullName, "Game", "Xml");
+			return Path.Combine(Directory.GetCurrentDirectory(), "Game", "Xml");
 		}
 
 		/// <summary>The config XML version: the newest file time in the Xml folder, so the client refetches after a change.</summary>
