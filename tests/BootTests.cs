@@ -3,10 +3,10 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-/// <summary>J1-J3: from the Player's start through the SDK login and loading to the lobby; a closed server and a wrong protocol version.</summary>
+/// <summary>From the Player's start through the SDK login and loading to the lobby; a closed server and a wrong protocol version.</summary>
 public class BootTests
 {
-	/// <summary>J1-J3 and what the lobby shows at once: the bag's segments in the top bar (J13) and the shop page's card groups (J23).</summary>
+	/// <summary>The start up to the lobby and what the lobby shows at once: the bag's segments in the top bar and the shop page's card groups.</summary>
 	[Fact]
 	public void FirstStartLogsInThroughTheSdkCachesTheConfigsCreatesTheRoleAndOpensTheLobby()
 	{

@@ -3,7 +3,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>J4-J10: the login variants, heartbeat, reconnect and logout, from the Player's start.</summary>
+/// <summary>The login variants, heartbeat, reconnect and logout, from the Player's start.</summary>
 public class LoginTests
 {
 	/// <summary>A stand-in server of account logins (loginType 1): the login scene waits on its choices.</summary>
@@ -139,7 +139,7 @@ public class LoginTests
 	[Fact]
 	public void TheLanguageSwitchLoadsTheOtherLanguageAndAsksForALoginAndLoggingInAgainReachesTheLobby()
 	{
-		// The language switch (J16) logs out through the SDK (J10); the data of the first login must not answer the second.
+		// The language switch logs out through the SDK; the data of the first login must not answer the second.
 		using var game = AccountServer();
 		var steps = new List<string>(Register("erin", "pw", "pw")) { "click topBar/objClick/BtnPlayer", "wait 1", "click togListeners/tabSetting", "wait 1",
 			"click uiSetting/objClick/FontStyle", "wait 5", "show", "click btnLogin", "type objLoginArea/inputAccount erin", "type objLoginArea/inputPassword pw",

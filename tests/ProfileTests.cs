@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-/// <summary>J14-J17: mail, names and head icons, redeem codes and settings, WeChat binding, notices, a player's details; from the Player's start (the language switch: LoginTests).</summary>
+/// <summary>Mail, names and head icons, redeem codes and settings, WeChat binding, notices, a player's details; from the Player's start (the language switch: LoginTests).</summary>
 public class ProfileTests
 {
 	/// <summary>The lines that open the player panel's tab (tabMail, tabSetting ...) from the start, then the given ones. Loading

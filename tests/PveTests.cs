@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-/// <summary>J32-J35: the PvE fight from the lobby's start: pick a stage, play the board, pause, revive, game over.</summary>
+/// <summary>The PvE fight from the lobby's start: pick a stage, play the board, pause, revive, game over.</summary>
 public class PveTests
 {
 	/// <summary>The lobby's stage button (its art is named btn_pve) and the skill carry tip's enter button, into stage 102.</summary>
@@ -13,7 +13,7 @@ public class PveTests
 	static string[] Shows(string output) { return output.Split("> show").Skip(1).ToArray(); }
 
 	/// <summary>
-	/// J32 and J35 for a role strong enough (atk 2000) that a 4-match kills: 102, quit, then won, which opens 103 during the same
+	/// Picking a stage and its game over for a role strong enough (atk 2000) that a 4-match kills: 102, quit, then won, which opens 103 during the same
 	/// start; 103, the last stage, won as well with no exception, its stars counted and itself still the lobby's stage.
 	/// </summary>
 	[Fact]
@@ -39,7 +39,7 @@ public class PveTests
 		Assert.Contains("label labStageName: 3.再接再厉", shows[3]);
 	}
 
-	/// <summary>J32's refusals: a stage not yet open (the stage list's third stage) and one that needs more stamina than is left.</summary>
+	/// <summary>Picking a stage refused: a stage not yet open (the stage list's third stage) and one that needs more stamina than is left.</summary>
 	[Fact]
 	public void ALockedStageAndTooLittleStaminaAreRefusedWithTheirTips()
 	{
@@ -128,7 +128,7 @@ public class PveTests
 		Assert.Contains("label LabGold: 890", shows[19]);
 	}
 
-	/// <summary>J2's branch and J31's battle steps: the guide's drag step takes only its own swap, then its tip shows and a click on it moves on.</summary>
+	/// <summary>Loading's branch into the first battle and the guide's battle steps: the guide's drag step takes only its own swap, then its tip shows and a click on it moves on.</summary>
 	[Fact]
 	public void FirstLoginBeforeTheFirstBattleGoesStraightIntoItAndItsGuideLeadsTheFirstSwap()
 	{

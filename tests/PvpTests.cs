@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-/// <summary>J36-J39: PvP from the lobby's PvP page, against the game-server stand-in.</summary>
+/// <summary>PvP from the lobby's PvP page, against the game-server stand-in.</summary>
 public class PvpTests
 {
 	/// <summary>The first PvP asks for the free rename (to NAME) and the skill-carry reminder, then joins the queue; then the lines given.</summary>
@@ -50,7 +50,7 @@ public class PvpTests
 	}
 
 	/// <summary>
-	/// J37's board (seed 1): a swap without a match is swapped back; a red match gives the fire skill its energy and the
+	/// The fight's board (seed 1): a swap without a match is swapped back; a red match gives the fire skill its energy and the
 	/// stand-in's move is replayed; the skill ends the fight by hp, and the lobby shows the points won.
 	/// </summary>
 	[Fact]
@@ -108,7 +108,7 @@ public class PvpTests
 	const string invite = "click friendItem(Clone)/clickListeners/BtnInvite";
 
 	/// <summary>
-	/// J39: Bob (a friend of Alice's, Player1) challenges her from the friend list; she sees his name and refuses, which he is
+	/// A friend's challenge: Bob (a friend of Alice's, Player1) challenges her from the friend list; she sees his name and refuses, which he is
 	/// told; he challenges again, she accepts, both pick their set and are ready, and both open the fight. Bob's game closes
 	/// mid-match: Alice's quit from the pause menu still ends her match (the points lost).
 	/// </summary>

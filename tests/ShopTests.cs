@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>J18-J22: the shop page, from the Player's start against the game-server stand-in (J23's card groups: BootTests).</summary>
+/// <summary>The shop page, from the Player's start against the game-server stand-in (its card groups: BootTests).</summary>
 public class ShopTests
 {
 	/// <summary>The lines that draw a lottery box (the shop page's Boxes, Boxes1 ... carry the boxes of SetShopData: 1 for 100 gold, 2 for 300), then show and go back.</summary>

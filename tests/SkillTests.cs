@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// J11-J12: the skill and equipment page (lobby page 2), upgrade and compose, from the Player's start (J13's bag: BootTests).
+/// The skill and equipment page (lobby page 2), upgrade and compose, from the Player's start (the bag: BootTests).
 /// A second Player on the same account shows what the server kept. Buttons a panel wires through objClick
 /// (one placeholder) are clicked as PANEL/BUTTON.
 /// </summary>

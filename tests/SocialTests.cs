@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>J24-J26: friends, friend and world chat between players, invite codes and their reward, WeChat share.</summary>
+/// <summary>Friends, friend and world chat between players, invite codes and their reward, WeChat share.</summary>
 public class SocialTests
 {
 	const string requestsTab = "click pageFriends/objClickListeners/BtnInviteFriend", friendsTab = "click pageFriends/objClickListeners/BtnPlayer";

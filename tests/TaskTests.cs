@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Xunit;
 
-/// <summary>J27-J31: sign-in, newcomer and bounty missions, stars and stamina, the tutorial guide.</summary>
+/// <summary>Sign-in, newcomer and bounty missions, stars and stamina, the tutorial guide.</summary>
 public class TaskTests
 {
 	[Fact]
