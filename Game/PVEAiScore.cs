@@ -70,8 +70,7 @@ public class PVEAiScore
 		{
 			_hpVariation = -data.hp;
 		}
-		float hpParams = (float)aiInfo.hpParams;
-		return _hpVariation * hpParams / 100f;
+		return _hpVariation * (float)aiInfo.hpParams / 100f;
 	}
 
 	/// <summary>
@@ -81,11 +80,11 @@ public class PVEAiScore
 	{
 		switch (_type)
 		{
-			case GemType.red: return 0;
-			case GemType.blue: return 1;
-			case GemType.yellow: return 2;
-			case GemType.green: return 3;
-			default: return 9;
+			case GemType.red: return DefGem.TYPE_RED;
+			case GemType.blue: return DefGem.TYPE_BLUE;
+			case GemType.yellow: return DefGem.TYPE_YELLOW;
+			case GemType.green: return DefGem.TYPE_GREEN;
+			default: return (int)DefFight.COLOR.PURPLE;
 		}
 	}
 

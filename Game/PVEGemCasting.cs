@@ -76,29 +76,29 @@ public class PVEGemCasting
 	/// </summary>
 	public void AddRedEnergy(PVEDef.DeleteGemData _gem, List<int> _praList, int _par)
 	{
-		AddEnergy(_gem, _praList, _par, 0);
+		AddEnergy(_gem, _praList, _par, DefGem.TYPE_RED);
 	}
 
 	public void AddBlueEnergy(PVEDef.DeleteGemData _gem, List<int> _praList, int _par)
 	{
-		AddEnergy(_gem, _praList, _par, 1);
+		AddEnergy(_gem, _praList, _par, DefGem.TYPE_BLUE);
 	}
 
 	public void AddYellowEnergy(PVEDef.DeleteGemData _gem, List<int> _praList, int _par)
 	{
-		AddEnergy(_gem, _praList, _par, 2);
+		AddEnergy(_gem, _praList, _par, DefGem.TYPE_YELLOW);
 	}
 
 	public void AddGreenEnergy(PVEDef.DeleteGemData _gem, List<int> _praList, int _par)
 	{
-		AddEnergy(_gem, _praList, _par, 3);
+		AddEnergy(_gem, _praList, _par, DefGem.TYPE_GREEN);
 	}
 
 	private void AddEnergy(PVEDef.DeleteGemData _gem, List<int> _praList, int _par, int _magicType)
 	{
 		if (_praList != null && _praList.Count >= 1)
 		{
-			int addValue = (int)((float)_praList[0] * (float)_par / 100);
+			int addValue = (int)((float)_praList[0] * _par / 100);
 			Main.scene.fightPVE.dataController.GemAddMagic(player, addValue, _magicType, _gem.ID);
 		}
 	}

@@ -54,7 +54,7 @@ public class PVESkillBuffEffectCasting
 	/// </summary>
 	public void SkillStartCasting(DefEffect.SkillBuffEffectData _effectData)
 	{
-		DefEffect.EffectData config = Main.config.effect.GetEffectData(_effectData.ID, 1);
+		DefEffect.EffectData config = Main.config.effect.GetEffectData(_effectData.ID, DefEffect.TYPE_SKILL);
 		if (config.ID != 0 && config.startCastingList != null)
 		{
 			for (int i = 0; i < config.startCastingList.Count; i++)

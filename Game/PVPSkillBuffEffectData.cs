@@ -35,7 +35,7 @@ public class PVPSkillBuffEffectData
         {
             if (dataList[i].ID == _ID)
             {
-                if (dataList[i].type == (_type == TYPE_SKILL ? 1 : _type))
+                if (dataList[i].type == (_type == TYPE_SKILL ? DefEffect.TYPE_SKILL : _type))
                 {
                     if (dataList[i].target == _player)
                     {

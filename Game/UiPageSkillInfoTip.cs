@@ -10,7 +10,6 @@ public class UiPageSkillInfoTip : UiGoodsItemInfoTip
     /// CS_StrengthenLevel type for a skill (equipment is 1); itemId carries the skill id.
     /// </summary>
     private const int STRENGTHEN_TYPE_SKILL = 2;
-    private const int SKILL_SEGMENT_ID = 8000000;
 
     public delegate void SkillUseClick(GameObject obj);
 
@@ -57,7 +56,7 @@ public class UiPageSkillInfoTip : UiGoodsItemInfoTip
         SetComposeInfo(_isCompose, skillData.isCompose == 0 ? 2 : 1, skillData.isCompose, skillData.skillItemId, true);
         SetShowCompose(_showCompose);
         // Level 5 is the top level, so the soul section is hidden and compose is centred.
-        if (showUpgrade == true && _data.level != 5)
+        if (showUpgrade == true && _data.level != DataBag.ITEM_FULL_LEVEL)
         {
             ObjSoulInfo.SetActive(true);
             setSoulInfo(skillData.skillID, skillData.level + 1);
@@ -85,7 +84,7 @@ public class UiPageSkillInfoTip : UiGoodsItemInfoTip
         {
             Main.cmd.bag.ComposeItem(composeData.ID, true);
             //扣除技能碎片
-            Main.data.bag.AddCount(SKILL_SEGMENT_ID, -1 * needSegCount);
+            Main.data.bag.AddCount(DataBag.SKILL_SEGMENT_ID, -1 * needSegCount);
             Main.data.skillData.AddHaveSkill(skillData.skillID);
             Main.scene.ui.pageSkill.skillList.createSkillList.AddNewGetSkill(skillData.skillID);
             UpdateOtherUi();

@@ -167,11 +167,11 @@ namespace GameServer
 				{
 					b.WriteInt(0); b.WriteInt(0);
 					b.WriteShort((short)items.Count); foreach (int item in items) b.WriteItem(item, 1, 1, 0, 0);
-					b.WriteShort((short)0); b.WriteInt(0);
+					b.WriteShort(0); b.WriteInt(0);
 				}
 				b.WriteShort((short)items.Count); foreach (int item in items) b.WriteItem(item, 1, 1, 0, 0);
 				b.WriteSByte(star); b.WriteInt(id);
-				b.WriteShort((short)0);
+				b.WriteShort(0);
 			});
 			if (result == 0) SendStages(s, stage.Chapter);
 		}

@@ -131,8 +131,8 @@ namespace GameServer
 
 		internal static void WriteRole(InStream w, PvpSide s)
 		{
-			w.WriteInt(s.Id); w.WriteString(s.Name); w.WriteShort((short)0); w.WriteInt(s.Atk * 2 + s.HpMax / 10);
-			w.WriteLong(0); w.WriteLong(0); w.WriteSByte(0); w.WriteInt(s.PvpPoint); w.WriteInt(s.IconId); w.WriteShort((short)1);
+			w.WriteInt(s.Id); w.WriteString(s.Name); w.WriteShort(0); w.WriteInt(s.Atk * 2 + s.HpMax / 10);
+			w.WriteLong(0); w.WriteLong(0); w.WriteSByte(0); w.WriteInt(s.PvpPoint); w.WriteInt(s.IconId); w.WriteShort(1);
 		}
 
 		/// <summary>VALBEZA.PlayerInfo: role, fashionId, skill slots, properties, vipLevel.</summary>
@@ -140,7 +140,7 @@ namespace GameServer
 		{
 			w.WriteSByte(1); w.WriteSByte(1); WriteRole(w, s); w.WriteInt(0);
 			w.WriteShort((short)s.Skills.Count);
-			for (int i = 0; i < s.Skills.Count; i++) { w.WriteSByte((sbyte)i); w.WriteBool(false); w.WriteShort((short)0); w.WriteSByte(1); w.WriteInt(s.Skills[i].Id); w.WriteInt(s.Skills[i].Level); }
+			for (int i = 0; i < s.Skills.Count; i++) { w.WriteSByte((sbyte)i); w.WriteBool(false); w.WriteShort(0); w.WriteSByte(1); w.WriteInt(s.Skills[i].Id); w.WriteInt(s.Skills[i].Level); }
 			w.WriteSByte(1);
 			foreach (double v in new double[] { 300, s.Atk, s.HpMax, 0.05, 100, 0 }) w.WriteDouble(v);
 			w.WriteInt(0);
@@ -160,7 +160,7 @@ namespace GameServer
 		{
 			w.WriteSByte(1); w.WriteInt(s.Hp); w.WriteInt(s.HpMax);
 			w.WriteSByte(1); w.WriteShort((short)s.Magic.Length); foreach (int v in s.Magic) w.WriteInt(v);
-			w.WriteShort((short)0);
+			w.WriteShort(0);
 			w.WriteShort((short)s.Cd.Count); foreach (var cd in s.Cd) { w.WriteInt(cd.Key); w.WriteSByte((sbyte)cd.Value); }
 			w.WriteInt(s.Atk);
 		}
@@ -177,7 +177,7 @@ namespace GameServer
 				{
 					w.WriteShort((short)run.Cells.Count);
 					foreach (int[] c in run.Cells) WriteCell(w, c[0], c[1], run.Type);
-					w.WriteSByte((sbyte)run.Type); w.WriteShort((short)0); w.WriteShort((short)0); w.WriteInt(0);
+					w.WriteSByte((sbyte)run.Type); w.WriteShort(0); w.WriteShort(0); w.WriteInt(0);
 				}
 				w.WriteShort((short)st.Adds.Count);
 				foreach (int[] c in st.Adds) WriteCell(w, c[0], c[1], c[2]);
@@ -187,8 +187,8 @@ namespace GameServer
 
 		static void WriteDamage(InStream w, PvpSide target, int damage, PvpSide source)
 		{
-			if (damage == 0) { w.WriteShort((short)0); return; }
-			w.WriteShort((short)1); w.WriteInt(target.Id); w.WriteSByte(0); w.WriteInt(damage); w.WriteInt(target.Hp); w.WriteInt(0); w.WriteInt(source.Id);
+			if (damage == 0) { w.WriteShort(0); return; }
+			w.WriteShort(1); w.WriteInt(target.Id); w.WriteSByte(0); w.WriteInt(damage); w.WriteInt(target.Hp); w.WriteInt(0); w.WriteInt(source.Id);
 		}
 
 		static int RandomType(PvpMatch m) { return GemFuncs.Keys.ElementAt(m.Rnd.Next(GemFuncs.Count)); }
@@ -325,7 +325,7 @@ namespace GameServer
 						w.WriteSByte(0); w.WriteInt(side.Id);
 						w.WriteSByte(1); w.WriteSByte((sbyte)mv[0]); w.WriteSByte((sbyte)mv[1]);
 						w.WriteSByte(1); w.WriteSByte((sbyte)mv[2]); w.WriteSByte((sbyte)mv[3]);
-						WriteResult(w, steps); WriteProps(w, side); WriteProps(w, other); w.WriteShort((short)0);
+						WriteResult(w, steps); WriteProps(w, side); WriteProps(w, other); w.WriteShort(0);
 						WriteDamage(w, other, damage, side);
 					});
 			if (!CheckEnd(m)) NextTurn(m, longest >= 4 ? m.Current : 1 - m.Current, (sbyte)(longest >= 4 ? 1 : 0));
@@ -358,7 +358,7 @@ namespace GameServer
 					s.Session.Send(301, w =>
 					{
 						w.WriteSByte(ret); w.WriteInt(side.Id); w.WriteInt(skillId); w.WriteString(par ?? "");
-						w.WriteSByte(0); WriteProps(w, side); WriteProps(w, other); w.WriteShort((short)0);
+						w.WriteSByte(0); WriteProps(w, side); WriteProps(w, other); w.WriteShort(0);
 						WriteDamage(w, other, damage, side); w.WriteSByte((sbyte)cd);
 					});
 			if (ret == 0) CheckEnd(m);
@@ -388,8 +388,8 @@ namespace GameServer
 				if (s.Session != null)
 					s.Session.Send(299, w =>
 					{
-						w.WriteInt(m.Sides[next].Id); w.WriteShort((short)m.Turn); w.WriteShort((short)0); w.WriteSByte(type); w.WriteInt(TurnSecs);
-						WriteProps(w, s); WriteProps(w, m.Other(s)); w.WriteShort((short)0); w.WriteSByte(0);
+						w.WriteInt(m.Sides[next].Id); w.WriteShort((short)m.Turn); w.WriteShort(0); w.WriteSByte(type); w.WriteInt(TurnSecs);
+						WriteProps(w, s); WriteProps(w, m.Other(s)); w.WriteShort(0); w.WriteSByte(0);
 					});
 		}
 
@@ -398,7 +398,7 @@ namespace GameServer
 		{
 			foreach (PvpSide s in m.Sides)
 				if (s.Session != null)
-					s.Session.Send(302, w => { w.WriteInt(side.Id); WriteProps(w, side); w.WriteShort((short)0); });
+					s.Session.Send(302, w => { w.WriteInt(side.Id); WriteProps(w, side); w.WriteShort(0); });
 			NextTurn(m, 1 - m.Current, 0);
 		}
 
@@ -489,7 +489,7 @@ namespace GameServer
 				{
 					b.WriteSByte(ret); b.WriteInt(s.Account.Role.Id);
 					b.WriteSByte(1); b.WriteSByte((sbyte)mv[0]); b.WriteSByte((sbyte)mv[1]); b.WriteSByte(1); b.WriteSByte((sbyte)mv[2]); b.WriteSByte((sbyte)mv[3]);
-					b.WriteSByte(0); b.WriteSByte(0); b.WriteSByte(0); b.WriteShort((short)0); b.WriteShort((short)0);
+					b.WriteSByte(0); b.WriteSByte(0); b.WriteSByte(0); b.WriteShort(0); b.WriteShort(0);
 				});
 		}
 
@@ -598,7 +598,7 @@ namespace GameServer
 			s.Send(421, b =>
 			{
 				b.WriteShort((short)(full ? 0 : -1)); b.WriteSByte(type); b.WriteLong(0);
-				if (full) { b.WriteSByte(1); b.WriteInt(0); b.WriteInt(0); b.WriteShort((short)1); b.WriteItem(GoldId, Pvp.BoxGold, 0, 0, 1); b.WriteShort((short)0); b.WriteInt(0); }
+				if (full) { b.WriteSByte(1); b.WriteInt(0); b.WriteInt(0); b.WriteShort(1); b.WriteItem(GoldId, Pvp.BoxGold, 0, 0, 1); b.WriteShort(0); b.WriteInt(0); }
 				else b.WriteSByte(0);
 				WriteLotteryInfo(b, a);
 			});

@@ -67,7 +67,7 @@ namespace GameServer
 		public void Send(short id, Action<InStream> body)
 		{
 			InStream b = new InStream();
-			b.WriteShort((short)0);
+			b.WriteShort(0);
 			b.WriteShort(id);
 			body(b);
 			b.WriteShort(0, (short)b.GetSize());

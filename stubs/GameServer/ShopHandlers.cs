@@ -51,7 +51,7 @@ namespace GameServer
 			b.WriteSByte(1); b.WriteInt(0); b.WriteInt(0);
 			b.WriteShort((short)equips.Count);
 			foreach (int id in equips) b.WriteItem(id, 1, 1, 0, 1);
-			b.WriteShort((short)0); b.WriteInt(0);
+			b.WriteShort(0); b.WriteInt(0);
 		}
 
 		static void WriteLotteryInfo(InStream b, Account a)

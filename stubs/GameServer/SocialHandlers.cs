@@ -268,7 +268,7 @@ namespace GameServer
 			{
 				b.WriteShort((short)(ok ? 0 : -1)); b.WriteString(string.Join(",", a.InviteRewardsTaken));
 				b.WriteSByte((sbyte)(ok ? 1 : 0));
-				if (ok) { b.WriteInt(0); b.WriteInt(0); b.WriteShort((short)1); b.WriteItem(itemId, count, 1, 0, 0); b.WriteShort((short)0); b.WriteInt(0); }
+				if (ok) { b.WriteInt(0); b.WriteInt(0); b.WriteShort(1); b.WriteItem(itemId, count, 1, 0, 0); b.WriteShort(0); b.WriteInt(0); }
 			});
 			if (a.Gold != gold) SendGold(s, gold);
 		}

@@ -64,9 +64,9 @@ namespace GameServer
 				b.WriteLong(a.Silver); b.WriteLong(a.Gold);
 				b.WriteSByte(1);
 				int today = ((int)DateTime.UtcNow.DayOfWeek + 6) % 7;
-				b.WriteShort((short)7);
+				b.WriteShort(7);
 				for (int i = 0; i < 7; i++) b.WriteSByte((sbyte)(i == today && a.SignedToday ? 1 : 0));
-				b.WriteSByte((sbyte)a.SignDays); b.WriteSByte(0); b.WriteShort((short)0);
+				b.WriteSByte((sbyte)a.SignDays); b.WriteSByte(0); b.WriteShort(0);
 			});
 		}
 

@@ -191,7 +191,7 @@ namespace GameServer
 				ok = a.BountyTokens > 0;
 				if (ok) { a.BountyTokens--; a.BountyMission = a.BountyReward = 0; }
 			}
-			s.Send(509, b => { b.WriteSByte((sbyte)type); b.WriteSByte((sbyte)(ok ? 0 : -1)); b.WriteShort((short)0); });
+			s.Send(509, b => { b.WriteSByte((sbyte)type); b.WriteSByte((sbyte)(ok ? 0 : -1)); b.WriteShort(0); });
 			SendBountyList(s);
 		}
 
@@ -210,7 +210,7 @@ namespace GameServer
 			{
 				b.WriteSByte((sbyte)(ok ? 0 : -1)); b.WriteInt(chapter); b.WriteShort(index);
 				b.WriteSByte((sbyte)(ok ? 1 : 0));
-				if (ok) { b.WriteInt(0); b.WriteInt(0); b.WriteShort((short)0); b.WriteShort((short)0); b.WriteInt(w.RewardCount); }
+				if (ok) { b.WriteInt(0); b.WriteInt(0); b.WriteShort(0); b.WriteShort(0); b.WriteInt(w.RewardCount); }
 			});
 		}
 

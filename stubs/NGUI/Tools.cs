@@ -6,7 +6,7 @@ public static class NGUITools
     // A copy of prefab under parent, at the parent's origin with unit scale and the parent's layer.
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
-        GameObject go = Object.Instantiate(prefab) as GameObject;
+        GameObject go = Object.Instantiate(prefab);
         if (go != null && parent != null)
         {
             Transform t = go.transform;

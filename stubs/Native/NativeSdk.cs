@@ -32,7 +32,7 @@ public static class NativeSdk
     {
         Engine.Post(() =>
         {
-            GameObject go = ((Component)UnityEngine.Object.FindObjectOfType(typeof(MonoTool))).gameObject;
+            GameObject go = UnityEngine.Object.FindObjectOfType<MonoTool>().gameObject;
             if (arg == null) go.SendMessage(method); else go.SendMessage(method, arg);
         });
     }
