@@ -100,23 +100,23 @@ public class ConfigGlobal
 				// ruleDes holds comma-separated text indexes. For example, "12,13" yields two
 				// localized lines. An empty attribute splits into one empty string, which
 				// int.Parse rejects.
-				string[] array = xmlElement.GetAttribute("ruleDes").Split(new char[]
+				string[] ruleDesIds = xmlElement.GetAttribute("ruleDes").Split(new char[]
 				{
 					','
 				});
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < ruleDesIds.Length; i++)
 				{
-					this.ruleDesList.Add(Main.config.language.GetInfoByIndex(int.Parse(array[i])));
+					this.ruleDesList.Add(Main.config.language.GetInfoByIndex(int.Parse(ruleDesIds[i])));
 				}
 				this.showTaskWithBattleId = int.Parse(xmlElement.GetAttribute("showTaskWithBattleId"));
 				// Same format as ruleDes: "3,7" gives noTipsLevel entries 3 and 7.
-				string[] array2 = xmlElement.GetAttribute("noTipsLevel").Split(new char[]
+				string[] noTipsLevelIds = xmlElement.GetAttribute("noTipsLevel").Split(new char[]
 				{
 					','
 				});
-				for (int j = 0; j < array2.Length; j++)
+				for (int j = 0; j < noTipsLevelIds.Length; j++)
 				{
-					this.noTipsLevel.Add(int.Parse(array2[j]));
+					this.noTipsLevel.Add(int.Parse(noTipsLevelIds[j]));
 				}
 				this.GetSkillBattleID = int.Parse(xmlElement.GetAttribute("showStage"));
 				// Resetting to default leaves alterNameCount at 0. This loader never reads it.

@@ -85,9 +85,9 @@ public class ConfigGuide
 					list = Main.monoTool.CutString(text, '-');
 					for (int i = 0; i < list.Count; i++)
 					{
-						List<int> list2 = Main.monoTool.CutStringToInt(list[i], ',');
-						Vector2 item = new Vector2((float)list2[0], (float)list2[1]);
-						guideData.moveTargetList.Add(item);
+						List<int> point = Main.monoTool.CutStringToInt(list[i], ',');
+						Vector2 pos = new Vector2(point[0], point[1]);
+						guideData.moveTargetList.Add(pos);
 					}
 				}
 				guideData.gemList = new List<Vector2>();
@@ -97,9 +97,9 @@ public class ConfigGuide
 					list = Main.monoTool.CutString(text, '-');
 					for (int j = 0; j < list.Count; j++)
 					{
-						List<int> list3 = Main.monoTool.CutStringToInt(list[j], ',');
-						Vector2 item2 = new Vector2((float)list3[0], (float)list3[1]);
-						guideData.gemList.Add(item2);
+						List<int> point = Main.monoTool.CutStringToInt(list[j], ',');
+						Vector2 pos = new Vector2(point[0], point[1]);
+						guideData.gemList.Add(pos);
 					}
 				}
 				this.guideDataList[guideData.ID] = guideData;
