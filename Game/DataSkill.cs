@@ -10,8 +10,6 @@ using ProtocolClient;
 /// </summary>
 public class DataSkill
 {
-	private static Comparison<DefSkill.SkillData> dg;
-
 	private List<DefSkill.SkillData> haveSkillList = new List<DefSkill.SkillData>();
 
 	public DataSkill()

@@ -134,8 +134,6 @@ public class UiAlterName : MonoBehaviour
         }
     }
 
-    static Dictionary<string, int> hb;
-
     public void ShowError(string strError)
     {
         GameObject objConfirmBtn = LabNeedGoldCount.transform.parent.gameObject;

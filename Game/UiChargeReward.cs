@@ -30,7 +30,6 @@ public class UiChargeReward : MonoBehaviour
 
     // 显示动画
     public TweenScale tweenScale;
-    private static Dictionary<string, int> fz;
     private void OnEnable()
     {
         // A modal mask is created each time the popup is enabled and hidden again in ClosePanel.

@@ -14,8 +14,6 @@ public class UiSkillCarryTip : MonoBehaviour {
 
 	public UILabel content;
 
-	private static Dictionary<string, int> fb;
-
 	private List<int> slotIndexList = new List<int>();
 	private List<int> equipIDList = new List<int>();
 	private List<int> skillIDList = new List<int>();
