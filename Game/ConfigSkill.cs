@@ -262,7 +262,7 @@ public class ConfigSkill {
     public DefSkill.SkillData GetNextLevelSkillData(DefSkill.SkillData skillData) {
         // Level 5 is treated as the top level, so this returns the default record; a missing next
         // level gives a record with skillID 0.
-        if(skillData.level == 5) {
+        if(skillData.level == DataBag.ITEM_FULL_LEVEL) {
             return default(DefSkill.SkillData);
         }
         return GetSkillData(skillData.skillID,skillData.level + 1);;

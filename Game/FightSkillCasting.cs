@@ -539,7 +539,7 @@ public class FightSkillCasting
 	}
 	
 	/// <summary>
-	/// Random.Range(0, 8) yields 0 to 7, so the board here is treated as 8 by 8.
+	/// Random.Range(0, DefFight.COL) yields 0 to 7, so the board here is treated as 8 by 8.
 	/// </summary>
 	public void DelRandomNine (DefSkill.SkillData _skillData, List<int> _praList, FightGemObj _gem)
 	{
@@ -548,8 +548,8 @@ public class FightSkillCasting
 		}
 		
 		// 消除9宫图
-		int col = Random.Range (0, 8);
-		int row = Random.Range (0, 8);
+		int col = Random.Range (0, DefFight.COL);
+		int row = Random.Range (0, DefFight.ROW);
 		delDataList = Main.scene.fight.gem.GetGemListDataNear (col, row);
 		if (delDataList != null) {
 			Main.scene.fight.gem.DeleteAndCreate (delDataList, isRoundData);
@@ -566,8 +566,8 @@ public class FightSkillCasting
 		}
 		
 		// 消除8宫图
-		int col = Random.Range (0, 8);
-		int row = Random.Range (0, 8);
+		int col = Random.Range (0, DefFight.COL);
+		int row = Random.Range (0, DefFight.ROW);
 		delDataList = Main.scene.fight.gem.GetGemListDataNear (col, row);
 		if (delDataList != null) {
 			for (int i = 0; i < delDataList.Count; i++) {

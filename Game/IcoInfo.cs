@@ -150,7 +150,7 @@ public class IcoInfo : MonoBehaviour
             // number, and only for levels up to 5.
             DefGoods.ObjUpgradeData upGradeData = Main.config.goods.GetPointItemData(itemId, level);
             int pointCount = Main.data.bag.GetCount(upGradeData.pointItemID);
-            int allCount = Main.data.bag.GetCount(210013);
+            int allCount = Main.data.bag.GetCount(DataBag.ALL_POWERFUL_SOUL);
             if ((pointCount + allCount >= upGradeData.num) && (level <= 5))
             {
                 ObjIsUpgrade.SetActive(true);

@@ -226,8 +226,8 @@ internal class LDCasting
             while (index < count && triedCells.Count < PVEDef.COL * PVEDef.ROW)
             {
                 // The int Random.Range excludes its maximum, so col and row fall in 0–7.
-                int col = Random.Range(0, 8);
-                int row = Random.Range(0, 8);
+                int col = Random.Range(0, PVEDef.COL);
+                int row = Random.Range(0, PVEDef.ROW);
                 triedCells.Add(col * PVEDef.ROW + row);
                 PVEGemItem gem = Main.scene.fightPVE.gem.GetGem(col, row);
                 if (gem != null && gem.isEnabled && gem.type != typeTo)

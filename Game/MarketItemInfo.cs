@@ -104,13 +104,13 @@ public class MarketItemInfo : MonoBehaviour
         // 210002 and any unlisted cost id both lead to MONEY.
         switch(m_NeedItemId)
         {
-            case 9000000:
+            case DataBag.EQUIP_SEGMENT_ID:
                 goType = UiGoLocation.GoType.EQUIP_SEGMENT;
                 break;
-            case 8000000:
+            case DataBag.SKILL_SEGMENT_ID:
                 goType = UiGoLocation.GoType.SKILL_SEGMENT;
                 break;
-            case 210002:
+            case DataBag.GOLD_ID:
                 goType = UiGoLocation.GoType.MONEY;
                 break;
             default:

@@ -52,7 +52,7 @@ public class OfferRewardTaskItem : MonoBehaviour
         // MakePixelPerfect resets the sprite to native size. The one reward id below is then
         // rescaled to width 50.
         SprItemIcon.MakePixelPerfect();
-        if (rewardId == 210013)
+        if (rewardId == DataBag.ALL_POWERFUL_SOUL)
         {
             MonoTool.SetSprByWidth(50, SprItemIcon);
         }

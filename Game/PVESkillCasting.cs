@@ -453,8 +453,8 @@ public class PVESkillCasting {
 		}
 		// The centre is drawn across the whole 8×8 board, edges included, so the area may be
 		// smaller than nine.
-		int col = Random.Range(0, 8);
-		int row = Random.Range(0, 8);
+		int col = Random.Range(0, PVEDef.COL);
+		int row = Random.Range(0, PVEDef.ROW);
 		List<PVEDef.GemSimpleData> nineGemList = Main.scene.fightPVE.gem.GetGemSimpleDataListNear(col, row);
 		if (nineGemList != null) {
 			for (int i = 0; i < nineGemList.Count; i++) {
@@ -469,8 +469,8 @@ public class PVESkillCasting {
 		if (!isCastingComplete) {
 			return;
 		}
-		int col = Random.Range(0, 8);
-		int row = Random.Range(0, 8);
+		int col = Random.Range(0, PVEDef.COL);
+		int row = Random.Range(0, PVEDef.ROW);
 		List<PVEDef.GemSimpleData> nineGemList = Main.scene.fightPVE.gem.GetGemSimpleDataListNear(col, row);
 		if (nineGemList != null) {
 			for (int i = 0; i < nineGemList.Count; i++) {

@@ -227,7 +227,7 @@ public class PVEUiGameOverTip : MonoBehaviour {
 			itemId=fullStarReward[i].itemId;
 			itemCount=fullStarReward[i].count;
 			// 金币
-			if(itemId==210002)
+			if(itemId==DataBag.GOLD_ID)
 			{
 				isShowReward=true;
 				_spr.spriteName="jiesuanjingbi";

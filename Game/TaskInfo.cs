@@ -107,7 +107,7 @@ public class TaskInfo : MonoBehaviour
                 ObjTexFrame.SetActive(true);
                 // Icons taller than 60 are scaled to height 60 keeping their aspect; e.g. 120x80
                 // gives rat 0.667 and width 60 / 0.667 = 90.
-                float rat = (float)(TexGetIcon.mainTexture.height * 1.0f / TexGetIcon.mainTexture.width);
+                float rat = TexGetIcon.mainTexture.height * 1.0f / TexGetIcon.mainTexture.width;
                 TexGetIcon.height = 60;
                 TexGetIcon.width = (int)(60 / rat);
             }

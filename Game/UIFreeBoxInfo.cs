@@ -81,13 +81,13 @@ public class UiFreeBoxInfo : BaseUiPanel {
         string texName;
         switch (itemId)
         {
-            case 210002:
+            case DataBag.GOLD_ID:
                 texName = "jinbi";
                 break;
-            case 9000000:
+            case DataBag.EQUIP_SEGMENT_ID:
                 texName = "baowusuipian";
                 break;
-            case 8000000:
+            case DataBag.SKILL_SEGMENT_ID:
                 texName = "jinengsuipian";
                 break;
             default:

@@ -115,11 +115,11 @@ public class UiChargeItem : UiSetCharge
 
         if (chargeData.type == 5 || chargeData.type == 6)
         {
-            item = 210013.ToString();
+            item = DataBag.ALL_POWERFUL_SOUL.ToString();
         }
         else
         {
-            item = 210002.ToString();
+            item = DataBag.GOLD_ID.ToString();
         }
         SprAddItemIcon.spriteName = item;
         setMoneyInfo(chargeData);

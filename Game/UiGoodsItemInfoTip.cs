@@ -114,11 +114,11 @@ public abstract class UiGoodsItemInfoTip : BaseUiPanel
                     // needSegCount is later subtracted from that pile.
                     if (isSkill)
                     {
-                        count = Main.data.bag.GetCount(8000000);
+                        count = Main.data.bag.GetCount(DataBag.SKILL_SEGMENT_ID);
                     }
                     else
                     {
-                        count = Main.data.bag.GetCount(9000000);
+                        count = Main.data.bag.GetCount(DataBag.EQUIP_SEGMENT_ID);
                     }
 
                     IsSegmentPlenty = count >= composeData.num;
@@ -195,7 +195,7 @@ public abstract class UiGoodsItemInfoTip : BaseUiPanel
         // items go to zero. Example: 3 held, 5 needed gives 210013 minus 2 and points minus 3.
         if (differval < 0)
         {
-            Main.data.bag.AddCount(210013,
+            Main.data.bag.AddCount(DataBag.ALL_POWERFUL_SOUL,
                 differval);
             Main.data.bag.AddCount(upgradeData.pointItemID, havePointCount * -1);
         }
@@ -212,7 +212,7 @@ public abstract class UiGoodsItemInfoTip : BaseUiPanel
     {
         if (LabAllCount != null)
         {
-            LabAllCount.text = Main.data.bag.GetCount(210013).ToString();
+            LabAllCount.text = Main.data.bag.GetCount(DataBag.ALL_POWERFUL_SOUL).ToString();
         }
         // upgradeData must be loaded here before deductSoulInfo or setCanUpgrade run, since both
         // read it.
@@ -324,7 +324,7 @@ public abstract class UiGoodsItemInfoTip : BaseUiPanel
     {
         if (LabAllCount != null)
         {
-            LabAllCount.text = Main.data.bag.GetCount(210013).ToString();
+            LabAllCount.text = Main.data.bag.GetCount(DataBag.ALL_POWERFUL_SOUL).ToString();
         }
     }
 
@@ -342,7 +342,7 @@ public abstract class UiGoodsItemInfoTip : BaseUiPanel
     protected void setCanUpgrade(int soulCount, int needCount, bool isExist, string itemName)
     {
         //拥有魂魄数量
-        int currentSoulCount = Main.data.bag.GetCount(210013);
+        int currentSoulCount = Main.data.bag.GetCount(DataBag.ALL_POWERFUL_SOUL);
         //没有TIP
         if (false == isExist)
         {

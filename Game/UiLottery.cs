@@ -121,7 +121,7 @@ public class UiLottery : MonoBehaviour
     private void _addSegmentTween(GameObject obj, GameObject targetObj)
     {
         // Box type 9 skips the flight and counts the item as finished at once.
-        if (boxType == 9)
+        if (boxType == (int) SHOP_TYPE.ITEM_9_YIDUIHUN)
         {
             _closePanel();
             return;

@@ -292,9 +292,9 @@ public class UiMail : MonoBehaviour
 				if(itemType == -1) {//不是魂魄
 						UISprite icon = goItemIcon.GetComponent<UISprite>();
 						icon.spriteName = item.itemId.ToString();
-						if(item.itemId == 210004) {
+						if(item.itemId == DataBag.VIP_ID) {
 								icon.MakePixelPerfect();
-						}else if(item.itemId == 210013) {
+						}else if(item.itemId == DataBag.ALL_POWERFUL_SOUL) {
 								MonoTool.SetSprByWidth(34, icon);
 						}else {
 								MonoTool.SetSprByWidth(50, icon);

@@ -67,7 +67,7 @@ public class UiOpenBoxItem : MonoBehaviour {
     private void _setSegSoulInfo(VALBEZA.Item item1, VALBEZA.Item item2) {
         // Whichever of the pair carries id 9000000 or 8000000 counts as the fragment and the other
         // as the soul stone, whatever order they arrived in.
-        if (item1.itemId == 9000000 || item1.itemId == 8000000) { // 9000000 技能碎片
+        if (item1.itemId == DataBag.EQUIP_SEGMENT_ID || item1.itemId == DataBag.SKILL_SEGMENT_ID) { // 9000000 技能碎片
             m_SegmentId = item1.itemId;
             SegmentCount = item1.count;
             m_SoulId = item2.itemId;
@@ -99,7 +99,7 @@ public class UiOpenBoxItem : MonoBehaviour {
     /// <summary> 获得灵魂石ico对象 </summary>
     /// <returns></returns>
     public GameObject GetSoulObj() {
-        if (m_SegmentId == 9000000 || m_SegmentId == 8000000) {
+        if (m_SegmentId == DataBag.EQUIP_SEGMENT_ID || m_SegmentId == DataBag.SKILL_SEGMENT_ID) {
             return SprSoul.transform.parent.gameObject;
         }
 
@@ -190,11 +190,11 @@ public class UiOpenBoxItem : MonoBehaviour {
         // A whole item has no partner. A fragment is paired with the first later entry sharing its
         // skillid and of the other kind, at most one.
         if (firstItem.skillid != 0) {
-            if (firstItem.itemId == 9000000 || firstItem.itemId == 8000000) {
+            if (firstItem.itemId == DataBag.EQUIP_SEGMENT_ID || firstItem.itemId == DataBag.SKILL_SEGMENT_ID) {
                 for (int i = 1; i < itemList.Count; i++) {
                     if (itemList[i].skillid == firstItem.skillid &&
-                        itemList[i].itemId != 9000000 &&
-                        itemList[i].itemId != 8000000) {
+                        itemList[i].itemId != DataBag.EQUIP_SEGMENT_ID &&
+                        itemList[i].itemId != DataBag.SKILL_SEGMENT_ID) {
                         list.Add(itemList[i]);
                         // Removing inside the loop is fine only because of the break right after
                         // it.
@@ -205,8 +205,8 @@ public class UiOpenBoxItem : MonoBehaviour {
             } else {
                 for (int i = 1; i < itemList.Count; i++) {
                     if (itemList[i].skillid == firstItem.skillid) {
-                        if (itemList[i].itemId == 9000000 ||
-                            itemList[i].itemId == 8000000) {
+                        if (itemList[i].itemId == DataBag.EQUIP_SEGMENT_ID ||
+                            itemList[i].itemId == DataBag.SKILL_SEGMENT_ID) {
                             list.Add(itemList[i]);
                             itemList.RemoveAt(i);
                             break;
@@ -235,11 +235,11 @@ public class UiOpenBoxItem : MonoBehaviour {
 
     // 0 无  1 神  2 魔
     public int GetSegmentType() {
-        if (m_SegmentId == 8000000) {
+        if (m_SegmentId == DataBag.SKILL_SEGMENT_ID) {
             return 1;
         }
 
-        if (m_SegmentId == 9000000) {
+        if (m_SegmentId == DataBag.EQUIP_SEGMENT_ID) {
             return 2;
         }
 

@@ -45,7 +45,7 @@ public class UiPageSkillEquipInfoTip : UiGoodsItemInfoTip
         SetComposeInfo(_isCompose, equipData.ifGet, equipData.isCompose, equipData.equipItemId, false);
         SetShowCompose(_showCompose);
         // Level 5 items have no next level, so the soul section is hidden and compose is centred.
-        if (showUpgrade == true && _data.level != 5)
+        if (showUpgrade == true && _data.level != DataBag.ITEM_FULL_LEVEL)
         {
             ObjSoulInfo.SetActive(true);
             setSoulInfo(equipData.ID, equipData.level + 1);
@@ -74,7 +74,7 @@ public class UiPageSkillEquipInfoTip : UiGoodsItemInfoTip
         {
             Main.cmd.bag.ComposeItem(composeData.ID, true);
             //扣除碎片装备道具
-            Main.data.bag.AddCount(9000000,
+            Main.data.bag.AddCount(DataBag.EQUIP_SEGMENT_ID,
                 -1 * needSegCount);
 
             //成功之后弹出装备界面

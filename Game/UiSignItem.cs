@@ -57,7 +57,7 @@ public class UiSignItem : MonoBehaviour
             {
                 Main.scene.ui.pageShop.UpdateShopBoxItem();
             }
-            else if (itemId == 210013)
+            else if (itemId == DataBag.ALL_POWERFUL_SOUL)
             {
                 Main.scene.ui.pageSkill.UpdateUi();
             }

@@ -140,7 +140,7 @@ public class UiTopBar : BaseUiPanel
 			{
 				// 9000000 and 8000000 are the bag item ids counted as equip and skill fragments
 				// here.
-				LabEquipSegment[i].text = Main.data.bag.GetCount(9000000).ToString();
+				LabEquipSegment[i].text = Main.data.bag.GetCount(DataBag.EQUIP_SEGMENT_ID).ToString();
 			}
 			break;
 			
@@ -154,7 +154,7 @@ public class UiTopBar : BaseUiPanel
 		case UiGoLocation.GoType.SKILL_SEGMENT:
 			for(int i=0;i<LabSkillSegment.Length;i++)
 			{
-				LabSkillSegment[i].text = Main.data.bag.GetCount(8000000).ToString();
+				LabSkillSegment[i].text = Main.data.bag.GetCount(DataBag.SKILL_SEGMENT_ID).ToString();
 			}
 			break;
 
@@ -168,12 +168,12 @@ public class UiTopBar : BaseUiPanel
 		switch (typeInfo)
 		{
 		case UiGoLocation.GoType.EQUIP_SEGMENT:
-			int maxEquipSegmentCnt = Main.data.bag.GetCount(9000000);
+			int maxEquipSegmentCnt = Main.data.bag.GetCount(DataBag.EQUIP_SEGMENT_ID);
 			StartCoroutine(_setSegmentValue(LabEquipSegment[index],maxEquipSegmentCnt));
 			break;
 			
 		case UiGoLocation.GoType.SKILL_SEGMENT:
-			int maxSkillSegmentCnt = Main.data.bag.GetCount(8000000);
+			int maxSkillSegmentCnt = Main.data.bag.GetCount(DataBag.SKILL_SEGMENT_ID);
 			StartCoroutine(_setSegmentValue(LabSkillSegment[index],maxSkillSegmentCnt));
 			break;
 			

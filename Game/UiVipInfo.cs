@@ -62,7 +62,7 @@ public class UiVipInfo : BaseUiPanel {
 				Main.scene.ui.topBar.SetVipInfo();
 				// The gold shown is the first number parsed from language entry 39095.
 				int gold = (int)SystemTools.GetNumList(Main.config.language.GetInfoByIndex(39095))[0];
-				Main.scene.ui.GetItem.SetInfo(210002,gold);
+				Main.scene.ui.GetItem.SetInfo(DataBag.GOLD_ID,gold);
 			}
 		}
 	}
