@@ -43,32 +43,32 @@ public class FightDeleteNew
 		{
 			list = Main.scene.fight.gem.GetGemDateList();
 		}
-		List<DefGem.SimpleGemData> list2 = new List<DefGem.SimpleGemData>();
+		List<DefGem.SimpleGemData> checkList = new List<DefGem.SimpleGemData>();
 		if (list != null)
 		{
 			for (int i = 0; i < list.Count; i++)
 			{
 				if (list[i].col == _gemData.col)
 				{
-					list2.Add(list[i]);
+					checkList.Add(list[i]);
 				}
 			}
 			// _gemData is appended to the gems already in that column, then sorted into place by
 			// row.
-			list2.Add(_gemData);
-			CheckRowAndCol(list2, false, false);
+			checkList.Add(_gemData);
+			CheckRowAndCol(checkList, false, false);
 		}
 		if (groupDalDataList.Count > 0)
 		{
-			int num = 0;
+			int maxGroupCount = 0;
 			for (int j = 0; j < groupDalDataList.Count; j++)
 			{
-				if (num < groupDalDataList[j].count)
+				if (maxGroupCount < groupDalDataList[j].count)
 				{
-					num = groupDalDataList[j].count;
+					maxGroupCount = groupDalDataList[j].count;
 				}
 			}
-			return num;
+			return maxGroupCount;
 		}
 		return 0;
 	}
@@ -90,30 +90,30 @@ public class FightDeleteNew
 		{
 			list = Main.scene.fight.gem.GetGemDateList();
 		}
-		List<DefGem.SimpleGemData> list2 = new List<DefGem.SimpleGemData>();
+		List<DefGem.SimpleGemData> checkList = new List<DefGem.SimpleGemData>();
 		if (list != null)
 		{
 			for (int i = 0; i < list.Count; i++)
 			{
 				if (list[i].row == _gemData.row)
 				{
-					list2.Add(list[i]);
+					checkList.Add(list[i]);
 				}
 			}
-			list2.Add(_gemData);
-			CheckRowAndCol(list2, true, false);
+			checkList.Add(_gemData);
+			CheckRowAndCol(checkList, true, false);
 		}
 		if (groupDalDataList.Count > 0)
 		{
-			int num = 0;
+			int maxGroupCount = 0;
 			for (int j = 0; j < groupDalDataList.Count; j++)
 			{
-				if (num < groupDalDataList[j].count)
+				if (maxGroupCount < groupDalDataList[j].count)
 				{
-					num = groupDalDataList[j].count;
+					maxGroupCount = groupDalDataList[j].count;
 				}
 			}
-			return num;
+			return maxGroupCount;
 		}
 		return 0;
 	}
@@ -142,9 +142,9 @@ public class FightDeleteNew
 		{
 			list = Main.scene.fight.gem.GetGemDateList();
 		}
-		List<DefGem.SimpleGemData> list2 = new List<DefGem.SimpleGemData>();
+		List<DefGem.SimpleGemData> checkList = new List<DefGem.SimpleGemData>();
 		// This takes the left neighbour's type. It stays -1 if no gem is found at that cell.
-		int num = -1;
+		int neighbourType = -1;
 		if (list != null)
 		{
 			for (int i = 0; i < list.Count; i++)
@@ -159,103 +159,103 @@ public class FightDeleteNew
 					// appended copy at the gem's own cell takes the neighbour's type.
 					if (simpleGemData.col == _gemData.col - 1)
 					{
-						num = simpleGemData.type;
+						neighbourType = simpleGemData.type;
 						simpleGemData.type = _gemData.type;
 					}
-					list2.Add(simpleGemData);
+					checkList.Add(simpleGemData);
 				}
 			}
-			DefGem.SimpleGemData simpleGemData2 = new DefGem.SimpleGemData();
-			simpleGemData2.col = _gemData.col;
-			simpleGemData2.row = _gemData.row;
-			simpleGemData2.type = num;
-			list2.Add(simpleGemData2);
-			CheckRowAndCol(list2, true, false);
+			DefGem.SimpleGemData sharedLineSwappedGem = new DefGem.SimpleGemData();
+			sharedLineSwappedGem.col = _gemData.col;
+			sharedLineSwappedGem.row = _gemData.row;
+			sharedLineSwappedGem.type = neighbourType;
+			checkList.Add(sharedLineSwappedGem);
+			CheckRowAndCol(checkList, true, false);
 			if (groupDalDataList.Count > 0)
 			{
-				int num2 = 0;
+				int maxGroupCount = 0;
 				for (int j = 0; j < groupDalDataList.Count; j++)
 				{
-					if (num2 < groupDalDataList[j].count)
+					if (maxGroupCount < groupDalDataList[j].count)
 					{
-						num2 = groupDalDataList[j].count;
+						maxGroupCount = groupDalDataList[j].count;
 					}
 				}
-				if (num2 > 3)
+				if (maxGroupCount > 3)
 				{
-					return num2;
+					return maxGroupCount;
 				}
 			}
 			gemDelDataList.Clear();
 			groupDalDataList.Clear();
-			list2.Clear();
+			checkList.Clear();
 			// The left column is rebuilt with the moving gem's type placed in the shared row.
 			for (int k = 0; k < list.Count; k++)
 			{
 				if (list[k].col == _gemData.col - 1)
 				{
-					DefGem.SimpleGemData simpleGemData3 = new DefGem.SimpleGemData();
-					simpleGemData3.col = list[k].col;
-					simpleGemData3.row = list[k].row;
-					simpleGemData3.type = list[k].type;
-					if (simpleGemData3.row == _gemData.row)
+					DefGem.SimpleGemData neighbourLineCell = new DefGem.SimpleGemData();
+					neighbourLineCell.col = list[k].col;
+					neighbourLineCell.row = list[k].row;
+					neighbourLineCell.type = list[k].type;
+					if (neighbourLineCell.row == _gemData.row)
 					{
-						simpleGemData3.type = _gemData.type;
+						neighbourLineCell.type = _gemData.type;
 					}
-					list2.Add(simpleGemData3);
+					checkList.Add(neighbourLineCell);
 				}
 			}
-			CheckRowAndCol(list2, false, false);
+			CheckRowAndCol(checkList, false, false);
 			if (groupDalDataList.Count > 0)
 			{
-				int num3 = 0;
+				int maxGroupCount = 0;
 				for (int l = 0; l < groupDalDataList.Count; l++)
 				{
-					if (num3 < groupDalDataList[l].count)
+					if (maxGroupCount < groupDalDataList[l].count)
 					{
-						num3 = groupDalDataList[l].count;
+						maxGroupCount = groupDalDataList[l].count;
 					}
 				}
-				if (num3 > 3)
+				if (maxGroupCount > 3)
 				{
-					return num3;
+					return maxGroupCount;
 				}
 			}
 			gemDelDataList.Clear();
 			groupDalDataList.Clear();
-			list2.Clear();
+			checkList.Clear();
 			// The gem's own column is rebuilt with the neighbour's type in its cell. The original
 			// gem is left out so that cell holds only the swapped-in copy.
 			for (int m = 0; m < list.Count; m++)
 			{
 				if (list[m].col == _gemData.col && list[m].row != _gemData.row)
 				{
-					DefGem.SimpleGemData simpleGemData4 = new DefGem.SimpleGemData();
-					simpleGemData4.col = list[m].col;
-					simpleGemData4.row = list[m].row;
-					simpleGemData4.type = list[m].type;
-					list2.Add(simpleGemData4);
+					DefGem.SimpleGemData ownLineCell = new DefGem.SimpleGemData();
+					ownLineCell.col = list[m].col;
+					ownLineCell.row = list[m].row;
+					ownLineCell.type = list[m].type;
+					checkList.Add(ownLineCell);
 				}
 			}
-			DefGem.SimpleGemData simpleGemData5 = new DefGem.SimpleGemData();
-			simpleGemData5.col = _gemData.col;
-			simpleGemData5.row = _gemData.row;
-			simpleGemData5.type = num;
-			list2.Add(simpleGemData5);
-			CheckRowAndCol(list2, false, false);
+			DefGem.SimpleGemData ownLineSwappedGem = new DefGem.SimpleGemData();
+			ownLineSwappedGem.col = _gemData.col;
+			ownLineSwappedGem.row = _gemData.row;
+			ownLineSwappedGem.type = neighbourType;
+			checkList.Add(ownLineSwappedGem);
+			CheckRowAndCol(checkList, false, false);
 			if (groupDalDataList.Count > 0)
 			{
-				int num4 = 0;
+				int maxGroupCount = 0;
 				for (int n = 0; n < groupDalDataList.Count; n++)
 				{
-					if (num4 < groupDalDataList[n].count)
+					if (maxGroupCount < groupDalDataList[n].count)
 					{
-						num4 = groupDalDataList[n].count;
+						maxGroupCount = groupDalDataList[n].count;
 					}
 				}
-				if (num4 > 3)
+				if (maxGroupCount > 3)
 				{
-					return num4;
+					return maxGroupCount;
 				}
 			}
 		}
@@ -283,8 +283,8 @@ public class FightDeleteNew
 		{
 			list = Main.scene.fight.gem.GetGemDateList();
 		}
-		List<DefGem.SimpleGemData> list2 = new List<DefGem.SimpleGemData>();
-		int num = -1;
+		List<DefGem.SimpleGemData> checkList = new List<DefGem.SimpleGemData>();
+		int neighbourType = -1;
 		if (list != null)
 		{
 			for (int i = 0; i < list.Count; i++)
@@ -297,100 +297,100 @@ public class FightDeleteNew
 					simpleGemData.type = list[i].type;
 					if (simpleGemData.col == _gemData.col + 1)
 					{
-						num = simpleGemData.type;
+						neighbourType = simpleGemData.type;
 						simpleGemData.type = _gemData.type;
 					}
-					list2.Add(simpleGemData);
+					checkList.Add(simpleGemData);
 				}
 			}
-			DefGem.SimpleGemData simpleGemData2 = new DefGem.SimpleGemData();
-			simpleGemData2.col = _gemData.col;
-			simpleGemData2.row = _gemData.row;
-			simpleGemData2.type = num;
-			list2.Add(simpleGemData2);
-			CheckRowAndCol(list2, true, false);
+			DefGem.SimpleGemData sharedLineSwappedGem = new DefGem.SimpleGemData();
+			sharedLineSwappedGem.col = _gemData.col;
+			sharedLineSwappedGem.row = _gemData.row;
+			sharedLineSwappedGem.type = neighbourType;
+			checkList.Add(sharedLineSwappedGem);
+			CheckRowAndCol(checkList, true, false);
 			if (groupDalDataList.Count > 0)
 			{
-				int num2 = 0;
+				int maxGroupCount = 0;
 				for (int j = 0; j < groupDalDataList.Count; j++)
 				{
-					if (num2 < groupDalDataList[j].count)
+					if (maxGroupCount < groupDalDataList[j].count)
 					{
-						num2 = groupDalDataList[j].count;
+						maxGroupCount = groupDalDataList[j].count;
 					}
 				}
-				if (num2 > 3)
+				if (maxGroupCount > 3)
 				{
-					return num2;
+					return maxGroupCount;
 				}
 			}
 			gemDelDataList.Clear();
 			groupDalDataList.Clear();
-			list2.Clear();
+			checkList.Clear();
 			for (int k = 0; k < list.Count; k++)
 			{
 				if (list[k].col == _gemData.col + 1)
 				{
-					DefGem.SimpleGemData simpleGemData3 = new DefGem.SimpleGemData();
-					simpleGemData3.col = list[k].col;
-					simpleGemData3.row = list[k].row;
-					simpleGemData3.type = list[k].type;
-					if (simpleGemData3.row == _gemData.row)
+					DefGem.SimpleGemData neighbourLineCell = new DefGem.SimpleGemData();
+					neighbourLineCell.col = list[k].col;
+					neighbourLineCell.row = list[k].row;
+					neighbourLineCell.type = list[k].type;
+					if (neighbourLineCell.row == _gemData.row)
 					{
-						simpleGemData3.type = _gemData.type;
+						neighbourLineCell.type = _gemData.type;
 					}
-					list2.Add(simpleGemData3);
+					checkList.Add(neighbourLineCell);
 				}
 			}
-			CheckRowAndCol(list2, false, false);
+			CheckRowAndCol(checkList, false, false);
 			if (groupDalDataList.Count > 0)
 			{
-				int num3 = 0;
+				int maxGroupCount = 0;
 				for (int l = 0; l < groupDalDataList.Count; l++)
 				{
-					if (num3 < groupDalDataList[l].count)
+					if (maxGroupCount < groupDalDataList[l].count)
 					{
-						num3 = groupDalDataList[l].count;
+						maxGroupCount = groupDalDataList[l].count;
 					}
 				}
-				if (num3 > 3)
+				if (maxGroupCount > 3)
 				{
-					return num3;
+					return maxGroupCount;
 				}
 			}
 			gemDelDataList.Clear();
 			groupDalDataList.Clear();
-			list2.Clear();
+			checkList.Clear();
 			for (int m = 0; m < list.Count; m++)
 			{
 				if (list[m].col == _gemData.col)
 				{
-					DefGem.SimpleGemData simpleGemData4 = new DefGem.SimpleGemData();
-					simpleGemData4.col = list[m].col;
-					simpleGemData4.row = list[m].row;
-					simpleGemData4.type = list[m].type;
-					list2.Add(simpleGemData4);
+					DefGem.SimpleGemData ownLineCell = new DefGem.SimpleGemData();
+					ownLineCell.col = list[m].col;
+					ownLineCell.row = list[m].row;
+					ownLineCell.type = list[m].type;
+					checkList.Add(ownLineCell);
 				}
 			}
-			DefGem.SimpleGemData simpleGemData5 = new DefGem.SimpleGemData();
-			simpleGemData5.col = _gemData.col;
-			simpleGemData5.row = _gemData.row;
-			simpleGemData5.type = num;
-			list2.Add(simpleGemData5);
-			CheckRowAndCol(list2, false, false);
+			DefGem.SimpleGemData ownLineSwappedGem = new DefGem.SimpleGemData();
+			ownLineSwappedGem.col = _gemData.col;
+			ownLineSwappedGem.row = _gemData.row;
+			ownLineSwappedGem.type = neighbourType;
+			checkList.Add(ownLineSwappedGem);
+			CheckRowAndCol(checkList, false, false);
 			if (groupDalDataList.Count > 0)
 			{
-				int num4 = 0;
+				int maxGroupCount = 0;
 				for (int n = 0; n < groupDalDataList.Count; n++)
 				{
-					if (num4 < groupDalDataList[n].count)
+					if (maxGroupCount < groupDalDataList[n].count)
 					{
-						num4 = groupDalDataList[n].count;
+						maxGroupCount = groupDalDataList[n].count;
 					}
 				}
-				if (num4 > 3)
+				if (maxGroupCount > 3)
 				{
-					return num4;
+					return maxGroupCount;
 				}
 			}
 		}
@@ -418,8 +418,8 @@ public class FightDeleteNew
 		{
 			list = Main.scene.fight.gem.GetGemDateList();
 		}
-		List<DefGem.SimpleGemData> list2 = new List<DefGem.SimpleGemData>();
-		int num = -1;
+		List<DefGem.SimpleGemData> checkList = new List<DefGem.SimpleGemData>();
+		int neighbourType = -1;
 		if (list != null)
 		{
 			for (int i = 0; i < list.Count; i++)
@@ -432,100 +432,100 @@ public class FightDeleteNew
 					simpleGemData.type = list[i].type;
 					if (simpleGemData.row == _gemData.row - 1)
 					{
-						num = simpleGemData.type;
+						neighbourType = simpleGemData.type;
 						simpleGemData.type = _gemData.type;
 					}
-					list2.Add(simpleGemData);
+					checkList.Add(simpleGemData);
 				}
 			}
-			DefGem.SimpleGemData simpleGemData2 = new DefGem.SimpleGemData();
-			simpleGemData2.col = _gemData.col;
-			simpleGemData2.row = _gemData.row;
-			simpleGemData2.type = num;
-			list2.Add(simpleGemData2);
-			CheckRowAndCol(list2, false, false);
+			DefGem.SimpleGemData sharedLineSwappedGem = new DefGem.SimpleGemData();
+			sharedLineSwappedGem.col = _gemData.col;
+			sharedLineSwappedGem.row = _gemData.row;
+			sharedLineSwappedGem.type = neighbourType;
+			checkList.Add(sharedLineSwappedGem);
+			CheckRowAndCol(checkList, false, false);
 			if (groupDalDataList.Count > 0)
 			{
-				int num2 = 0;
+				int maxGroupCount = 0;
 				for (int j = 0; j < groupDalDataList.Count; j++)
 				{
-					if (num2 < groupDalDataList[j].count)
+					if (maxGroupCount < groupDalDataList[j].count)
 					{
-						num2 = groupDalDataList[j].count;
+						maxGroupCount = groupDalDataList[j].count;
 					}
 				}
-				if (num2 > 3)
+				if (maxGroupCount > 3)
 				{
-					return num2;
+					return maxGroupCount;
 				}
 			}
 			gemDelDataList.Clear();
 			groupDalDataList.Clear();
-			list2.Clear();
+			checkList.Clear();
 			for (int k = 0; k < list.Count; k++)
 			{
 				if (list[k].row == _gemData.row - 1)
 				{
-					DefGem.SimpleGemData simpleGemData3 = new DefGem.SimpleGemData();
-					simpleGemData3.col = list[k].col;
-					simpleGemData3.row = list[k].row;
-					simpleGemData3.type = list[k].type;
-					if (simpleGemData3.col == _gemData.col)
+					DefGem.SimpleGemData neighbourLineCell = new DefGem.SimpleGemData();
+					neighbourLineCell.col = list[k].col;
+					neighbourLineCell.row = list[k].row;
+					neighbourLineCell.type = list[k].type;
+					if (neighbourLineCell.col == _gemData.col)
 					{
-						simpleGemData3.type = _gemData.type;
+						neighbourLineCell.type = _gemData.type;
 					}
-					list2.Add(simpleGemData3);
+					checkList.Add(neighbourLineCell);
 				}
 			}
-			CheckRowAndCol(list2, true, false);
+			CheckRowAndCol(checkList, true, false);
 			if (groupDalDataList.Count > 0)
 			{
-				int num3 = 0;
+				int maxGroupCount = 0;
 				for (int l = 0; l < groupDalDataList.Count; l++)
 				{
-					if (num3 < groupDalDataList[l].count)
+					if (maxGroupCount < groupDalDataList[l].count)
 					{
-						num3 = groupDalDataList[l].count;
+						maxGroupCount = groupDalDataList[l].count;
 					}
 				}
-				if (num3 > 3)
+				if (maxGroupCount > 3)
 				{
-					return num3;
+					return maxGroupCount;
 				}
 			}
 			gemDelDataList.Clear();
 			groupDalDataList.Clear();
-			list2.Clear();
+			checkList.Clear();
 			for (int m = 0; m < list.Count; m++)
 			{
 				if (list[m].row == _gemData.row)
 				{
-					DefGem.SimpleGemData simpleGemData4 = new DefGem.SimpleGemData();
-					simpleGemData4.col = list[m].col;
-					simpleGemData4.row = list[m].row;
-					simpleGemData4.type = list[m].type;
-					list2.Add(simpleGemData4);
+					DefGem.SimpleGemData ownLineCell = new DefGem.SimpleGemData();
+					ownLineCell.col = list[m].col;
+					ownLineCell.row = list[m].row;
+					ownLineCell.type = list[m].type;
+					checkList.Add(ownLineCell);
 				}
 			}
-			DefGem.SimpleGemData simpleGemData5 = new DefGem.SimpleGemData();
-			simpleGemData5.col = _gemData.col;
-			simpleGemData5.row = _gemData.row;
-			simpleGemData5.type = num;
-			list2.Add(simpleGemData5);
-			CheckRowAndCol(list2, true, false);
+			DefGem.SimpleGemData ownLineSwappedGem = new DefGem.SimpleGemData();
+			ownLineSwappedGem.col = _gemData.col;
+			ownLineSwappedGem.row = _gemData.row;
+			ownLineSwappedGem.type = neighbourType;
+			checkList.Add(ownLineSwappedGem);
+			CheckRowAndCol(checkList, true, false);
 			if (groupDalDataList.Count > 0)
 			{
-				int num4 = 0;
+				int maxGroupCount = 0;
 				for (int n = 0; n < groupDalDataList.Count; n++)
 				{
-					if (num4 < groupDalDataList[n].count)
+					if (maxGroupCount < groupDalDataList[n].count)
 					{
-						num4 = groupDalDataList[n].count;
+						maxGroupCount = groupDalDataList[n].count;
 					}
 				}
-				if (num4 > 3)
+				if (maxGroupCount > 3)
 				{
-					return num4;
+					return maxGroupCount;
 				}
 			}
 		}
@@ -553,8 +553,8 @@ public class FightDeleteNew
 		{
 			list = Main.scene.fight.gem.GetGemDateList();
 		}
-		List<DefGem.SimpleGemData> list2 = new List<DefGem.SimpleGemData>();
-		int num = -1;
+		List<DefGem.SimpleGemData> checkList = new List<DefGem.SimpleGemData>();
+		int neighbourType = -1;
 		if (list != null)
 		{
 			for (int i = 0; i < list.Count; i++)
@@ -567,100 +567,100 @@ public class FightDeleteNew
 					simpleGemData.type = list[i].type;
 					if (simpleGemData.row == _gemData.row + 1)
 					{
-						num = simpleGemData.type;
+						neighbourType = simpleGemData.type;
 						simpleGemData.type = _gemData.type;
 					}
-					list2.Add(simpleGemData);
+					checkList.Add(simpleGemData);
 				}
 			}
-			DefGem.SimpleGemData simpleGemData2 = new DefGem.SimpleGemData();
-			simpleGemData2.col = _gemData.col;
-			simpleGemData2.row = _gemData.row;
-			simpleGemData2.type = num;
-			list2.Add(simpleGemData2);
-			CheckRowAndCol(list2, false, false);
+			DefGem.SimpleGemData sharedLineSwappedGem = new DefGem.SimpleGemData();
+			sharedLineSwappedGem.col = _gemData.col;
+			sharedLineSwappedGem.row = _gemData.row;
+			sharedLineSwappedGem.type = neighbourType;
+			checkList.Add(sharedLineSwappedGem);
+			CheckRowAndCol(checkList, false, false);
 			if (groupDalDataList.Count > 0)
 			{
-				int num2 = 0;
+				int maxGroupCount = 0;
 				for (int j = 0; j < groupDalDataList.Count; j++)
 				{
-					if (num2 < groupDalDataList[j].count)
+					if (maxGroupCount < groupDalDataList[j].count)
 					{
-						num2 = groupDalDataList[j].count;
+						maxGroupCount = groupDalDataList[j].count;
 					}
 				}
-				if (num2 > 3)
+				if (maxGroupCount > 3)
 				{
-					return num2;
+					return maxGroupCount;
 				}
 			}
 			gemDelDataList.Clear();
 			groupDalDataList.Clear();
-			list2.Clear();
+			checkList.Clear();
 			for (int k = 0; k < list.Count; k++)
 			{
 				if (list[k].row == _gemData.row + 1)
 				{
-					DefGem.SimpleGemData simpleGemData3 = new DefGem.SimpleGemData();
-					simpleGemData3.col = list[k].col;
-					simpleGemData3.row = list[k].row;
-					simpleGemData3.type = list[k].type;
-					if (simpleGemData3.col == _gemData.col)
+					DefGem.SimpleGemData neighbourLineCell = new DefGem.SimpleGemData();
+					neighbourLineCell.col = list[k].col;
+					neighbourLineCell.row = list[k].row;
+					neighbourLineCell.type = list[k].type;
+					if (neighbourLineCell.col == _gemData.col)
 					{
-						simpleGemData3.type = _gemData.type;
+						neighbourLineCell.type = _gemData.type;
 					}
-					list2.Add(simpleGemData3);
+					checkList.Add(neighbourLineCell);
 				}
 			}
-			CheckRowAndCol(list2, true, false);
+			CheckRowAndCol(checkList, true, false);
 			if (groupDalDataList.Count > 0)
 			{
-				int num3 = 0;
+				int maxGroupCount = 0;
 				for (int l = 0; l < groupDalDataList.Count; l++)
 				{
-					if (num3 < groupDalDataList[l].count)
+					if (maxGroupCount < groupDalDataList[l].count)
 					{
-						num3 = groupDalDataList[l].count;
+						maxGroupCount = groupDalDataList[l].count;
 					}
 				}
-				if (num3 > 3)
+				if (maxGroupCount > 3)
 				{
-					return num3;
+					return maxGroupCount;
 				}
 			}
 			gemDelDataList.Clear();
 			groupDalDataList.Clear();
-			list2.Clear();
+			checkList.Clear();
 			for (int m = 0; m < list.Count; m++)
 			{
 				if (list[m].row == _gemData.row)
 				{
-					DefGem.SimpleGemData simpleGemData4 = new DefGem.SimpleGemData();
-					simpleGemData4.col = list[m].col;
-					simpleGemData4.row = list[m].row;
-					simpleGemData4.type = list[m].type;
-					list2.Add(simpleGemData4);
+					DefGem.SimpleGemData ownLineCell = new DefGem.SimpleGemData();
+					ownLineCell.col = list[m].col;
+					ownLineCell.row = list[m].row;
+					ownLineCell.type = list[m].type;
+					checkList.Add(ownLineCell);
 				}
 			}
-			DefGem.SimpleGemData simpleGemData5 = new DefGem.SimpleGemData();
-			simpleGemData5.col = _gemData.col;
-			simpleGemData5.row = _gemData.row;
-			simpleGemData5.type = num;
-			list2.Add(simpleGemData5);
-			CheckRowAndCol(list2, true, false);
+			DefGem.SimpleGemData ownLineSwappedGem = new DefGem.SimpleGemData();
+			ownLineSwappedGem.col = _gemData.col;
+			ownLineSwappedGem.row = _gemData.row;
+			ownLineSwappedGem.type = neighbourType;
+			checkList.Add(ownLineSwappedGem);
+			CheckRowAndCol(checkList, true, false);
 			if (groupDalDataList.Count > 0)
 			{
-				int num4 = 0;
+				int maxGroupCount = 0;
 				for (int n = 0; n < groupDalDataList.Count; n++)
 				{
-					if (num4 < groupDalDataList[n].count)
+					if (maxGroupCount < groupDalDataList[n].count)
 					{
-						num4 = groupDalDataList[n].count;
+						maxGroupCount = groupDalDataList[n].count;
 					}
 				}
-				if (num4 > 3)
+				if (maxGroupCount > 3)
 				{
-					return num4;
+					return maxGroupCount;
 				}
 			}
 		}

@@ -24,22 +24,22 @@ namespace ProtocolClient
 			this.levelBefore = buffer.ReadShort ();
 			this.level = buffer.ReadShort ();
 			// A 16-bit count precedes the list. A count of zero yields an empty array, not null.
-			short num = buffer.ReadShort ();
-			this.skillSlotUnlocked = new sbyte[(int)num];
-			for (short num2 = 0; num2 < num; num2 += 1) {
-				this.skillSlotUnlocked [(int)num2] = buffer.ReadSByte ();
+			short skillSlotUnlocked_length = buffer.ReadShort ();
+			this.skillSlotUnlocked = new sbyte[skillSlotUnlocked_length];
+			for (short i = 0; i < skillSlotUnlocked_length; i += 1) {
+				this.skillSlotUnlocked [i] = buffer.ReadSByte ();
 			}
-			short num3 = buffer.ReadShort ();
-			this.skills = new Skill[(int)num3];
-			for (short num4 = 0; num4 < num3; num4 += 1) {
-				this.skills [(int)num4] = new Skill ();
-				this.skills [(int)num4].skillId = buffer.ReadInt ();
-				this.skills [(int)num4].skillLevel = buffer.ReadInt ();
+			short skills_length = buffer.ReadShort ();
+			this.skills = new Skill[skills_length];
+			for (short i = 0; i < skills_length; i += 1) {
+				this.skills [i] = new Skill ();
+				this.skills [i].skillId = buffer.ReadInt ();
+				this.skills [i].skillLevel = buffer.ReadInt ();
 			}
 			// Presence flag: only a value of 1 means a properties block follows, and otherwise p
 			// stays null.
-			sbyte b = buffer.ReadSByte ();
-			if (b == 1) {
+			sbyte p_null = buffer.ReadSByte ();
+			if (p_null == 1) {
 				this.p = new Properties ();
 				this.p.attack = buffer.ReadDouble ();
 				this.p.hp = buffer.ReadDouble ();

@@ -17,8 +17,8 @@ namespace ProtocolClient
 			this.playerId = buffer.ReadInt ();
 			// Only a flag of 1 means stats follow. Otherwise info stays null and nothing else is
 			// read.
-			sbyte b = buffer.ReadSByte ();
-			if (b == 1) {
+			sbyte info_null = buffer.ReadSByte ();
+			if (info_null == 1) {
 				this.info = new PVPInfo ();
 				this.info.pvpPoint = buffer.ReadInt ();
 				this.info.pvpTotal = buffer.ReadInt ();
@@ -26,38 +26,38 @@ namespace ProtocolClient
 				this.info.pvpSuccessionMax = buffer.ReadInt ();
 				this.info.pvpSuccession = buffer.ReadInt ();
 				// The record list is optional and stays null when it is absent.
-				sbyte b2 = buffer.ReadSByte ();
-				if (b2 == 1) {
+				sbyte info_pvprecordlist_null = buffer.ReadSByte ();
+				if (info_pvprecordlist_null == 1) {
 					this.info.pvprecordlist = new PVPRecordList ();
-					short num = buffer.ReadShort ();
-					this.info.pvprecordlist.pvprecordlist = new PVPRecordInfo[(int)num];
+					short info_pvprecordlist_pvprecordlist_length = buffer.ReadShort ();
+					this.info.pvprecordlist.pvprecordlist = new PVPRecordInfo[info_pvprecordlist_pvprecordlist_length];
 					// Each record is read in a fixed order: result, index, fighttime, then the
 					// player side followed by the target side.
-					for (short num2 = 0; num2 < num; num2 += 1) {
-						this.info.pvprecordlist.pvprecordlist [(int)num2] = new PVPRecordInfo ();
-						this.info.pvprecordlist.pvprecordlist [(int)num2].result = buffer.ReadSByte ();
-						this.info.pvprecordlist.pvprecordlist [(int)num2].index = buffer.ReadInt ();
-						this.info.pvprecordlist.pvprecordlist [(int)num2].fighttime = buffer.ReadLong ();
-						this.info.pvprecordlist.pvprecordlist [(int)num2].playerid = buffer.ReadInt ();
-						this.info.pvprecordlist.pvprecordlist [(int)num2].pname = buffer.ReadString ();
-						this.info.pvprecordlist.pvprecordlist [(int)num2].piconid = buffer.ReadInt ();
-						this.info.pvprecordlist.pvprecordlist [(int)num2].punionname = buffer.ReadString ();
-						this.info.pvprecordlist.pvprecordlist [(int)num2].punionid = buffer.ReadInt ();
-						this.info.pvprecordlist.pvprecordlist [(int)num2].prankpoint = buffer.ReadInt ();
-						this.info.pvprecordlist.pvprecordlist [(int)num2].paddpoint = buffer.ReadInt ();
-						this.info.pvprecordlist.pvprecordlist [(int)num2].pstar = buffer.ReadInt ();
-						this.info.pvprecordlist.pvprecordlist [(int)num2].pskills = buffer.ReadString ();
-						this.info.pvprecordlist.pvprecordlist [(int)num2].pitems = buffer.ReadString ();
-						this.info.pvprecordlist.pvprecordlist [(int)num2].targetid = buffer.ReadInt ();
-						this.info.pvprecordlist.pvprecordlist [(int)num2].tname = buffer.ReadString ();
-						this.info.pvprecordlist.pvprecordlist [(int)num2].ticonid = buffer.ReadInt ();
-						this.info.pvprecordlist.pvprecordlist [(int)num2].tunionname = buffer.ReadString ();
-						this.info.pvprecordlist.pvprecordlist [(int)num2].tunionid = buffer.ReadInt ();
-						this.info.pvprecordlist.pvprecordlist [(int)num2].trankpoint = buffer.ReadInt ();
-						this.info.pvprecordlist.pvprecordlist [(int)num2].taddpoint = buffer.ReadInt ();
-						this.info.pvprecordlist.pvprecordlist [(int)num2].tstar = buffer.ReadInt ();
-						this.info.pvprecordlist.pvprecordlist [(int)num2].tskills = buffer.ReadString ();
-						this.info.pvprecordlist.pvprecordlist [(int)num2].titems = buffer.ReadString ();
+					for (short i = 0; i < info_pvprecordlist_pvprecordlist_length; i += 1) {
+						this.info.pvprecordlist.pvprecordlist [i] = new PVPRecordInfo ();
+						this.info.pvprecordlist.pvprecordlist [i].result = buffer.ReadSByte ();
+						this.info.pvprecordlist.pvprecordlist [i].index = buffer.ReadInt ();
+						this.info.pvprecordlist.pvprecordlist [i].fighttime = buffer.ReadLong ();
+						this.info.pvprecordlist.pvprecordlist [i].playerid = buffer.ReadInt ();
+						this.info.pvprecordlist.pvprecordlist [i].pname = buffer.ReadString ();
+						this.info.pvprecordlist.pvprecordlist [i].piconid = buffer.ReadInt ();
+						this.info.pvprecordlist.pvprecordlist [i].punionname = buffer.ReadString ();
+						this.info.pvprecordlist.pvprecordlist [i].punionid = buffer.ReadInt ();
+						this.info.pvprecordlist.pvprecordlist [i].prankpoint = buffer.ReadInt ();
+						this.info.pvprecordlist.pvprecordlist [i].paddpoint = buffer.ReadInt ();
+						this.info.pvprecordlist.pvprecordlist [i].pstar = buffer.ReadInt ();
+						this.info.pvprecordlist.pvprecordlist [i].pskills = buffer.ReadString ();
+						this.info.pvprecordlist.pvprecordlist [i].pitems = buffer.ReadString ();
+						this.info.pvprecordlist.pvprecordlist [i].targetid = buffer.ReadInt ();
+						this.info.pvprecordlist.pvprecordlist [i].tname = buffer.ReadString ();
+						this.info.pvprecordlist.pvprecordlist [i].ticonid = buffer.ReadInt ();
+						this.info.pvprecordlist.pvprecordlist [i].tunionname = buffer.ReadString ();
+						this.info.pvprecordlist.pvprecordlist [i].tunionid = buffer.ReadInt ();
+						this.info.pvprecordlist.pvprecordlist [i].trankpoint = buffer.ReadInt ();
+						this.info.pvprecordlist.pvprecordlist [i].taddpoint = buffer.ReadInt ();
+						this.info.pvprecordlist.pvprecordlist [i].tstar = buffer.ReadInt ();
+						this.info.pvprecordlist.pvprecordlist [i].tskills = buffer.ReadString ();
+						this.info.pvprecordlist.pvprecordlist [i].titems = buffer.ReadString ();
 					}
 				}
 			}

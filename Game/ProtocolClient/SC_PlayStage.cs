@@ -21,8 +21,8 @@ namespace ProtocolClient
 			this.result = buffer.ReadSByte ();
 			this.stageId = buffer.ReadInt ();
 			this.instanceId = buffer.ReadLong ();
-			sbyte b = buffer.ReadSByte ();
-			if (b == 1) {
+			sbyte monsterInfo_null = buffer.ReadSByte ();
+			if (monsterInfo_null == 1) {
 				this.monsterInfo = new MonsterInfo ();
 				this.monsterInfo.id = buffer.ReadInt ();
 				this.monsterInfo.type = buffer.ReadSByte ();
@@ -32,15 +32,15 @@ namespace ProtocolClient
 				this.monsterInfo._ab = buffer.ReadDouble ();
 				// Skill ids and item ids are each prefixed by a 16-bit count and are read as plain
 				// ints.
-				short num = buffer.ReadShort ();
-				this.monsterInfo.skills = new int[(int)num];
-				for (short num2 = 0; num2 < num; num2 += 1) {
-					this.monsterInfo.skills [(int)num2] = buffer.ReadInt ();
+				short monsterInfo_skills_length = buffer.ReadShort ();
+				this.monsterInfo.skills = new int[monsterInfo_skills_length];
+				for (short i = 0; i < monsterInfo_skills_length; i += 1) {
+					this.monsterInfo.skills [i] = buffer.ReadInt ();
 				}
 				this.monsterInfo.turn = buffer.ReadSByte ();
 				// When no AI block is sent, ai stays null, and stageId and items still follow.
-				sbyte b2 = buffer.ReadSByte ();
-				if (b2 == 1) {
+				sbyte monsterInfo_ai_null = buffer.ReadSByte ();
+				if (monsterInfo_ai_null == 1) {
 					this.monsterInfo.ai = new AIFactorInfo ();
 					this.monsterInfo.ai.id = buffer.ReadInt ();
 					this.monsterInfo.ai.redMagicFactor = buffer.ReadDouble ();
@@ -58,10 +58,10 @@ namespace ProtocolClient
 				// This stageId belongs to the monster and is read separately from the outer
 				// stageId.
 				this.monsterInfo.stageId = buffer.ReadInt ();
-				short num3 = buffer.ReadShort ();
-				this.monsterInfo.items = new int[(int)num3];
-				for (short num4 = 0; num4 < num3; num4 += 1) {
-					this.monsterInfo.items [(int)num4] = buffer.ReadInt ();
+				short monsterInfo_items_length = buffer.ReadShort ();
+				this.monsterInfo.items = new int[monsterInfo_items_length];
+				for (short i = 0; i < monsterInfo_items_length; i += 1) {
+					this.monsterInfo.items [i] = buffer.ReadInt ();
 				}
 			}
 		}

@@ -22,13 +22,13 @@ namespace ProtocolClient
 			this.result = buffer.ReadSByte ();
 			// When this flag is not 1, info stays null and none of its fields, including fashionId
 			// and vipLevel, are read.
-			sbyte b = buffer.ReadSByte ();
-			if (b == 1) {
+			sbyte info_null = buffer.ReadSByte ();
+			if (info_null == 1) {
 				this.info = new PlayerInfo ();
 				// Role is optional inside info. fashionId is read whether or not a role was
 				// present.
-				sbyte b2 = buffer.ReadSByte ();
-				if (b2 == 1) {
+				sbyte info_role_null = buffer.ReadSByte ();
+				if (info_role_null == 1) {
 					this.info.role = new Role ();
 					this.info.role.id = buffer.ReadInt ();
 					this.info.role.name = buffer.ReadString ();
@@ -44,26 +44,26 @@ namespace ProtocolClient
 				this.info.fashionId = buffer.ReadInt ();
 				// A 16-bit count, so at most 32767 slots. Each slot carries its own flag for an
 				// optional skill.
-				short num = buffer.ReadShort ();
-				this.info.skills = new SkillSlot [(int)num];
-				for (short num2 = 0; num2 < num; num2 += 1) {
-					this.info.skills [(int)num2] = new SkillSlot ();
-					this.info.skills [(int)num2].slotIndex = buffer.ReadSByte ();
-					this.info.skills [(int)num2].locked = buffer.ReadBool ();
-					this.info.skills [(int)num2].unlockLevel = buffer.ReadShort ();
+				short info_skills_length = buffer.ReadShort ();
+				this.info.skills = new SkillSlot [info_skills_length];
+				for (short i = 0; i < info_skills_length; i += 1) {
+					this.info.skills [i] = new SkillSlot ();
+					this.info.skills [i].slotIndex = buffer.ReadSByte ();
+					this.info.skills [i].locked = buffer.ReadBool ();
+					this.info.skills [i].unlockLevel = buffer.ReadShort ();
 					// A slot without a skill consumes only the slotIndex, locked and unlockLevel
 					// bytes.
-					sbyte b3 = buffer.ReadSByte ();
-					if (b3 == 1) {
-						this.info.skills [(int)num2].skill = new Skill ();
-						this.info.skills [(int)num2].skill.skillId = buffer.ReadInt ();
-						this.info.skills [(int)num2].skill.skillLevel = buffer.ReadInt ();
+					sbyte info_skills_skill_null = buffer.ReadSByte ();
+					if (info_skills_skill_null == 1) {
+						this.info.skills [i].skill = new Skill ();
+						this.info.skills [i].skill.skillId = buffer.ReadInt ();
+						this.info.skills [i].skill.skillLevel = buffer.ReadInt ();
 					}
 				}
 				// Properties end with an int (ab) after six doubles, so it is a different layout
 				// from the level-up Properties.
-				sbyte b4 = buffer.ReadSByte ();
-				if (b4 == 1) {
+				sbyte info_properties_null = buffer.ReadSByte ();
+				if (info_properties_null == 1) {
 					this.info.properties = new PlayerProperties ();
 					this.info.properties.powerRecover = buffer.ReadDouble ();
 					this.info.properties.atk = buffer.ReadDouble ();
@@ -77,19 +77,19 @@ namespace ProtocolClient
 			}
 			// Exactly four equipment slots are always checked in order, item0 to item3, each
 			// guarded by its own flag. An absent slot consumes only its flag byte.
-			sbyte b5 = buffer.ReadSByte ();
-			if (b5 == 1) {
+			sbyte items_null = buffer.ReadSByte ();
+			if (items_null == 1) {
 				this.items = new PlayerAvatarItemDetails ();
-				sbyte b6 = buffer.ReadSByte ();
-				if (b6 == 1) {
+				sbyte items_item0_null = buffer.ReadSByte ();
+				if (items_item0_null == 1) {
 					this.items.item0 = new EquipDetail ();
 					this.items.item0.pId = buffer.ReadString ();
 					this.items.item0.itemId = buffer.ReadInt ();
 					this.items.item0.strengthenTimes = buffer.ReadShort ();
 					// Equipment stats are optional. sellGold and sellSliver are read regardless of
 					// this flag.
-					sbyte b7 = buffer.ReadSByte ();
-					if (b7 == 1) {
+					sbyte items_item0_properties_null = buffer.ReadSByte ();
+					if (items_item0_properties_null == 1) {
 						this.items.item0.properties = new EquipmentProperties ();
 						this.items.item0.properties.atk = buffer.ReadDouble ();
 						this.items.item0.properties.hp = buffer.ReadDouble ();
@@ -100,14 +100,14 @@ namespace ProtocolClient
 					this.items.item0.sellGold = buffer.ReadInt ();
 					this.items.item0.sellSliver = buffer.ReadInt ();
 				}
-				sbyte b8 = buffer.ReadSByte ();
-				if (b8 == 1) {
+				sbyte items_item1_null = buffer.ReadSByte ();
+				if (items_item1_null == 1) {
 					this.items.item1 = new EquipDetail ();
 					this.items.item1.pId = buffer.ReadString ();
 					this.items.item1.itemId = buffer.ReadInt ();
 					this.items.item1.strengthenTimes = buffer.ReadShort ();
-					sbyte b9 = buffer.ReadSByte ();
-					if (b9 == 1) {
+					sbyte items_item1_properties_null = buffer.ReadSByte ();
+					if (items_item1_properties_null == 1) {
 						this.items.item1.properties = new EquipmentProperties ();
 						this.items.item1.properties.atk = buffer.ReadDouble ();
 						this.items.item1.properties.hp = buffer.ReadDouble ();
@@ -118,14 +118,14 @@ namespace ProtocolClient
 					this.items.item1.sellGold = buffer.ReadInt ();
 					this.items.item1.sellSliver = buffer.ReadInt ();
 				}
-				sbyte b10 = buffer.ReadSByte ();
-				if (b10 == 1) {
+				sbyte items_item2_null = buffer.ReadSByte ();
+				if (items_item2_null == 1) {
 					this.items.item2 = new EquipDetail ();
 					this.items.item2.pId = buffer.ReadString ();
 					this.items.item2.itemId = buffer.ReadInt ();
 					this.items.item2.strengthenTimes = buffer.ReadShort ();
-					sbyte b11 = buffer.ReadSByte ();
-					if (b11 == 1) {
+					sbyte items_item2_properties_null = buffer.ReadSByte ();
+					if (items_item2_properties_null == 1) {
 						this.items.item2.properties = new EquipmentProperties ();
 						this.items.item2.properties.atk = buffer.ReadDouble ();
 						this.items.item2.properties.hp = buffer.ReadDouble ();
@@ -136,14 +136,14 @@ namespace ProtocolClient
 					this.items.item2.sellGold = buffer.ReadInt ();
 					this.items.item2.sellSliver = buffer.ReadInt ();
 				}
-				sbyte b12 = buffer.ReadSByte ();
-				if (b12 == 1) {
+				sbyte items_item3_null = buffer.ReadSByte ();
+				if (items_item3_null == 1) {
 					this.items.item3 = new EquipDetail ();
 					this.items.item3.pId = buffer.ReadString ();
 					this.items.item3.itemId = buffer.ReadInt ();
 					this.items.item3.strengthenTimes = buffer.ReadShort ();
-					sbyte b13 = buffer.ReadSByte ();
-					if (b13 == 1) {
+					sbyte items_item3_properties_null = buffer.ReadSByte ();
+					if (items_item3_properties_null == 1) {
 						this.items.item3.properties = new EquipmentProperties ();
 						this.items.item3.properties.atk = buffer.ReadDouble ();
 						this.items.item3.properties.hp = buffer.ReadDouble ();
@@ -160,8 +160,8 @@ namespace ProtocolClient
 			}
 			// The PvP block has the same layout as in SC_PVPInfo. A change to one must be mirrored
 			// in the other to stay aligned with the stream.
-			sbyte b14 = buffer.ReadSByte ();
-			if (b14 == 1) {
+			sbyte pvpInfo_null = buffer.ReadSByte ();
+			if (pvpInfo_null == 1) {
 				this.pvpInfo = new PVPInfo ();
 				this.pvpInfo.pvpPoint = buffer.ReadInt ();
 				this.pvpInfo.pvpTotal = buffer.ReadInt ();
@@ -170,38 +170,38 @@ namespace ProtocolClient
 				this.pvpInfo.pvpSuccession = buffer.ReadInt ();
 				// The record list is itself optional. When it is absent, pvprecordlist stays null
 				// rather than becoming an empty array.
-				sbyte b15 = buffer.ReadSByte ();
-				if (b15 == 1) {
+				sbyte pvpInfo_pvprecordlist_null = buffer.ReadSByte ();
+				if (pvpInfo_pvprecordlist_null == 1) {
 					this.pvpInfo.pvprecordlist = new PVPRecordList ();
-					short num3 = buffer.ReadShort ();
-					this.pvpInfo.pvprecordlist.pvprecordlist = new PVPRecordInfo[(int)num3];
+					short pvpInfo_pvprecordlist_pvprecordlist_length = buffer.ReadShort ();
+					this.pvpInfo.pvprecordlist.pvprecordlist = new PVPRecordInfo[pvpInfo_pvprecordlist_pvprecordlist_length];
 					// Each record holds the player side (p-prefixed) followed by the target side
 					// (t-prefixed), and each side is read in the same field order.
-					for (short num4 = 0; num4 < num3; num4 += 1) {
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4] = new PVPRecordInfo ();
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4].result = buffer.ReadSByte ();
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4].index = buffer.ReadInt ();
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4].fighttime = buffer.ReadLong ();
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4].playerid = buffer.ReadInt ();
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4].pname = buffer.ReadString ();
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4].piconid = buffer.ReadInt ();
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4].punionname = buffer.ReadString ();
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4].punionid = buffer.ReadInt ();
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4].prankpoint = buffer.ReadInt ();
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4].paddpoint = buffer.ReadInt ();
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4].pstar = buffer.ReadInt ();
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4].pskills = buffer.ReadString ();
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4].pitems = buffer.ReadString ();
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4].targetid = buffer.ReadInt ();
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4].tname = buffer.ReadString ();
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4].ticonid = buffer.ReadInt ();
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4].tunionname = buffer.ReadString ();
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4].tunionid = buffer.ReadInt ();
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4].trankpoint = buffer.ReadInt ();
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4].taddpoint = buffer.ReadInt ();
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4].tstar = buffer.ReadInt ();
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4].tskills = buffer.ReadString ();
-						this.pvpInfo.pvprecordlist.pvprecordlist [(int)num4].titems = buffer.ReadString ();
+					for (short i = 0; i < pvpInfo_pvprecordlist_pvprecordlist_length; i += 1) {
+						this.pvpInfo.pvprecordlist.pvprecordlist [i] = new PVPRecordInfo ();
+						this.pvpInfo.pvprecordlist.pvprecordlist [i].result = buffer.ReadSByte ();
+						this.pvpInfo.pvprecordlist.pvprecordlist [i].index = buffer.ReadInt ();
+						this.pvpInfo.pvprecordlist.pvprecordlist [i].fighttime = buffer.ReadLong ();
+						this.pvpInfo.pvprecordlist.pvprecordlist [i].playerid = buffer.ReadInt ();
+						this.pvpInfo.pvprecordlist.pvprecordlist [i].pname = buffer.ReadString ();
+						this.pvpInfo.pvprecordlist.pvprecordlist [i].piconid = buffer.ReadInt ();
+						this.pvpInfo.pvprecordlist.pvprecordlist [i].punionname = buffer.ReadString ();
+						this.pvpInfo.pvprecordlist.pvprecordlist [i].punionid = buffer.ReadInt ();
+						this.pvpInfo.pvprecordlist.pvprecordlist [i].prankpoint = buffer.ReadInt ();
+						this.pvpInfo.pvprecordlist.pvprecordlist [i].paddpoint = buffer.ReadInt ();
+						this.pvpInfo.pvprecordlist.pvprecordlist [i].pstar = buffer.ReadInt ();
+						this.pvpInfo.pvprecordlist.pvprecordlist [i].pskills = buffer.ReadString ();
+						this.pvpInfo.pvprecordlist.pvprecordlist [i].pitems = buffer.ReadString ();
+						this.pvpInfo.pvprecordlist.pvprecordlist [i].targetid = buffer.ReadInt ();
+						this.pvpInfo.pvprecordlist.pvprecordlist [i].tname = buffer.ReadString ();
+						this.pvpInfo.pvprecordlist.pvprecordlist [i].ticonid = buffer.ReadInt ();
+						this.pvpInfo.pvprecordlist.pvprecordlist [i].tunionname = buffer.ReadString ();
+						this.pvpInfo.pvprecordlist.pvprecordlist [i].tunionid = buffer.ReadInt ();
+						this.pvpInfo.pvprecordlist.pvprecordlist [i].trankpoint = buffer.ReadInt ();
+						this.pvpInfo.pvprecordlist.pvprecordlist [i].taddpoint = buffer.ReadInt ();
+						this.pvpInfo.pvprecordlist.pvprecordlist [i].tstar = buffer.ReadInt ();
+						this.pvpInfo.pvprecordlist.pvprecordlist [i].tskills = buffer.ReadString ();
+						this.pvpInfo.pvprecordlist.pvprecordlist [i].titems = buffer.ReadString ();
 					}
 				}
 			}
