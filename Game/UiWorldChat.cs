@@ -253,16 +253,10 @@ public class UiWorldChat : MonoBehaviour {
     /// </summary>
     /// <returns></returns>
     WorldChatItem AddInfoItem(int itemType, int playerId) {
-        GameObject tempItemObj;
-        if (itemType == 0) {
-            tempItemObj = NGUITools.AddChild(ObjWorldChatOffcial.transform.parent.gameObject, ObjWorldChatOffcial);
-        } else if (playerId == Main.data.character.ID) {
-            tempItemObj = NGUITools.AddChild(ObjWorldChatMe.transform.parent.gameObject, ObjWorldChatMe);
-        } else {
-            tempItemObj = NGUITools.AddChild(ObjWorldChatOther.transform.parent.gameObject, ObjWorldChatOther);
-        }
+        GameObject template = _getTemplate(itemType, playerId);
+        GameObject tempItemObj = NGUITools.AddChild(template.transform.parent.gameObject, template);
         WorldChatItem chatItem = tempItemObj.GetComponent<WorldChatItem>();
-        itemTemplates[chatItem] = _getTemplate(itemType, playerId);
+        itemTemplates[chatItem] = template;
         tempItemObj.SetActive(true);
         return chatItem;
     }
