@@ -453,9 +453,9 @@ public class DataCharacter {
 		DefCharacter.SkillSlot curSlot = GetCurSkillSlotByIndex(slotIndex);
 		// An entry that already exists for this slot on the current page is replaced in
 		// place; otherwise a new unlocked entry for the current page is appended.
-		if (GetCurSkillSlotIndex(slotIndex) != -1)
+		int index = GetCurSkillSlotIndex(slotIndex);
+		if (index != -1)
 		{
-			int index = GetCurSkillSlotIndex(slotIndex);
 			curSlot.skill = skillData;
 			slotList[index] = curSlot;
 		}
