@@ -105,8 +105,6 @@ public class PVEData
 		myData.equipDataList = new List<PVEDef.PlayerEquipData>();
 		if(strList.Count >= 13)
 		{
-			myData = new PVEDef.PlayerData();
-			myData.controller = PVEDef.Controller.PLAYER;
 			myData.headIcon = strList[0];
 			myData.userID = 0;
 			myData.name = strList[1];
