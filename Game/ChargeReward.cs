@@ -144,7 +144,7 @@ public abstract class BaseChargeReward : MonoBehaviour
                 SprWaitGet.spriteName = checkData.SprFrame.spriteName;
                 TexWaitGet.MakePixelPerfect();
                 SprWaitGet.MakePixelPerfect();
-                int nowCharge = Main.data.character.GetRewardInfo().totalCharge;
+                int nowCharge = Main.data.character.GetTotalChargeCount(this is ChargeRewardByTime);
                 // Shows how much more must be charged for the first item still waiting.
                 LabRemainGoldCount.text = string.Format("[b]{0}[-]", checkData.NeedGoldCount - nowCharge);
             }

@@ -85,8 +85,8 @@ public class ShopTests
 	[Fact]
 	public void TimeLimitedChargeRewardTiersAreTakenOneAfterTheOtherAndTheCardShowsTheirEquipment()
 	{
-		// Billing answers unpaid; the test keeps an account of 30 charged for the SDK user, which reaches both tiers (6 and 30).
-		using var game = new Harness(world: "{\"NextAccountId\":2,\"NextRoleId\":10001,\"Accounts\":[{\"Id\":1,\"Name\":\"sdk_uid1001\",\"TotalCharge\":30}]}");
+		// Billing answers unpaid; the test keeps an account of 30 charged this week for the SDK user, which reaches both tiers (6 and 30).
+		using var game = new Harness(world: "{\"NextAccountId\":2,\"NextRoleId\":10001,\"Accounts\":[{\"Id\":1,\"Name\":\"sdk_uid1001\",\"TotalCharge\":30,\"TotalChargeTimeLimit\":30}]}");
 		string output = game.Play("wait 5", "click uiCharge/ObjBtnChargeReward", "click TabLimitReward", "wait 2", "show",
 			"click rewardByTime/ObjClickToGet/BtnGet", "wait 3", "show", "click rewardByTime/ObjClickToGet/BtnGet", "wait 3", "show",
 			"click rewardByTime/ObjClickToGet/BtnGet", "wait 1");
@@ -102,5 +102,14 @@ public class ShopTests
 		Assert.Contains("no active object rewardByTime/ObjClickToGet/BtnGet", shows[3]);
 		Assert.DoesNotContain("Exception", output);
 		Assert.Contains("\"ChargeLimitRewardsTaken\":[1,2]", File.ReadAllText(Path.Combine(game.dataPath, "server", "world.json")));
+	}
+
+	[Fact]
+	public void TheTimeLimitedPageCountsWhatIsStillToChargeFromTheWeeksTotal()
+	{
+		// 30 charged in all reaches both tiers, but 3 this week leaves the event's first tier (6) waiting for 3 more.
+		using var game = new Harness(world: "{\"NextAccountId\":2,\"NextRoleId\":10001,\"Accounts\":[{\"Id\":1,\"Name\":\"sdk_uid1001\",\"TotalCharge\":30,\"TotalChargeTimeLimit\":3}]}");
+		string output = game.Play("wait 5", "click uiCharge/ObjBtnChargeReward", "click TabLimitReward", "wait 2", "show");
+		Assert.Contains("label LabRemainGoldCount: [b]3[-]", output);
 	}
 }

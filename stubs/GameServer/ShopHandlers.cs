@@ -293,7 +293,7 @@ namespace GameServer
 			int type = r.ReadInt(), key = r.ReadInt();
 			List<XmlElement> tiers = Rows("SetChargeRewardData.xml");
 			XmlElement tier = tiers.Find(x => Attr(x, "key") == key);
-			sbyte result = TakeTier(s, a.ChargeRewardsTaken, type, tier);
+			sbyte result = TakeTier(s, a.ChargeRewardsTaken, type, tier, a.TotalCharge);
 			bool given = type == 1 && result == 0;
 			s.Send(489, b =>
 			{
@@ -305,14 +305,14 @@ namespace GameServer
 			});
 		}
 
-		/// <summary>A take (type 1) of a charge reward tier: refused with -1 when there is no tier, it is taken, or the total charged
-		/// is below its needNum; else it is marked taken and its item given, new gold told by 286 (the client asks its skills,
+		/// <summary>A take (type 1) of a charge reward tier: refused with -1 when there is no tier, it is taken, or the total
+		/// given is below its needNum; else it is marked taken and its item given, new gold told by 286 (the client asks its skills,
 		/// equipment and bag again itself). An ask (type 0) is answered 0.</summary>
-		static sbyte TakeTier(Session s, List<int> taken, int type, XmlElement tier)
+		static sbyte TakeTier(Session s, List<int> taken, int type, XmlElement tier, int total)
 		{
 			Account a = s.Account;
 			if (type != 1) return 0;
-			if (tier == null || taken.Contains(Attr(tier, "key")) || a.TotalCharge < Attr(tier, "needNum")) return -1;
+			if (tier == null || taken.Contains(Attr(tier, "key")) || total < Attr(tier, "needNum")) return -1;
 			taken.Add(Attr(tier, "key"));
 			long gold = a.Gold;
 			Give(a, Attr(tier, "itemID"), Attr(tier, "itemNum"));
@@ -321,19 +321,20 @@ namespace GameServer
 		}
 
 		// CS_ChargeRewardTimeLimit (490): type, rewardKey → SC_ChargeRewardTimeLimit (491): type, result, the event's begin and
-		// end (seconds), total charged, keys taken, all keys, the tiers (key, needNum, item, count). A time-limited event runs
-		// each week (Monday to Monday, UTC) with the SetChargeRewardData tiers; a take follows the same rule as 488's.
+		// end (seconds), total charged in the event, keys taken, all keys, the tiers (key, needNum, item, count). A time-limited
+		// event runs each week (Monday to Monday, UTC) with the SetChargeRewardData tiers; a take follows the same rule as 488's
+		// on the event's total.
 		static void ChargeRewardTimeLimit(Session s, OutStream r)
 		{
 			Account a = s.Account;
 			int type = r.ReadInt(), key = r.ReadInt();
 			List<XmlElement> tiers = Rows("SetChargeRewardData.xml");
-			sbyte result = TakeTier(s, a.ChargeLimitRewardsTaken, type, tiers.Find(x => Attr(x, "key") == key));
+			sbyte result = TakeTier(s, a.ChargeLimitRewardsTaken, type, tiers.Find(x => Attr(x, "key") == key), a.TotalChargeTimeLimit);
 			DateTime today = DateTime.UtcNow.Date;
 			long begin = new DateTimeOffset(today.AddDays(-(((int)today.DayOfWeek + 6) % 7)), TimeSpan.Zero).ToUnixTimeSeconds();
 			s.Send(491, b =>
 			{
-				b.WriteInt(type); b.WriteSByte(result); b.WriteLong(begin); b.WriteLong(begin + 7 * 86400); b.WriteInt(a.TotalCharge);
+				b.WriteInt(type); b.WriteSByte(result); b.WriteLong(begin); b.WriteLong(begin + 7 * 86400); b.WriteInt(a.TotalChargeTimeLimit);
 				b.WriteInts(a.ChargeLimitRewardsTaken);
 				b.WriteInts(tiers.Select(x => Attr(x, "key")).ToList());
 				b.WriteShort((short)tiers.Count);

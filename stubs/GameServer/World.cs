@@ -127,7 +127,7 @@ namespace GameServer
 		/// <summary>Stamina; GAME_POWER starts new accounts with another amount.</summary>
 		public short Power = short.TryParse(Environment.GetEnvironmentVariable("GAME_POWER"), out short power) ? power : (short)30, PowerMax = 30;
 		public double PowerRecover = 300, Atk = 100, Hp = 1000, DoubleAtk = 0.05, Morale = 100, Sta = 0;
-		public int VipLevel, VipDays, TotalCharge, PvpPoint = 1000, PvpTotal, PvpWin;
+		public int VipLevel, VipDays, TotalCharge, TotalChargeTimeLimit, PvpPoint = 1000, PvpTotal, PvpWin;
 		public bool VipGoldTaken, SignedToday;
 		public int SignDays;
 		public List<int> FirstCharged = new List<int>();
