@@ -21,8 +21,7 @@ public class UiPowerHandler : MonoBehaviour
         get { return curPowerCount; }
         set
         {
-            // The label uses the total set before this call; InitPowerItemSpr updates the total
-            // after, so a changed total shows on the next update.
+            // The label uses the total set before this call, which InitPowerItemSpr sets first.
             LabPowerInfo.text = string.Format("[b]{0}/{1}[-]", value, totalPowerCount);
             curPowerCount = value;
         }
@@ -71,8 +70,8 @@ public class UiPowerHandler : MonoBehaviour
 
     public void InitPowerItemSpr(short totalPower, short powerCount)
     {
-        CurPowerCount = powerCount;
         totalPowerCount = totalPower;
+        CurPowerCount = powerCount;
         // The buy button shows only when power is zero.
         if (powerCount == 0)
         {
