@@ -42,15 +42,14 @@ public class UiShopBox : MonoBehaviour {
 
         labBoxName.text = sd.boxName;
 
-        // Price and icon are only set when the box is not free, so a free box keeps whatever
-        // sprite it already had.
+        // The price is only set when the box is not free; the icon is set either way.
         if (Main.data.bag.GetCount(sd.itemID) > 0) {
             IsFreeBox = true;
         } else {
             IsFreeBox = false;
             labPrice.text = sd.boxPrice.ToString();
-            sprBox.spriteName = sd.boxSprName; // ICON设置
-            sprBox.MakePixelPerfect();
         }
+        sprBox.spriteName = sd.boxSprName; // ICON设置
+        sprBox.MakePixelPerfect();
     }
 }
