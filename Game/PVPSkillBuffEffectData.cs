@@ -28,7 +28,7 @@ public class PVPSkillBuffEffectData
 
     public void CreateData(sbyte _type, int _ID, DefEffect.TARGET _player)
     {
-        // An earlier saved entry with the same ID, type and target is reused; the skill constant
+        // An earlier saved entry with the same ID, type and player is reused; the skill constant
         // is matched against the stored skill type 1. It is taken out of the list, and SaveData
         // puts it back at the end with the new positions added.
         for (int i = 0; i < dataList.Count; i++)
@@ -37,7 +37,7 @@ public class PVPSkillBuffEffectData
             {
                 if (dataList[i].type == (_type == TYPE_SKILL ? DefEffect.TYPE_SKILL : _type))
                 {
-                    if (dataList[i].target == _player)
+                    if (dataList[i].player == _player)
                     {
                         currentData = dataList[i];
                         dataList.RemoveAt(i);
@@ -76,8 +76,7 @@ public class PVPSkillBuffEffectData
             {
                 if (dataList[i].type == 1)
                 {
-                    // The match is on target, which SaveData set to the side opposite player.
-                    if (dataList[i].target == _player)
+                    if (dataList[i].player == _player)
                     {
                         currentData = dataList[i];
                         dataList.RemoveAt(i);
