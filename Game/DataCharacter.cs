@@ -594,8 +594,8 @@ public class DataCharacter {
 	}
 	
 	/// <summary>
-	/// Counts pieces per suit over equipment on all pages, not only the current page; for example
-	/// three pieces of one suit yield only the three-piece buff, not the two-piece one as well.
+	/// Counts pieces per suit over the equipment of the current page; for example three pieces of
+	/// one suit yield only the three-piece buff, not the two-piece one as well.
 	/// </summary>
 	public List<DefEquip.EquipSuitBuffData> GetSuitBuffList ()
 	{
@@ -606,7 +606,7 @@ public class DataCharacter {
 		{
 			for (int i = 0; i < equipList.Count; i++) {
 				equipData = Main.config.equip.GetEquipData(equipList[i].ID, 1);
-				if (equipData.suit != 0)
+				if (equipList[i].current == currentPage && equipData.suit != 0)
 				{
 					if (!suitTable.ContainsKey(equipData.suit))
 					{
